@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class ConnectionUtils {
+
+	/// <summary>
+	/// Counts any reachable network as a connection, mobile data included.
+	/// </summary>
+	public static bool ThereIsConnection(){
+		// true if NOT disconnected
+		bool some =!Application.internetReachability.Equals(NetworkReachability.NotReachable);
+		return some;
+	}
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Demo screen; its UI is loaded from this resource path.
+/// </summary>
+public class GUIDemoAlabama : GUIGeneric {
+
+    public override string GetUIRootPath()
+    {
+        return "GUI/GUI Demo/Demo GUI Alabama";
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class JennyNextButton : MonoBehaviour {
+
+	/// <summary>
+	/// Advances whichever dialog the GUI manager currently holds.
+	/// </summary>
+	public void ShowNext () {
+		GUIManager.GetInstance().ShowNextJennyText();
+	}
+}

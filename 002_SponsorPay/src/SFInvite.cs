@@ -1,0 +1,26 @@
+using UnityEngine;
+
+
+public class SFInvite : MonoBehaviour {
+	
+	void Awake(){
+
+	}
+	
+	/// <summary>
+	/// Sends the invite and records an analytics event for it.
+	/// </summary>
+	public void InviteButtonAction()
+	{
+
+		FacebookGuyManager.GetInstance().InviteFriends();
+
+		AnalyticsManager.GetInstance().TrackEvent("FbInvite", AnalyticsManager.GetInstance().ParamsFactory.FbInvite(), false);
+	}
+	
+	public void ChallengeButtonAction()
+	{
+		// Challenging opens the Facebook status menu instead of acting directly.
+		GUIManager.GetInstance().ShowMenu(GUIManager.GUIInterface.GUI_FACEBOOK_STATUS_OPEN);
+	}
+}

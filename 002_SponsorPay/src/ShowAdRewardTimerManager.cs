@@ -1,0 +1,29 @@
+/// <summary>
+/// Lazily created singleton that is never reset by SceneAssembler.ResetAll.
+/// </summary>
+public class ShowAdRewardTimerManager
+{
+	private TimerItemSimple timerItemSimpleReward;
+	
+	
+	private static ShowAdRewardTimerManager thisManager;
+
+	private ShowAdRewardTimerManager()
+	{
+		// The timer uses id 107 and a period of 86400 seconds (24 × 60 × 60).
+		timerItemSimpleReward = new TimerItemSimple(107, 24 * 60 * 60); //24 horas en segundos.
+	}
+	
+	public static ShowAdRewardTimerManager GetInstance()
+	{
+		if (thisManager == null){
+			thisManager = new ShowAdRewardTimerManager();
+		}
+		return thisManager;
+	}
+	
+	public bool MustShowReward(){
+		return timerItemSimpleReward.mustShowOneTime();
+	}
+
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows the badge only while a daily challenge reward is claimable; checked every frame.
+/// </summary>
+public class ShowDailyChallengeRewardAvailable : MonoBehaviour {
+
+	void Update () {
+		bool show =PlayerSaveGame.GetInstance().IsDailyChallengeRewardAvailable();
+		gameObject.SetActive(show);
+	}
+}

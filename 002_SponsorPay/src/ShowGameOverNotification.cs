@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class ShowGameOverNotification : MonoBehaviour {
+
+    public UILabel numberLabel;
+
+	// Update is called once per frame
+	void Update () {
+        // Badge count is rewards to collect, plus 1 if the daily challenge reward is available,
+        // plus the number of open challenges.
+        int count = PlayerSaveGame.GetInstance().GetRewardsToCollect().Count;
+
+        if (PlayerSaveGame.GetInstance().IsDailyChallengeRewardAvailable())
+        {
+            count++;
+        }
+
+        int challengesCount = FacebookGameChallengeManager.Instance.GetOpenedChallenges()!= null ? FacebookGameChallengeManager.Instance.GetOpenedChallenges().Count:0;
+        count += challengesCount;
+
+		// Once hidden, the object stops updating, so the badge only comes back if something else
+		// reactivates it.
+		if(count > 0  && PlayerPrefs.GetInt ("UserHasEndTutorial",0)!=23)
+        {
+            numberLabel.text = string.Empty + count;
+        }
+        else
+        {
+            this.gameObject.SetActive(false);
+        }
+	}
+}

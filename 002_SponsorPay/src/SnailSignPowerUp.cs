@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SnailSignPowerUp : PowerUp
+{
+	public SnailSignPowerUp()
+	{
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class StartHelmetAction : MonoBehaviour {
+
+	public void ShowItem(){
+		
+		ItemsManager newItemsManager = SceneAssembler.GetInstance ().GetItemsManager();
+		ForrestControl forrestControlScript = SceneAssembler.GetInstance ().GetForrestControlScript ();
+		// Equips only when nothing is already worn and at least one helmet is stored.
+		if(!forrestControlScript.wearAnItem && ((IDataSimple)GlobalItemManager.Instance.GetSavedOrDefaultData (83)).GetAmount() > 0){
+			newItemsManager.EquipItem ();
+		}
+	}
+}

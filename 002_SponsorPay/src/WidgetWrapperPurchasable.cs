@@ -1,0 +1,7 @@
+/// <summary>
+/// Widget wrapper purchasable.
+/// </summary>
+public class WidgetWrapperPurchasable: WidgetWrapper<IPurchasable>
+{
+	
+}
