@@ -265,7 +265,7 @@ public class AchievementProgressManager
                         missionManager.IncreaseValue("Achievement_DieInXFirstMeters", target.targetQuantities[0]);
                     if (!achievementDieInXFirstMeters)
                     {
-                        socialPlatform.UnlockAchievement(SFSocialPlatform.GPAchievementDieInXFirstMeters,
+                        socialPlatform.UnlockAchievement(Constants.ACH_IT_HAPPENS,
                             "achievementDieInXFirstMeters");
                     }
                 }
@@ -278,7 +278,7 @@ public class AchievementProgressManager
                 if (SceneAssembler.GetInstance().GetForrestTransform().position.z <=
                     target.targetQuantities[0])
                 {
-                    socialPlatform.UnlockAchievement(SFSocialPlatform.GPAchievementDieInXFirstMeters,
+                    socialPlatform.UnlockAchievement(Constants.ACH_IT_HAPPENS,
                         "achievementDieInXFirstMeters");
                 }
             }
@@ -337,7 +337,7 @@ public class AchievementProgressManager
                 stepsToIncreaseLaneChangesAchievement++;
                 if (stepsToIncreaseLaneChangesAchievement == 10)
                 {
-                    socialPlatform.IncrementAchievement(SFSocialPlatform.GPAchievementLaneChangesXTimes, 1, 20,
+                    socialPlatform.IncrementAchievement(Constants.ACH_PING_PONG_CHAMPION, 1, 20,
                         "achievementLaneChangesXTimes");
                     stepsToIncreaseLaneChangesAchievement = 0;
                 }
@@ -347,7 +347,7 @@ public class AchievementProgressManager
                 // On local completion the remaining online steps are pushed in one go. For
                 // example, with 17 steps already reported, this sends 3, which brings the total to
                 // 20.
-                socialPlatform.IncrementAchievement(SFSocialPlatform.GPAchievementLaneChangesXTimes,
+                socialPlatform.IncrementAchievement(Constants.ACH_PING_PONG_CHAMPION,
                     20 - socialPlatform.GetCurrentAchievementSteps("achievementLaneChangesXTimes"), 20,
                     "achievementLaneChangesXTimes");
             }
@@ -409,7 +409,7 @@ public class AchievementProgressManager
                 stepsToIncreaseJumpAchievement++;
                 if (stepsToIncreaseJumpAchievement == 10)
                 {
-                    socialPlatform.IncrementAchievement(SFSocialPlatform.GPAchievementJumpXTimes, 1, 10,
+                    socialPlatform.IncrementAchievement(Constants.ACH_LIKE_A_FEATHER_IN_THE_WIND, 1, 10,
                         "achievementJumpXTimes");
                     stepsToIncreaseJumpAchievement = 0;
                 }
@@ -418,7 +418,7 @@ public class AchievementProgressManager
             {
                 // This tops the achievement up to exactly 10 steps, however many batched steps
                 // were already reported.
-                socialPlatform.IncrementAchievement(SFSocialPlatform.GPAchievementJumpXTimes,
+                socialPlatform.IncrementAchievement(Constants.ACH_LIKE_A_FEATHER_IN_THE_WIND,
                     10 - socialPlatform.GetCurrentAchievementSteps("achievementJumpXTimes"), 10,
                     "achievementJumpXTimes");
             }
@@ -517,14 +517,14 @@ public class AchievementProgressManager
                 stepsToIncreaseRollAchievement++;
                 if (stepsToIncreaseRollAchievement == 10)
                 {
-                    socialPlatform.IncrementAchievement(SFSocialPlatform.GPAchievementRollXTimes, 1, 10,
+                    socialPlatform.IncrementAchievement(Constants.ACH_STUPID_IS_AS_STUPID_DOES, 1, 10,
                         "achievementRollXTimes");
                     stepsToIncreaseRollAchievement = 0;
                 }
             }
             else
             {
-                socialPlatform.IncrementAchievement(SFSocialPlatform.GPAchievementRollXTimes,
+                socialPlatform.IncrementAchievement(Constants.ACH_STUPID_IS_AS_STUPID_DOES,
                     10 - socialPlatform.GetCurrentAchievementSteps("achievementRollXTimes"), 10,
                     "achievementRollXTimes");
             }
@@ -563,14 +563,14 @@ public class AchievementProgressManager
                 stepsToIncreaseSlideAchievement++;
                 if (stepsToIncreaseSlideAchievement == 10)
                 {
-                    socialPlatform.IncrementAchievement(SFSocialPlatform.GPAchievementSlideXTimes, 1, 10,
+                    socialPlatform.IncrementAchievement(Constants.ACH_AND_JUST_LIKE_THAT, 1, 10,
                         "achievementSlideXTimes");
                     stepsToIncreaseSlideAchievement = 0;
                 }
             }
             else
             {
-                socialPlatform.IncrementAchievement(SFSocialPlatform.GPAchievementSlideXTimes,
+                socialPlatform.IncrementAchievement(Constants.ACH_AND_JUST_LIKE_THAT,
                     10 - socialPlatform.GetCurrentAchievementSteps("achievementSlideXTimes"), 10,
                     "achievementSlideXTimes");
             }
@@ -691,14 +691,14 @@ public class AchievementProgressManager
                 stepsToIncreaseRunner++;
                 if (stepsToIncreaseRunner == 10)
                 {
-                    socialPlatform.IncrementAchievement(SFSocialPlatform.GPAchievementRunForrestRun, 1, 20,
+                    socialPlatform.IncrementAchievement(Constants.ACH_RUN_FORREST_RUN, 1, 20,
                         "achievementRunForrestRun");
                     stepsToIncreaseRunner = 0;
                 }
             }
             else
             {
-                socialPlatform.IncrementAchievement(SFSocialPlatform.GPAchievementRunForrestRun,
+                socialPlatform.IncrementAchievement(Constants.ACH_RUN_FORREST_RUN,
                     20 - socialPlatform.GetCurrentAchievementSteps("achievementRunForrestRun"), 20,
                     "achievementRunForrestRun");
             }
@@ -740,7 +740,7 @@ public class AchievementProgressManager
                 // counter only reaches 2000 exactly if 2000 stays a multiple of the update speed.
                 if (scoreToIncreaseAchievement == 2000)
                 {
-                    socialPlatform.IncrementAchievement(SFSocialPlatform.GPAchievementGetScoreAmount, 1, 25,
+                    socialPlatform.IncrementAchievement(Constants.ACH_MY_FEET_HURT, 1, 25,
                         "achievementGetXScore");
                     scoreToIncreaseAchievement = 0;
                 }
@@ -749,7 +749,7 @@ public class AchievementProgressManager
             {
                 // When the local target is reached, the online achievement is filled up to 25
                 // steps in one call.
-                socialPlatform.IncrementAchievement(SFSocialPlatform.GPAchievementGetScoreAmount,
+                socialPlatform.IncrementAchievement(Constants.ACH_MY_FEET_HURT,
                     25 - socialPlatform.GetCurrentAchievementSteps("achievementGetXScore"), 25, "achievementGetXScore");
             }
         }
@@ -765,7 +765,7 @@ public class AchievementProgressManager
                 // On completion the reached value is saved through the mission manager before the
                 // unlock is sent.
                 missionManager.UpdateSavedValue("Achievement_GetXPointsInASingleRun");
-                socialPlatform.UnlockAchievement(SFSocialPlatform.GPAchievementGetScoreRun,
+                socialPlatform.UnlockAchievement(Constants.ACH_3_YEARS_2_MONTHS_14_DAYS,
                     "achievementGetXScoreInASingleRun");
             }
         }
@@ -831,14 +831,14 @@ public class AchievementProgressManager
                 // sync.
                 if (coinsToIncreaseFruitSea == 250)
                 {
-                    socialPlatform.IncrementAchievement(SFSocialPlatform.GPAchievementGetCoinsAmount, 1, 20,
+                    socialPlatform.IncrementAchievement(Constants.ACH_FRUIT_OF_THE_SEA, 1, 20,
                         "achievementFruitOfTheSea");
                     coinsToIncreaseFruitSea = 0;
                 }
             }
             else
             {
-                socialPlatform.IncrementAchievement(SFSocialPlatform.GPAchievementGetCoinsAmount,
+                socialPlatform.IncrementAchievement(Constants.ACH_FRUIT_OF_THE_SEA,
                     20 - socialPlatform.GetCurrentAchievementSteps("achievementFruitOfTheSea"), 20,
                     "achievementFruitOfTheSea");
             }
@@ -890,7 +890,7 @@ public class AchievementProgressManager
             achievementReachedMaxSpeed = missionManager.IncreaseValue("Achievement_ReachMaxSpeed", 1);
             if (!achievementReachedMaxSpeed)
             {
-                socialPlatform.UnlockAchievement(SFSocialPlatform.GPAchievementReachMaxSpeed,
+                socialPlatform.UnlockAchievement(Constants.ACH_NO_DIFFERENT_TO_ANYONE_ELSE,
                     "achievementNoDifferenttoAnyoneElse");
             }
         }
@@ -916,7 +916,7 @@ public class AchievementProgressManager
             achievementGetAPowerUp = missionManager.IncreaseValue("Achievement_GetAPowerUp", 1);
             if (!achievementGetAPowerUp)
             {
-                socialPlatform.UnlockAchievement(SFSocialPlatform.GPAchievementGetAPowerUp, "achievementGetAPowerUp");
+                socialPlatform.UnlockAchievement(Constants.ACH_CAN_I_HAVE_A_RIDE, "achievementGetAPowerUp");
             }
         }
     }
@@ -968,7 +968,7 @@ public class AchievementProgressManager
             achievementUseAHelmet = missionManager.IncreaseValue("Achievement_UseAHelmet", 1);
             if (!achievementUseAHelmet)
             {
-                socialPlatform.UnlockAchievement(SFSocialPlatform.GPAchievementUseAHelmet, "achievementUseAHelmet");
+                socialPlatform.UnlockAchievement(Constants.ACH_USE_PROTECTION, "achievementUseAHelmet");
             }
         }
     }
@@ -986,7 +986,7 @@ public class AchievementProgressManager
             achievementUseStarBoost = missionManager.IncreaseValue("Achievement_Cannyon", 1);
             if (!achievementUseStarBoost)
             {
-                socialPlatform.UnlockAchievement(SFSocialPlatform.GPAchievementCannyon, "achievementUseStarBoost");
+                socialPlatform.UnlockAchievement(Constants.ACH_CANNONBALL, "achievementUseStarBoost");
             }
         }
     }
@@ -999,7 +999,7 @@ public class AchievementProgressManager
             achievementUsePlusFour = missionManager.IncreaseValue("Achievement_PlusFour", 1);
             if (!achievementUsePlusFour)
             {
-                socialPlatform.UnlockAchievement(SFSocialPlatform.GPAchievementPlusFour, "achievementUsePlusFour");
+                socialPlatform.UnlockAchievement(Constants.ACH_WELL_NOW_WE_AINT_STRANGERS_ANYMORE, "achievementUsePlusFour");
             }
         }
     }
@@ -1017,7 +1017,7 @@ public class AchievementProgressManager
             {
                 achievementGetLevelX = missionManager.IncreaseValue("Achievement_GetLevelX", 1);
                 //We need to update the actual level, otherwise there is no way we will reach level 10
-                socialPlatform.IncrementAchievement(SFSocialPlatform.GPAchievementGetLevelX,
+                socialPlatform.IncrementAchievement(Constants.ACH_LIKE_A_MASTER,
                     multiplier - socialPlatform.GetCurrentAchievementSteps("achievementGetLevelX") , 10,
                     "achievementGetLevelX");
             }
@@ -1027,7 +1027,7 @@ public class AchievementProgressManager
                 // the remaining online steps are filled up to 10.
                 achievementGetLevelX = missionManager.CompleteMissionActualDifficulty(
                     missionManager.Get("Achievement_GetLevelX"));
-                socialPlatform.IncrementAchievement(SFSocialPlatform.GPAchievementGetLevelX,
+                socialPlatform.IncrementAchievement(Constants.ACH_LIKE_A_MASTER,
                     10-socialPlatform.GetCurrentAchievementSteps("achievementGetLevelX"), 10,
                     "achievementGetLevelX");
             }
@@ -1041,7 +1041,7 @@ public class AchievementProgressManager
             {
                 achievementGetLevel2X = missionManager.IncreaseValue("Achievement_GetLevel2X", 1);
                 //We need to update the actual level, otherwise there is no way we will reach level 20
-                socialPlatform.IncrementAchievement(SFSocialPlatform.GPAchievementGetLevel2X,
+                socialPlatform.IncrementAchievement(Constants.ACH_WINNER,
                     multiplier - socialPlatform.GetCurrentAchievementSteps("achievementGetLevel2X"), 20,
                     "achievementGetLevel2X");
             }
@@ -1049,7 +1049,7 @@ public class AchievementProgressManager
             {
                 achievementGetLevel2X = missionManager.CompleteMissionActualDifficulty(
                     missionManager.Get("Achievement_GetLevel2X"));
-                socialPlatform.IncrementAchievement(SFSocialPlatform.GPAchievementGetLevel2X,
+                socialPlatform.IncrementAchievement(Constants.ACH_WINNER,
                     20-socialPlatform.GetCurrentAchievementSteps("achievementGetLevel2X"), 20,
                     "achievementGetLevel2X");
             }
@@ -1090,13 +1090,13 @@ public class AchievementProgressManager
         // Until all five actions are done, each new one adds a single online step out of 5.
         if (!haveDoneAJump || !haveDoneALeftChangeLane || !haveDoneARightChangeLane || !haveDoneARoll || !haveDoneASlide)
         {
-            socialPlatform.IncrementAchievement(SFSocialPlatform.GPAchievementAllActions, 1, 5, "achievementAllActions");
+            socialPlatform.IncrementAchievement(Constants.ACH_LIKE_A_BOX_OF_CHOCOLATES, 1, 5, "achievementAllActions");
         }
         else
         {
             // Once all five flags are set, the achievement is topped up to 5, which covers any
             // steps that were not reported.
-            socialPlatform.IncrementAchievement(SFSocialPlatform.GPAchievementAllActions,
+            socialPlatform.IncrementAchievement(Constants.ACH_LIKE_A_BOX_OF_CHOCOLATES,
                 5 - socialPlatform.GetCurrentAchievementSteps("achievementAllActions"),
                 5, "achievementAllActions");
         }
@@ -1109,7 +1109,7 @@ public class AchievementProgressManager
             achievementPlayHomelessForrest = missionManager.IncreaseValue("Achievement_Homeless", 1);
             if (!achievementPlayHomelessForrest)
             {
-                socialPlatform.UnlockAchievement(SFSocialPlatform.GPAchievementHomelessForrest, "achievementHomelessForrest");
+                socialPlatform.UnlockAchievement(Constants.ACH_DO_YOU_EVER_DREAM_FORREST_ABOUT_WHO_YOURE_GONNA_BE, "achievementHomelessForrest");
             }
         }
     }
@@ -1121,7 +1121,7 @@ public class AchievementProgressManager
             achievementPlayFootballForrest = missionManager.IncreaseValue("Achievement_PlayFootball", 1);
             if (!achievementPlayFootballForrest)
             {
-                socialPlatform.UnlockAchievement(SFSocialPlatform.GPAchievementFootballForrest,
+                socialPlatform.UnlockAchievement(Constants.ACH_ALLAMERICAN_RUNNING_BACK,
                     "achievementFootballForrest");
             }
         }
@@ -1136,12 +1136,12 @@ public class AchievementProgressManager
             // topped up to 3.
             if (achievementKickTheBalls)
             {
-                socialPlatform.IncrementAchievement(SFSocialPlatform.GPAchievementKickTheBalls, 1, 3,
+                socialPlatform.IncrementAchievement(Constants.ACH_TOUCHDOWN_HERO, 1, 3,
                     "achievementKickTheBalls");
             }
             else
             {
-                socialPlatform.IncrementAchievement(SFSocialPlatform.GPAchievementKickTheBalls,
+                socialPlatform.IncrementAchievement(Constants.ACH_TOUCHDOWN_HERO,
                     3 - socialPlatform.GetCurrentAchievementSteps("achievementKickTheBalls"), 3,
                     "achievementKickTheBalls");
             }
@@ -1167,7 +1167,7 @@ public class AchievementProgressManager
             achievementDestroyAlabamaPickUp = missionManager.IncreaseValue("Achievement_AlabamaFinalBoss", 1);
             if (!achievementDestroyAlabamaPickUp)
             {
-                socialPlatform.UnlockAchievement(SFSocialPlatform.GPAchievementAlabamaFinalBoss,
+                socialPlatform.UnlockAchievement(Constants.ACH_YES_DRILL_SERGEANT,
                     "achievementDestroyAlabamaPickUp");
             }
         }

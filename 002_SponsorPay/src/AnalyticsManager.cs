@@ -294,6 +294,16 @@ public class AnalyticsManager
         public void TrackEventViewedContent()
         {        
         }
+
+        public void TrackEventOguryResquest()
+        {
+            TrackEvent("OguryRequest", null, false);
+        }
+
+        public void TrackEventOguryResponse(bool adFound)
+        {
+            TrackEvent("OguryResponse", new Dictionary<string, string> { { "ad_found", adFound.ToString() } }, false);
+        }
         
     #region Properties
         // Devuelve el nombre del modulo en el que estamos

@@ -5,6 +5,6 @@ public class C130FixTexture : MonoBehaviour
 	private void OnTriggerEnter()
 	{
 		// Entering this trigger starts the next scenery assets for the current scenery.
-		ForrestSceneryManager.GetInstance().InitNextSceneryAssets(ForrestSceneryManager.GetInstance().GetActualScenery());
+		ForrestSceneryManager.GetInstance().InitNextSceneryAssets(ForrestSceneryManager.GetInstance().GetActualScenery(false));
 	}
 }

@@ -12,6 +12,6 @@ public class ChangeSoundByTime : MonoBehaviour {
 	
 	public void PlaySound() {
 		SoundManager soundManager = SceneAssembler.GetInstance().GetSoundManagerScript();
-		soundManager.Play(audioClip);
+		soundManager.Play(audioClip, false);
 	}
 }

@@ -14,7 +14,7 @@ public class ChocolateSetMustShow : MonoBehaviour
         bool result = ChocolateTimerManager.GetInstance().MustShowChocolate();
         if (result)
         {
-            IData currentBonbonsData = GlobalItemManager.Instance.GetSavedOrDefaultData((int)Constants.GameItemID.Chocolate);
+            IData currentBonbonsData = GlobalItemManager.Instance.GetSavedOrDefaultData(GlobalPurchaseManager.COIN_PREMIUM_DB_ID);
             if(currentBonbonsData is IDataSimple)
             {
                 int currentBonbonsAmount = ((IDataSimple)currentBonbonsData).GetAmount();

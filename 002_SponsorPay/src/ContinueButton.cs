@@ -23,7 +23,7 @@ public class ContinueButton : MonoBehaviour
 		// The price travels in the y component, and x and z stay zero. The same vector is shown by
 		// FillUI, charged, and tracked.
 		vectorPrice = new Vector3 (0f, cost, 0f);
-		FillUI.UpdateInterface(this.gameObject,vectorPrice);
+		FillUI.UpdatePrice(vectorPrice, this.gameObject);
 		InitContinueButton ();
 	}
 
@@ -94,8 +94,8 @@ public class ContinueButton : MonoBehaviour
 					continueButton.StopListener();
 
 				AnalyticsManager.GetInstance().Continues++; 
-				AnalyticsManager.GetInstance().TrackEvent("ModuleContinue", AnalyticsManager.GetInstance().ParamsFactory.GameContinue());
-				AnalyticsManager.GetInstance().TrackEvent("Continue Game", AnalyticsManager.GetInstance().ParamsFactory.ContinueGame(vectorPrice));
+				AnalyticsManager.GetInstance().TrackEvent("ModuleContinue", AnalyticsManager.GetInstance().ParamsFactory.GameContinue(), false);
+				AnalyticsManager.GetInstance().TrackEvent("Continue Game", AnalyticsManager.GetInstance().ParamsFactory.ContinueGame(vectorPrice), false);
 				SFGameAnalyticsManager.Instance.ForrestEventTracker.TrackContinue(false);				
 
 				//Store purchase tracking (if needed)

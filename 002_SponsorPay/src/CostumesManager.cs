@@ -84,10 +84,10 @@ public class CostumesManager : InputGameObject
         {
             // Touch start goes back one costume and touch end goes forward one, so a plain tap
             // ends on the same costume.
-            case TouchInput.TouchEventType.Began:
+            case TouchInput.TYPE.START_PRESS:
                 PreviousCostume();                
                 break;
-            case TouchInput.TouchEventType.Ended:
+            case TouchInput.TYPE.END_PRESS:
                 NextCostume();                
                 break;
             default:

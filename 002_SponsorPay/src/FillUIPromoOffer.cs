@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using ConfigManager;
+using static ConfigManager;
 
 /// <summary>
 /// Walks the items granted by the last promo code, awarding one every timeBetweenItems seconds,
@@ -32,7 +32,7 @@ public class FillUIPromoOffer : MonoBehaviour
 	void OnEnable()
 	{
 		string code = PlayerSaveGame.GetInstance().GetLastPromoCodeUsed();
-		itemList = ConfigManager.ConfigManager.GetInstance().PromotionalCodesConfig.GetActiveItemsByCode(code);
+		itemList = ConfigManager.GetInstance().PromotionalCodesConfig.GetActiveItemsByCode(code);
 
 		index = 0;
 
@@ -65,9 +65,9 @@ public class FillUIPromoOffer : MonoBehaviour
 			// counted amount.
 			if(currentItem.AmountToAdd == 0)
 			{
-				Dictionary<int,IPurchasable> purchasables = GlobalPurchaseManager.Instance.LoadDefaultData(currentItem.ItemId);
+				List<IPurchasable> purchasables = GlobalPurchaseManager.Instance.LoadDefaultData(currentItem.ItemId);
 				
-				IPurchasableSimple purchasable = (IPurchasableSimple)purchasables[currentItem.PurchasableId];
+				IPurchasableSimple purchasable = (IPurchasableSimple)purchasables.Find(p => p.GetID() == currentItem.PurchasableId);
 				IDataSimple itemSaved = (IDataSimple)GlobalItemManager.Instance.GetSavedOrDefaultData(currentItem.ItemId);
 				
 				// An item already owned at its maximum is converted instead: the price's x goes to
@@ -95,7 +95,7 @@ public class FillUIPromoOffer : MonoBehaviour
 					
 					// The third argument true is passed so the item is granted here without the
 					// normal paid flow.
-					GlobalPurchaseManager.Instance.Buy(purchasable, null, true);
+					GlobalPurchaseManager.Instance.Buy(purchasable, null, true, new PromoPurchasedListener());
 				}
 			}
 			else
@@ -234,13 +234,13 @@ public class FillUIPromoOffer : MonoBehaviour
 
 		// With no GameConfig loaded, the map flag already held by MapLevelManager decides the
 		// menu.
-		if(ConfigManager.ConfigManager.GetInstance().GameConfig != null &&
-		   ConfigManager.ConfigManager.GetInstance().GameConfig.ModeMapActivated == true)
+		if(ConfigManager.GetInstance().GameConfig != null &&
+		   ConfigManager.GetInstance().GameConfig.ModeMapActivated == true)
 		{
 			MapLevelManager.Instance.modeMap = true;
 			GUIManager.GetInstance().ShowMenuAndDismissOther(GUIManager.GUIInterface.GUI_MAP_MAIN_MENU, true, gameObject.ToString());
 		}
-		else if(ConfigManager.ConfigManager.GetInstance().GameConfig == null &&
+		else if(ConfigManager.GetInstance().GameConfig == null &&
 		        MapLevelManager.Instance.modeMap == true)
 		{
 			GUIManager.GetInstance().ShowMenuAndDismissOther(GUIManager.GUIInterface.GUI_MAP_MAIN_MENU, true, gameObject.ToString());
@@ -250,4 +250,6 @@ public class FillUIPromoOffer : MonoBehaviour
 			GUIManager.GetInstance().ShowMenuAndDismissOther(GUIManager.GUIInterface.GUI_MAIN_MENU, true, gameObject.ToString());
 		}
 	}
+
+	public class PromoPurchasedListener : OnPurchasedListener {}
 }

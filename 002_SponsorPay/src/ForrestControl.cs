@@ -342,9 +342,9 @@ public class ForrestControl : InputGameObject, IPlayerControl
 	{
 	    if (receiveInputs)
 	    {
-	        switch ((GestureInFG)_touchInput.EventType)
+	        switch (_touchInput.EventType)
 	        {
-	            case GestureInFG.SWIPE_RIGHT:
+	            case TouchInput.TYPE.RIGHT:
 	                if (!isChangingTrack)
 	                {
 	                    if (actualLane < 4)
@@ -361,7 +361,7 @@ public class ForrestControl : InputGameObject, IPlayerControl
 	                }
 	                return;
 
-	            case GestureInFG.SWIPE_LEFT:
+	            case TouchInput.TYPE.LEFT:
 	                if (!isChangingTrack)
 	                {
 	                    if (actualLane > 0)
@@ -376,7 +376,7 @@ public class ForrestControl : InputGameObject, IPlayerControl
 	                }
 	                return;
 
-	            case GestureInFG.SWIPE_UP:
+	            case TouchInput.TYPE.UP:
 	            {
 	                if (this.lawnMower)
 	                {
@@ -398,7 +398,7 @@ public class ForrestControl : InputGameObject, IPlayerControl
 	                }
 	                return;
 	            }
-	            case GestureInFG.SWIPE_DOWN:
+	            case TouchInput.TYPE.DOWN:
 	                if (!this.hangGlider && !this.lawnMower)
 	                {
 	                    this.StartRoll();
@@ -693,7 +693,7 @@ public class ForrestControl : InputGameObject, IPlayerControl
             lenth = sceneAssembler.ShowRespawnModule(respawnDistance);
 
         int c = ForrestSceneryManager.GetInstance().GetPreviousScenery();
-        if (c == (int)ForrestSceneryManager.LevelForestSceneryType.AutumnTown
+        if (c == ForrestSceneryManager.SCENERY_ALABAMA
             && c != ForrestSceneryManager.GetInstance().GetActualScenery(false) && 90f != lenth)
             ForrestSceneryManager.GetInstance().InitNextSceneryAssets(ForrestSceneryManager.GetInstance().GetPreviousScenery());
 
@@ -706,7 +706,7 @@ public class ForrestControl : InputGameObject, IPlayerControl
         if (hangGlider)
         {
             hangGlider = false;
-            itemsManager.DeactivateItem((int)ItemsManager.ListItems.HangGlider);
+            itemsManager.DeactivateItem((int)ItemsManager.ItemType.hang_glider);
             hangGliderGoingDown = false;
             hangGliderGoingUp = false;
             actualHeight = 0;
@@ -775,7 +775,7 @@ public class ForrestControl : InputGameObject, IPlayerControl
         if (hangGlider)
         {
             hangGlider = false;
-            itemsManager.DeactivateItem((int)ItemsManager.ListItems.HangGlider);
+            itemsManager.DeactivateItem((int)ItemsManager.ItemType.hang_glider);
             hangGliderGoingDown = false;
             hangGliderGoingUp = false;
             actualHeight = 0;
@@ -1526,8 +1526,8 @@ public class ForrestControl : InputGameObject, IPlayerControl
             itemsManager.UnequipItem();
             sceneAssembler.GetPowerupCounterManager().ResetCountdown();
         }
-        itemsManager.EquipItem((int)ItemsManager.ListItems.PlatformDuringStarBoost);
-        itemsManager.ActivateItem((int)ItemsManager.ListItems.StarBoost);
+        itemsManager.EquipItem((int)ItemsManager.ItemType.canyon_helmet);
+        itemsManager.ActivateItem((int)ItemsManager.ItemType.canyon_trail);
         sceneAssembler.GetLevelManagerScript().enabled = false;
         SetVelocityZ(velocityVector.z * 4f);
         stopForrest = false;
@@ -1565,7 +1565,7 @@ public class ForrestControl : InputGameObject, IPlayerControl
         hangGlider = false;
         hangGliderGoingUp = false;
         hangGliderGoingDown = false;
-        itemsManager.DeactivateItem((int)ItemsManager.ListItems.StarBoost);
+        itemsManager.DeactivateItem((int)ItemsManager.ItemType.canyon_trail);
         sceneAssembler.GetSetFieldOfView().SetFoV(80);
         sceneAssembler.GetSmoothCameraScript().RestoreDefaultCameraPosition(true);
         // Divides by the same 4, which restores the pre-boost speed only if nothing else changed

@@ -322,7 +322,7 @@ public class ForrestSceneryManager : IReset
 
         if (!isVietnam || characterHasVietnamAccess)
         {
-            List<IData> zonesItemsIData = GlobalItemManager.Instance.GetSavedOrDefaultDataByType(Item.Types.ZONE);
+            List<IData> zonesItemsIData = GlobalItemManager.Instance.GetSavedOrDefaultDataByType(11);
             foreach (IData iData in zonesItemsIData)
             {
                 if (iData.GetDataSubtype() == zoneSubtype)
@@ -332,7 +332,7 @@ public class ForrestSceneryManager : IReset
                     int itemRequired = (int)iDataItem.GetItemValue();
                     // The zone opens when the multiplier is at least the item value, or when the
                     // item is owned. A zone with no item stays closed.
-                    result = userMultiplier >= itemRequired || iDataItem.GetAmount() > 0; // si no llega al multiplicador el usuario puede comprar ese item
+                    result = userMultiplier >= itemRequired || ((IDataSimple)iDataItem).GetAmount() > 0; // si no llega al multiplicador el usuario puede comprar ese item
                     break;
                 }
             }

@@ -2,5 +2,10 @@ using UnityEngine;
 
 public class GPGSManager : MonoBehaviour
 {
-	
+	public bool isSigned;
+
+	public void SetIsSigned(bool signed)
+	{
+		isSigned = signed;
+	}
 }

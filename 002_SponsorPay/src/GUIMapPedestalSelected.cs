@@ -245,13 +245,13 @@ public class GUIMapPedestalSelected : MonoBehaviour
 			PlayerPrefs.SetInt("pedestal"+ actualPedestal.pedestalId, plays+1);
 
 			//Track pedestal start
-			AnalyticsManager.GetInstance().TrackEvent("MAP_Pedestal_Start", AnalyticsManager.GetInstance().ParamsFactory.StartPedestal(actualPedestal, purchasable, timesPurchased));
+			AnalyticsManager.GetInstance().TrackEvent("MAP_Pedestal_Start", AnalyticsManager.GetInstance().ParamsFactory.StartPedestal(actualPedestal, purchasable, timesPurchased), false);
 			
 			// Track pedestal start Forrester
 			SFGameAnalyticsManager.Instance.ForrestEventTracker.TrackPedestalStart (actualPedestal, purchasable, timesPurchased);
 			//track show offer
 			SFGameAnalyticsManager.Instance.ForrestEventTracker.TrackShowOffer(purchasable,GUIManager.GetInstance().GetActualMenuName(),actualPedestal,
-			                                                                  !SFGameAnalyticsManager.ForrestGameAnalyticsEventTracker.CanBeEquipped(purchasable),timesPurchased > 0);
+			                                                                  !SFGameAnalyticsManager.ForrestGameAnalyticsEventTracker.CanBeEquipped(purchasable),timesPurchased > 0, false);
 		}
 	}
 	

@@ -81,25 +81,25 @@ public class InstructionsManager : InputGameObject {
 	public override void Touch(TouchInput touchInput) {
 		switch(expectedInstruction) {
 		case ExpectedInstruction.Left:
-			if(touchInput.EventType == TouchPlayerAction.SWIPE_LEFT) {
+			if(touchInput.EventType == TouchInput.TYPE.LEFT) {
 				NextInstruction();
 				forrestKid.TurnLeft();
 			}
 			break;
 		case ExpectedInstruction.Right:
-			if(touchInput.EventType == TouchPlayerAction.SWIPE_RIGHT) {
+			if(touchInput.EventType == TouchInput.TYPE.RIGHT) {
 				NextInstruction();
 				forrestKid.TurnRight();
 			}
 			break;
 		case ExpectedInstruction.Up:
-			if(touchInput.EventType == TouchPlayerAction.SWIPE_UP) {
+			if(touchInput.EventType == TouchInput.TYPE.UP) {
 				NextInstruction();
 				forrestKid.Jump();
 			}
 			break;
 		case ExpectedInstruction.Down:
-			if(touchInput.EventType == TouchPlayerAction.SWIPE_DOWN) {
+			if(touchInput.EventType == TouchInput.TYPE.DOWN) {
 				NextInstruction();
 				forrestKid.Roll();
 			}

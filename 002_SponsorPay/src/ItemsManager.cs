@@ -132,7 +132,7 @@ public class ItemsManager : InputGameObject
 				return;
 			}
 			switch (_touchInput.EventType) {
-			case TouchInput.Event.Down:
+			case TouchInput.TYPE.START_PRESS:
 				if (GUIManager.GetInstance().OnButton())
 					return;
 

@@ -9,9 +9,9 @@ public class LoadSceneryAtrezzo : MonoBehaviour
 
 
 	private void Start () {
-		// Only MidtownNY keeps the football props and camera control; other sceneries destroy the
+		// Only the football scenery keeps the football props and camera control; other sceneries destroy the
 		// camera object and bend the curve.
-		if(ForrestSceneryManager.GetInstance().GetActualScenery() == ForrestSceneryManager.EnumSceneries.MidtownNY) {
+		if(ForrestSceneryManager.GetInstance().GetActualScenery(false) == ForrestSceneryManager.SCENERY_FOOTBALL) {
 			LoadAtrezzo();
 			cameraControlForFootball.SetActive(true);
 

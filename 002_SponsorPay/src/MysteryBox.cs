@@ -96,7 +96,7 @@ public class MysteryBox : MonoBehaviour {
 					string label = reward.GetName();
 
 					AnalyticsManager.GetInstance().Opened = true;
-					AnalyticsManager.GetInstance().TrackEvent("MysteryBox", AnalyticsManager.GetInstance().ParamsFactory.MysteryBox(label));
+					AnalyticsManager.GetInstance().TrackEvent("MysteryBox", AnalyticsManager.GetInstance().ParamsFactory.MysteryBox(label), false);
 
 					if(reward != null && reward.GetDataType() == PurchasableDAO.PurchasableType.COIN) {
 						SFGameAnalyticsManager.Instance.ForrestEventTracker.TrackGetCoins(SFGameAnalyticsManager.CoinTransaction.MysteryBox,label,new Vector3(rewardAmount,0,0));
@@ -150,7 +150,7 @@ public class MysteryBox : MonoBehaviour {
 	    }
 
 	    savedReward.amount += amount;
-		PlayerSaveGame.GetInstance ().UpdatePurchased (savedReward);
+		PlayerSaveGame.GetInstance ().UpdatePurchased (savedReward, false);
 
 		return amount;
 	}

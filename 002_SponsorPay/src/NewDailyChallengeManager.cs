@@ -348,7 +348,7 @@ public class NewDailyChallengeManager {
 			if (price[0] == MISTERY_BOX_ID){
 				SFGameAnalyticsManager.Instance.ForrestEventTracker.superMisteryBox = true;
 				if (isPause){
-					GlobalItemManager.Instance.ConsumeItemSimple((int)Metagame.STATE_CHARACTER_MISTERY_BOX);
+					GlobalItemManager.Instance.ConsumeItemSimple((int)Metagame.STATE_CHARACTER_MISTERY_BOX, -1);
 				}else{
 					GUIManager.GetInstance().ShowMenu(GUIManager.GUIInterface.GUI_SUPER_MISTERY_BOX);
 				}
@@ -383,7 +383,7 @@ public class NewDailyChallengeManager {
 	
 	public string ParseIntoTimer(float seconds){
 		float [] hms = DateUtils.GetHMS(seconds);
-		string str=string.Format("{0:00}:{1:00}:{2:00}", hms[(int)DateUtils.TimeIndex.HOURS], hms[(int)DateUtils.TimeIndex.MINUTES], hms[(int)DateUtils.TimeIndex.SECONDS]); 
+		string str=string.Format("{0:00}:{1:00}:{2:00}", hms[DateUtils.INDEX_HOUR], hms[DateUtils.INDEX_MINUTE], hms[DateUtils.INDEX_SECOND]); 
 		return str;
 	}
 	

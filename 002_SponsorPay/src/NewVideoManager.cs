@@ -127,8 +127,8 @@ public class NewVideoManager : IFyberDelegate {
 			SceneAssembler.GetInstance ().GetSetGeneratorManager ().ForrestReset ();
 			
 			AnalyticsManager.GetInstance().Continues++;
-			AnalyticsManager.GetInstance().TrackEvent( "ModuleContinue_video", AnalyticsManager.GetInstance().ParamsFactory.GameContinue() );
-			AnalyticsManager.GetInstance().TrackEvent("Continue Game", AnalyticsManager.GetInstance().ParamsFactory.ContinueGame(new Vector3(0,0,0)) );
+			AnalyticsManager.GetInstance().TrackEvent( "ModuleContinue_video", AnalyticsManager.GetInstance().ParamsFactory.GameContinue(), false);
+			AnalyticsManager.GetInstance().TrackEvent("Continue Game", AnalyticsManager.GetInstance().ParamsFactory.ContinueGame(new Vector3(0,0,0)), false);
 			SFGameAnalyticsManager.Instance.ForrestEventTracker.TrackContinue(true);
 		}else {
 			Vector3 coinAmount = Vector3.zero;

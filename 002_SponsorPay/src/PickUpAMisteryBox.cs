@@ -33,7 +33,7 @@ public class PickUpAMisteryBox : MonoBehaviour
         restorePowerUp = true;
 
         // Use one Mistery box item
-        GlobalItemManager.Instance.ConsumeItemSimple((int)Constants.GameItemID.MisteryBox, -1);
+        GlobalItemManager.Instance.ConsumeItemSimple(126, -1);
     }
 
     void OnEnable()

@@ -7,6 +7,6 @@ public class PlayOneShotSound : MonoBehaviour {
 	protected void OnTriggerEnter() {
 		SoundManager soundManager = SceneAssembler.GetInstance().GetSoundManagerScript();
 		// Plays the named sound on every trigger entry, with no check for repeats.
-		soundManager.Play(soundName);
+		soundManager.Play(soundName, false);
 	}
 }

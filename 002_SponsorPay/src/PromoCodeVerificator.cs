@@ -21,7 +21,7 @@ public class PromoCodeVerificator : MonoBehaviour
 		{
 			PlayerSaveGame.GetInstance().UsePromoCode(code);
 
-			GUIManager.GetInstance().ShowMenuAndDismissOther(GUIManager.GUIInterface.GUI_PROMOTION, true);
+			GUIManager.GetInstance().ShowMenuAndDismissOther(GUIManager.GUIInterface.GUI_PROMOTION, true, gameObject.ToString());
 
 		}else{
 			

@@ -47,4 +47,9 @@ public class RestartButton : MonoBehaviour
             Invoke("RestartInvoke", 0.5f);
         }
     }
+
+    private void RestartInvoke()
+    {
+        SceneAssembler.GetInstance().ResetScene();
+    }
 }

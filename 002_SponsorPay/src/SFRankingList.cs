@@ -89,8 +89,8 @@ public class SFRankingList : ShowGenericList<FBUserDAO> {
 			//highlight actual scoreboard user
 			if (isPlayer)
 			{	
-				widget.GetComponent<UISprite>().color = Constants.COLORS[(int) Constants.DIALOGMAPCOLORS.C_USER_HIGHLIGHT];
-				texture.transform.parent.GetComponent<UISprite>().color = Constants.COLORS[(int) Constants.DIALOGMAPCOLORS.C_USER_HIGHLIGHT];
+				widget.GetComponent<UISprite>().color = Constants.COLORS[Constants.COLOR_LIGHT_GRAY_SCOREBOARD];
+				texture.transform.parent.GetComponent<UISprite>().color = Constants.COLORS[Constants.COLOR_LIGHT_GRAY_SCOREBOARD];
 				widget.GetComponent<SimpleActivate>().Activate();
 			}
 		}
@@ -261,8 +261,8 @@ public class SFRankingList : ShowGenericList<FBUserDAO> {
 			name_label.text = "Player";
 			points_label.text = SceneAssembler.GetInstance().GetMaxScore().ToString();
 			texture.mainTexture = userTextures[0];
-			ranking_element.GetComponent<UISprite>().color = Constants.COLORS[(int) Constants.DIALOGMAPCOLORS.C_USER_HIGHLIGHT];
-			texture.transform.parent.GetComponent<UISprite>().color = Constants.COLORS[(int) Constants.DIALOGMAPCOLORS.C_USER_HIGHLIGHT];
+			ranking_element.GetComponent<UISprite>().color = Constants.COLORS[Constants.COLOR_LIGHT_GRAY_SCOREBOARD];
+			texture.transform.parent.GetComponent<UISprite>().color = Constants.COLORS[Constants.COLOR_LIGHT_GRAY_SCOREBOARD];
 			ranking_element.GetComponent<SimpleActivate>().Activate();
 		}
 	}

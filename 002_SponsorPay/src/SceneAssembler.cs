@@ -65,6 +65,7 @@ public class SceneAssembler
 	private Camera mainCamera;
 	private Init initSCript;
 	private MultiplierLabelUpdate multiplierLabelUpdate;
+	private GPGSManager gpgsManager;
 	
 	
 	private PlayerSaveGame mPlayerSaveGame;
@@ -227,7 +228,7 @@ public class SceneAssembler
 		}
 		
 		if (playerControl == null) {
-			playerControl = tr.GetComponent<InputGameObject>();
+			playerControl = tr.GetComponent<InputGameObject>() as IPlayerControl;
 		}
 		return playerControl;
 	}
@@ -458,6 +459,13 @@ public class SceneAssembler
 			}
 		}
 		return setFieldOfView;
+	}
+	
+	public GPGSManager GetGPGSManager() {
+		if (gpgsManager == null) {
+			gpgsManager = (GPGSManager)GameObject.FindObjectOfType(typeof(GPGSManager));
+		}
+		return gpgsManager;
 	}
 	
 	public SoundManager GetSoundManagerScript() {

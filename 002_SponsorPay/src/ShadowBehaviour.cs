@@ -13,7 +13,7 @@ public class ShadowBehaviour : MonoBehaviour
         SceneAssembler sceneAssembler = SceneAssembler.GetInstance();
         // Follows the first child of the anchorage root; UpdateRootTransform must be called when
         // that root changes.
-        rootTransform = sceneAssembler.GetAnchoragesManager().root.GetChild(0);
+        rootTransform = sceneAssembler.GetAnchoragesManager(false).root.GetChild(0);
         sceneAssembler.SetForrestShadow(gameObject);
 	}
 

@@ -78,28 +78,28 @@ public class ShowGestureIndicator : InputGameObject
         switch (gesture)
         {
             case FingerManager.Gesture.SWIPE_LEFT:
-				if (touchInput.EventType == TouchEvent.SWIPE_LEFT)
+				if (touchInput.EventType == TouchInput.TYPE.LEFT)
 				{
 					nextGesture = true;
 				}
                 break;
 
             case FingerManager.Gesture.SWIPE_RIGHT:
-				if (touchInput.EventType == TouchEvent.SWIPE_RIGHT)
+				if (touchInput.EventType == TouchInput.TYPE.RIGHT)
                 {
 					nextGesture = true;
 				}
                 break;
 
             case FingerManager.Gesture.SWIPE_UP:
-				if (touchInput.EventType == TouchEvent.SWIPE_UP)
+				if (touchInput.EventType == TouchInput.TYPE.UP)
 				{
 					nextGesture = true;
 				}
                 break;
             case FingerManager.Gesture.SWIPE_DOWN:
 			case FingerManager.Gesture.SWIPE_DOWN_ROLL:
-			if (touchInput.EventType == TouchEvent.SWIPE_DOWN)
+			if (touchInput.EventType == TouchInput.TYPE.DOWN)
                 {
 					nextGesture = true;
 				}
@@ -107,7 +107,7 @@ public class ShowGestureIndicator : InputGameObject
 
             case FingerManager.Gesture.DOUBLE_TAP:
 				//en vez de ir al gui, comenzar a contar el delay desde que se presiona y luego INIT_PRESS.
-				if (touchInput.EventType == TouchEvent.START_PRESS)
+				if (touchInput.EventType == TouchInput.TYPE.START_PRESS)
 				{
 					// Taps on a GUI button are ignored and do not start the double-tap window.
 					if (GUIManager.GetInstance().OnButton()) return ;

@@ -106,7 +106,7 @@ public class ShowGoalsList : ShowGenericList<BravoMission>
         // rounds.
         string progresString = (int)(dao.GetProgress() * 100) + "% " + Localization.Get("completed").ToUpper();
         FillUI.UpdateProgressBar(widget, dao.GetProgress(), true);
-        FillUI.UpdateProgresLabel(widget, progresString, true);
+        FillUI.UpdateProgresLabel(widget, progresString, true, null);
 
 
         UISprite background = ObjectFinder.Find<UISprite>(widget, "Achievement");

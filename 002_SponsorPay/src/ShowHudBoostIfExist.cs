@@ -6,7 +6,7 @@ public class ShowHudBoostIfExist : MonoBehaviour {
 	public int id;
 
 	public void OnEnable() {
-		IDataSimple dataSaved = GlobalItemManager.Instance.GetSavedOrDefaultData (id);
+		IDataSimple dataSaved = (IDataSimple)GlobalItemManager.Instance.GetSavedOrDefaultData (id);
 		// Checked on every enable, so the icon follows the amount currently owned.
 		if (dataSaved.GetAmount () > 0) {
 			show.SetActive (true);

@@ -58,8 +58,8 @@ public class ShowMission : MonoBehaviour
             if (canBuy)
             {
                 BravoMissionManager.Instance.CompleteMissionActualDifficulty(mission);
-                Parameters parameters = AnalyticsManager.GetInstance().ParamsFactory.MissionSkipped(SceneAssembler.GetInstance().GetMultiplierValue(true), mission);
-                AnalyticsManager.GetInstance().TrackEvent("Mission Skipped", parameters);
+                System.Collections.Generic.Dictionary<string, string> parameters = AnalyticsManager.GetInstance().ParamsFactory.MissionSkipped(SceneAssembler.GetInstance().GetMultiplierValue(true), mission);
+                AnalyticsManager.GetInstance().TrackEvent("Mission Skipped", parameters, false);
                 // Refresh is deferred to Update rather than redrawing the rows here.
                 showMission.needToRefresh = true;
                 GUIManager.GetInstance().UpdateTopBarMoney(NGUITools.GetRoot(subMissionRow));
@@ -131,7 +131,7 @@ public class ShowMission : MonoBehaviour
 
         string progresString = (int)(BravoMissionManager.Instance.GetActualMissionOverallProgress() * 100) + "% " + Localization.Get("completed").ToUpper();
         FillUI.UpdateProgressBar(multiplierRow, BravoMissionManager.Instance.GetActualMissionOverallProgress(), false);
-        FillUI.UpdateProgresLabel(multiplierRow, progresString, true);
+        FillUI.UpdateProgresLabel(multiplierRow, progresString, true, null);
 
         MultiplierLabelUpdate[] labels = multiplierRow.GetComponentsInChildren<MultiplierLabelUpdate>();
         foreach (MultiplierLabelUpdate label in labels)

@@ -1,0 +1,7 @@
+/// <summary>
+/// A power-up on the road, known by its item id.
+/// </summary>
+public interface IPowerUp
+{
+	int GetID ();
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks the test power-up entries listed by PowerUpContainer.
+/// </summary>
+public interface IPowerUpTest
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A store screen shown for a context (Store.CONTEXT_*).
+/// </summary>
+public interface IStore
+{
+	void ShowStore (int _context);
+}

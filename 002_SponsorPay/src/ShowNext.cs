@@ -1,0 +1,9 @@
+/// <summary>
+/// What PlayGamesManager opens once the sign-in it starts succeeds.
+/// </summary>
+public enum ShowNext
+{
+	NONE,
+	LEADERBOARD,
+	ACHIEVEMENTS
+}

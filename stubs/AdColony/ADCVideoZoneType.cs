@@ -1,0 +1,7 @@
+// Stand-in for the AdColony Unity plugin's video zone kinds.
+public enum ADCVideoZoneType
+{
+	None,
+	Interstitial,
+	V4VC
+}

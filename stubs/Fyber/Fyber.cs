@@ -1,0 +1,132 @@
+// Stand-in for the Fyber Unity plugin (namespace FyberPlugin): every request finds an ad, a shown ad finishes at once, no coins are owed.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace FyberPlugin
+{
+	public enum AdFormat { OFFER_WALL, REWARDED_VIDEO, INTERSTITIAL }
+
+	// Callbacks are raised synchronously, inside the request or Start call.
+	public static class FyberCallback
+	{
+		public static event Action<Ad> AdAvailable;
+		public static event Action<AdFormat> AdNotAvailable;
+		public static event Action<RequestError> RequestFail;
+		public static event Action<Ad> AdStarted;
+		public static event Action<AdResult> AdFinished;
+		public static event Action<VirtualCurrencyResponse> VirtualCurrencySuccess;
+		public static event Action<VirtualCurrencyErrorResponse> VirtualCurrencyError;
+		public static event Action<string> NativeError;
+
+		internal static void Available(Ad ad) { if (AdAvailable != null) AdAvailable(ad); }
+		internal static void Failed(RequestError error) { if (RequestFail != null) RequestFail(error); }
+		internal static void Started(Ad ad) { if (AdStarted != null) AdStarted(ad); }
+		internal static void Finished(AdResult result) { if (AdFinished != null) AdFinished(result); }
+		internal static void Currency(VirtualCurrencyResponse response) { if (VirtualCurrencySuccess != null) VirtualCurrencySuccess(response); }
+	}
+
+	public class Fyber
+	{
+		internal static Settings settings;
+		readonly string appId;
+		string userId, securityToken;
+
+		Fyber(string appId) { this.appId = appId; }
+
+		public static Fyber With(string appId) { return new Fyber(appId); }
+		public Fyber WithUserId(string userId) { this.userId = userId; return this; }
+		public Fyber WithSecurityToken(string securityToken) { this.securityToken = securityToken; return this; }
+
+		public Settings Start()
+		{
+			Debug.Log("Fyber started: app " + appId + ", user " + userId);
+			settings = new Settings();
+			return settings;
+		}
+	}
+
+	public class Settings
+	{
+		public readonly Dictionary<string, string> parameters = new Dictionary<string, string>();
+
+		public Settings AddParameters(Dictionary<string, string> extra)
+		{
+			foreach (KeyValuePair<string, string> kv in extra) parameters[kv.Key] = kv.Value;
+			return this;
+		}
+	}
+
+	public class Ad
+	{
+		static int lastPlacement;
+
+		internal Ad(AdFormat format)
+		{
+			AdFormat = format;
+			PlacementId = format + "-" + (++lastPlacement);
+		}
+
+		public AdFormat AdFormat { get; private set; }
+		public string PlacementId { get; private set; }
+
+		public void Start()
+		{
+			Debug.Log("Fyber ad shown: " + PlacementId);
+			FyberCallback.Started(this);
+			FyberCallback.Finished(new AdResult("CLOSE_FINISHED"));
+		}
+	}
+
+	public class AdResult
+	{
+		internal AdResult(string message) { Message = message; }
+
+		public string Message { get; private set; }
+	}
+
+	public class RequestError
+	{
+		internal RequestError(string description) { Description = description; }
+
+		public string Description { get; private set; }
+	}
+
+	public class VirtualCurrencyResponse
+	{
+		public double DeltaOfCoins { get; internal set; }
+	}
+
+	public class VirtualCurrencyErrorResponse { }
+
+	public abstract class Requester
+	{
+		protected abstract void Answer();
+
+		public void Request()
+		{
+			if (Fyber.settings == null)
+				FyberCallback.Failed(new RequestError("Fyber has not been started"));
+			else
+				Answer();
+		}
+	}
+
+	public class OfferWallRequester : Requester
+	{
+		public static OfferWallRequester Create() { return new OfferWallRequester(); }
+		protected override void Answer() { FyberCallback.Available(new Ad(AdFormat.OFFER_WALL)); }
+	}
+
+	public class RewardedVideoRequester : Requester
+	{
+		public static RewardedVideoRequester Create() { return new RewardedVideoRequester(); }
+		protected override void Answer() { FyberCallback.Available(new Ad(AdFormat.REWARDED_VIDEO)); }
+	}
+
+	public class VirtualCurrencyRequester : Requester
+	{
+		public static VirtualCurrencyRequester Create() { return new VirtualCurrencyRequester(); }
+		protected override void Answer() { FyberCallback.Currency(new VirtualCurrencyResponse { DeltaOfCoins = 0 }); }
+	}
+}

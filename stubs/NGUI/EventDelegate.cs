@@ -1,0 +1,33 @@
+// Stand-in for NGUI's EventDelegate: one action of a button's or tween's list (a subclass's Execute, or a method by name on the target's object).
+using System.Collections.Generic;
+using UnityEngine;
+
+[System.Serializable]
+public class EventDelegate
+{
+	public MonoBehaviour target;
+	public string methodName;
+
+	public EventDelegate() {}
+
+	public EventDelegate(MonoBehaviour target, string methodName)
+	{
+		this.target = target;
+		this.methodName = methodName;
+	}
+
+	public virtual bool Execute()
+	{
+		if (target == null || string.IsNullOrEmpty(methodName)) return false;
+		target.SendMessage(methodName, SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+
+	// Runs a copy, so an action may change the list it came from.
+	public static void Execute(List<EventDelegate> list)
+	{
+		if (list == null) return;
+		foreach (EventDelegate del in list.ToArray())
+			if (del != null) del.Execute();
+	}
+}

@@ -1,0 +1,13 @@
+// Stand-in for NGUI's UIRect: the common base of widgets and panels.
+using UnityEngine;
+
+public abstract class UIRect : MonoBehaviour
+{
+	public abstract float alpha { get; set; }
+
+	// The nearest widget or panel above this one.
+	public UIRect parent
+	{
+		get { return NGUITools.FindInParents<UIRect>(transform.parent); }
+	}
+}

@@ -1,0 +1,43 @@
+// Stand-in for the Prime31 Etcetera plugin's local notifications: scheduled ones are kept in a list a host can read.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class EtceteraAndroid
+{
+	public class Notification
+	{
+		public DateTime fireTime;
+		public string title, subtitle, tickerText, extraData;
+		public int requestCode;
+	}
+
+	public static readonly List<Notification> scheduledNotifications = new List<Notification>();
+
+	// As on the device, a new notification with a pending request code replaces the old one.
+	public static int scheduleNotification(long secondsFromNow, string title, string subtitle, string tickerText, string extraData, int requestCode)
+	{
+		cancelNotification(requestCode);
+		scheduledNotifications.Add(new Notification
+		{
+			fireTime = DateTime.Now.AddSeconds(secondsFromNow),
+			title = title,
+			subtitle = subtitle,
+			tickerText = tickerText,
+			extraData = extraData,
+			requestCode = requestCode
+		});
+		return requestCode;
+	}
+
+	public static void cancelNotification(int requestCode)
+	{
+		scheduledNotifications.RemoveAll(n => n.requestCode == requestCode);
+	}
+
+	// The game was not opened from a notification, so there is nothing to report.
+	public static void checkForNotifications()
+	{
+		Debug.Log("EtceteraAndroid.checkForNotifications: " + scheduledNotifications.Count + " scheduled");
+	}
+}

@@ -1,0 +1,64 @@
+// Stand-in for the Unity engine's Input and Screen: state that the host sets; per-frame states clear after each Step.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class Input
+	{
+		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
+		static readonly bool[] mouseHeld = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
+		static Touch[] touchList = new Touch[0];
+
+		public static Vector3 mousePosition { get; set; }
+
+		public static void SetKey(KeyCode key, bool pressed)
+		{
+			if (pressed && held.Add(key)) down.Add(key);
+			if (!pressed) held.Remove(key);
+		}
+		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
+
+		public static void SetMouseButton(int button, bool pressed)
+		{
+			if (pressed && !mouseHeld[button]) mouseDown[button] = true;
+			if (!pressed && mouseHeld[button]) mouseUp[button] = true;
+			mouseHeld[button] = pressed;
+		}
+		public static bool GetMouseButton(int button) { return mouseHeld[button]; }
+		public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
+		public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
+
+		// The touches of the coming frame; they clear after it.
+		public static void SetTouches(params Touch[] touches) { touchList = touches ?? new Touch[0]; }
+		public static int touchCount { get { return touchList.Length; } }
+		public static Touch GetTouch(int index) { return touchList[index]; }
+
+		internal static void EndFrame()
+		{
+			down.Clear();
+			for (int i = 0; i < 3; i++) mouseDown[i] = mouseUp[i] = false;
+			touchList = new Touch[0];
+		}
+		internal static void Reset()
+		{
+			EndFrame();
+			held.Clear();
+			for (int i = 0; i < 3; i++) mouseHeld[i] = false;
+			mousePosition = Vector3.zero;
+		}
+	}
+
+	public struct Touch
+	{
+		public Vector2 position { get; set; }
+		public TouchPhase phase { get; set; }
+	}
+
+	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+
+	public static class Screen
+	{
+		public static int width { get; set; } = 720;
+		public static int height { get; set; } = 1280;
+	}
+}

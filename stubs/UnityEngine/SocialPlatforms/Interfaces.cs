@@ -1,0 +1,46 @@
+// Stand-in for the engine's social platform interfaces (UnityEngine.SocialPlatforms), with the members the game and the platforms use.
+using System;
+
+namespace UnityEngine.SocialPlatforms
+{
+	public interface ISocialPlatform
+	{
+		ILocalUser localUser { get; }
+		void ReportScore(long score, string board, Action<bool> callback);
+		void ReportProgress(string achievementID, double progress, Action<bool> callback);
+		void LoadScores(string leaderboardID, Action<IScore[]> callback);
+		void LoadAchievements(Action<IAchievement[]> callback);
+		void ShowAchievementsUI();
+		void ShowLeaderboardUI();
+	}
+
+	public interface IUserProfile
+	{
+		string userName { get; }
+		string id { get; }
+	}
+
+	public interface ILocalUser : IUserProfile
+	{
+		void Authenticate(Action<bool> callback);
+		bool authenticated { get; }
+	}
+
+	public interface IScore
+	{
+		string leaderboardID { get; set; }
+		long value { get; set; }
+		string userID { get; }
+		DateTime date { get; }
+	}
+
+	public interface IAchievement
+	{
+		string id { get; set; }
+		double percentCompleted { get; set; }
+		bool completed { get; }
+		DateTime lastReportedDate { get; }
+	}
+
+	public enum TimeScope { Today = 0, Week = 1, AllTime = 2 }
+}

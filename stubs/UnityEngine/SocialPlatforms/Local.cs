@@ -1,0 +1,95 @@
+// Stand-in for the engine's local social platform: the player signs in at once; scores and achievement progress are kept and loaded back.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.SocialPlatforms
+{
+	public class LocalUser : ILocalUser
+	{
+		public string userName { get; set; } = "LocalPlayer";
+		public string id { get; set; } = "1000";
+		public bool authenticated { get; private set; }
+
+		public void Authenticate(Action<bool> callback)
+		{
+			authenticated = true;
+			if (callback != null) callback(true);
+		}
+	}
+
+	public class Score : IScore
+	{
+		public string leaderboardID { get; set; }
+		public long value { get; set; }
+		public string userID { get; internal set; }
+		public DateTime date { get; internal set; }
+	}
+
+	public class Achievement : IAchievement
+	{
+		public string id { get; set; }
+		public double percentCompleted { get; set; }
+		public bool completed { get { return percentCompleted >= 100; } }
+		public DateTime lastReportedDate { get; internal set; }
+	}
+
+	public class Local : ISocialPlatform
+	{
+		readonly LocalUser user = new LocalUser();
+		readonly Dictionary<string, List<Score>> scores = new Dictionary<string, List<Score>>();
+		readonly Dictionary<string, Achievement> achievements = new Dictionary<string, Achievement>();
+
+		// What the game asked to show, as a real platform would have shown it.
+		public int achievementsUIShown;
+		public int leaderboardUIShown;
+		public string leaderboardUIID;
+		public TimeScope leaderboardUITimeScope = TimeScope.AllTime;
+
+		public ILocalUser localUser { get { return user; } }
+
+		// Reports from a player not signed in fail, as on a real platform.
+		public void ReportScore(long score, string board, Action<bool> callback)
+		{
+			if (user.authenticated)
+			{
+				List<Score> list;
+				if (!scores.TryGetValue(board, out list)) scores[board] = list = new List<Score>();
+				list.Add(new Score { leaderboardID = board, value = score, userID = user.id, date = DateTime.Now });
+			}
+			if (callback != null) callback(user.authenticated);
+		}
+
+		// Progress only goes up.
+		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
+		{
+			if (user.authenticated)
+			{
+				Achievement a;
+				if (!achievements.TryGetValue(achievementID, out a)) achievements[achievementID] = a = new Achievement { id = achievementID };
+				a.percentCompleted = Math.Max(a.percentCompleted, progress);
+				a.lastReportedDate = DateTime.Now;
+			}
+			if (callback != null) callback(user.authenticated);
+		}
+
+		// Best first.
+		public void LoadScores(string leaderboardID, Action<IScore[]> callback)
+		{
+			List<Score> list;
+			var result = scores.TryGetValue(leaderboardID, out list) ? list.ToArray() : new Score[0];
+			Array.Sort(result, (a, b) => b.value.CompareTo(a.value));
+			callback(result);
+		}
+
+		public void LoadAchievements(Action<IAchievement[]> callback) { callback(new List<Achievement>(achievements.Values).ToArray()); }
+
+		public void ShowAchievementsUI() { achievementsUIShown++; }
+		public void ShowLeaderboardUI() { ShowLeaderboardUI(null, TimeScope.AllTime); }
+		public void ShowLeaderboardUI(string leaderboardID, TimeScope timeScope)
+		{
+			leaderboardUIShown++;
+			leaderboardUIID = leaderboardID;
+			leaderboardUITimeScope = timeScope;
+		}
+	}
+}
