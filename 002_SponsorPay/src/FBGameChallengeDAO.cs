@@ -41,16 +41,17 @@ public class FBGameChallengeDAO {
 		{
 			return null;
 		}
+		FBUserDAO sender = null;
 		Dictionary<string, object> user = Get(json, "user") as Dictionary<string, object>;
-		Dictionary<string, string> profile = new Dictionary<string, string>();
 		if (user != null)
 		{
-			profile.Add("id", Convert.ToString(Get(user, "id")));
-			profile.Add("first_name", Convert.ToString(Get(user, "first_name")));
+			Dictionary<string, string> profile = new Dictionary<string, string>();
+			profile.Add("id", Get(user, "id") as string);
+			profile.Add("first_name", Get(user, "first_name") as string);
+			sender = new FBUserDAO(profile);
 		}
 		return new FBGameChallengeDAO(Get(json, "type") as string, Get(json, "id") as string,
-		                              Convert.ToInt32(Get(json, "challenge_score")), Convert.ToBoolean(Get(json, "won")),
-		                              user != null ? new FBUserDAO(profile) : null);
+		                              Convert.ToInt32(Get(json, "challenge_score")), Convert.ToBoolean(Get(json, "won")), sender);
 	}
 
 	public string ToJson()

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Xml.Serialization;
 
 /// <summary>
 /// An app request (challenge or challenge result) as the Graph lists it; the game's fields come
@@ -30,6 +31,10 @@ public class FBRequestDAO {
 		}
 	}
 
+	/// <summary>
+	/// Parsed from Data, so it is not stored apart from it.
+	/// </summary>
+	[XmlIgnore]
 	public FBGameChallengeDAO RequestData { get; private set; }
 
 	public string ObjectType

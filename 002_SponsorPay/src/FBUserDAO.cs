@@ -21,7 +21,7 @@ public class FBUserDAO {
 	private bool loadingPicture;
 
 	/// <summary>
-	/// Kept for the saved challenge record, which is read back into new objects.
+	/// For DataStore, which reads the saved challenge record back.
 	/// </summary>
 	public FBUserDAO()
 	{
@@ -66,10 +66,6 @@ public class FBUserDAO {
 		}
 		else
 		{
-			if (pictureUpdateCallbacks == null)
-			{
-				pictureUpdateCallbacks = new List<UITexture>();
-			}
 			pictureUpdateCallbacks.Add(pictureTexture);
 			LoadPicture();
 		}
@@ -93,7 +89,7 @@ public class FBUserDAO {
 			return;
 		}
 		texture = result.Texture;
-		if (texture != null && pictureUpdateCallbacks != null)
+		if (texture != null)
 		{
 			foreach (UITexture pictureTexture in pictureUpdateCallbacks)
 			{

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Frontiers;
 
 /// <summary>
 /// Lazily created singleton that runs friend challenges: it charges the bet, starts the run,
@@ -381,7 +380,7 @@ public class FacebookGameChallengeManager {
 	/// Saved record of challenges kept in three lists: waiting for the friend, open for this
 	/// player, and finished.
 	/// </summary>
-	class FacebookChallengeRecord {
+	public class FacebookChallengeRecord {
 		public List<FBRequestDAO> waitingChallenges = new List<FBRequestDAO>();
 		public List<FBRequestDAO> openedChallenges = new List<FBRequestDAO>();
 		public List<FBRequestDAO> finishedChallenges = new List<FBRequestDAO>();

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using SpriteLoader;
 
 public class ForrestControl : InputGameObject, IPlayerControl
 {

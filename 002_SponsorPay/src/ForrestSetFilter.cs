@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using FluffyUnderware.DevTools.Extensions;
 
 /// <summary>
 /// A course piece that is either a filter (a marker asking for a piece) or a set (a placed piece).

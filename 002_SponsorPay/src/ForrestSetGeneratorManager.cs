@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using FluffyUnderware.DevTools.Extensions;
 using System.Collections.Generic;
 using GameAnalyticsSDK;
 
@@ -183,7 +182,7 @@ public class ForrestSetGeneratorManager
         // -1 means not read yet. The saved amount is loaded once and cached from then on.
         if(amountDoubleCoin == -1)
         {
-            IData doubleCoinData = GlobalItemManager.Instance.GetSavedOrDefaultData((int)GlobalItemTable.ID.DOUBLE_COINS);
+            IData doubleCoinData = GlobalItemManager.Instance.GetSavedOrDefaultData(GlobalItemManager.DB_ID_DOUBLE_COINS);
             amountDoubleCoin = GlobalItemManager.Instance.GetAmountData(doubleCoinData);
         }
 

@@ -117,7 +117,7 @@ public class GUIMapPedestalSelected : MonoBehaviour
 		if (purchasable != null) {
 
 			// For characters the sprite is left as it was; the icon is set only for other types.
-			if (purchasable.GetDataType () != PurchasableDAO.PurchasableType.CHARACTER) {
+			if (purchasable.GetDataType () != GlobalItemManager.TYPE_DATA_CHARACTER) {
 				purchasableSprite.spriteName = purchasable.GetIcon ();
 
 				if (purchasable.GetFK () == 88) {
@@ -141,10 +141,10 @@ public class GUIMapPedestalSelected : MonoBehaviour
 				FillUI.UpdatePrice(GlobalPurchaseManager.Instance.GetPrice(purchasable), purchasableButton.gameObject);
 		
 				//Ponemos a la par el sprite de equipamiento
-				if (purchasable.GetDataType().Equals(PurchasableDAO.PurchasableType.BUFF)) {
+				if (purchasable.GetDataType().Equals(GlobalItemManager.TYPE_DATA_CONSUMABLE)) {
 					spriteAmount.gameObject.SetActive (true);
 					spriteAmount.GetComponentInChildren<UILabel>().text = ((IDataSimple) GlobalItemManager.Instance.GetSavedOrDefaultData (purchasable.GetFK())).GetAmount().ToString();
-				} else if (purchasable.GetDataType().Equals(PurchasableDAO.PurchasableType.POWER_UP)) {
+				} else if (purchasable.GetDataType().Equals(GlobalItemManager.TYPE_DATA_POWER_UP)) {
 					spriteAmount.gameObject.SetActive (true);
 					
 					IDataUpgradable upgradable = (IDataUpgradable) GlobalItemManager.Instance.GetSavedOrDefaultData (purchasable.GetFK());					
@@ -170,7 +170,7 @@ public class GUIMapPedestalSelected : MonoBehaviour
 			// This is the same condition that StartRun checks. When the pedestal requires a
 			// power-up and the recommended one is still at level 0, the run button turns red, its
 			// particles stop and the lock shows.
-			if (actualPedestal.mustBuyPowerup && purchasable != null && purchasable.GetDataType ().Equals (PurchasableDAO.PurchasableType.POWER_UP)) {
+			if (actualPedestal.mustBuyPowerup && purchasable != null && purchasable.GetDataType ().Equals (GlobalItemManager.TYPE_DATA_POWER_UP)) {
 				if (((IDataUpgradable)GlobalItemManager.Instance.GetSavedOrDefaultData (purchasable.GetFK ())).GetLevel () == 0) {
 
 					runButton.GetComponentInChildren<UISprite> ().color = Constants.COLORS [(int)Pedestal.ColorId.RED];
@@ -213,7 +213,7 @@ public class GUIMapPedestalSelected : MonoBehaviour
 	/// </summary>
 	public void StartRun()
 	{		
-		if (actualPedestal.mustBuyPowerup && purchasable != null && purchasable.GetDataType().Equals(PurchasableDAO.PurchasableType.POWER_UP)
+		if (actualPedestal.mustBuyPowerup && purchasable != null && purchasable.GetDataType().Equals(GlobalItemManager.TYPE_DATA_POWER_UP)
 		    && ((IDataUpgradable)GlobalItemManager.Instance.GetSavedOrDefaultData (purchasable.GetFK ())).GetLevel () == 0) {
 			GUIManager.GetInstance().AddJennyText(Localization.Get("explain_must_buy"));
 		} else {
@@ -314,12 +314,12 @@ public class GUIMapPedestalSelected : MonoBehaviour
 					instance.Init();	//Agregado para hacer el refresh de la información del pedestal: Objetivos tanto en label de texto como en visualización con estrellas
 					instance.timesPurchased++;
 
-					if(purchasable.GetDataType().Equals(PurchasableDAO.PurchasableType.DEVICE)){
+					if(purchasable.GetDataType().Equals(GlobalItemManager.TYPE_DATA_HELMET)){
 						DataUtils.EquipHelmet(purchasable);
-					}else if (purchasable.GetDataType().Equals(PurchasableDAO.PurchasableType.CHARACTER)) {
+					}else if (purchasable.GetDataType().Equals(GlobalItemManager.TYPE_DATA_CHARACTER)) {
 						PlayerSaveGame.GetInstance().SetActualCharacter(purchasable.GetFK());
 						SceneAssembler.GetInstance().GetCharactersManager().RefreshSelectedCharacter();
-					}else if (purchasable.GetDataType().Equals(PurchasableDAO.PurchasableType.POWER_UP)){
+					}else if (purchasable.GetDataType().Equals(GlobalItemManager.TYPE_DATA_POWER_UP)){
 
 						//En caso de ser el primer nivel del powerup entonces indica que se tiene que reiniciar
 						if(((IDataUpgradable) GlobalItemManager.Instance.GetSavedOrDefaultData (purchasable.GetFK())).GetLevel().Equals(1)){

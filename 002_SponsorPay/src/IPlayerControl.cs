@@ -1,13 +1,9 @@
-using UnityEngine;
-
 /// <summary>
-/// The runner's control as the generators and the level speed see it.
+/// The runner's control as the level speed and the road generators see it.
 /// </summary>
 public interface IPlayerControl
 {
 	float GetVz ();
 
 	void SetFutureVz (float futureVz);
-
-	Transform GetTransform ();
 }

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Tracking;
-using Velrolio;
 
 /// <summary>
 /// Scene bootstrap run in Awake. It resets and restores shared managers before the launcher and

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Velrolio;
 
 /// <summary>
 /// OnBecameVisible needs a renderer, hence the MeshRenderer requirement. Loading and becoming

@@ -179,7 +179,7 @@ public class InitMap : MonoBehaviour
 			  GUIManager.GetInstance().ActualMenu == GUIManager.GUIInterface.GUI_MAP_MAIN_MENU)
 			{
 				Debug.Log("Showing FB Challenge");
-				SFChallengeGUIManager.GetInstance().OpenPendingChallengesDialog();
+				GUIManager.GetInstance().ShowMenu(GUIManager.GUIInterface.GUI_FACEBOOK_STATUS_OPEN);
 			}
 		}
 		else
@@ -212,14 +212,12 @@ public class InitMap : MonoBehaviour
 		public void OnChallenged(FBResult result){}
 
 		/// <summary>
-		/// The only acting handler; it removes itself after the first retrieval, so challenges load
-		/// once per registration. Null requests pass through unchanged.
+		/// The only acting handler; it removes itself after the first retrieval, so the pending dialog
+		/// shows once per registration. The integration manager files the requests themselves.
 		/// </summary>
 		public void OnChallengesRetrieved(FBResult result, List<FBRequestDAO> requests)
 		{
 			Debug.Log("Init Challenges");
-			FacebookGameChallengeManager.GetInstance().LoadRequests(requests);
-			FacebookGuyManager.GetInstance().ChallengeList = requests;
 			
 			if(requests != null && requests.Count > 0)
 			{

@@ -409,7 +409,7 @@ public class ItemsManager : InputGameObject
 		// Relies on enum values. Any id up to 4, negatives included, is a power-up, and any id
 		// from 73 to 82, unnamed ones included, is a helmet.
 		if (item <= (int)ItemType.hang_glider || item == (int)ItemType.plus4_multiplier || item == (int)ItemType.start_boost_canyon) {
-			itemType = (int)ItemDataType.powerup;
+			itemType = GlobalItemManager.TYPE_DATA_POWER_UP;
 		}
 		else if (item == (int)ItemType.football_red_helmet ||
 		         (item >= (int)ItemType.helix_hat &&
@@ -417,7 +417,7 @@ public class ItemsManager : InputGameObject
 		         	item == (int)ItemType.marine_hat ||
 					item == (int)ItemType.carnival_helmet)
 		{
-			itemType = (int)ItemDataType.helmet;
+			itemType = GlobalItemManager.TYPE_DATA_HELMET;
 		}
 		
 		return itemType;

@@ -32,8 +32,8 @@ public class MysteryBox : MonoBehaviour {
 
 		}
 
-		int coins = PlayerSaveGame.GetInstance().GetCoin (ShopDAO.CoinType.REGULAR);
-		int bonboncoins = PlayerSaveGame.GetInstance ().GetCoin (ShopDAO.CoinType.BONBON);
+		int coins = PlayerSaveGame.GetInstance().GetCoin (GlobalPurchaseManager.COIN_NORMAL);
+		int bonboncoins = PlayerSaveGame.GetInstance ().GetCoin (GlobalPurchaseManager.COIN_PREMIUM);
 
 		UILabel[] labelArray = FindObjectsOfType<UILabel>();
 		
@@ -98,7 +98,7 @@ public class MysteryBox : MonoBehaviour {
 					AnalyticsManager.GetInstance().Opened = true;
 					AnalyticsManager.GetInstance().TrackEvent("MysteryBox", AnalyticsManager.GetInstance().ParamsFactory.MysteryBox(label), false);
 
-					if(reward != null && reward.GetDataType() == PurchasableDAO.PurchasableType.COIN) {
+					if(reward != null && reward.GetDataType() == GlobalItemManager.TYPE_DATA_DAILYREWARD) {
 						SFGameAnalyticsManager.Instance.ForrestEventTracker.TrackGetCoins(SFGameAnalyticsManager.CoinTransaction.MysteryBox,label,new Vector3(rewardAmount,0,0));
 					}else{
 						SFGameAnalyticsManager.Instance.ForrestEventTracker.TrackConsumableAdd(label,"mistery_box");
@@ -138,7 +138,7 @@ public class MysteryBox : MonoBehaviour {
 
 	    // For coins, the floored item value of the reward is used as the id of the item that gets
 	    // credited. The amount is multiplied by ten, so a base of 15 grants 150.
-	    if(reward.GetDataType() == PurchasableDAO.PurchasableType.COIN){
+	    if(reward.GetDataType() == GlobalItemManager.TYPE_DATA_DAILYREWARD){
             IData book = GlobalItemManager.Instance.GetSavedOrDefaultData(reward.GetFK());
             int coin = Mathf.FloorToInt((float)((ItemSimple)book).GetItemValue());
             IData rewardDao = GlobalItemManager.Instance.GetSavedOrDefaultData(coin);

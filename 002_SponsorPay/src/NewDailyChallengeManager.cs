@@ -130,7 +130,7 @@ public class NewDailyChallengeManager {
 			if (ActualPhraseId!=NOT_INIT){
 				actualPhrase = GetPhraseById(ActualPhraseId);
 			}else{
-				actualPhrase = GetPhraseByKarma(GlobalItemManager.Instance.GetSavedOrDefaultDataByType((int)Metagame.STATE_CHARACTER_PHRASE));
+				actualPhrase = GetPhraseByKarma(GlobalItemManager.Instance.GetSavedOrDefaultDataByType(GlobalItemManager.TYPE_DATA_DAILY_CHALLENGE_PHRASE));
 				Timer= DateUtils.GetUtcToFinishDayInSeconds();
 				ActualPhraseId =actualPhrase.GetID();
 			}
@@ -157,7 +157,7 @@ public class NewDailyChallengeManager {
 	}
 	
 	private ItemSimple GetPhraseById(int phraseId){
-		List<IData> list = GlobalItemManager.Instance.GetSavedOrDefaultDataByType((int)Metagame.STATE_CHARACTER_PHRASE);
+		List<IData> list = GlobalItemManager.Instance.GetSavedOrDefaultDataByType(GlobalItemManager.TYPE_DATA_DAILY_CHALLENGE_PHRASE);
 		foreach (IData item in list)
 		{
 			if (item is ItemSimple && item.GetID() ==phraseId){
@@ -348,7 +348,7 @@ public class NewDailyChallengeManager {
 			if (price[0] == MISTERY_BOX_ID){
 				SFGameAnalyticsManager.Instance.ForrestEventTracker.superMisteryBox = true;
 				if (isPause){
-					GlobalItemManager.Instance.ConsumeItemSimple((int)Metagame.STATE_CHARACTER_MISTERY_BOX, -1);
+					GlobalItemManager.Instance.ConsumeItemSimple(GlobalItemManager.DB_ID_SUPER_MISTERY_BOX, -1);
 				}else{
 					GUIManager.GetInstance().ShowMenu(GUIManager.GUIInterface.GUI_SUPER_MISTERY_BOX);
 				}

@@ -126,12 +126,12 @@ public class SFChallenge : MonoBehaviour {
 	
 	private void ChallengeUser()
 	{
-		FacebookGameChallengeManager.GetInstance().ChallengeUser(user);
+		FacebookGameChallengeManager.Instance.ChallengeFriend(user);
 		challenged = true;
 	}
 
 	private void AcceptUser(){
-		FacebookGameChallengeManager.GetInstance().AcceptChallenge(challengeId, user, scoreToBeat);
+		FacebookGameChallengeManager.Instance.AcceptChallenge(FacebookIntegrationManager.Instance.ChallengeList.Find(r => r.AssociatedChallenge == challengeId), user);
 	}
 
 	private void GivePrize(){

@@ -92,7 +92,7 @@ public class SFChallengeGUIManager {
         if (gObject != null && user != null)
         {
             // Only the first UITexture found under the object gets the photo callback.
-            UITexture[] texture = gObject.Find<UITexture >();
+            UITexture[] texture = ObjectFinder.Find<UITexture>(gObject);
             if (texture != null && texture.Length > 0)
             {
                 user.AddPictureUpdateCallback(texture[0]);
@@ -104,7 +104,7 @@ public class SFChallengeGUIManager {
     {
         if (gObject != null && user != null)
         {
-            UILabel[] label = gObject.Find<UILabel>();
+            UILabel[] label = ObjectFinder.Find<UILabel>(gObject);
             if (label != null && label.Length > 0)
             {
                 label[0].text = user.name;

@@ -81,7 +81,7 @@ public class SFFacebookChallengeList : ShowGenericList<FBRequestDAO>
 	{
 		FBRequestDAO[] list;
 		
-		list = FacebookGuyManager.GetInstance().GetChallenges().ToArray();
+		list = FacebookIntegrationManager.Instance.ChallengeList.ToArray();
 		Debug.Log("FB Invite Users: "+list.Length);
 		
 		return list;
@@ -102,7 +102,7 @@ public class SFFacebookChallengeList : ShowGenericList<FBRequestDAO>
 
 	public void InviteFriends()
 	{
-		FacebookGuyManager.GetInstance().InviteFriends();
+		FacebookIntegrationManager.Instance.InviteFriends();
 	}
 
 

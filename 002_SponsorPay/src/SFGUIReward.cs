@@ -32,7 +32,7 @@ public class SFGUIReward : MonoBehaviour {
 
         if(messageContainer != null)
         {
-            this.rewardNameLabel = messageContainer.Find<UILabel>(REWARD_NAME_LABEL_NAME);
+            this.rewardNameLabel = ObjectFinder.Find<UILabel>(messageContainer, REWARD_NAME_LABEL_NAME);
         }
 
         if (getItButton != null)

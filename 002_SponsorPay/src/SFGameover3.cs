@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.SF;
 /// <summary>
 /// Game-over screen that fills three recommended purchase slots (RecommendedElement0..2) and
 /// refreshes the coin bar after a purchase. Everything is rebuilt on each OnEnable.
@@ -43,10 +42,10 @@ public class SFGameover3 : MonoBehaviour {
 	{
 		// Each call takes element [0], so each of these types must have at least one default entry
 		// or this throws.
-		this.plus4 = GlobalPurchaseManager.Instance.LoadDefaultData(TYPES.STARS_4)[0];
-		this.startBoost = GlobalPurchaseManager.Instance.LoadDefaultData(TYPES.POWER_UP_STARTUP)[0];
-		this.helmetConsumable = GlobalPurchaseManager.Instance.LoadDefaultData(TYPES.HELMETS_CONSUMABLE)[0];
-		this.helmets = GlobalPurchaseManager.Instance.LoadDefaultDataByType(TYPES.HELMETS);
+		this.plus4 = GlobalPurchaseManager.Instance.LoadDefaultData(GlobalItemManager.DB_ID_PLUS_4)[0];
+		this.startBoost = GlobalPurchaseManager.Instance.LoadDefaultData(GlobalItemManager.DB_ID_START_BOOST)[0];
+		this.helmetConsumable = GlobalPurchaseManager.Instance.LoadDefaultData(GlobalItemManager.DB_ID_NUMBER_OF_HELMETS_CONSUMABLE)[0];
+		this.helmets = GlobalPurchaseManager.Instance.LoadDefaultDataByType(GlobalItemManager.TYPE_DATA_HELMET);
 	}
 	
 	/// <summary>

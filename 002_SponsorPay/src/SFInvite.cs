@@ -13,7 +13,7 @@ public class SFInvite : MonoBehaviour {
 	public void InviteButtonAction()
 	{
 
-		FacebookGuyManager.GetInstance().InviteFriends();
+		FacebookIntegrationManager.Instance.InviteFriends();
 
 		AnalyticsManager.GetInstance().TrackEvent("FbInvite", AnalyticsManager.GetInstance().ParamsFactory.FbInvite(), false);
 	}

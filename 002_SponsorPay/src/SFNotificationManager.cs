@@ -166,7 +166,7 @@ public class SFNotificationManager : MonoBehaviour
 	{
 		get
 		{
-			return SettingsManager.GetInstance().Reminder;
+			return PlayerSaveGame.GetInstance().GetPreferenceNotificationsActivate();
 		}
 	}
 	

@@ -47,7 +47,7 @@ public class SFRewardButton : MonoBehaviour
         // For the daily video the saved State is ignored; it counts as collected once rewarded
         // today or while the video manager is disabled.
         bool collected = reward.State == true;
-        if (reward.Type == StoreReward.TYPE_VIDEO_DAILY)
+        if (reward.Type == StoreRewardDAO.TYPE_DAILY_VIDEO)
         {
             collected = SFDailyRewardVideoManager.Instance.AlreadyRewarded() || !SFDailyRewardVideoManager.Instance.IsEnabled();
         }
@@ -67,31 +67,31 @@ public class SFRewardButton : MonoBehaviour
             Debug.Log("Reward: " + reward.Name + " - " + reward.Type);
             switch (reward.Type)
             {
-                case StoreReward.TYPE_VIDEO_DAILY:
+                case StoreRewardDAO.TYPE_DAILY_VIDEO:
                     ViewVideo(reward);
                     break;
 
-                case StoreReward.TYPE_INTERSTITIAL:
+                case StoreRewardDAO.TYPE_INTERSTITIAL:
                     ViewInterstitial(reward, name);
                     break;
 
-                case StoreReward.TYPE_VIDEO_BONUS:
+                case StoreRewardDAO.TYPE_YOUTUBE_VIDEO:
                     ViewYoutubeVideo(reward);
                     break;
 
-                case StoreReward.TYPE_LIKE:
+                case StoreRewardDAO.TYPE_FACEBOOK_LIKE:
                     FacebookLike(reward);
                     break;
 
-                case StoreReward.TYPE_INVITE:
+                case StoreRewardDAO.TYPE_FACEBOOK_INVITE:
                     FacebookInvite(reward);
                     break;
 
-                case StoreReward.TYPE_POST:
+                case StoreRewardDAO.TYPE_FACEBOOK_POST:
                     FacebookPost(reward);
                     break;
 
-                case StoreReward.TYPE_WWW:
+                case StoreRewardDAO.TYPE_GOTOURL:
                     GoToUrl(reward);
                     break;
             }

@@ -5,16 +5,16 @@ public class TestAds : MonoBehaviour {
 	private void Start () {
 		Debug.Log("GAdsLibBinding.LoadAdsConfig(configUrl);");
 		// The config is loaded before the first interstitial is cached, so caching can use it.
-		GAdsLibBinding.LoadAdsConfig(configUrl);
+		GAdsLibManager.LoadAndroidAdsConfig(configUrl);
 		Debug.Log("GAdsLibBinding.CacheInterstitial();");
-		GAdsLibBinding.CacheInterstitial();		
+		GAdsLibManager.CacheInterstitial();		
 	}
 	
 	public void ShowAd(){
 		Debug.Log("GAdsLibBinding.ShowCachedInterstitial();");
-		GAdsLibBinding.ShowCachedInterstitial();
+		GAdsLibManager.ShowCachedInterstitial();
 		Debug.Log("GAdsLibBinding.CacheInterstitial();");
 		// Caches the next interstitial right after showing, ready for another call.
-		GAdsLibBinding.CacheInterstitial();		
+		GAdsLibManager.CacheInterstitial();		
 	}
 }

@@ -42,7 +42,8 @@ namespace UnityEngine
 	// The host's real system, as the engine reports it on a desktop player.
 	public static class SystemInfo
 	{
-		public static string operatingSystem { get { return System.Runtime.InteropServices.RuntimeInformation.OSDescription; } }
+		// The platform answers Android, so the system reads as an Android device.
+		public static string operatingSystem { get { return "Android OS 8.0.0 / API-26"; } }
 	}
 
 	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }

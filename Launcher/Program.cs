@@ -1,0 +1,128 @@
+// The host: runs the scenes of Scenes at a fixed frame time and takes typed commands (input and display) on standard input.
+using System;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+public static class Program
+{
+	const float FrameTime = 1f / 30f;
+	static TextWriter output;
+
+	public static void Main()
+	{
+		output = new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true };
+		Console.SetOut(Console.Error);
+		Scenes.Install();
+		EngineHost.LoadScene(Scenes.Splash);
+		string line;
+		while ((line = Console.In.ReadLine()) != null && !Application.QuitRequested)
+		{
+			string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0) continue;
+			string arg = words.Length > 1 ? words[1].Trim() : "";
+			if (words[0] == "quit") break;
+			if (!Run(words[0], arg)) output.WriteLine("unknown command: " + line.Trim());
+		}
+		EngineHost.ApplicationQuit();
+	}
+
+	static bool Run(string command, string arg)
+	{
+		switch (command)
+		{
+			case "frames": Frames(int.TryParse(arg, out int n) ? n : 1); return true;
+			case "click": Click(arg); return true;
+			case "key": Key(arg); return true;
+			case "swipe": Swipe(arg); return true;
+			case "tap": Touches(Vector2.zero); return true;
+			case "pause": EngineHost.ApplicationPause(true); return true;
+			case "resume": EngineHost.ApplicationPause(false); return true;
+			case "show": output.Write(Show()); return true;
+		}
+		return false;
+	}
+
+	// Frames at the fixed frame time, each followed by the renderer's part (what became visible); stops when the game quits.
+	public static void Frames(int count)
+	{
+		for (int i = 0; i < count && !Application.QuitRequested; i++)
+		{
+			EngineHost.Step(FrameTime);
+			Scenes.UpdateVisibility();
+		}
+	}
+
+	// NGUI delivers a click as "OnClick" to the object under the finger: here the active object of that name, one under a UI root first.
+	public static void Click(string name)
+	{
+		GameObject target = null;
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			if (t.name == name && (target == null || (target.GetComponentInParent<UIRoot>() == null && t.GetComponentInParent<UIRoot>() != null)))
+				target = t.gameObject;
+		if (target == null) { output.WriteLine("no active object named " + name); return; }
+		target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		Frames(1);
+	}
+
+	public static void Key(string name)
+	{
+		if (!Enum.TryParse(name, true, out KeyCode key)) { output.WriteLine("no key named " + name); return; }
+		Input.SetKey(key, true);
+		Frames(1);
+		Input.SetKey(key, false);
+	}
+
+	public static void Swipe(string direction)
+	{
+		float length = UnityEngine.Screen.height * 0.2f;
+		switch (direction)
+		{
+			case "left": Touches(new Vector2(-length, 0f)); break;
+			case "right": Touches(new Vector2(length, 0f)); break;
+			case "up": Touches(new Vector2(0f, length)); break;
+			case "down": Touches(new Vector2(0f, -length)); break;
+			default: output.WriteLine("swipe left|right|up|down"); break;
+		}
+	}
+
+	// A finger down at the screen's centre, moved by half the stroke, then lifted at its end: one frame each (no stroke is a tap).
+	static void Touches(Vector2 stroke)
+	{
+		float x = UnityEngine.Screen.width / 2f, y = UnityEngine.Screen.height / 2f;
+		Input.SetTouches(new Touch { position = new Vector2(x, y), phase = TouchPhase.Began });
+		Frames(1);
+		Input.SetTouches(new Touch { position = new Vector2(x + stroke.x / 2f, y + stroke.y / 2f), phase = TouchPhase.Moved });
+		Frames(1);
+		Input.SetTouches(new Touch { position = new Vector2(x + stroke.x, y + stroke.y), phase = TouchPhase.Ended });
+		Frames(1);
+	}
+
+	// Each active GUI root with its visible labels, sprites and enabled buttons, in hierarchy order.
+	public static string Show()
+	{
+		var text = new StringBuilder();
+		foreach (UIRoot root in UnityEngine.Object.FindObjectsOfType<UIRoot>())
+		{
+			text.AppendLine(root.name);
+			Describe(root.transform, 1f, text);
+		}
+		return text.ToString();
+	}
+
+	static void Describe(Transform t, float alpha, StringBuilder text)
+	{
+		foreach (UIRect rect in t.GetComponents<UIRect>()) alpha *= rect.alpha;
+		if (alpha > 0.01f)
+		{
+			foreach (Component c in t.GetComponents<Component>())
+			{
+				if (c is UILabel label && label.enabled) text.AppendLine("  label " + t.name + ": " + label.text);
+				else if (c is UISprite sprite && sprite.enabled) text.AppendLine("  sprite " + t.name + ": " + sprite.spriteName);
+				else if (c is UIButton button && button.isEnabled) text.AppendLine("  button " + t.name);
+			}
+		}
+		foreach (Transform child in t)
+			if (child.gameObject.activeSelf) Describe(child, alpha, text);
+	}
+}

@@ -1,0 +1,103 @@
+// The host's scene table: per build index, the start objects the engine would create for the game's scripts
+// (names, tags, components and the references between them), and the renderer's visibility messages.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class Scenes
+{
+	public const int Splash = 1, GamePlay = 2;
+	public static readonly string[] Names = { "", "SplashScene", "GamePlay" };
+
+	public static void Install()
+	{
+		EngineHost.SceneNames = Names;
+		EngineHost.CreateSceneObjects = Create;
+	}
+
+	public static void Create(int index)
+	{
+		visible.Clear();
+		if (index == Splash) CreateSplash();
+		else if (index == GamePlay) CreateGamePlay();
+	}
+
+	static void CreateSplash()
+	{
+		GameObject ui = Make("SplashUI", null, Vector3.zero, typeof(UIRoot), typeof(UIPanel));
+		GameObject title = Make("SplashTitle", ui, Vector3.zero, typeof(UITexture));
+		title.GetComponent<UITexture>().alpha = 0f;
+		GameObject studio = Make("SplashStudio", ui, Vector3.zero, typeof(UITexture));
+		ChangeSplash splash = Make("Splash", null, Vector3.zero).AddComponent<ChangeSplash>();
+		splash.splashRunForrestRun = title;
+		splash.splashGenera = studio;
+		Make("ConfigManager", null, Vector3.zero, typeof(ConfigManager));
+	}
+
+	static void CreateGamePlay()
+	{
+		// The camera stands behind the runner's start; the launcher object is in its view, so it becomes visible.
+		GameObject cam = Make("Main Camera", null, new Vector3(4.5f, 4f, -6f), typeof(Camera), typeof(AudioSource), typeof(ManagerInput),
+			typeof(SmoothCamera), typeof(SetFieldOfView), typeof(LevelManager), typeof(ForrestModuleGeneratorManager),
+			typeof(ForrestSetGeneratorManager), typeof(PowerupCounterManager), typeof(InitialTransition));
+		cam.tag = "MainCamera";
+		GameObject ambient = Make("Ambient", cam, Vector3.zero, typeof(AudioSource));
+
+		GameObject init = Make("Init", null, Vector3.zero, typeof(Init));
+		init.tag = "Init";
+		Make("Confetti", init, Vector3.zero);
+		Make("ShrimpNetTrigger", init, Vector3.zero);
+
+		InitLauncher launcher = Make("InitLauncher", null, new Vector3(4.5f, 2f, 10f)).AddComponent<InitLauncher>();
+		launcher.menuAudioSource = cam.GetComponent<AudioSource>();
+		launcher.ambientAudioSource = ambient.GetComponent<AudioSource>();
+		launcher.forrestSetGeneratorManager = cam.GetComponent<ForrestSetGeneratorManager>();
+
+		GameObject player = Make("Forrest", null, new Vector3(4.5f, 0f, 0f), typeof(CharacterController), typeof(ForrestControl),
+			typeof(ForrestCollisionFilter), typeof(EffectsManager), typeof(CharactersManager), typeof(ItemsManager));
+		player.tag = "Player";
+
+		GameObject score = Make("Score", null, Vector3.zero, typeof(Score));
+		score.tag = "Score";
+
+		GameObject sound = Make("Sound", null, Vector3.zero, typeof(AudioSource), typeof(SoundManager));
+		sound.tag = "Sound";
+		SoundManager soundManager = sound.GetComponent<SoundManager>();
+		soundManager.audioMusic = Make("Music", sound, Vector3.zero, typeof(AudioSource)).GetComponent<AudioSource>();
+		soundManager.audioFXLooping = Make("FXLooping", sound, Vector3.zero, typeof(AudioSource)).GetComponent<AudioSource>();
+		soundManager.audioExtra = Make("Extra", sound, Vector3.zero, typeof(AudioSource)).GetComponent<AudioSource>();
+		soundManager.audioAmbient = ambient.GetComponent<AudioSource>();
+
+		Make("InterstitialManager", null, Vector3.zero, typeof(InterstitialManager));
+	}
+
+	static GameObject Make(string name, GameObject parent, Vector3 position, params Type[] components)
+	{
+		var go = new GameObject(name);
+		if (parent != null) go.transform.SetParent(parent.transform, false);
+		go.transform.localPosition = position;
+		foreach (Type t in components) go.AddComponent(t);
+		return go;
+	}
+
+	// The renderer's part: OnBecameVisible/OnBecameInvisible when an enabled renderer enters or leaves the main camera's view.
+	static readonly HashSet<Renderer> visible = new HashSet<Renderer>();
+
+	public static void UpdateVisibility()
+	{
+		Camera cam = Camera.main;
+		var now = new HashSet<Renderer>();
+		if (cam != null)
+			foreach (Renderer r in UnityEngine.Object.FindObjectsOfType<Renderer>())
+			{
+				Vector3 v = cam.WorldToViewportPoint(r.transform.position);
+				if (r.enabled && v.z > 0f && v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f) now.Add(r);
+			}
+		foreach (Renderer r in now)
+			if (!visible.Contains(r)) r.gameObject.SendMessage("OnBecameVisible", null, SendMessageOptions.DontRequireReceiver);
+		foreach (Renderer r in visible)
+			if (r && !now.Contains(r)) r.gameObject.SendMessage("OnBecameInvisible", null, SendMessageOptions.DontRequireReceiver);
+		visible.Clear();
+		visible.UnionWith(now);
+	}
+}
