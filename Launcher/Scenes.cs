@@ -42,6 +42,7 @@ public static class Scenes
 			typeof(ForrestSetGeneratorManager), typeof(PowerupCounterManager), typeof(InitialTransition));
 		cam.tag = "MainCamera";
 		GameObject ambient = Make("Ambient", cam, Vector3.zero, typeof(AudioSource));
+		cam.GetComponent<LevelManager>().accelerationCurve = new AnimationCurve(new Keyframe(0f, 0f, 1f, 1f), new Keyframe(1f, 1f, 1f, 1f));
 
 		GameObject init = Make("Init", null, Vector3.zero, typeof(Init));
 		init.tag = "Init";
@@ -56,6 +57,26 @@ public static class Scenes
 		GameObject player = Make("Forrest", null, new Vector3(4.5f, 0f, 0f), typeof(CharacterController), typeof(ForrestControl),
 			typeof(ForrestCollisionFilter), typeof(EffectsManager), typeof(CharactersManager), typeof(ItemsManager));
 		player.tag = "Player";
+		EffectsManager effects = player.GetComponent<EffectsManager>();
+		effects.crashEffectParticle = Effect("CrashEffect", player);
+		effects.slideSmoke = Effect("SlideSmoke", player);
+		effects.landingSmoke = Effect("LandingSmoke", player);
+		effects.windUp = Effect("WindUp", player);
+		effects.footsteps = Effect("Footsteps", player);
+		effects.debrisCars = Effect("DebrisCars", player);
+		effects.debrisFences = Effect("DebrisFences", player);
+		effects.debrisRocks = Effect("DebrisRocks", player);
+		effects.debrisTrees = Effect("DebrisTrees", player);
+		effects.debrisVietnamFences = Effect("DebrisVietnamFences", player);
+		effects.grassCloud = Effect("GrassCloud", player);
+		effects.points50 = Effect("Points50", player);
+		effects.carnivalConfetti = Effect("CarnivalConfetti", player);
+		effects.forrestCoinPickUpEffect = Effect("CoinPickUpEffect", player).AddComponent<CoinPickUpEffect>();
+		// Prefabs the effects manager copies at its start.
+		effects.pickupPowerupEffect = Effect("PowerupEffect", null).AddComponent<PowerupParticle1Effect>();
+		effects.pickUpChocolateEffect = Effect("ChocolateEffect", null).AddComponent<PickUpChocolateEffect>();
+		GameObject trail = Make("Trail", player, Vector3.zero, typeof(TrailRenderer), typeof(TrailSpeedEffect));
+		trail.GetComponent<TrailSpeedEffect>().trailRenderers = new[] { trail.GetComponent<TrailRenderer>() };
 
 		GameObject score = Make("Score", null, Vector3.zero, typeof(Score));
 		score.tag = "Score";
@@ -69,6 +90,11 @@ public static class Scenes
 		soundManager.audioAmbient = ambient.GetComponent<AudioSource>();
 
 		Make("InterstitialManager", null, Vector3.zero, typeof(InterstitialManager));
+	}
+
+	static GameObject Effect(string name, GameObject parent)
+	{
+		return Make(name, parent, Vector3.zero, typeof(ParticleSystem));
 	}
 
 	static GameObject Make(string name, GameObject parent, Vector3 position, params Type[] components)

@@ -184,11 +184,10 @@ public class NewVideoManager : IFyberDelegate {
 	public void OnAdAvailable (FyberPlugin.Ad ad)
 	{
 		petitionTimes = 0;
+		this.videoAvailable = true;
 		// In manual mode the player is already waiting, so the video plays at once instead of
 		// being cached.
-		if (automaticRetry) {
-			this.videoAvailable = true;
-		} else {
+		if (!automaticRetry) {
 			ShowVideo (this.rewardType, this.rewardAmount);
 		}
 	}

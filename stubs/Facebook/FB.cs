@@ -58,10 +58,10 @@ public static class FB
 		Debug.Log("FB.ActivateApp " + AppId);
 	}
 
-	// No deep link ever opens the game here.
+	// No deep link ever opens the game here; "null" is the text the game's readers take for none.
 	public static void GetDeepLink(FacebookDelegate callback)
 	{
-		Answer(callback, "", null);
+		Answer(callback, "null", null);
 	}
 
 	public static void Feed(string toId = "", string link = "", string linkName = "", string linkCaption = "", string linkDescription = "",
