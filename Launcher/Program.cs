@@ -6,7 +6,7 @@ using UnityEngine;
 
 public static class Program
 {
-	const float FrameTime = 1f / 30f;
+	public const float FrameTime = 1f / 30f;
 	static TextWriter output;
 
 	public static void Main()
@@ -35,7 +35,7 @@ public static class Program
 			case "click": Click(arg); return true;
 			case "key": Key(arg); return true;
 			case "swipe": Swipe(arg); return true;
-			case "tap": Touches(Vector2.zero); return true;
+			case "tap": Tap(); return true;
 			case "pause": EngineHost.ApplicationPause(true); return true;
 			case "resume": EngineHost.ApplicationPause(false); return true;
 			case "show": output.Write(Show()); return true;
@@ -86,6 +86,8 @@ public static class Program
 		}
 	}
 
+	public static void Tap() { Touches(Vector2.zero); }
+
 	// A finger down at the screen's centre, moved by half the stroke, then lifted at its end: one frame each (no stroke is a tap).
 	static void Touches(Vector2 stroke)
 	{
@@ -117,7 +119,7 @@ public static class Program
 		{
 			foreach (Component c in t.GetComponents<Component>())
 			{
-				if (c is UILabel label && label.enabled) text.AppendLine("  label " + t.name + ": " + label.text);
+				if (c is UILabel label && label.enabled && !string.IsNullOrEmpty(label.text)) text.AppendLine("  label " + t.name + ": " + label.text);
 				else if (c is UISprite sprite && sprite.enabled) text.AppendLine("  sprite " + t.name + ": " + sprite.spriteName);
 				else if (c is UIButton button && button.isEnabled) text.AppendLine("  button " + t.name);
 			}

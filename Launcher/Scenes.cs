@@ -8,10 +8,14 @@ public static class Scenes
 {
 	public const int Splash = 1, GamePlay = 2;
 	public static readonly string[] Names = { "", "SplashScene", "GamePlay" };
+	// The project's layers (index = layer), as SceneAssembler names them; the engine's own are 0 to 5.
+	public static readonly string[] Layers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "",
+		"Obstacles", "Road", "Triggers", "Coins", "Powerups", "Player", "CoinTarget", "FacebookGuy", "DailyChallenge", "PhysicsObjects" };
 
 	public static void Install()
 	{
 		EngineHost.SceneNames = Names;
+		LayerMask.SetNames(Layers);
 		EngineHost.CreateSceneObjects = Create;
 	}
 
@@ -41,13 +45,16 @@ public static class Scenes
 			typeof(SmoothCamera), typeof(SetFieldOfView), typeof(LevelManager), typeof(ForrestModuleGeneratorManager),
 			typeof(ForrestSetGeneratorManager), typeof(PowerupCounterManager), typeof(InitialTransition));
 		cam.tag = "MainCamera";
-		GameObject ambient = Make("Ambient", cam, Vector3.zero, typeof(AudioSource));
+		GameObject ambient = Make("Ambient", cam, Vector3.zero, typeof(AudioSource), typeof(InitAmbientSoundSceneAssembler));
 		cam.GetComponent<LevelManager>().accelerationCurve = new AnimationCurve(new Keyframe(0f, 0f, 1f, 1f), new Keyframe(1f, 1f, 1f, 1f));
 
 		GameObject init = Make("Init", null, Vector3.zero, typeof(Init));
 		init.tag = "Init";
 		Make("Confetti", init, Vector3.zero);
 		Make("ShrimpNetTrigger", init, Vector3.zero);
+		LoadSceneryAtrezzo atrezzo = init.AddComponent<LoadSceneryAtrezzo>();
+		atrezzo.footballAtrezzo = new GameObject[0];
+		atrezzo.cameraControlForFootball = Make("FootballCameraControl", init, Vector3.zero);
 
 		InitLauncher launcher = Make("InitLauncher", null, new Vector3(4.5f, 2f, 10f)).AddComponent<InitLauncher>();
 		launcher.menuAudioSource = cam.GetComponent<AudioSource>();
@@ -57,6 +64,7 @@ public static class Scenes
 		GameObject player = Make("Forrest", null, new Vector3(4.5f, 0f, 0f), typeof(CharacterController), typeof(ForrestControl),
 			typeof(ForrestCollisionFilter), typeof(EffectsManager), typeof(CharactersManager), typeof(ItemsManager));
 		player.tag = "Player";
+		player.layer = Array.IndexOf(Layers, "Player");
 		EffectsManager effects = player.GetComponent<EffectsManager>();
 		effects.crashEffectParticle = Effect("CrashEffect", player);
 		effects.slideSmoke = Effect("SlideSmoke", player);
@@ -78,6 +86,8 @@ public static class Scenes
 		GameObject trail = Make("Trail", player, Vector3.zero, typeof(TrailRenderer), typeof(TrailSpeedEffect));
 		trail.GetComponent<TrailSpeedEffect>().trailRenderers = new[] { trail.GetComponent<TrailRenderer>() };
 
+		Make("Shadow", null, Vector3.zero, typeof(ShadowBehaviour));
+
 		GameObject score = Make("Score", null, Vector3.zero, typeof(Score));
 		score.tag = "Score";
 
@@ -87,7 +97,6 @@ public static class Scenes
 		soundManager.audioMusic = Make("Music", sound, Vector3.zero, typeof(AudioSource)).GetComponent<AudioSource>();
 		soundManager.audioFXLooping = Make("FXLooping", sound, Vector3.zero, typeof(AudioSource)).GetComponent<AudioSource>();
 		soundManager.audioExtra = Make("Extra", sound, Vector3.zero, typeof(AudioSource)).GetComponent<AudioSource>();
-		soundManager.audioAmbient = ambient.GetComponent<AudioSource>();
 
 		Make("InterstitialManager", null, Vector3.zero, typeof(InterstitialManager));
 	}

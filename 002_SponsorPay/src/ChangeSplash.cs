@@ -156,6 +156,7 @@ public class ChangeSplash : MonoBehaviour {
 			if (timesEntered == 0) {
 				PlayerPrefs.SetInt("UserHasEndTutorial", 23);
 				SFGameAnalyticsManager.Instance.ForrestEventTracker.TrackNewInstallation();
+				InitCoins();
 			}
 			// The remaining lines still run in this call after the level load is requested.
 			Application.LoadLevel(gamePlayLevel);
@@ -190,6 +191,8 @@ public class ChangeSplash : MonoBehaviour {
 			IDataSimple bonbons = (IDataSimple) GlobalItemManager.Instance.GetSavedOrDefaultData(11);
 			monedas.SetAmount(ConfigManager.GetInstance().GameConfig.StartingCoins);
 			bonbons.SetAmount(ConfigManager.GetInstance().GameConfig.StartingBonbons);
+			PlayerSaveGame.GetInstance().UpdatePurchased(monedas, false);
+			PlayerSaveGame.GetInstance().UpdatePurchased(bonbons, false);
 		}
 	}
 	/// <summary>

@@ -69,6 +69,8 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			Application.pendingLevel = -1;
+			Application.QuitRequested = false;
+			Application.OpenedURL = null;
 		}
 	}
 }

@@ -22,7 +22,9 @@ namespace UnityEngine
 
 	public struct LayerMask
 	{
-		static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+		static List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
 		public static int NameToLayer(string layerName) { return names.IndexOf(layerName); }
+		// The project's layer names, by index, as the host's project settings give them.
+		public static void SetNames(string[] layerNames) { names = new List<string>(layerNames); }
 	}
 }

@@ -11,7 +11,7 @@ using UnityEngine;
 // game's and stand-ins' static state as it was before anything ran.
 public abstract class GameTest : IDisposable
 {
-	public const float FrameTime = 1f / 30f;
+	public const float FrameTime = Program.FrameTime;
 
 	static readonly List<(FieldInfo field, object value)> initialStatics = Snapshot();
 	protected readonly string dataPath;
@@ -46,9 +46,10 @@ public abstract class GameTest : IDisposable
 		return list;
 	}
 
+	// Frames as the host runs them (each with the renderer's visibility messages).
 	protected static void Frames(int count)
 	{
-		for (int i = 0; i < count; i++) EngineHost.Step(FrameTime);
+		Program.Frames(count);
 	}
 
 	protected static void Boot(int frames = 300)
