@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Facebook;
-using JsonFx.Json;
 using UnityEngine;
 
 /// <summary>
