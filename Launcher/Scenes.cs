@@ -79,7 +79,7 @@ public static class Scenes
 		effects.grassCloud = Effect("GrassCloud", player);
 		effects.points50 = Effect("Points50", player);
 		effects.carnivalConfetti = Effect("CarnivalConfetti", player);
-		effects.forrestCoinPickUpEffect = Effect("CoinPickUpEffect", player).AddComponent<CoinPickUpEffect>();
+		effects.forrestCoinPickUpEffect = Make("CoinPickUpEffect", player, Vector3.zero, typeof(ParticleSystem), typeof(Animation)).AddComponent<CoinPickUpEffect>();
 		// Prefabs the effects manager copies at its start.
 		effects.pickupPowerupEffect = Effect("PowerupEffect", null).AddComponent<PowerupParticle1Effect>();
 		effects.pickUpChocolateEffect = Effect("ChocolateEffect", null).AddComponent<PickUpChocolateEffect>();

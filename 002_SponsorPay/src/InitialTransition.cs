@@ -44,6 +44,9 @@ public class InitialTransition : MonoBehaviour {
 		AnalyticsManager.GetInstance().StartRun();
 		SFGameAnalyticsManager.Instance.ForrestEventTracker.TrackStartGame();
 		TrackingManager.GetInstance().RaceStart();
+		// The continue price and the video continue are per run.
+		SFContinueVideoManager.Instance.Reset();
+		NewVideoManager.Instance.ContinueRewardedOnThisRun = false;
 
 		// The character can no longer change, so the other loaded models go.
 		sceneAssembler.GetCharactersManager().RemoveUnusedCharacters();

@@ -74,6 +74,15 @@ namespace UnityEngine
 				}
 		}
 
+		// A serialized array or list the asset leaves out is empty, not null, as the engine loads it.
+		internal static void FillEmptyLists(object target)
+		{
+			for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(Fields))
+					if (!f.IsInitOnly && Serialized(f) && f.GetValue(target) == null && (f.FieldType.IsArray || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))))
+						f.SetValue(target, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
+		}
+
 		static bool Serialized(FieldInfo f)
 		{
 			return !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && SerializableType(f.FieldType);

@@ -38,11 +38,18 @@ namespace UnityEngine
 					Type[] all;
 					try { all = asm.GetTypes(); } catch (System.Reflection.ReflectionTypeLoadException e) { all = e.Types; }
 					foreach (Type t in all)
-						if (t != null && (t.FullName == name || (t.Name == name && found == null && !(t.Namespace ?? "").StartsWith("System")))) found = t;
+						if (t != null && (t.FullName == name || (t.Name == name && Better(t, found)))) found = t;
 				}
 			}
 			if (found == null) throw new ArgumentException("No type named " + name);
 			return types[name] = found;
+		}
+
+		// A short name means an engine or game object type before any other of that name.
+		static bool Better(Type t, Type found)
+		{
+			if (found != null && typeof(Object).IsAssignableFrom(found)) return false;
+			return typeof(Object).IsAssignableFrom(t) || (found == null && !(t.Namespace ?? "").StartsWith("System"));
 		}
 
 		public static void Added(Component c)

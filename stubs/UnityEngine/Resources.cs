@@ -135,6 +135,7 @@ namespace UnityEngine
 					Type type = Lifecycle.FindType((string)c["type"]);
 					Component comp = type == typeof(Transform) ? go.transform : (Component)Activator.CreateInstance(type, true);
 					if (comp != go.transform) go.Attach(comp);
+					Cloner.FillEmptyLists(comp);
 					if (comp is Behaviour b) b.on = (bool?)c["enabled"] ?? true;
 					if (c["fields"] is JObject fields) toSet.Add((comp, fields));
 				}
