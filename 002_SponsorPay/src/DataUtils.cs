@@ -90,10 +90,12 @@ public class DataUtils {
 				if  (id.GetID().Equals(helmet.GetFK())) {
 
 					((IDataDescription) id).SetDescription(Constants.STATE_EQUIPED);
+					PlayerSaveGame.GetInstance().UpdatePurchased(id, false);
 				
 				} else {
 
 					((IDataDescription) id).SetDescription(string.Empty);
+					PlayerSaveGame.GetInstance().UpdatePurchased(id, false);
 
 				}
 			}

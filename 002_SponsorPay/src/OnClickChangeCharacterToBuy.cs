@@ -178,6 +178,7 @@ public class OnClickChangeCharacterToBuy : MonoBehaviour
 		
 				public override void OnPurchased (bool canBuy)
 				{
+						base.OnPurchased (canBuy);
 						if (canBuy) {
 								onClickChangecharacterToBuy.RefreshInterface (
 						onClickChangecharacterToBuy.interfaceParentToSearch, 

@@ -74,13 +74,17 @@ namespace UnityEngine
 				}
 		}
 
-		// A serialized array or list the asset leaves out is empty, not null, as the engine loads it.
-		internal static void FillEmptyLists(object target)
+		// A serialized string, array or list the asset leaves out is empty, not null, as the engine loads it.
+		internal static void FillEmpty(object target)
 		{
 			for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(Fields))
-					if (!f.IsInitOnly && Serialized(f) && f.GetValue(target) == null && (f.FieldType.IsArray || (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))))
-						f.SetValue(target, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
+					if (!f.IsInitOnly && Serialized(f) && f.GetValue(target) == null)
+					{
+						if (f.FieldType == typeof(string)) f.SetValue(target, "");
+						else if (f.FieldType.IsArray) f.SetValue(target, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+						else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(f.FieldType));
+					}
 		}
 
 		static bool Serialized(FieldInfo f)

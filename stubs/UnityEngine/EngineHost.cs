@@ -71,6 +71,8 @@ namespace UnityEngine
 			Application.pendingLevel = -1;
 			Application.QuitRequested = false;
 			Application.OpenedURL = null;
+			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			PlayerPrefs.Forget();
 		}
 	}
 }

@@ -28,6 +28,9 @@ namespace UnityEngine
 			}
 		}
 
+		// What was not saved is gone when the program ends.
+		internal static void Forget() { values = null; }
+
 		public static bool HasKey(string key) { return Data.ContainsKey(key); }
 		public static void DeleteKey(string key) { Data.Remove(key); }
 		public static void DeleteAll() { Data.Clear(); }

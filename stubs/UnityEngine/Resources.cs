@@ -108,6 +108,7 @@ namespace UnityEngine
 			{
 				var asset = (Object)Activator.CreateInstance(Lifecycle.FindType((string)json["type"]), true);
 				asset.name = (string)json["name"] ?? fallbackName;
+				Cloner.FillEmpty(asset);
 				cache[path] = asset;
 				if (json["fields"] is JObject fields) SetFields(asset, fields, null);
 				Messages.Call(asset, "OnEnable");
@@ -135,7 +136,7 @@ namespace UnityEngine
 					Type type = Lifecycle.FindType((string)c["type"]);
 					Component comp = type == typeof(Transform) ? go.transform : (Component)Activator.CreateInstance(type, true);
 					if (comp != go.transform) go.Attach(comp);
-					Cloner.FillEmptyLists(comp);
+					Cloner.FillEmpty(comp);
 					if (comp is Behaviour b) b.on = (bool?)c["enabled"] ?? true;
 					if (c["fields"] is JObject fields) toSet.Add((comp, fields));
 				}

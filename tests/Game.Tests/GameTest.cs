@@ -13,6 +13,9 @@ public abstract class GameTest : IDisposable
 {
 	public const float FrameTime = Program.FrameTime;
 
+	// What the stand-ins' services keep (store accounts, posted data, scheduled notifications) outlives a restart, not a new machine.
+	static readonly List<System.Collections.IList> serviceLists = new List<System.Collections.IList>();
+	static readonly List<System.Collections.IDictionary> serviceMaps = new List<System.Collections.IDictionary>();
 	static readonly List<(FieldInfo field, object value)> initialStatics = Snapshot();
 	protected readonly string dataPath;
 
@@ -21,6 +24,8 @@ public abstract class GameTest : IDisposable
 		dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dataPath);
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
+		serviceLists.ForEach(l => l.Clear());
+		serviceMaps.ForEach(m => m.Clear());
 		Restart();
 	}
 
@@ -42,6 +47,8 @@ public abstract class GameTest : IDisposable
 				RuntimeHelpers.RunClassConstructor(type.TypeHandle);
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (!f.IsLiteral && !f.IsInitOnly) list.Add((f, f.GetValue(null)));
+					else if (f.IsInitOnly && assembly == typeof(UILabel).Assembly && f.GetValue(null) is System.Collections.IList l) serviceLists.Add(l);
+					else if (f.IsInitOnly && assembly == typeof(UILabel).Assembly && f.GetValue(null) is System.Collections.IDictionary m) serviceMaps.Add(m);
 			}
 		return list;
 	}

@@ -1,0 +1,150 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+// Remote config (job 2). The config server stand-in has no in-process entry, so these tests run the
+// game with no server (its download refused on a closed local port) and with its cached files; an
+// AB-test user's alternative config comes from a file:// address, which the game's WWW and WebClient read.
+public class ConfigTests : GameTest
+{
+	const string CacheName = "config_com.peltara.runforrestrun";
+	const string AltCacheName = "config_com.peltara.runforrestrun_alt";
+
+	// A local port nothing listens on: every download of the game is refused without leaving the machine.
+	internal static readonly string NoServer = ClosedLocalPort();
+
+	public ConfigTests()
+	{
+		Environment.SetEnvironmentVariable("http_proxy", NoServer);
+	}
+
+	static string ClosedLocalPort()
+	{
+		var listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+		listener.Stop();
+		return "http://127.0.0.1:" + port;
+	}
+
+	internal static string Config(int version, int maxSpeed, string extraSections = "")
+	{
+		return "{ \"json_version\": \"" + version + "\", \"android\": { " + extraSections +
+			"\"app_config\": { \"forrest_initial_speed\": \"16\", \"forrest_max_speed\": \"" + maxSpeed + "\", \"max_acceleration_distance\": \"150\" } } }";
+	}
+
+	internal static void CacheConfig(string dataPath, string json)
+	{
+		File.WriteAllText(Path.Combine(dataPath, CacheName), json);
+	}
+
+	static LevelManager RunLevel()
+	{
+		return GameObject.Find("Main Camera").GetComponent<LevelManager>();
+	}
+
+	[Fact]
+	public void CachedConfigDrivesTheGameWhenTheServerIsDown()
+	{
+		string cached = Config(3, 27);
+		CacheConfig(dataPath, cached);
+
+		Boot();
+
+		Assert.Equal(Scenes.GamePlay, Application.loadedLevel);
+		Assert.Equal(27f, RunLevel().forrestMaxSpeed);
+		Assert.Equal(150f, RunLevel().maxAccelerationTime);
+		Assert.Equal(cached, File.ReadAllText(Path.Combine(dataPath, CacheName)));
+	}
+
+	[Fact]
+	public void WithNoServerAndNoCacheTheGameStartsOnItsOwnDefaults()
+	{
+		Boot();
+
+		Assert.Equal(Scenes.GamePlay, Application.loadedLevel);
+		Assert.Null(ConfigManager.GetInstance().GameConfig);
+		Assert.Equal(new LevelManager().forrestMaxSpeed, RunLevel().forrestMaxSpeed);
+		Assert.False(File.Exists(Path.Combine(dataPath, CacheName)));
+	}
+
+	// A user put in group B of an AB test loads the alternative config named in its preferences.
+	string AltUserWith(string cachedAlt, string remoteAlt)
+	{
+		string remote = Path.Combine(dataPath, "alt_remote.json");
+		File.WriteAllText(remote, remoteAlt);
+		File.WriteAllText(Path.Combine(dataPath, AltCacheName), cachedAlt);
+		PlayerPrefs.SetInt(ABTestManager.PREF_AB_TEST_GROUP, (int)ABTestManager.Group.B);
+		PlayerPrefs.SetString(ABTestManager.PREF_AB_TEST_URL, new Uri(remote).AbsoluteUri);
+		return Path.Combine(dataPath, AltCacheName);
+	}
+
+	const string AbTestOn = "\"abtest\": { \"ab_test_enabled\": true, \"ab_test_alternative_percentage\": \"1\", \"ab_test_alternative_config\": \"\" }, ";
+
+	[Fact]
+	public void NewerRemoteConfigReplacesTheCachedOne()
+	{
+		string remote = Config(5, 29, AbTestOn);
+		string cache = AltUserWith(Config(4, 25, AbTestOn), remote);
+
+		Boot();
+
+		Assert.Equal(Scenes.GamePlay, Application.loadedLevel);
+		Assert.Equal(29f, RunLevel().forrestMaxSpeed);
+		Assert.Equal(remote, File.ReadAllText(cache));
+	}
+
+	[Fact]
+	public void RemoteConfigNoNewerThanTheCacheLeavesTheCacheInUse()
+	{
+		string cached = Config(5, 25, AbTestOn);
+		string cache = AltUserWith(cached, Config(5, 29, AbTestOn));
+
+		Boot();
+
+		Assert.Equal(25f, RunLevel().forrestMaxSpeed);
+		Assert.Equal(cached, File.ReadAllText(cache));
+	}
+
+	// The config names a newer build than this one (1.5.4); the dialog comes up as InitMap asks for it.
+	string NewerBuildOnOffer(bool forced, string link)
+	{
+		CacheConfig(dataPath, Config(3, 27, "\"current_build\": { \"version\": \"9.9.9\", \"force_update\": " + (forced ? "true" : "false") +
+			", \"update_download_link\": \"" + link + "\" }, "));
+		Boot();
+		InitUpdateDialogManager.Instance.ShowUpdateDialog();
+		Frames(1);
+		return link;
+	}
+
+	static GameObject CloseButton()
+	{
+		return GUIManager.GetInstance().GetGenericUIRoot(GUIManager.GUIInterface.GUI_UPDATE_WARNING).transform.Find("Close").gameObject;
+	}
+
+	[Fact]
+	public void ForcedUpdateDialogCannotBeClosedAndOpensTheDownloadLink()
+	{
+		string link = NewerBuildOnOffer(true, "http://config-host.example/update-forced");
+
+		Assert.Equal(GUIManager.GUIInterface.GUI_UPDATE_WARNING, GUIManager.GetInstance().ActualMenu);
+		Assert.False(CloseButton().activeSelf);
+		Program.Click("Update");
+		Assert.Equal(link, Application.OpenedURL);
+	}
+
+	[Fact]
+	public void OptionalUpdateDialogCanBeClosedAndIsOfferedOnce()
+	{
+		NewerBuildOnOffer(false, "http://config-host.example/update-optional");
+
+		Assert.Equal(GUIManager.GUIInterface.GUI_UPDATE_WARNING, GUIManager.GetInstance().ActualMenu);
+		Assert.True(CloseButton().activeSelf);
+		GUIManager.GetInstance().ShowMenu(GUIManager.GUIInterface.GUI_LOADING_LEVEL);
+		InitUpdateDialogManager.Instance.ShowUpdateDialog();
+		Assert.Equal(GUIManager.GUIInterface.GUI_LOADING_LEVEL, GUIManager.GetInstance().ActualMenu);
+	}
+}

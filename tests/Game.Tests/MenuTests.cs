@@ -1,0 +1,243 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Pause, resume, back key and quit (job 4), settings (job 5), and the start's rules (jobs 1 and 3) that BootTests leaves out.
+public class MenuTests : GameTest
+{
+	static GUIManager Gui { get { return GUIManager.GetInstance(); } }
+
+	static bool Shown(GUIManager.GUIInterface menu)
+	{
+		return Gui.GetGenericUIRoot(menu).gameObject.activeInHierarchy;
+	}
+
+	// The analytics stand-in's log lines written while act runs.
+	static string Logged(Action act)
+	{
+		TextWriter before = Console.Out;
+		var log = new StringWriter();
+		Console.SetOut(log);
+		try { act(); }
+		finally { Console.SetOut(before); }
+		return log.ToString();
+	}
+
+	// A run from the main menu's Play, as a player who has finished the tutorial.
+	static ForrestControl StartRun()
+	{
+		Boot();
+		PlayerPrefs.SetInt(Constants.HAS_ENDED_TUTORIAL_PREF, 0);
+		Program.Click("Play");
+		for (int i = 0; i < 100 && Gui.ActualMenu != GUIManager.GUIInterface.GUI_HUD; i++) Frames(1);
+		Frames(30);
+		return SceneAssembler.GetInstance().GetForrestControlScript();
+	}
+
+	// Job 4
+	[Fact]
+	public void LeavingTheAppInARunShowsThePauseScreenAndResumeRunsOn()
+	{
+		ForrestControl runner = StartRun();
+
+		string log = Logged(() => { EngineHost.ApplicationPause(true); Frames(1); });
+		int lane = runner.ActualLane;
+		Program.Swipe("right");
+
+		Assert.Equal(GUIManager.GUIInterface.GUI_PAUSE, Gui.ActualMenu);
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_PAUSE));
+		Assert.True(SceneAssembler.pause);
+		Assert.Equal(lane, runner.ActualLane);
+		Assert.Contains("GameAnalytics design: pause_enter", log);
+
+		EngineHost.ApplicationPause(false);
+		log = Logged(() => Program.Click("Resume"));
+		Program.Swipe("right");
+		Frames(10);
+
+		Assert.Equal(GUIManager.GUIInterface.GUI_HUD, Gui.ActualMenu);
+		Assert.False(SceneAssembler.pause);
+		Assert.Equal(lane + 1, runner.ActualLane);
+		Assert.Contains("GameAnalytics design: pause_exit", log);
+	}
+
+	[Fact]
+	public void BackKeyOnTheMainMenuAsksBeforeQuittingAndQuitEndsTheGame()
+	{
+		Boot();
+
+		string log = Logged(() => Program.Key("Escape"));
+
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_QUIT_WARNING));
+		Assert.False(Shown(GUIManager.GUIInterface.GUI_MAIN_MENU));
+		Assert.Contains("GameAnalytics design: navigation:GUI_QUIT_WARNING", log);
+		Assert.False(Application.QuitRequested);
+
+		Program.Click("Quit");
+
+		Assert.True(Application.QuitRequested);
+	}
+
+	// The warning is shown over the main menu without becoming the current menu; back closes it.
+	[Fact]
+	public void BackKeyOnTheQuitWarningReturnsToTheMainMenu()
+	{
+		Boot();
+		Program.Key("Escape");
+
+		Program.Key("Escape");
+
+		Assert.Equal(GUIManager.GUIInterface.GUI_MAIN_MENU, Gui.ActualMenu);
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_MAIN_MENU));
+		Assert.False(Shown(GUIManager.GUIInterface.GUI_QUIT_WARNING));
+		Assert.False(Application.QuitRequested);
+	}
+
+	[Fact]
+	public void BackKeyInARunPausesAndOnThePauseScreenResumes()
+	{
+		StartRun();
+
+		Program.Key("Escape");
+
+		Assert.Equal(GUIManager.GUIInterface.GUI_PAUSE, Gui.ActualMenu);
+		Assert.True(SceneAssembler.pause);
+
+		Program.Key("Escape");
+
+		Assert.Equal(GUIManager.GUIInterface.GUI_HUD, Gui.ActualMenu);
+		Assert.False(SceneAssembler.pause);
+	}
+
+	// Only the HUD pauses: leaving the app on a menu keeps that menu.
+	[Fact]
+	public void LeavingTheAppOnTheMainMenuDoesNotPause()
+	{
+		Boot();
+
+		EngineHost.ApplicationPause(true);
+		Frames(1);
+
+		Assert.Equal(GUIManager.GUIInterface.GUI_MAIN_MENU, Gui.ActualMenu);
+		Assert.False(Shown(GUIManager.GUIInterface.GUI_PAUSE));
+		Assert.False(SceneAssembler.pause);
+	}
+
+	// Job 5
+	[Fact]
+	public void SavedSoundPreferenceIsAppliedAtStartAndOnResume()
+	{
+		PlayerSaveGame.GetInstance().SetPreferenceSound(false);
+		PlayerSaveGame.GetInstance().Commit();
+		Restart();
+
+		Boot();
+
+		Assert.True(AudioListener.pause);
+
+		PlayerSaveGame.GetInstance().SetPreferenceSound(true);
+		EngineHost.ApplicationPause(true);
+		EngineHost.ApplicationPause(false);
+
+		Assert.False(AudioListener.pause);
+	}
+
+	[Fact]
+	public void GooglePlayButtonInTheSettingsSignsInAndOut()
+	{
+		Boot();
+		Gui.ShowMenu(GUIManager.GUIInterface.GUI_SETTINGS);
+		Frames(1);
+		UILabel state = GameObject.Find("GooglePlayLabel").GetComponent<UILabel>();
+
+		string log = Logged(() => Program.Click("GooglePlay"));
+
+		Assert.True(PlayGamesManager.Instance.IsSigned);
+		Assert.Equal(Localization.Get("settings_google_connected"), state.text);
+		Assert.Contains("GameAnalytics design: Social:Google Games:Sign In", log);
+
+		log = Logged(() => Program.Click("GooglePlay"));
+
+		Assert.False(PlayGamesManager.Instance.IsSigned);
+		Assert.Equal(Localization.Get("settings_google_login"), state.text);
+		Assert.Contains("GameAnalytics design: Social:Google Games:Sign Out", log);
+	}
+
+	// The leaderboard needs a signed-in player: the button signs in first.
+	[Fact]
+	public void LeaderboardButtonSignsInASignedOutPlayer()
+	{
+		Boot();
+		Gui.ShowMenu(GUIManager.GUIInterface.GUI_SETTINGS);
+		Frames(1);
+		Assert.False(PlayGamesManager.Instance.IsSigned);
+
+		Program.Click("GoogleLeaderboard");
+
+		Assert.True(PlayGamesManager.Instance.IsSigned);
+	}
+
+	// Jobs 1 and 3: the start's rules
+	[Fact]
+	public void FirstRunTakesTheSystemLanguageAndLaterRunsKeepTheChoice()
+	{
+		try
+		{
+			Application.systemLanguage = SystemLanguage.Spanish;
+			EngineHost.LoadScene(Scenes.Splash);
+			Frames(1);
+
+			Assert.Equal("Spanish", Localization.language);
+
+			EngineHost.ApplicationQuit();
+			Restart();
+			Application.systemLanguage = SystemLanguage.French;
+			EngineHost.LoadScene(Scenes.Splash);
+			Frames(1);
+
+			Assert.Equal("Spanish", Localization.language);
+		}
+		finally { Application.systemLanguage = SystemLanguage.English; }
+	}
+
+	[Fact]
+	public void NewVersionDialogIsShownOnceAfterAnUpdate()
+	{
+		string current = new TrackedBundleVersion().current.version;
+		PlayerSaveGame.GetInstance().SetVersion("0.0.1");
+		PlayerSaveGame.GetInstance().Commit();
+		Restart();
+
+		Boot();
+
+		Assert.Equal(GUIManager.GUIInterface.GUI_NEW_VERSION, Gui.ActualMenu);
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_NEW_VERSION));
+		Assert.Equal(current, PlayerSaveGame.GetInstance().GetVersion());
+
+		Program.Click("Close");
+
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_MAIN_MENU));
+
+		EngineHost.ApplicationQuit();
+		Restart();
+		Boot();
+
+		Assert.Equal(GUIManager.GUIInterface.GUI_MAIN_MENU, Gui.ActualMenu);
+		Assert.False(Gui.GetGenericUIRoot(GUIManager.GUIInterface.GUI_NEW_VERSION).gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void SixthEntryOpensTheDailyRewardInsteadOfTheMainMenu()
+	{
+		PlayerSaveGame.GetInstance().SetTimesEntered(5);
+		PlayerSaveGame.GetInstance().Commit();
+		Restart();
+
+		Boot();
+
+		Assert.Equal(6, PlayerSaveGame.GetInstance().GetTimesEntered());
+		Assert.Equal(GUIManager.GUIInterface.GUI_DAILY_REWARDS, Gui.ActualMenu);
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_DAILY_REWARDS));
+	}
+}

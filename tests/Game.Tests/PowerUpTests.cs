@@ -1,0 +1,229 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Power-ups in the run (JOBS.md 11): a pick-up on the track (its trigger sent as the physics would), the start
+// boosts the HUD offers, and the HUD countdown. The item data give each power-up 10 s.
+public class PowerUpTests : GameTest
+{
+	const float Duration = 10f;
+
+	ForrestControl runner;
+	Score score;
+	PlayerSaveGame save;
+
+	void StartRun()
+	{
+		EngineHost.LoadScene(Scenes.Splash);
+		Until(() => Shown(GUIManager.GUIInterface.GUI_MAIN_MENU), 400);
+		save = PlayerSaveGame.GetInstance();
+		PlayerPrefs.SetInt(Constants.HAS_ENDED_TUTORIAL_PREF, 0);
+		Program.Click("Play");
+		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
+		runner = SceneAssembler.GetInstance().GetForrestControlScript();
+		score = SceneAssembler.GetInstance().GetScoreScript();
+		Frames(30);
+	}
+
+	static bool Shown(GUIManager.GUIInterface menu)
+	{
+		return GUIManager.GetInstance().ActualMenu == menu && GUIManager.GetInstance().GetGenericUIRoot(menu).gameObject.activeInHierarchy;
+	}
+
+	static void Until(Func<bool> done, int maxFrames)
+	{
+		for (int i = 0; i < maxFrames && !done(); i++) Frames(1);
+		Assert.True(done(), "not reached in " + maxFrames + " frames");
+	}
+
+	static int Seconds(float seconds) { return (int)Math.Ceiling(seconds / FrameTime); }
+
+	static T Hud<T>(string name) where T : Component
+	{
+		return GUIManager.GetInstance().GetGenericUIRoot(GUIManager.GUIInterface.GUI_HUD).GetComponentsInChildren<T>(true).First(c => c.name == name);
+	}
+
+	// The track's pick-up just ahead of the runner, taken as the physics would report it.
+	void PickUp(ItemsManager.ItemType item)
+	{
+		var pickup = new GameObject("PowerUp");
+		pickup.transform.position = runner.transform.position + new Vector3(0f, 0f, 2f);
+		pickup.AddComponent<BoxCollider>();
+		pickup.AddComponent<ActivateItemPowerUp>().itemToActivate = item;
+		Frames(1);
+		pickup.SendMessage("OnTriggerEnter", runner.GetComponent<CharacterController>());
+	}
+
+	void HitHeadOn()
+	{
+		var car = new GameObject("Car");
+		car.transform.position = runner.transform.position + new Vector3(0f, 0f, 1f);
+		car.layer = SceneAssembler.GetInstance().obstacleLayerIndex;
+		BoxCollider box = car.AddComponent<BoxCollider>();
+		car.AddComponent<CollisionOptions>();
+		runner.gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit {
+			collider = box, point = new Vector3(car.transform.position.x, 1f, box.bounds.min.z), normal = new Vector3(0, 0, -1) });
+	}
+
+	[Fact]
+	public void HangGliderLiftsTheRunnerWithACountdownAndDropsHimWhenItRunsOut()
+	{
+		StartRun();
+
+		PickUp(ItemsManager.ItemType.hang_glider);
+		Frames(Seconds(2f));
+
+		Assert.True(runner.hangGlider);
+		Assert.True(runner.transform.position.y > 3f, "runner at height " + runner.transform.position.y);
+		UISprite counter = Hud<UISprite>("SpritePowerUpCounterTimer");
+		Assert.Equal(1f, counter.alpha);
+		Assert.InRange(counter.fillAmount, 0.7f, 0.85f);
+		HitHeadOn();
+		Assert.True(runner.isAlive);
+
+		Frames(Seconds(Duration - 2f + 0.2f));
+
+		Assert.False(runner.hangGlider);
+		Assert.Equal(0f, counter.alpha);
+		Assert.False(SceneAssembler.thereIsAPowerupActive);
+		Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<HangGlider>(), g => g.gameObject.activeInHierarchy);
+	}
+
+	[Fact]
+	public void X2DoublesTheDistanceScoreAndTheHudMultiplierUntilItRunsOut()
+	{
+		StartRun();
+
+		PickUp(ItemsManager.ItemType.x2_traveled_distance);
+		Frames(2);
+		Assert.Equal("X2", Hud<UILabel>("Multiplier Counter").text);
+		int points = score.ScoreValue;
+		float z = runner.transform.position.z;
+		Frames(Seconds(3f));
+		int gained = score.ScoreValue - points;
+		float run = runner.transform.position.z - z;
+		Assert.InRange(gained, 2 * run - 4, 2 * run + 4);
+
+		Frames(Seconds(Duration - 3f));
+
+		Assert.Equal("X1", Hud<UILabel>("Multiplier Counter").text);
+		Assert.False(runner.x2TravelDistance);
+		points = score.ScoreValue;
+		z = runner.transform.position.z;
+		Frames(Seconds(2f));
+		Assert.InRange(score.ScoreValue - points, runner.transform.position.z - z - 2, runner.transform.position.z - z + 2);
+	}
+
+	[Fact]
+	public void TheStarBoostStartItemSpendsOneAndFiresTheRunnerOutOfTheCannon()
+	{
+		StartRun();
+		IDataSimple boosts = (IDataSimple)GlobalItemManager.Instance.GetSavedOrDefaultData(85);
+		boosts.SetAmount(2);
+		save.UpdatePurchased(boosts, false);
+		var button = new GameObject("StartBoost");
+		StartItemAction action = button.AddComponent<StartItemAction>();
+		action.itemToActivate = ItemsManager.ItemType.start_boost_canyon;
+		action.idData = 85;
+		action.objectToDismiss = button;
+		float speed = runner.velocityVector.z;
+		int points = score.ScoreValue;
+
+		action.ShowItem();
+
+		Assert.Equal(1, ((IDataSimple)GlobalItemManager.Instance.GetSavedOrDefaultData(85)).GetAmount());
+		Assert.False(button.activeSelf);
+		Assert.True(runner.hangGlider);
+		Frames(Seconds(1f));
+		Assert.True(runner.velocityVector.z > 3.5f * speed, "speed " + runner.velocityVector.z + " from " + speed);
+		Assert.True(score.ScoreValue >= points + 700);
+		Assert.True(runner.isAlive);
+
+		Until(() => !runner.hangGlider, Seconds(10f));
+		Assert.False(SceneAssembler.thereIsAPowerupActive);
+	}
+
+	[Fact]
+	public void LawnMowerSpeedsTheRunnerUpThroughObstaclesAndGivesTheSpeedBack()
+	{
+		StartRun();
+		float speed = runner.velocityVector.z;
+
+		PickUp(ItemsManager.ItemType.lawn_mower);
+		Frames(2);
+
+		Assert.True(runner.lawnMower);
+		Assert.Equal(speed + 2f, runner.velocityVector.z, 2);
+		Assert.False(SceneAssembler.GetInstance().GetLevelManagerScript().enabled);
+		HitHeadOn();
+		Assert.True(runner.isAlive);
+
+		Frames(Seconds(Duration));
+
+		Assert.False(runner.lawnMower);
+		Assert.Equal(speed, runner.velocityVector.z, 2);
+		Assert.True(SceneAssembler.GetInstance().GetLevelManagerScript().enabled);
+		Assert.Equal(0f, Hud<UISprite>("SpritePowerUpCounterTimer").alpha);
+	}
+
+	[Fact]
+	public void TheShrimpNetCatchesTheCoinsTheRunnerPassesUntilItRunsOut()
+	{
+		StartRun();
+		PickUp(ItemsManager.ItemType.shrimp_net);
+		Frames(2);
+		Collider coin = UnityEngine.Object.FindObjectsOfType<Coin>().First().GetComponent<Collider>();
+
+		runner.gameObject.SendMessage("OnTriggerEnter", coin);
+		Assert.Equal(0, score.Coins);
+		Assert.True(coin.enabled);
+		UnityEngine.Object.FindObjectOfType<ShrimpNet>().gameObject.SendMessage("OnTriggerEnter", coin);
+		Assert.Equal(1, score.Coins);
+
+		Frames(Seconds(Duration));
+
+		Assert.False(ForrestCollisionFilter.wearShrimpNet);
+		Collider next = UnityEngine.Object.FindObjectsOfType<Coin>().First(c => c.GetComponent<Collider>().enabled).GetComponent<Collider>();
+		runner.gameObject.SendMessage("OnTriggerEnter", next);
+		Assert.Equal(2, score.Coins);
+	}
+
+	[Fact]
+	public void ANewPickUpEndsThePowerUpInUse()
+	{
+		StartRun();
+		PickUp(ItemsManager.ItemType.hang_glider);
+		Frames(Seconds(1f));
+
+		PickUp(ItemsManager.ItemType.x2_traveled_distance);
+		Frames(2);
+
+		Assert.False(runner.hangGlider);
+		Assert.True(runner.x2TravelDistance);
+		Assert.IsType<ItemTraveledDistanceX2>(SceneAssembler.GetInstance().GetItemsManager().removablePowerUpActive);
+		Frames(Seconds(Duration - 2f));
+		Assert.True(runner.x2TravelDistance);
+		Assert.True(Hud<UISprite>("SpritePowerUpCounterTimer").alpha > 0f);
+	}
+
+	[Fact]
+	public void TheHelmetStartItemPutsOnAStoredHelmetAndNothingWithoutOne()
+	{
+		StartRun();
+		var start = new GameObject("StartHelmet").AddComponent<StartHelmetAction>();
+
+		start.ShowItem();
+		Assert.False(runner.wearAnItem);
+
+		IDataSimple helmets = (IDataSimple)GlobalItemManager.Instance.GetSavedOrDefaultData(83);
+		helmets.SetAmount(1);
+		save.UpdatePurchased(helmets, false);
+		start.ShowItem();
+
+		Assert.True(runner.wearAnItem);
+		Assert.Equal(0, SceneAssembler.GetInstance().GetNumberOfHelmets());
+		Frames(2);
+		Assert.Equal(1f, Hud<UISprite>("SpritePowerUpCounterTimer").alpha);
+	}
+}
