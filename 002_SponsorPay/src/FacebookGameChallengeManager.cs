@@ -176,10 +176,10 @@ public class FacebookGameChallengeManager {
 				FacebookIntegrationManager.STORY_TYPE.lose_challenge :
 				FacebookIntegrationManager.STORY_TYPE.win_challenge);
 
-		// A won challenge is put back among the opened ones so its prize can still be collected
-		// through CollectChallengePrize.
+		// A won challenge was paid in NotifyGameFinished, so it is finished too and its prize is
+		// not offered for collection again.
 		if (hasWon) {
-			UpdateOpenedChallengeRecord(challenge);
+			AddChallengeFinishedRecord(challenge);
 		}
 		else {
 			AddChallengeFinishedRecord(challenge);

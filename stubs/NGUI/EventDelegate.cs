@@ -23,11 +23,11 @@ public class EventDelegate
 		return true;
 	}
 
-	// Runs a copy, so an action may change the list it came from.
+	// Runs the live list: an action added by an earlier one runs in the same pass.
 	public static void Execute(List<EventDelegate> list)
 	{
 		if (list == null) return;
-		foreach (EventDelegate del in list.ToArray())
-			if (del != null) del.Execute();
+		for (int i = 0; i < list.Count; i++)
+			if (list[i] != null) list[i].Execute();
 	}
 }

@@ -84,7 +84,7 @@ public class FacebookServicesTests : GameTest
 			Data = new FBGameChallengeDAO(FBGameChallengeDAO.TYPE_CHALLENGE, "friend-challenge", score, false, friend).ToJson() };
 	}
 
-	[Fact(Skip = "waits for mend: 002_SponsorPay/src/FacebookGameChallengeManager.cs:181")]
+	[Fact]
 	public void ChallengeWonFromAFriendIsPaidAtOnceAndNotOfferedToCollectAgain()
 	{
 		FBUserDAO me = LoggedInPlayer();
