@@ -51,7 +51,7 @@ public static class Scenes
 		GameObject init = Make("Init", null, Vector3.zero, typeof(Init));
 		init.tag = "Init";
 		Make("Confetti", init, Vector3.zero);
-		Make("ShrimpNetTrigger", init, Vector3.zero);
+		Make("ShrimpNetTrigger", init, Vector3.zero, typeof(ShrimpNetTrigger), typeof(Rigidbody));
 		LoadSceneryAtrezzo atrezzo = init.AddComponent<LoadSceneryAtrezzo>();
 		atrezzo.footballAtrezzo = new GameObject[0];
 		atrezzo.cameraControlForFootball = Make("FootballCameraControl", init, Vector3.zero);

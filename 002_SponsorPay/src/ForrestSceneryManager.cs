@@ -397,7 +397,7 @@ public class ForrestSceneryManager : IReset
             }
 
 
-            gameTexturePath = lastGameTexturePath;
+            lastGameTexturePath = gameTexturePath;
         }
         else
         {

@@ -23,6 +23,10 @@ namespace FyberPlugin
 		internal static void Failed(RequestError error) { if (RequestFail != null) RequestFail(error); }
 		internal static void Started(Ad ad) { if (AdStarted != null) AdStarted(ad); }
 		internal static void Finished(AdResult result) { if (AdFinished != null) AdFinished(result); }
+
+		// For a test only: the next ad shown is closed before its end.
+		internal static bool closeNextEarly;
+		public static void CloseNextAdEarly() { closeNextEarly = true; }
 		internal static void Currency(VirtualCurrencyResponse response) { if (VirtualCurrencySuccess != null) VirtualCurrencySuccess(response); }
 	}
 
@@ -74,7 +78,8 @@ namespace FyberPlugin
 		{
 			Debug.Log("Fyber ad shown: " + PlacementId);
 			FyberCallback.Started(this);
-			FyberCallback.Finished(new AdResult("CLOSE_FINISHED"));
+			FyberCallback.Finished(new AdResult(FyberCallback.closeNextEarly ? "CLOSE_ABORTED" : "CLOSE_FINISHED"));
+			FyberCallback.closeNextEarly = false;
 		}
 	}
 

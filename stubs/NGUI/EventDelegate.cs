@@ -23,11 +23,20 @@ public class EventDelegate
 		return true;
 	}
 
-	// Runs the live list: an action added by an earlier one runs in the same pass.
+	// Runs the live list: an action that replaces or follows the running one runs in the same pass.
 	public static void Execute(List<EventDelegate> list)
 	{
 		if (list == null) return;
-		for (int i = 0; i < list.Count; i++)
-			if (list[i] != null) list[i].Execute();
+		for (int i = 0; i < list.Count; )
+		{
+			EventDelegate del = list[i];
+			if (del != null)
+			{
+				del.Execute();
+				if (i >= list.Count) break;
+				if (list[i] != del) continue;
+			}
+			i++;
+		}
 	}
 }

@@ -39,6 +39,8 @@ public abstract class GameTest : IDisposable
 
 	static List<(FieldInfo, object)> Snapshot()
 	{
+		// Downloads go through a proxy on this machine that is not there: no test reaches a network.
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:9");
 		var list = new List<(FieldInfo, object)>();
 		foreach (Assembly assembly in new[] { typeof(Init).Assembly, typeof(UILabel).Assembly })
 			foreach (Type type in assembly.GetTypes())

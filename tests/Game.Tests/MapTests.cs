@@ -94,7 +94,7 @@ public class MapTests : GameTest
 	}
 
 	// The skip button's click arms the purchase listener, which NGUI runs in the same click.
-	[Fact(Skip = "waits for mend: stubs/NGUI/EventDelegate.cs:30")]
+	[Fact]
 	public void FailedLevelCanBeSkippedWithCoinsAndTheNextOpens()
 	{
 		Boot();
@@ -110,7 +110,7 @@ public class MapTests : GameTest
 		Assert.Equal(PedestalDAO.PedestalState.UNLOCKED, MapLevel(2).state);
 	}
 
-	[Fact(Skip = "waits for mend: stubs/NGUI/EventDelegate.cs:30")]
+	[Fact]
 	public void FailedLevelWithoutEnoughCoinsOffersCoinsInsteadOfSkipping()
 	{
 		Boot();

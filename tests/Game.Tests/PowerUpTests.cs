@@ -13,8 +13,9 @@ public class PowerUpTests : GameTest
 	Score score;
 	PlayerSaveGame save;
 
-	void StartRun()
+	void StartRun(bool videos = false)
 	{
+		if (videos) ConfigTests.CacheConfig(dataPath, ConfigTests.Config(3, 27, "\"third_party\": { \"sponsor_pay\": true }, "));
 		EngineHost.LoadScene(Scenes.Splash);
 		Until(() => Shown(GUIManager.GUIInterface.GUI_MAIN_MENU), 400);
 		save = PlayerSaveGame.GetInstance();
@@ -145,26 +146,28 @@ public class PowerUpTests : GameTest
 	}
 
 	[Fact]
-	public void LawnMowerSpeedsTheRunnerUpThroughObstaclesAndGivesTheSpeedBack()
+	public void LawnMowerHoldsTheSpeedCurveAndDrivesThroughObstaclesUntilItRunsOut()
 	{
 		StartRun();
-		float speed = runner.velocityVector.z;
 
 		PickUp(ItemsManager.ItemType.lawn_mower);
 		Frames(2);
+		float target = runner.futureVz;
 
 		Assert.True(runner.lawnMower);
-		Assert.Equal(speed + 2f, runner.velocityVector.z, 2);
 		Assert.False(SceneAssembler.GetInstance().GetLevelManagerScript().enabled);
 		HitHeadOn();
 		Assert.True(runner.isAlive);
+		Frames(Seconds(5f));
+		Assert.Equal(target, runner.futureVz);
 
-		Frames(Seconds(Duration));
+		Frames(Seconds(Duration - 5f));
 
 		Assert.False(runner.lawnMower);
-		Assert.Equal(speed, runner.velocityVector.z, 2);
 		Assert.True(SceneAssembler.GetInstance().GetLevelManagerScript().enabled);
 		Assert.Equal(0f, Hud<UISprite>("SpritePowerUpCounterTimer").alpha);
+		Frames(Seconds(3f));
+		Assert.True(runner.futureVz > target);
 	}
 
 	[Fact]
@@ -178,7 +181,7 @@ public class PowerUpTests : GameTest
 		runner.gameObject.SendMessage("OnTriggerEnter", coin);
 		Assert.Equal(0, score.Coins);
 		Assert.True(coin.enabled);
-		UnityEngine.Object.FindObjectOfType<ShrimpNet>().gameObject.SendMessage("OnTriggerEnter", coin);
+		((ShrimpNet)UnityEngine.Object.FindObjectOfType(typeof(ShrimpNet))).gameObject.SendMessage("OnTriggerEnter", coin);
 		Assert.Equal(1, score.Coins);
 
 		Frames(Seconds(Duration));
@@ -225,5 +228,46 @@ public class PowerUpTests : GameTest
 		Assert.Equal(0, SceneAssembler.GetInstance().GetNumberOfHelmets());
 		Frames(2);
 		Assert.Equal(1f, Hud<UISprite>("SpritePowerUpCounterTimer").alpha);
+	}
+
+	// The video continue (JOBS.md 10): offered on death while a video is ready, once per run.
+	[Fact]
+	public void AFinishedVideoResumesTheRunOncePerRun()
+	{
+		StartRun(videos: true);
+		CrashIntoTheEdge();
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_CONTINUE_EXTENDED));
+
+		Program.Click("ContinueVideo");
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_CONTINUE_VIDEO));
+		Program.Click("WatchVideo");
+		float z = runner.transform.position.z;
+		Frames(30);
+
+		Assert.True(runner.isAlive);
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_HUD));
+		Assert.True(runner.transform.position.z > z + 5);
+		Assert.Equal(0, save.GetCoin(GlobalPurchaseManager.COIN_PREMIUM));
+
+		CrashIntoTheEdge();
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_CONTINUE));
+	}
+
+	[Fact]
+	public void WithoutTheVideoPartnerDeathOffersOnlyThePaidContinue()
+	{
+		StartRun();
+		CrashIntoTheEdge();
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_CONTINUE));
+	}
+
+	void CrashIntoTheEdge()
+	{
+		for (int i = 0; i < 3; i++)
+		{
+			Program.Swipe("left");
+			Frames(15);
+		}
+		Assert.False(runner.isAlive);
 	}
 }

@@ -230,13 +230,13 @@ public class AdsServicesTests : GameTest
 		Assert.Equal(bonbons + 3, Bonbons());
 	}
 
-	[Fact(Skip = "waits for mend: stubs/Fyber/Fyber.cs: Ad.Start always reports CLOSE_FINISHED; a test's call is needed that makes the next video close early")]
+	[Fact]
 	public void AbortedVideoGivesNoReward()
 	{
 		BootWithVideos();
 		int bonbons = Bonbons();
 
-		typeof(FyberPlugin.FyberCallback).GetMethod("CloseNextAdEarly").Invoke(null, null);
+		FyberPlugin.FyberCallback.CloseNextAdEarly();
 		NewVideoManager.Instance.ShowVideo(NewVideoManager.VideoReward.PREMIUM_COIN, 3);
 
 		Assert.Equal(bonbons, Bonbons());
