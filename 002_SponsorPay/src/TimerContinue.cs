@@ -25,6 +25,7 @@ public class TimerContinue : MonoBehaviour {
 	public static void UpdateGameOverCompleteInfo() {
 		Score scoreScript = SceneAssembler.GetInstance ().GetScoreScript ();
 		int actualPoint = scoreScript.ScoreValue;
+		FacebookGameChallengeManager.Instance.NotifyGameFinished(actualPoint);
 		int bestScore = PlayerSaveGame.GetInstance().GetScore();
 		if (bestScore > actualPoint) {
 			// -1 tells the game-over screen that the run set no new record.
