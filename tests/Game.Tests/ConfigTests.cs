@@ -10,8 +10,14 @@ using Xunit;
 // AB-test user's alternative config comes from a file:// address, which the game's WWW and WebClient read.
 public class ConfigTests : GameTest
 {
-	const string CacheName = "config_com.peltara.runforrestrun";
-	const string AltCacheName = "config_com.peltara.runforrestrun_alt";
+	// The names the game caches its config under.
+	internal static readonly string CacheName = ConfigFileName("JSON_NAME");
+	static readonly string AltCacheName = ConfigFileName("JSON_ALT_NAME");
+
+	static string ConfigFileName(string constant)
+	{
+		return (string)typeof(ConfigManager).GetField(constant, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+	}
 
 	// A local port nothing listens on: every download of the game is refused without leaving the machine.
 	internal static readonly string NoServer = ClosedLocalPort();

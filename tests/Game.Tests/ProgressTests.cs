@@ -199,7 +199,7 @@ static class Promo
 	// The remote config the game cached on disk at an earlier start; with no config server it is what the game reads.
 	public static void CacheConfig(string dataPath)
 	{
-		File.WriteAllText(Path.Combine(dataPath, "config_com.peltara.runforrestrun"),
+		File.WriteAllText(Path.Combine(dataPath, ConfigTests.CacheName),
 			"{ \"json_version\": \"1\", \"android\": { \"promotional_codes\": [ { \"code\": \"WELCOME\", \"items\": [ " +
 			"{ \"item_id\": \"10\", \"purchasable_id\": \"0\", \"amount_to_add\": \"1000\", \"start_date\": \"2020-01-01\", \"end_date\": \"2099-12-31\" } ] } ] } }");
 	}
