@@ -1,0 +1,169 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Game over sequence (JOBS.md 12): the screens SFGameOverCompleteInfoManager offers after giving up, by their rules and
+// in order. Zones (JOBS.md 13): the zone list (DataWrapperZones, InitWidgetWrapperZone) opened from the main menu.
+public class GameOverAndZonesTests : GameTest
+{
+	static bool Shown(GUIManager.GUIInterface menu)
+	{
+		return GUIManager.GetInstance().ActualMenu == menu && GUIManager.GetInstance().GetGenericUIRoot(menu).gameObject.activeInHierarchy;
+	}
+
+	static void Until(Func<bool> done, int maxFrames)
+	{
+		for (int i = 0; i < maxFrames && !done(); i++) Frames(1);
+		Assert.True(done(), "not reached in " + maxFrames + " frames");
+	}
+
+	// Boots to the main menu as a player past the tutorial with this multiplier, presses Play and dies against the edge.
+	static void RunAndDie(int multiplier)
+	{
+		EngineHost.LoadScene(Scenes.Splash);
+		Until(() => Shown(GUIManager.GUIInterface.GUI_MAIN_MENU), 400);
+		PlayerPrefs.SetInt(Constants.HAS_ENDED_TUTORIAL_PREF, 0);
+		PlayerSaveGame.GetInstance().SetMultiplier(multiplier);
+		Program.Click("Play");
+		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
+		DieAgain();
+	}
+
+	static void DieAgain()
+	{
+		Frames(30);
+		for (int i = 0; i < 3; i++) { Program.Swipe("left"); Frames(15); }
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_CONTINUE));
+	}
+
+	static GameObject Screen(GUIManager.GUIInterface menu)
+	{
+		return GUIManager.GetInstance().GetGenericUIRoot(menu).gameObject;
+	}
+
+	[Fact]
+	public void ANewBestAtMultiplierFiveAsksForARatingOnceGivenItIsNotAskedAgain()
+	{
+		RunAndDie(5);
+
+		Program.Click("GiveUp");
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_GAME_OVER_INFO_RATE));
+		Shop.Click(Screen(GUIManager.GUIInterface.GUI_GAME_OVER_INFO_RATE), "Rate");
+
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1));
+		Assert.True(PlayerSaveGame.GetInstance().HasRated());
+		Program.Click("Restart");
+		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
+		Frames(60);
+		DieAgain();
+		Program.Click("GiveUp");
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1));
+	}
+
+	[Fact]
+	public void ARunShortOfTheBestAsksForNoRating()
+	{
+		RunAndDie(5);
+		PlayerSaveGame.GetInstance().SetScore(1000000);
+
+		Program.Click("GiveUp");
+
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1));
+		Assert.False(PlayerSaveGame.GetInstance().HasRated());
+	}
+
+	[Fact]
+	public void TheRatingComesFirstThenAnOwnedMysteryBoxThenTheGameOverScreen()
+	{
+		RunAndDie(5);
+		GlobalPurchaseManager.Instance.IncrementAmount(126, 1);
+
+		Program.Click("GiveUp");
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_GAME_OVER_INFO_RATE));
+		Shop.Click(Screen(GUIManager.GUIInterface.GUI_GAME_OVER_INFO_RATE), "Later");
+
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_MYSTERY_BOX));
+		Assert.False(PlayerSaveGame.GetInstance().HasRated());
+		Assert.Equal(0, Shop.Amount(126));
+		Shop.Click(Screen(GUIManager.GUIInterface.GUI_MYSTERY_BOX), "Box");
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_MYSTERY_BOX));
+		Frames(5 * 30 + 5);
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1));
+	}
+
+	static GameObject Zone(GameObject zones, int subtype)
+	{
+		// The list names Route66's row "2" and Alabama's "1", the order the screen shows them in.
+		string name = subtype == 1 ? "2" : subtype == 2 ? "1" : subtype.ToString();
+		return zones.GetComponentsInChildren<WidgetWrapperPurchasable>(true).Single(r => r.name == name).gameObject;
+	}
+
+	// NGUI's click on a zone row, as the host delivers it, then one frame.
+	static void Tap(GameObject row)
+	{
+		row.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		Frames(1);
+	}
+
+	static bool Active(GameObject row, string part)
+	{
+		return Shop.Find(row, part).activeSelf;
+	}
+
+	[Fact]
+	public void TheMultiplierUnlocksAZoneAndTheOthersShowWhatTheyNeed()
+	{
+		Boot();
+		PlayerSaveGame.GetInstance().SetMultiplier(5);
+
+		GameObject zones = Shop.Open(GUIManager.GUIInterface.GUI_ZONES_NEW);
+
+		GameObject football = Zone(zones, ForrestSceneryManager.SCENERY_FOOTBALL);
+		Assert.False(Active(football, "LockedMode"));
+		Assert.False(Active(football, "PlayForMode"));
+		Assert.Equal(Color.white, Shop.Find(football, "background").GetComponent<UISprite>().color);
+		Assert.Equal(1, Shop.Amount(133));
+		GameObject vietnam = Zone(zones, ForrestSceneryManager.SCENERY_VIETNAM);
+		Assert.True(Active(vietnam, "LockedMode"));
+		Assert.Equal("X10", Shop.Label(vietnam, "LabelMultiplier"));
+		Assert.EndsWith(" [FFE700]20000[-]", Shop.Find(vietnam, "LockedMode").GetComponentsInChildren<UILabel>(true).Single(l => l.name == "LabelPrice").text);
+		Assert.Equal(Color.grey, Shop.Find(vietnam, "background").GetComponent<UISprite>().color);
+		GameObject alabama = Zone(zones, ForrestSceneryManager.SCENERY_ALABAMA);
+		Assert.True(Active(alabama, "SelectedMode"));
+		Assert.False(Active(alabama, "PlayForMode"));
+		EngineHost.ApplicationQuit();
+		Restart();
+		Assert.Equal(1, Shop.Amount(133));
+		Assert.Equal(0, Shop.Amount(134));
+	}
+
+	[Fact]
+	public void ALockedZoneBoughtWithCoinsIsOwnedSavedAsTheSceneryAndStartsARunInIt()
+	{
+		Boot();
+		Shop.SetCoins(25000);
+		GameObject zones = Shop.Open(GUIManager.GUIInterface.GUI_ZONES_NEW);
+
+		Tap(Zone(zones, ForrestSceneryManager.SCENERY_VIETNAM));
+
+		Assert.Equal(5000, Shop.Coins);
+		Assert.Equal(1, Shop.Amount(134));
+		Assert.Equal(ForrestSceneryManager.SCENERY_VIETNAM, PlayerSaveGame.GetInstance().GetActualScenery());
+		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
+		Assert.Equal(new Color(0.50980f, 0.627451f, 0.69019f, 1f), RenderSettings.fogColor);
+	}
+
+	[Fact]
+	public void AnOwnedZoneTappedIsSavedAsTheScenery()
+	{
+		Boot();
+		GameObject zones = Shop.Open(GUIManager.GUIInterface.GUI_ZONES_NEW);
+
+		Tap(Zone(zones, ForrestSceneryManager.SCENERY_TEXAS));
+
+		Assert.Equal(ForrestSceneryManager.SCENERY_TEXAS, PlayerSaveGame.GetInstance().GetActualScenery());
+		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
+		Assert.Equal(new Color(0.74118f, 0.50196f, 0.50196f, 1f), RenderSettings.fogColor);
+	}
+}
