@@ -536,6 +536,10 @@ public class GUIManager {
 					{
 						ShowMenu(GUIInterface.GUI_MAP_PEDESTAL_SELECTED);
 					}
+					else
+					{
+						ShowMenu(GUIInterface.GUI_MAP_MAIN_MENU);
+					}
 				}
 			}
 		}
