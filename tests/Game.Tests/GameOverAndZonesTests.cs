@@ -7,17 +7,6 @@ using Xunit;
 // in order. Zones (JOBS.md 13): the zone list (DataWrapperZones, InitWidgetWrapperZone) opened from the main menu.
 public class GameOverAndZonesTests : GameTest
 {
-	static bool Shown(GUIManager.GUIInterface menu)
-	{
-		return GUIManager.GetInstance().ActualMenu == menu && GUIManager.GetInstance().GetGenericUIRoot(menu).gameObject.activeInHierarchy;
-	}
-
-	static void Until(Func<bool> done, int maxFrames)
-	{
-		for (int i = 0; i < maxFrames && !done(); i++) Frames(1);
-		Assert.True(done(), "not reached in " + maxFrames + " frames");
-	}
-
 	// Boots to the main menu as a player past the tutorial with this multiplier, presses Play and dies against the edge.
 	static void RunAndDie(int multiplier)
 	{

@@ -61,6 +61,18 @@ public abstract class GameTest : IDisposable
 		Program.Frames(count);
 	}
 
+	// The menu is the current one and on screen.
+	protected static bool Shown(GUIManager.GUIInterface menu)
+	{
+		return GUIManager.GetInstance().ActualMenu == menu && GUIManager.GetInstance().GetGenericUIRoot(menu).gameObject.activeInHierarchy;
+	}
+
+	protected static void Until(Func<bool> done, int maxFrames)
+	{
+		for (int i = 0; i < maxFrames && !done(); i++) Frames(1);
+		Xunit.Assert.True(done(), "not reached in " + maxFrames + " frames");
+	}
+
 	protected static void Boot(int frames = 300)
 	{
 		EngineHost.LoadScene(Scenes.Splash);

@@ -8,7 +8,7 @@ public class MenuTests : GameTest
 {
 	static GUIManager Gui { get { return GUIManager.GetInstance(); } }
 
-	static bool Shown(GUIManager.GUIInterface menu)
+	new static bool Shown(GUIManager.GUIInterface menu)
 	{
 		return Gui.GetGenericUIRoot(menu).gameObject.activeInHierarchy;
 	}

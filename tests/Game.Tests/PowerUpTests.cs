@@ -27,17 +27,6 @@ public class PowerUpTests : GameTest
 		Frames(30);
 	}
 
-	static bool Shown(GUIManager.GUIInterface menu)
-	{
-		return GUIManager.GetInstance().ActualMenu == menu && GUIManager.GetInstance().GetGenericUIRoot(menu).gameObject.activeInHierarchy;
-	}
-
-	static void Until(Func<bool> done, int maxFrames)
-	{
-		for (int i = 0; i < maxFrames && !done(); i++) Frames(1);
-		Assert.True(done(), "not reached in " + maxFrames + " frames");
-	}
-
 	static int Seconds(float seconds) { return (int)Math.Ceiling(seconds / FrameTime); }
 
 	static T Hud<T>(string name) where T : Component

@@ -27,17 +27,6 @@ public class RunTests : GameTest
 		score = SceneAssembler.GetInstance().GetScoreScript();
 	}
 
-	static bool Shown(GUIManager.GUIInterface menu)
-	{
-		return GUIManager.GetInstance().ActualMenu == menu && GUIManager.GetInstance().GetGenericUIRoot(menu).gameObject.activeInHierarchy;
-	}
-
-	static void Until(Func<bool> done, int maxFrames)
-	{
-		for (int i = 0; i < maxFrames && !done(); i++) Program.Frames(1);
-		Assert.True(done(), "not reached in " + maxFrames + " frames");
-	}
-
 	static void Click(string name)
 	{
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == name);

@@ -6,17 +6,6 @@ using Xunit;
 // tutorial run, its gesture steps and its end trigger (triggers sent as the physics would).
 public class ZoneAndTutorialTests : GameTest
 {
-	static bool Shown(GUIManager.GUIInterface menu)
-	{
-		return GUIManager.GetInstance().ActualMenu == menu && GUIManager.GetInstance().GetGenericUIRoot(menu).gameObject.activeInHierarchy;
-	}
-
-	static void Until(Func<bool> done, int maxFrames)
-	{
-		for (int i = 0; i < maxFrames && !done(); i++) Frames(1);
-		Assert.True(done(), "not reached in " + maxFrames + " frames");
-	}
-
 	[Fact]
 	public void TheSavedSceneryGivesTheStartItsFog()
 	{
