@@ -22,6 +22,7 @@ public static class Scenes
 	public static void Create(int index)
 	{
 		visible.Clear();
+		justLoaded = true;
 		if (index == Splash) CreateSplash();
 		else if (index == GamePlay) CreateGamePlay();
 	}
@@ -117,9 +118,12 @@ public static class Scenes
 
 	// The renderer's part: OnBecameVisible/OnBecameInvisible when an enabled renderer enters or leaves the main camera's view.
 	static readonly HashSet<Renderer> visible = new HashSet<Renderer>();
+	// A scene loaded at the end of a frame is first drawn after its scripts' Start and Update of the next.
+	static bool justLoaded;
 
 	public static void UpdateVisibility()
 	{
+		if (justLoaded) { justLoaded = false; return; }
 		Camera cam = Camera.main;
 		var now = new HashSet<Renderer>();
 		if (cam != null)
