@@ -7,7 +7,7 @@ public class TweenAlpha : UITweener
 	public float to = 1f;
 
 	// The widget or panel on this object, else the first widget under it.
-	UIRect Target()
+	protected UIRect Target()
 	{
 		UIRect rect = GetComponent<UIRect>();
 		return rect != null ? rect : GetComponentInChildren<UIWidget>();
