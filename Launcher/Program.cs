@@ -24,6 +24,8 @@ public static class Program
 			if (words[0] == "quit") break;
 			if (!Run(words[0], arg)) output.WriteLine("unknown command: " + line.Trim());
 		}
+		// Closed as a phone closes an app: paused first, then quit.
+		EngineHost.ApplicationPause(true);
 		EngineHost.ApplicationQuit();
 	}
 

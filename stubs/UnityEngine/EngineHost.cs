@@ -12,14 +12,15 @@ namespace UnityEngine
 		{
 			Time.Advance(deltaSeconds);
 			Lifecycle.FlushPending();
-			MonoBehaviour[] scripts = Lifecycle.Scripts();
+			// The frame's scripts are those enabled at its start: one enabled during the frame waits for the next.
+			MonoBehaviour[] scripts = Array.FindAll(Lifecycle.Scripts(), mb => mb.onEnabled);
 			foreach (MonoBehaviour mb in scripts)
 				if (mb.onEnabled && !mb.started && !mb.destroyed) Lifecycle.Start(mb);
 			Run(scripts, "Update");
 			Scheduler.RunCoroutines();
 			Scheduler.RunInvokes();
-			Run(Lifecycle.Scripts(), "LateUpdate");
-			Run(Lifecycle.Scripts(), "FixedUpdate");
+			Run(scripts, "LateUpdate");
+			Run(scripts, "FixedUpdate");
 			Lifecycle.DestroyDue();
 			Input.EndFrame();
 			if (Application.pendingLevel >= 0) LoadScene(Application.pendingLevel);
