@@ -24,7 +24,12 @@ public static class Program
 			if (words[0] == "quit") break;
 			if (!Run(words[0], arg)) output.WriteLine("unknown command: " + line.Trim());
 		}
-		// Closed as a phone closes an app: paused first, then quit.
+		Quit();
+	}
+
+	// The app closed as a phone closes it: paused first, then quit.
+	public static void Quit()
+	{
 		EngineHost.ApplicationPause(true);
 		EngineHost.ApplicationQuit();
 	}

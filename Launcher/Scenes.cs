@@ -66,6 +66,7 @@ public static class Scenes
 			typeof(ForrestCollisionFilter), typeof(EffectsManager), typeof(CharactersManager), typeof(ItemsManager));
 		player.tag = "Player";
 		player.layer = Array.IndexOf(Layers, "Player");
+		player.GetComponent<CharacterController>().center = new Vector3(0f, 1f, 0f);
 		EffectsManager effects = player.GetComponent<EffectsManager>();
 		effects.crashEffectParticle = Effect("CrashEffect", player);
 		effects.slideSmoke = Effect("SlideSmoke", player);

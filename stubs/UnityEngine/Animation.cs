@@ -79,26 +79,62 @@ namespace UnityEngine
 		public bool IsName(string name) { return state != null && (name == state || name == "Base Layer." + state); }
 	}
 
+	// An animator controller asset: the states its parameters lead to, each with the float curves its clip drives.
+	public class RuntimeAnimatorController : Object
+	{
+		public List<AnimatorControllerState> states = new List<AnimatorControllerState>();
+	}
+
+	[Serializable]
+	public class AnimatorControllerState
+	{
+		public string name;
+		// Entered when this integer parameter takes this value; left when it takes another.
+		public string parameter;
+		public int value;
+		public Dictionary<string, AnimationCurve> curves = new Dictionary<string, AnimationCurve>();
+	}
+
 	public class Animator : Behaviour
 	{
 		Dictionary<string, float> floats = new Dictionary<string, float>();
 		Dictionary<string, int> ints = new Dictionary<string, int>();
 		Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		string state;
+		AnimatorControllerState playing;
+		float enteredAt;
 
 		public float speed = 1f;
+		public RuntimeAnimatorController runtimeAnimatorController;
 
+		// A float its playing state's clip drives follows the clip's curve (seconds since the state began, at the
+		// animator's speed, in game time); any other is the value last set.
+		public float GetFloat(string name)
+		{
+			if (playing != null && playing.curves.TryGetValue(name, out AnimationCurve curve)) return curve.Evaluate((Time.time - enteredAt) * speed);
+			float v; floats.TryGetValue(name, out v); return v;
+		}
 		public void SetFloat(string name, float value) { floats[name] = value; }
-		public float GetFloat(string name) { float v; floats.TryGetValue(name, out v); return v; }
-		public void SetInteger(string name, int value) { ints[name] = value; }
+		public void SetInteger(string name, int value)
+		{
+			ints[name] = value;
+			if (playing != null && playing.parameter == name && playing.value != value) playing = null;
+			AnimatorControllerState next = runtimeAnimatorController?.states.Find(s => s.parameter == name && s.value == value);
+			if (next != null && next != playing) Play(next.name);
+		}
 		public int GetInteger(string name) { int v; ints.TryGetValue(name, out v); return v; }
 		public void SetBool(string name, bool value) { bools[name] = value; }
 		public bool GetBool(string name) { bool v; bools.TryGetValue(name, out v); return v; }
 		// A trigger stays set (no transitions consume it); GetBool reads it.
 		public void SetTrigger(string name) { bools[name] = true; }
 
-		public void Play(string stateName) { state = stateName; }
-		public void CrossFade(string stateName, float transitionDuration) { state = stateName; }
+		public void Play(string stateName)
+		{
+			state = stateName;
+			playing = runtimeAnimatorController?.states.Find(s => s.name == stateName);
+			enteredAt = Time.time;
+		}
+		public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(state); }
 	}
 

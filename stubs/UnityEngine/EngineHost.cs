@@ -21,6 +21,7 @@ namespace UnityEngine
 			Scheduler.RunInvokes();
 			Run(scripts, "LateUpdate");
 			Run(scripts, "FixedUpdate");
+			Physics.Step();
 			Lifecycle.DestroyDue();
 			Input.EndFrame();
 			if (Application.pendingLevel >= 0) LoadScene(Application.pendingLevel);
@@ -69,6 +70,7 @@ namespace UnityEngine
 			Resources.ClearCache();
 			Time.Reset();
 			Input.Reset();
+			Physics.Reset();
 			Application.pendingLevel = -1;
 			Application.QuitRequested = false;
 			Application.OpenedURL = null;

@@ -6,7 +6,11 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
+		public bool isTrigger;
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+
+		// In the physics world: on a live active object, enabled, with a body to touch.
+		internal bool InWorld { get { return enabled && !destroyed && go != null && go.activeInHierarchy && bounds.size != Vector3.zero; } }
 	}
 
 	public class BoxCollider : Collider
@@ -38,24 +42,51 @@ namespace UnityEngine
 		public Vector3 center;
 		public bool detectCollisions = true;
 		public bool isGrounded { get; private set; }
+		internal readonly System.Collections.Generic.HashSet<Collider> triggers = new System.Collections.Generic.HashSet<Collider>();
 
-		// Moves by the whole motion. The only ground is the track's floor, the plane y = 0: a move down
-		// from on or above it stops on it and collides below.
+		// The capsule as its box: radius wide and deep, height tall, around center.
+		public override Bounds bounds
+		{
+			get { return new Bounds(transform.position + center, new Vector3(2 * radius, Mathf.Max(height, 2 * radius), 2 * radius)); }
+		}
+
+		// Moves along y, then x, then z, each stopped at the first solid collider on its way (a hit sent to this
+		// object); triggers touched on the way are entered, those left behind are exited.
 		public CollisionFlags Move(Vector3 motion)
 		{
-			Vector3 from = transform.position, to = from + motion;
-			isGrounded = motion.y < 0 && from.y >= 0 && to.y <= 0;
-			if (isGrounded) to.y = 0;
-			transform.position = to;
-			return isGrounded ? CollisionFlags.CollidedBelow : CollisionFlags.None;
+			CollisionFlags flags = CollisionFlags.None;
+			var hits = new System.Collections.Generic.List<ControllerColliderHit>();
+			Collider[] others = Physics.Others(this, Physics.World());
+			Bounds start = bounds;
+			foreach (int axis in new[] { 1, 0, 2 })
+			{
+				if (motion[axis] == 0f) continue;
+				Vector3 step = Vector3.zero;
+				step[axis] = motion[axis];
+				ControllerColliderHit hit = Physics.Sweep(this, others, axis, ref step);
+				transform.position += step;
+				if (hit == null) continue;
+				hit.controller = this;
+				hit.moveDirection = motion.normalized;
+				hits.Add(hit);
+				flags |= axis != 1 ? CollisionFlags.CollidedSides : motion.y < 0 ? CollisionFlags.CollidedBelow : CollisionFlags.CollidedAbove;
+			}
+			isGrounded = (flags & CollisionFlags.CollidedBelow) != 0;
+			Bounds end = bounds;
+			end.SetMinMax(Vector3.Min(start.min, end.min), Vector3.Max(start.max, end.max));
+			foreach (ControllerColliderHit hit in hits) gameObject.SendMessage("OnControllerColliderHit", hit, SendMessageOptions.DontRequireReceiver);
+			Physics.Touch(this, triggers, Array.FindAll(others, c => c.isTrigger && Physics.Overlap(end, c.bounds)));
+			return flags;
 		}
 	}
 
 	public class ControllerColliderHit
 	{
-		public Collider collider { get; set; }
-		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
+		public CharacterController controller { get; internal set; }
+		public Collider collider { get; internal set; }
+		public Vector3 point { get; internal set; }
+		public Vector3 normal { get; internal set; }
+		public Vector3 moveDirection { get; internal set; }
 		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
@@ -82,9 +113,108 @@ namespace UnityEngine
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
-	// No colliders are simulated, so every cast hits nothing.
+	// No rays are cast: every cast hits nothing. Contacts are boxes: a character controller's moves meet colliders,
+	// and at each frame's physics step the colliders of rigidbodies meet triggers (and their triggers meet colliders).
 	public static class Physics
 	{
+		const float Skin = 0.001f;
+		static readonly System.Collections.Generic.Dictionary<Collider, System.Collections.Generic.HashSet<Collider>> touching =
+			new System.Collections.Generic.Dictionary<Collider, System.Collections.Generic.HashSet<Collider>>();
+
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return false; }
+
+		internal static bool Overlap(Bounds a, Bounds b)
+		{
+			for (int i = 0; i < 3; i++)
+				if (a.min[i] >= b.max[i] - Skin || a.max[i] <= b.min[i] + Skin) return false;
+			return true;
+		}
+
+		internal static Collider[] World() { return Array.FindAll(Object.FindObjectsOfType<Collider>(), c => c.InWorld); }
+
+		// The colliders of the world that the given one can meet: not on its own object, not a controller that detects none.
+		internal static Collider[] Others(Collider self, Collider[] world)
+		{
+			return Array.FindAll(world, c => c.go != self.go && !(c is CharacterController cc && !cc.detectCollisions));
+		}
+
+		// Shortens the step along axis to stop at the nearest solid collider ahead; the hit on it, or null.
+		internal static ControllerColliderHit Sweep(Collider mover, Collider[] others, int axis, ref Vector3 step)
+		{
+			Bounds box = mover.bounds;
+			float d = step[axis], dir = d > 0 ? 1f : -1f, reach = Math.Abs(d);
+			Collider nearest = null;
+			reach += Skin;
+			foreach (Collider c in others)
+			{
+				if (c.isTrigger) continue;
+				Bounds b = c.bounds;
+				// A collider the mover has sunk into from this side (as when it shrinks onto the ground) pushes it out.
+				if (!OverlapOthers(box, b, axis) || (dir > 0 ? box.center[axis] > b.min[axis] : box.center[axis] < b.max[axis])) continue;
+				float gap = dir > 0 ? b.min[axis] - box.max[axis] : box.min[axis] - b.max[axis];
+				if (gap < reach) { reach = gap > 0 ? gap - Skin : gap; nearest = c; }
+			}
+			if (nearest == null) return null;
+			step[axis] = dir * reach;
+			Vector3 normal = Vector3.zero;
+			normal[axis] = -dir;
+			Bounds nb = nearest.bounds;
+			Vector3 point = box.center + step;
+			for (int i = 0; i < 3; i++) point[i] = Mathf.Clamp(point[i], nb.min[i], nb.max[i]);
+			point[axis] = dir > 0 ? nb.min[axis] : nb.max[axis];
+			return new ControllerColliderHit { collider = nearest, point = point, normal = normal };
+		}
+
+		static bool OverlapOthers(Bounds a, Bounds b, int axis)
+		{
+			for (int i = 0; i < 3; i++)
+				if (i != axis && (a.min[i] >= b.max[i] - Skin || a.max[i] <= b.min[i] + Skin)) return false;
+			return true;
+		}
+
+		// Enter for the colliders now touched and not before, exit for those touched before and not now; both sides told.
+		internal static void Touch(Collider self, System.Collections.Generic.HashSet<Collider> before, Collider[] now)
+		{
+			var left = new System.Collections.Generic.List<Collider>(before);
+			foreach (Collider c in now)
+				if (!left.Remove(c))
+				{
+					before.Add(c);
+					Tell(self, c, "OnTriggerEnter");
+				}
+			foreach (Collider c in left)
+			{
+				before.Remove(c);
+				if (!self.destroyed && !c.destroyed) Tell(self, c, "OnTriggerExit");
+			}
+		}
+
+		static void Tell(Collider a, Collider b, string message)
+		{
+			a.gameObject.SendMessage(message, b, SendMessageOptions.DontRequireReceiver);
+			if (b.go != null && !b.destroyed) b.gameObject.SendMessage(message, a, SendMessageOptions.DontRequireReceiver);
+		}
+
+		// The frame's physics step: each collider on a rigidbody's object meets the triggers it overlaps (a trigger of
+		// its own meets any collider); character controllers meet theirs as they move.
+		internal static void Step()
+		{
+			var live = new System.Collections.Generic.HashSet<Collider>();
+			Collider[] world = World();
+			foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
+				foreach (Collider self in body.GetComponents<Collider>())
+				{
+					if (!self.InWorld || self is CharacterController) continue;
+					live.Add(self);
+					if (!touching.TryGetValue(self, out var before)) touching[self] = before = new System.Collections.Generic.HashSet<Collider>();
+					Bounds box = self.bounds;
+					Touch(self, before, Array.FindAll(Others(self, world), c => !(c is CharacterController) && (c.isTrigger || self.isTrigger)
+						&& !(c.GetComponent<Rigidbody>() != null && live.Contains(c)) && Overlap(box, c.bounds)));
+				}
+			foreach (Collider gone in new System.Collections.Generic.List<Collider>(touching.Keys))
+				if (!live.Contains(gone)) touching.Remove(gone);
+		}
+
+		internal static void Reset() { touching.Clear(); }
 	}
 }

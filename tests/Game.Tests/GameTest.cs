@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -64,7 +65,13 @@ public abstract class GameTest : IDisposable
 	// The menu is the current one and on screen.
 	protected static bool Shown(GUIManager.GUIInterface menu)
 	{
-		return GUIManager.GetInstance().ActualMenu == menu && GUIManager.GetInstance().GetGenericUIRoot(menu).gameObject.activeInHierarchy;
+		return GUIManager.GetInstance().ActualMenu == menu && OnScreen(menu);
+	}
+
+	// The menu is on screen, the current one or over it.
+	protected static bool OnScreen(GUIManager.GUIInterface menu)
+	{
+		return GUIManager.GetInstance().GetGenericUIRoot(menu).gameObject.activeInHierarchy;
 	}
 
 	protected static void Until(Func<bool> done, int maxFrames)
@@ -77,6 +84,68 @@ public abstract class GameTest : IDisposable
 	{
 		EngineHost.LoadScene(Scenes.Splash);
 		Frames(frames);
+	}
+
+	// A run from the main menu's Play, as a player who has finished the tutorial (its end flag saved as the game
+	// saves it); savedState changes the save before Play.
+	protected static ForrestControl StartRun(Action<PlayerSaveGame> savedState = null)
+	{
+		EngineHost.LoadScene(Scenes.Splash);
+		Until(() => Shown(GUIManager.GUIInterface.GUI_MAIN_MENU), 400);
+		PlayerPrefs.SetInt(Constants.HAS_ENDED_TUTORIAL_PREF, 0);
+		savedState?.Invoke(PlayerSaveGame.GetInstance());
+		Click("Play");
+		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
+		return SceneAssembler.GetInstance().GetForrestControlScript();
+	}
+
+	// A click on an active object of that name, which must be there.
+	protected static void Click(string name)
+	{
+		Xunit.Assert.Contains(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == name);
+		Program.Click(name);
+	}
+
+	// The nearest solid obstacle of the track in the runner's lane whose front is from 'from' to 'to' metres ahead, or null.
+	protected static Collider ObstacleAhead(float from, float to)
+	{
+		Vector3 at = SceneAssembler.GetInstance().GetForrestTransform().position;
+		return UnityEngine.Object.FindObjectsOfType<CollisionOptions>().Select(o => o.GetComponent<Collider>())
+			.Where(c => c != null && !c.isTrigger && c.bounds.min.x < at.x && c.bounds.max.x > at.x && c.bounds.max.z > at.z
+				&& c.bounds.min.z - at.z >= from && c.bounds.min.z - at.z <= to)
+			.OrderBy(c => c.bounds.min.z).FirstOrDefault();
+	}
+
+	// Frames of the run as a player plays it: a swipe up when a solid obstacle is 5.5 to 8 m ahead in the lane.
+	protected static void RunJumpingObstacles(int frames)
+	{
+		ForrestControl runner = SceneAssembler.GetInstance().GetForrestControlScript();
+		for (int i = 0; i < frames; i++)
+		{
+			if (runner.isAlive && !runner.isJumping && ObstacleAhead(5.5f, 8f) != null)
+			{
+				Program.Swipe("up");
+				i += 2;
+			}
+			else Frames(1);
+		}
+	}
+
+	// Two bumps into the left edge lane within the 2.5 s window: the side crash.
+	protected static void CrashIntoTheEdge()
+	{
+		for (int i = 0; i < 3; i++) { Program.Swipe("left"); Frames(15); }
+	}
+
+	// The log lines (stand-ins' and the game's) written while act runs.
+	protected static string Logged(Action act)
+	{
+		TextWriter before = Console.Out;
+		var log = new StringWriter();
+		Console.SetOut(log);
+		try { act(); }
+		finally { Console.SetOut(before); }
+		return log.ToString();
 	}
 
 	public void Dispose()

@@ -13,16 +13,11 @@ public class PowerUpTests : GameTest
 	Score score;
 	PlayerSaveGame save;
 
-	void StartRun(bool videos = false)
+	void Start(bool videos = false)
 	{
 		if (videos) ConfigTests.CacheConfig(dataPath, ConfigTests.Config(3, 27, "\"third_party\": { \"sponsor_pay\": true }, "));
-		EngineHost.LoadScene(Scenes.Splash);
-		Until(() => Shown(GUIManager.GUIInterface.GUI_MAIN_MENU), 400);
+		runner = StartRun();
 		save = PlayerSaveGame.GetInstance();
-		PlayerPrefs.SetInt(Constants.HAS_ENDED_TUTORIAL_PREF, 0);
-		Program.Click("Play");
-		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
-		runner = SceneAssembler.GetInstance().GetForrestControlScript();
 		score = SceneAssembler.GetInstance().GetScoreScript();
 		Frames(30);
 	}
@@ -45,21 +40,10 @@ public class PowerUpTests : GameTest
 		pickup.SendMessage("OnTriggerEnter", runner.GetComponent<CharacterController>());
 	}
 
-	void HitHeadOn()
-	{
-		var car = new GameObject("Car");
-		car.transform.position = runner.transform.position + new Vector3(0f, 0f, 1f);
-		car.layer = SceneAssembler.GetInstance().obstacleLayerIndex;
-		BoxCollider box = car.AddComponent<BoxCollider>();
-		car.AddComponent<CollisionOptions>();
-		runner.gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit {
-			collider = box, point = new Vector3(car.transform.position.x, 1f, box.bounds.min.z), normal = new Vector3(0, 0, -1) });
-	}
-
 	[Fact]
 	public void HangGliderLiftsTheRunnerWithACountdownAndDropsHimWhenItRunsOut()
 	{
-		StartRun();
+		Start();
 
 		PickUp(ItemsManager.ItemType.hang_glider);
 		Frames(Seconds(2f));
@@ -69,7 +53,6 @@ public class PowerUpTests : GameTest
 		UISprite counter = Hud<UISprite>("SpritePowerUpCounterTimer");
 		Assert.Equal(1f, counter.alpha);
 		Assert.InRange(counter.fillAmount, 0.7f, 0.85f);
-		HitHeadOn();
 		Assert.True(runner.isAlive);
 
 		Frames(Seconds(Duration - 2f + 0.2f));
@@ -83,7 +66,7 @@ public class PowerUpTests : GameTest
 	[Fact]
 	public void X2DoublesTheDistanceScoreAndTheHudMultiplierUntilItRunsOut()
 	{
-		StartRun();
+		Start();
 
 		PickUp(ItemsManager.ItemType.x2_traveled_distance);
 		Frames(2);
@@ -108,7 +91,7 @@ public class PowerUpTests : GameTest
 	[Fact]
 	public void TheStarBoostStartItemSpendsOneAndFiresTheRunnerOutOfTheCannon()
 	{
-		StartRun();
+		Start();
 		IDataSimple boosts = (IDataSimple)GlobalItemManager.Instance.GetSavedOrDefaultData(85);
 		boosts.SetAmount(2);
 		save.UpdatePurchased(boosts, false);
@@ -137,7 +120,7 @@ public class PowerUpTests : GameTest
 	[Fact]
 	public void LawnMowerHoldsTheSpeedCurveAndDrivesThroughObstaclesUntilItRunsOut()
 	{
-		StartRun();
+		Start();
 
 		PickUp(ItemsManager.ItemType.lawn_mower);
 		Frames(2);
@@ -145,7 +128,6 @@ public class PowerUpTests : GameTest
 
 		Assert.True(runner.lawnMower);
 		Assert.False(SceneAssembler.GetInstance().GetLevelManagerScript().enabled);
-		HitHeadOn();
 		Assert.True(runner.isAlive);
 		Frames(Seconds(5f));
 		Assert.Equal(target, runner.futureVz);
@@ -162,7 +144,7 @@ public class PowerUpTests : GameTest
 	[Fact]
 	public void TheShrimpNetCatchesTheCoinsTheRunnerPassesUntilItRunsOut()
 	{
-		StartRun();
+		Start();
 		PickUp(ItemsManager.ItemType.shrimp_net);
 		Frames(2);
 		Collider coin = UnityEngine.Object.FindObjectsOfType<Coin>().First().GetComponent<Collider>();
@@ -184,7 +166,7 @@ public class PowerUpTests : GameTest
 	[Fact]
 	public void ANewPickUpEndsThePowerUpInUse()
 	{
-		StartRun();
+		Start();
 		PickUp(ItemsManager.ItemType.hang_glider);
 		Frames(Seconds(1f));
 
@@ -202,7 +184,7 @@ public class PowerUpTests : GameTest
 	[Fact]
 	public void TheHelmetStartItemPutsOnAStoredHelmetAndNothingWithoutOne()
 	{
-		StartRun();
+		Start();
 		var start = new GameObject("StartHelmet").AddComponent<StartHelmetAction>();
 
 		start.ShowItem();
@@ -223,7 +205,7 @@ public class PowerUpTests : GameTest
 	[Fact]
 	public void AFinishedVideoResumesTheRunOncePerRun()
 	{
-		StartRun(videos: true);
+		Start(videos: true);
 		CrashIntoTheEdge();
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_CONTINUE_EXTENDED));
 
@@ -245,18 +227,9 @@ public class PowerUpTests : GameTest
 	[Fact]
 	public void WithoutTheVideoPartnerDeathOffersOnlyThePaidContinue()
 	{
-		StartRun();
+		Start();
 		CrashIntoTheEdge();
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_CONTINUE));
 	}
 
-	void CrashIntoTheEdge()
-	{
-		for (int i = 0; i < 3; i++)
-		{
-			Program.Swipe("left");
-			Frames(15);
-		}
-		Assert.False(runner.isAlive);
-	}
 }

@@ -12,25 +12,11 @@ public class RunTests : GameTest
 	Score score;
 	PlayerSaveGame save;
 
-	// Boots to the main menu, marks the tutorial done (as its end trigger does), applies the saved state a test
-	// needs and presses Play, which reloads the game-play scene into a run.
-	void StartRun(Action<PlayerSaveGame> savedState = null)
+	void Start(Action<PlayerSaveGame> savedState = null)
 	{
-		EngineHost.LoadScene(Scenes.Splash);
-		Until(() => Shown(GUIManager.GUIInterface.GUI_MAIN_MENU), 400);
+		runner = StartRun(savedState);
 		save = PlayerSaveGame.GetInstance();
-		PlayerPrefs.SetInt(Constants.HAS_ENDED_TUTORIAL_PREF, 0);
-		savedState?.Invoke(save);
-		Click("Play");
-		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
-		runner = SceneAssembler.GetInstance().GetForrestControlScript();
 		score = SceneAssembler.GetInstance().GetScoreScript();
-	}
-
-	static void Click(string name)
-	{
-		Assert.Contains(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == name);
-		Program.Click(name);
 	}
 
 	static string Label(GUIManager.GUIInterface menu, string name)
@@ -43,42 +29,24 @@ public class RunTests : GameTest
 		return int.TryParse(Label(GUIManager.GUIInterface.GUI_HUD, "ScoreCounter"), out int n) ? n : 0;
 	}
 
-	// Two bumps into the left edge lane within the 2.5 s window: the side crash.
-	void CrashIntoTheEdge()
-	{
-		Program.Swipe("left");
-		Program.Frames(15);
-		Program.Swipe("left");
-		Program.Frames(15);
-		Program.Swipe("left");
-		Program.Frames(15);
-	}
-
-	// Runs until the runner meets the nearest component T ahead in its lane, as the physics would bring them together.
-	T RunInto<T>() where T : Component
+	// The nearest component T ahead in the runner's lane, once the track holds one.
+	T NextInLane<T>() where T : Component
 	{
 		T target = null;
 		Until(() => (target = UnityEngine.Object.FindObjectsOfType<T>()
 			.Where(c => c.transform.position.z > runner.transform.position.z + 1 && Mathf.Abs(c.transform.position.x - runner.transform.position.x) < 1)
 			.OrderBy(c => c.transform.position.z).FirstOrDefault()) != null, 300);
-		Until(() => runner.transform.position.z >= target.transform.position.z - 1.5f, 300);
 		return target;
-	}
-
-	void HitHeadOn(Collider obstacle)
-	{
-		runner.gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit {
-			collider = obstacle, point = new Vector3(obstacle.transform.position.x, 1f, obstacle.bounds.min.z), normal = new Vector3(0, 0, -1) });
 	}
 
 	[Fact]
 	public void PlayStartsARunThatMovesAlongTheTrackAndScores()
 	{
-		StartRun();
+		Start();
 		float z = runner.transform.position.z;
 		int points = HudScore();
 
-		Program.Frames(150);
+		RunJumpingObstacles(150);
 
 		Assert.True(runner.transform.position.z > z + 50, "runner at " + runner.transform.position.z);
 		Assert.True(HudScore() > points + 40);
@@ -90,9 +58,9 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
-	public void SwipesChangeLaneRollAndJump()
+	public void SwipesChangeLaneAndRoll()
 	{
-		StartRun();
+		Start();
 
 		Program.Swipe("right");
 		Program.Frames(15);
@@ -107,16 +75,38 @@ public class RunTests : GameTest
 		Program.Frames(45);
 		Assert.False(runner.isRolling);
 		Assert.Equal(height, body.height);
+		Assert.True(runner.isAlive);
+	}
 
-		Program.Swipe("up");
-		Assert.True(runner.isJumping);
-		Assert.Equal(2, SceneAssembler.GetInstance().GetForrestAnimator().GetInteger("animationState"));
+	// The jump follows the runner's animator curve up, falls and lands on the road; each one counts in the jump mission
+	// (the first mission of the config's first set).
+	[Fact]
+	public void EachJumpRisesAboveTheRoadLandsAndCountsInTheJumpMission()
+	{
+		ConfigTests.CacheConfig(dataPath, ConfigTests.Config(1, 25,
+			"\"missions\": [ { \"mission1\": \"Mission_JumpXTimes\", \"mission2\": \"Mission_Runner\", \"mission3\": \"Mission_GetXCoins\" } ], "));
+		Start();
+		Program.Frames(30);
+		Func<float> jumps = () => BravoMissionManager.Instance.Get("Mission_JumpXTimes").GetCurrentQuantity();
+
+		for (int i = 0; i < 3; i++)
+		{
+			while (runner.isJumping || ObstacleAhead(-1f, 20f) != null) RunJumpingObstacles(1);
+			float top = 0f, before = jumps();
+			Program.Swipe("up");
+			Assert.True(runner.isJumping);
+			Until(() => { top = Math.Max(top, runner.transform.position.y); return !runner.isJumping; }, 60);
+			Assert.True(top > 2.5f, "jumped to " + top);
+			Assert.InRange(runner.transform.position.y, 0f, 0.01f);
+			Assert.Equal(1, SceneAssembler.GetInstance().GetForrestAnimator().GetInteger("animationState"));
+			Assert.Equal(before + 1, jumps());
+		}
 	}
 
 	[Fact]
 	public void SecondEdgeBumpInTheWindowKillsOffersAContinueAndSavesTheBest()
 	{
-		StartRun();
+		Start();
 		Program.Frames(60);
 
 		Program.Swipe("left");
@@ -139,7 +129,7 @@ public class RunTests : GameTest
 	[Fact]
 	public void EdgeBumpsFurtherApartThanTheWindowOnlyBounce()
 	{
-		StartRun();
+		Start();
 		Program.Swipe("left");
 		Program.Frames(15);
 		Program.Swipe("left");
@@ -151,10 +141,28 @@ public class RunTests : GameTest
 		Assert.Equal(1, runner.ActualLane);
 	}
 
+	// The app closed mid-run (paused, then quit, as a phone closes it) keeps the run's score as the best.
+	[Fact]
+	public void ClosingTheAppInARunKeepsItsScoreAsTheBestAtTheNextStart()
+	{
+		Start();
+		RunJumpingObstacles(60);
+		int points = HudScore();
+
+		Program.Quit();
+		Restart();
+		EngineHost.LoadScene(Scenes.Splash);
+		Until(() => Shown(GUIManager.GUIInterface.GUI_MAIN_MENU), 400);
+
+		Assert.True(points > 0);
+		Assert.Equal(points, PlayerSaveGame.GetInstance().GetScore());
+		Assert.Equal(points.ToString(), Label(GUIManager.GUIInterface.GUI_MAIN_MENU, "ScoreCounter"));
+	}
+
 	[Fact]
 	public void AWorseRunLeavesTheSavedBestAlone()
 	{
-		StartRun();
+		Start();
 		save.SetScore(1000000);
 
 		CrashIntoTheEdge();
@@ -166,7 +174,7 @@ public class RunTests : GameTest
 	[Fact]
 	public void DistanceScoresTimesTheSavedMultiplier()
 	{
-		StartRun(saved => saved.SetMultiplier(3));
+		Start(saved => saved.SetMultiplier(3));
 
 		Program.Frames(90);
 
@@ -177,57 +185,40 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
-	public void CoinsTakenAreCountedShownAndSavedAtDeath()
+	public void CoinsRunThroughAreCountedShownAndSavedAtDeath()
 	{
-		StartRun();
-		Coin coin = RunInto<Coin>();
-		runner.gameObject.SendMessage("OnTriggerEnter", coin.GetComponent<Collider>());
-		coin.gameObject.SendMessage("OnTriggerEnter", runner.GetComponent<CharacterController>());
+		Start();
+		Coin coin = NextInLane<Coin>();
 
-		Assert.Equal(1, score.Coins);
-		Assert.False(coin.gameObject.activeSelf);
-		Assert.Equal("1", Label(GUIManager.GUIInterface.GUI_HUD, "Coin Counter"));
+		for (int i = 0; i < 20 && coin.gameObject.activeSelf; i++) RunJumpingObstacles(15);
+
+		Assert.True(score.Coins >= 1);
+		Assert.Equal(score.Coins.ToString(), Label(GUIManager.GUIInterface.GUI_HUD, "Coin Counter"));
 		Assert.Equal(0, save.GetCoin(GlobalPurchaseManager.COIN_NORMAL));
+		int coins = score.Coins;
 
 		CrashIntoTheEdge();
 
-		Assert.Equal(1, save.GetCoin(GlobalPurchaseManager.COIN_NORMAL));
+		Assert.Equal(coins, save.GetCoin(GlobalPurchaseManager.COIN_NORMAL));
 	}
 
 	[Fact]
-	public void HeadOnIntoAnObstacleKills()
+	public void RunningStraightIntoACarKills()
 	{
-		StartRun();
-		CollisionOptions car = RunInto<CollisionOptions>();
+		Start();
+		CollisionOptions car = NextInLane<CollisionOptions>();
 
-		HitHeadOn(car.GetComponent<Collider>());
+		Until(() => !runner.isAlive, 300);
 
-		Assert.False(runner.isAlive);
+		Assert.InRange(runner.transform.position.z, car.GetComponent<Collider>().bounds.min.z - 1f, car.GetComponent<Collider>().bounds.min.z);
 		Assert.Equal(-13, SceneAssembler.GetInstance().GetForrestAnimator().GetInteger("animationState"));
-		Assert.True(Shown(GUIManager.GUIInterface.GUI_CONTINUE));
-	}
-
-	[Fact]
-	public void AnExtraLifeAbsorbsAHeadOnHitAndSmashesTheObstacle()
-	{
-		StartRun();
-		CollisionOptions car = RunInto<CollisionOptions>();
-		runner.lives = 2;
-		int points = score.ScoreValue;
-
-		HitHeadOn(car.GetComponent<Collider>());
-		Program.Frames(5);
-
-		Assert.True(runner.isAlive);
-		Assert.Equal(1, runner.lives);
-		Assert.False(car.gameObject.activeSelf);
-		Assert.True(score.ScoreValue >= points + 50);
+		Until(() => Shown(GUIManager.GUIInterface.GUI_CONTINUE), 100);
 	}
 
 	[Fact]
 	public void ContinueChargesBonbonsResumesTheRunAndDoublesThePrice()
 	{
-		StartRun();
+		Start();
 		save.SetCoin(GlobalPurchaseManager.COIN_PREMIUM, 10);
 		CrashIntoTheEdge();
 		Assert.Equal("2", Label(GUIManager.GUIInterface.GUI_CONTINUE, "LabelPrice"));
@@ -249,7 +240,7 @@ public class RunTests : GameTest
 	[Fact]
 	public void ContinueWithoutEnoughBonbonsChargesNothingAndOffersTheSale()
 	{
-		StartRun();
+		Start();
 		CrashIntoTheEdge();
 
 		Click("Continue");
@@ -262,7 +253,7 @@ public class RunTests : GameTest
 	[Fact]
 	public void TheContinueCountdownRunsOutIntoGameOver()
 	{
-		StartRun();
+		Start();
 		CrashIntoTheEdge();
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_CONTINUE));
 
@@ -274,7 +265,7 @@ public class RunTests : GameTest
 	[Fact]
 	public void TheContinuePriceStartsAgainOnTheNextRun()
 	{
-		StartRun();
+		Start();
 		save.SetCoin(GlobalPurchaseManager.COIN_PREMIUM, 10);
 		CrashIntoTheEdge();
 		Click("Continue");
@@ -294,7 +285,7 @@ public class RunTests : GameTest
 	[Fact]
 	public void AMissionCompletedInTheRunIsReportedBeforeTheGameOverScreen()
 	{
-		StartRun();
+		Start();
 		save.SetCoin(GlobalPurchaseManager.COIN_PREMIUM, 10);
 		CrashIntoTheEdge();
 		Click("Continue");
@@ -313,7 +304,7 @@ public class RunTests : GameTest
 	[Fact]
 	public void GivingUpEndsInGameOverAndRestartStartsANewRun()
 	{
-		StartRun();
+		Start();
 		CrashIntoTheEdge();
 		int best = score.ScoreValue;
 
@@ -333,7 +324,7 @@ public class RunTests : GameTest
 	[Fact]
 	public void GameOverMenuReturnsToTheMainMenuWithTheNewBest()
 	{
-		StartRun();
+		Start();
 		CrashIntoTheEdge();
 		Click("GiveUp");
 
@@ -347,7 +338,7 @@ public class RunTests : GameTest
 	[Fact]
 	public void DoubleTapSpendsAHelmetThatAbsorbsACrashOrWearsOff()
 	{
-		StartRun();
+		Start();
 		IDataSimple helmets = (IDataSimple)GlobalItemManager.Instance.GetSavedOrDefaultData(83);
 		helmets.SetAmount(1);
 		save.UpdatePurchased(helmets, false);

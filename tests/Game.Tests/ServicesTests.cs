@@ -263,16 +263,6 @@ public class AnalyticsServicesTests : GameTest
 		Environment.SetEnvironmentVariable("http_proxy", ConfigTests.NoServer);
 	}
 
-	static string Logged(Action run)
-	{
-		var log = new System.IO.StringWriter();
-		System.IO.TextWriter console = Console.Out;
-		Console.SetOut(log);
-		try { run(); }
-		finally { Console.SetOut(console); }
-		return log.ToString();
-	}
-
 	[Fact]
 	public void FirstStartIsAnInstallationAndEveryStartIsCounted()
 	{
