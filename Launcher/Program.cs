@@ -1,5 +1,7 @@
 // The host: runs the scenes of Scenes at a fixed frame time and takes typed commands (input and display) on standard input.
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using UnityEngine;
@@ -35,6 +37,7 @@ public static class Program
 		{
 			case "frames": Frames(int.TryParse(arg, out int n) ? n : 1); return true;
 			case "click": Click(arg); return true;
+			case "drag": Drag(arg); return true;
 			case "key": Key(arg); return true;
 			case "swipe": Swipe(arg); return true;
 			case "tap": Tap(); return true;
@@ -55,16 +58,56 @@ public static class Program
 		}
 	}
 
-	// NGUI delivers a click as "OnClick" to the object under the finger: here the active object of that name, one under a UI root first.
+	// NGUI delivers a click as "OnClick" to the object under the finger: here the active object of that name (or path
+	// ROW/NAME: its parent's name, then its own), one under a UI root first.
 	public static void Click(string name)
 	{
-		GameObject target = null;
-		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-			if (t.name == name && (target == null || (target.GetComponentInParent<UIRoot>() == null && t.GetComponentInParent<UIRoot>() != null)))
-				target = t.gameObject;
-		if (target == null) { output.WriteLine("no active object named " + name); return; }
+		GameObject target = Find(name);
+		if (target == null) return;
 		target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
 		Frames(1);
+	}
+
+	// A finger's drag on the named object, as NGUI delivers it: pressed, moved DX pixels along x over three frames
+	// ("OnDrag" with each move), released.
+	public static void Drag(string arg)
+	{
+		int cut = arg.LastIndexOf(' ');
+		if (cut < 0 || !float.TryParse(arg.Substring(cut + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out float dx))
+		{
+			output.WriteLine("drag NAME DX");
+			return;
+		}
+		GameObject target = Find(arg.Substring(0, cut).Trim());
+		if (target == null) return;
+		target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		Frames(1);
+		for (int i = 0; i < 3; i++)
+		{
+			target.SendMessage("OnDrag", new Vector2(dx / 3f, 0f), SendMessageOptions.DontRequireReceiver);
+			Frames(1);
+		}
+		target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		Frames(1);
+	}
+
+	static GameObject Find(string path)
+	{
+		string[] names = path.Split('/');
+		GameObject target = null;
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			if (Matches(t, names) && (target == null || (target.GetComponentInParent<UIRoot>() == null && t.GetComponentInParent<UIRoot>() != null)))
+				target = t.gameObject;
+		if (target == null) output.WriteLine("no active object named " + path);
+		return target;
+	}
+
+	// The object's name is the path's last, its parent's the one before, and so on.
+	static bool Matches(Transform t, string[] names)
+	{
+		for (int i = names.Length - 1; i >= 0; i--, t = t.parent)
+			if (t == null || t.name != names[i]) return false;
+		return true;
 	}
 
 	public static void Key(string name)
@@ -102,31 +145,37 @@ public static class Program
 		Frames(1);
 	}
 
-	// Each active GUI root with its visible labels, sprites and enabled buttons, in hierarchy order.
+	// Each active GUI root with its visible labels, sprites and enabled buttons, in hierarchy order; a name that several
+	// of them share is given as its path for click (ROW/NAME).
 	public static string Show()
 	{
 		var text = new StringBuilder();
 		foreach (UIRoot root in UnityEngine.Object.FindObjectsOfType<UIRoot>())
 		{
 			text.AppendLine(root.name);
-			Describe(root.transform, 1f, text);
+			var shared = new HashSet<string>();
+			var seen = new HashSet<string>();
+			foreach (Transform t in root.GetComponentsInChildren<Transform>())
+				if (!seen.Add(t.name)) shared.Add(t.name);
+			Describe(root.transform, 1f, shared, text);
 		}
 		return text.ToString();
 	}
 
-	static void Describe(Transform t, float alpha, StringBuilder text)
+	static void Describe(Transform t, float alpha, HashSet<string> shared, StringBuilder text)
 	{
 		foreach (UIRect rect in t.GetComponents<UIRect>()) alpha *= rect.alpha;
 		if (alpha > 0.01f)
 		{
+			string name = shared.Contains(t.name) && t.parent != null ? t.parent.name + "/" + t.name : t.name;
 			foreach (Component c in t.GetComponents<Component>())
 			{
-				if (c is UILabel label && label.enabled && !string.IsNullOrEmpty(label.text)) text.AppendLine("  label " + t.name + ": " + label.text);
-				else if (c is UISprite sprite && sprite.enabled) text.AppendLine("  sprite " + t.name + ": " + sprite.spriteName);
-				else if (c is UIButton button && button.isEnabled) text.AppendLine("  button " + t.name);
+				if (c is UILabel label && label.enabled && !string.IsNullOrEmpty(label.text)) text.AppendLine("  label " + name + ": " + label.text);
+				else if (c is UISprite sprite && sprite.enabled) text.AppendLine("  sprite " + name + ": " + sprite.spriteName);
+				else if (c is UIButton button && button.isEnabled) text.AppendLine("  button " + name);
 			}
 		}
 		foreach (Transform child in t)
-			if (child.gameObject.activeSelf) Describe(child, alpha, text);
+			if (child.gameObject.activeSelf) Describe(child, alpha, shared, text);
 	}
 }

@@ -152,14 +152,11 @@ public class OnClickChangeCharacterToBuy : MonoBehaviour
 		
 				public override bool Execute ()
 				{
-						
-						GlobalPurchaseManager.Instance.Buy (purchasable, null, false, 
-				                                    new OnPurchasedCharacterListener (purchasable, onClickChangecharacterToBuy)
-		                                   		);
-						// This redraws at once, before any result, and the listener redraws again
-						// on success.
-						onClickChangecharacterToBuy.RefreshInterface (
-								onClickChangecharacterToBuy.interfaceParentToSearch, purchasable);
+						// Too few coins opens the sale dialog, as for the other purchases; the
+						// listener redraws on success (a redraw here would replace this running
+						// action with a new one, which NGUI runs in the same click, and so on).
+						OnPurchasedListener listener = new OnPurchasedCharacterListener (purchasable, onClickChangecharacterToBuy);
+						GlobalPurchaseManager.Instance.Buy (purchasable, new MoneyManagerGeneric (listener), false, listener);
 
 						return true;
 				}

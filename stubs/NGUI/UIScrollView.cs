@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIScrollView: content under a clipping panel, scrolled by moving the panel's clip rectangle over it.
+// Stand-in for NGUI's UIScrollView: content under a clipping panel, scrolled by moving it under the panel's clip rectangle.
 using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
@@ -13,6 +13,21 @@ public class UIScrollView : MonoBehaviour
 		float spareX = Mathf.Max(0f, content.size.x - clip.z), spareY = Mathf.Max(0f, content.size.y - clip.w);
 		clip.x = content.min.x + clip.z * 0.5f + spareX * Mathf.Clamp01(x);
 		clip.y = content.max.y - clip.w * 0.5f - spareY * Mathf.Clamp01(y);
+		panel.clipRange = clip;
+	}
+
+	// A finger's drag (in screen pixels) handed on by a UIDragScrollView: the content follows the finger and the clip
+	// moves back by as much, so it stays where it was on the screen.
+	public void Drag(Vector2 delta)
+	{
+		Vector3 scale = transform.lossyScale;
+		Vector3 relative = new Vector3(delta.x / scale.x, delta.y / scale.y, 0f);
+		transform.localPosition += relative;
+		UIPanel panel = GetComponent<UIPanel>();
+		if (panel == null) return;
+		Vector4 clip = panel.clipRange;
+		clip.x -= relative.x;
+		clip.y -= relative.y;
 		panel.clipRange = clip;
 	}
 }

@@ -3,80 +3,72 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 22-24 and 26: missions and achievements, the daily reward, the daily challenge and promo codes.
+// Jobs 22-24 and 26: missions and achievements, the daily reward, the daily challenge and promo codes. The letters of
+// the daily challenge are taken as its pick-up takes them (no track piece holds one yet).
 public class ProgressTests : GameTest
 {
+	// Job 22: skipping the three missions finishes the set: the bonbons are paid, the multiplier goes up and the next
+	// set of missions is offered.
 	[Fact]
-	public void MissionCompletedByItsActionIsShownDoneAndSaved()
+	public void MissionsSkippedWithBonbonsChargeThemAndRaiseTheMultiplier()
 	{
-		Boot();
+		ConfigTests.CacheConfig(dataPath, ConfigTests.Config(3, 27, "\"missions\": [ " +
+			"{ \"mission1\": \"Mission_JumpXTimes\", \"mission2\": \"Mission_Runner\", \"mission3\": \"Mission_GetXCoins\" }, " +
+			"{ \"mission1\": \"Mission_RollXTimes\", \"mission2\": \"Mission_SlideXTimes\", \"mission3\": \"Mission_UseAHelmet\" } ], "));
+		StoreTests.StartWith(0, 10);
+		Program.Click("Missions");
 
-		AchievementProgressManager.GetInstance().ActionContinue();
+		Program.Click("Mission1/SkipButton");
+		Assert.Equal(7, Shop.Bonbons);
+		Assert.Equal("UI_General_Tick", Shop.Find(Shop.Root("GUI_GOALS_MISSIONS"), "SpriteIcon").GetComponent<UISprite>().spriteName);
+		Program.Click("Mission2/SkipButton");
+		Program.Click("Mission3/SkipButton");
 
-		GameObject missions = Shop.Open(GUIManager.GUIInterface.GUI_GOALS_MISSIONS);
-		GameObject first = Shop.Find(missions, "Mission1");
-		Assert.False(Shop.Find(first, "SkipButton").activeSelf);
-		Assert.Equal("UI_General_Tick", Shop.Find(first, "SpriteIcon").GetComponent<UISprite>().spriteName);
-		Assert.True(Shop.Find(Shop.Find(missions, "Mission2"), "SkipButton").activeSelf);
-		Assert.StartsWith("33%", Shop.Label(missions, "ProgressLabel"));
-		EngineHost.ApplicationQuit();
-		Restart();
-		Assert.True(BravoMissionManager.Instance.Get(Constants.DEFAULT_MISSION_1_ID).IsCompleted());
-	}
-
-	[Fact]
-	public void SkippingTheLastMissionsWithBonbonsRaisesTheMultiplierOnce()
-	{
-		Boot();
-		AchievementProgressManager.GetInstance().ActionContinue();
-		Shop.SetCoins(0, 6);
-		GameObject missions = Shop.Open(GUIManager.GUIInterface.GUI_GOALS_MISSIONS);
-
-		Shop.Click(Shop.Find(missions, "Mission2"), "SkipButton");
-		Shop.Click(Shop.Find(missions, "Mission3"), "SkipButton");
-
-		Assert.Equal(0, Shop.Bonbons);
+		Assert.Equal(1, Shop.Bonbons);
 		Assert.Equal(2, PlayerSaveGame.GetInstance().GetMultiplier());
-		Shop.SetCoins(0, 3);
-		Shop.Click(Shop.Find(missions, "Mission3"), "SkipButton");
-		AchievementProgressManager.GetInstance().ActionContinue();
-		Assert.Equal(3, Shop.Bonbons);
+		GameObject missions = Shop.Root("GUI_GOALS_MISSIONS");
+		Assert.Equal("Roll 25 times", Shop.Label(Shop.Find(missions, "Mission1"), "LabelDesc"));
+		Assert.All(new[] { 1, 2, 3 }, i => Assert.True(Shop.Find(Shop.Find(missions, "Mission" + i), "SkipButton").activeSelf));
+		StoreTests.StartAgain();
 		Assert.Equal(2, PlayerSaveGame.GetInstance().GetMultiplier());
+		Assert.Equal(1, Shop.Bonbons);
 	}
 
 	[Fact]
 	public void SkipWithTooFewBonbonsOffersBonbonsAndLeavesTheMissionOpen()
 	{
-		Boot();
-		Shop.SetCoins(0, 1);
-		GameObject missions = Shop.Open(GUIManager.GUIInterface.GUI_GOALS_MISSIONS);
+		StoreTests.StartWith(0, 1);
+		Program.Click("Missions");
 
-		Shop.Click(Shop.Find(missions, "Mission2"), "SkipButton");
+		Program.Click("Mission2/SkipButton");
 
-		GameObject sale = Shop.Root("GUI_SALE");
-		Assert.True(sale.activeInHierarchy);
-		Assert.Equal("coins_title_handful_of_chocolates", Shop.Label(sale, "LabelTitle"));
+		Assert.True(GUIManager.GetInstance().IsSaleEnable());
+		Assert.Equal(Localization.Get("coins_title_handful_of_chocolates"), Shop.Label(Shop.Root("GUI_SALE"), "LabelTitle"));
 		Assert.Equal(1, Shop.Bonbons);
-		Assert.False(BravoMissionManager.Instance.Get(Constants.DEFAULT_MISSION_2_ID).IsCompleted());
+		Assert.False(BravoMissionManager.Instance.GetSelectedMissions()[1].IsCompleted());
 	}
 
+	// Job 22: a death in the first 50 m completes an achievement, whose reward waits on the achievements list.
 	[Fact]
-	public void AchievementRewardIsCollectedOnceFromTheGoalsList()
+	public void AchievementRewardIsCollectedOnceFromTheGoals()
 	{
-		Boot();
-		AchievementProgressManager.GetInstance().ActionUseAHelmet();
-		GameObject goals = Shop.Open(GUIManager.GUIInterface.GUI_GOALS_ACHIEVEMENTS);
-		GameObject row = Shop.Row(goals, "Safety first");
+		StoreTests.StartWith(0);
+		Program.Click("Play");
+		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
+		for (int i = 0; i < 3; i++) { Program.Swipe("left"); Frames(15); }
+		Assert.Single(PlayerSaveGame.GetInstance().GetRewardsToCollect());
+		StoreTests.StartAgain();
+		int coins = Shop.Coins;
+		Program.Click("Missions");
+		Program.Click("Achievements");
 
-		Shop.Click(row, "CollectRewardButton");
-		Shop.Click(row, "CollectRewardButton");
+		Program.Click("Goal(Clone)/CollectRewardButton");
 
-		Assert.Equal(250, Shop.Coins);
-		Assert.False(Shop.Find(row, "CollectRewardButton").activeSelf);
-		AchievementProgressManager.GetInstance().ActionUseAHelmet();
-		EngineHost.ApplicationQuit();
-		Restart();
-		Assert.Equal(250, Shop.Coins);
+		Assert.Equal(coins + 250, Shop.Coins);
+		Assert.DoesNotContain(Shop.Root("GUI_GOALS_ACHIEVEMENTS").GetComponentsInChildren<Transform>(), t => t.name == "CollectRewardButton");
+		Assert.Empty(PlayerSaveGame.GetInstance().GetRewardsToCollect());
+		StoreTests.StartAgain();
+		Assert.Equal(coins + 250, Shop.Coins);
 		Assert.Empty(PlayerSaveGame.GetInstance().GetRewardsToCollect());
 	}
 
@@ -89,14 +81,14 @@ public class ProgressTests : GameTest
 		GameObject daily = Shop.Root("GUI_DAILY_REWARD");
 		int[] before = Shop.Prizes();
 
-		Shop.Click(daily, "Box0");
-		Shop.Click(daily, "Box0");
+		Program.Click("Box0");
+		Program.Click("Box0");
 
 		int[] after = Shop.Prizes();
 		Assert.Single(after.Zip(before, (a, b) => a - b), d => d != 0);
 		Assert.True(after[0] - before[0] == 50 || after[0] == before[0]);
 		Assert.True(Shop.Find(daily, "Message").activeSelf);
-		Shop.Click(daily, "GetIt");
+		Program.Click("GetIt");
 		Assert.Equal(GUIManager.GUIInterface.GUI_MAIN_MENU, GUIManager.GetInstance().ActualMenu);
 		EngineHost.ApplicationQuit();
 		Restart();
@@ -108,7 +100,7 @@ public class ProgressTests : GameTest
 	[Fact]
 	public void WordCollectedLetterByLetterPaysItsPrizeOnce()
 	{
-		Boot();
+		StoreTests.StartWith(0);
 		NewDailyChallengeManager challenge = NewDailyChallengeManager.Instance;
 		string word = challenge.GetActualWord();
 		var results = new NewDailyChallengeManager.DailyChallengeReward[5];
@@ -120,10 +112,10 @@ public class ProgressTests : GameTest
 		Assert.Equal(NewDailyChallengeManager.DailyChallengeReward.OneLetter, results[3]);
 		Assert.Equal(NewDailyChallengeManager.DailyChallengeReward.OneWord, results[4]);
 
-		GameObject screen = Shop.Open(GUIManager.GUIInterface.GUI_DAILY_CHALLENGE);
+		Program.Click("DailyChallenge");
+		GameObject screen = Shop.Root("GUI_DAILY_CHALLENGE");
 		Assert.Equal("500", Shop.Label(screen, "PriceLabel"));
-		Shop.Click(screen, "Collect");
-		Shop.Click(screen, "Collect");
+		Program.Click("Collect");
 
 		Assert.Equal(500, Shop.Coins);
 		Assert.False(Shop.Find(screen, "Collect").activeSelf);

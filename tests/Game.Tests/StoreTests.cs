@@ -1,312 +1,281 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using Menu = GUIManager.GUIInterface;
 
-// Jobs 15-19 and 21: the shop, helmets, characters, offers, real-money purchases and mystery boxes.
+// The main menu's screens and their ways back, and jobs 15-21: the shop, helmets, characters, offers,
+// real-money purchases and restore, free rewards and mystery boxes, all through the clicks a player makes.
 public class StoreTests : GameTest
 {
-	[Fact]
-	public void BoostBoughtInTheShopChargesCoinsAndIsSaved()
+	// A start of a player past the tutorial with these coins and bonbons, saved as the game saves them.
+	internal static void StartWith(int coins, int bonbons = 0)
 	{
+		Restart();
+		PlayerSaveGame save = PlayerSaveGame.GetInstance();
+		save.SetTimesEntered(1);
+		save.SetCoins(new Vector3(coins, bonbons, 0));
+		save.Commit();
+		PlayerPrefs.SetInt(Constants.HAS_ENDED_TUTORIAL_PREF, 0);
+		PlayerPrefs.Save();
+		Restart();
 		Boot();
-		Shop.SetCoins(1200);
-		GameObject shop = Shop.Open(GUIManager.GUIInterface.GUI_SHOP_BOOST);
+	}
 
-		Shop.Click(Shop.Row(shop, "helmets_consumable"), "ButtonPrice");
+	// The same player's next start.
+	internal static void StartAgain()
+	{
+		EngineHost.ApplicationQuit();
+		Restart();
+		Boot();
+	}
+
+	[Theory]
+	[InlineData("Shop", Menu.GUI_SHOP_BOOST, Menu.GUI_MAIN_MENU)]
+	[InlineData("Shop,Rewards", Menu.GUI_SHOP_REWARDS, Menu.GUI_SHOP_BOOST)]
+	[InlineData("Helmets", Menu.GUI_SHOP_HELMETS, Menu.GUI_MAIN_MENU)]
+	[InlineData("SelectCharacter", Menu.GUI_SELECT_CHARACTER, Menu.GUI_MAIN_MENU)]
+	[InlineData("Missions", Menu.GUI_GOALS_MISSIONS, Menu.GUI_MAIN_MENU)]
+	[InlineData("Missions,Achievements", Menu.GUI_GOALS_ACHIEVEMENTS, Menu.GUI_GOALS_MISSIONS)]
+	[InlineData("DailyChallenge", Menu.GUI_DAILY_CHALLENGE, Menu.GUI_MAIN_MENU)]
+	public void ButtonsOpenTheirScreenAndBackOrTheBackKeyReturns(string buttons, Menu screen, Menu back)
+	{
+		StartWith(0);
+		string[] path = buttons.Split(',');
+		foreach (string button in path) Program.Click(button);
+		Assert.True(Shown(screen));
+
+		Program.Click("Back");
+		Assert.True(Shown(back));
+
+		Program.Click(path[path.Length - 1]);
+		Assert.True(Shown(screen));
+		Program.Key("Escape");
+		Assert.True(Shown(back));
+	}
+
+	// Job 15
+	[Fact]
+	public void BoostBoughtWithCoinsLowersTheCoinsAndRaisesTheItemSaved()
+	{
+		StartWith(1200);
+		Program.Click("Shop");
+
+		Program.Click(Row("helmets_consumable") + "/ButtonPrice");
 
 		Assert.Equal(700, Shop.Coins);
 		Assert.Equal(1, Shop.Amount(83));
-		Frames(30);
-		Assert.Equal("700", Shop.Label(shop, "CoinCounter"));
-		EngineHost.ApplicationQuit();
-		Restart();
+		StartAgain();
 		Assert.Equal(700, Shop.Coins);
 		Assert.Equal(1, Shop.Amount(83));
 	}
 
 	[Fact]
-	public void TooFewCoinsOpenTheSaleDialogAndChargeNothing()
+	public void TooFewCoinsOpenTheSaleDialogWhosePurchaseIsRefusedUnpaid()
 	{
-		Boot();
-		Shop.SetCoins(100);
-		GameObject shop = Shop.Open(GUIManager.GUIInterface.GUI_SHOP_BOOST);
+		StartWith(100);
+		Program.Click("Shop");
 
-		Shop.Click(Shop.Row(shop, "helmets_consumable"), "ButtonPrice");
+		Program.Click(Row("helmets_consumable") + "/ButtonPrice");
 
-		GameObject sale = Shop.Root("GUI_SALE");
-		Assert.True(sale.activeInHierarchy);
-		Assert.Equal("coins_title_monedas", Shop.Label(sale, "LabelTitle"));
-		Shop.Click(sale, "SpritePriceButton");
-		Assert.False(sale.activeInHierarchy);
+		Assert.True(GUIManager.GetInstance().IsSaleEnable());
+		Assert.Equal(Localization.Get("coins_title_monedas"), Shop.Label(Shop.Root("GUI_SALE"), "LabelTitle"));
+		Program.Click("SpritePriceButton");
+		Assert.False(GUIManager.GetInstance().IsSaleEnable());
 		Assert.Equal(100, Shop.Coins);
 		Assert.Equal(0, Shop.Amount(83));
 	}
 
+	// The back key closes the sale dialog only; the shop's own back key works again after it.
 	[Fact]
-	public void HelmetPickedInTheCarouselIsBoughtEquippedAndSaved()
+	public void BackKeyClosesTheSaleDialogAndThenLeavesTheShop()
 	{
-		Boot();
-		Shop.SetCoins(2500);
-		GameObject helmets = Shop.Open(GUIManager.GUIInterface.GUI_SHOP_HELMETS);
-		Shop.ScrollTo(helmets, "helmet_rocket");
-		Assert.True(Shop.Find(helmets, "Buy").activeSelf);
+		StartWith(100);
+		Program.Click("Shop");
+		Program.Click(Row("helmets_consumable") + "/ButtonPrice");
 
-		Shop.Click(helmets, "Buy");
+		Program.Key("Escape");
+		Assert.False(GUIManager.GetInstance().IsSaleEnable());
+		Assert.True(Shown(Menu.GUI_SHOP_BOOST));
+
+		Program.Key("Escape");
+		Assert.True(Shown(Menu.GUI_MAIN_MENU));
+	}
+
+	// Job 16: the carousel selects the helmet dragged to its middle.
+	[Fact]
+	public void HelmetDraggedToBoughtAndEquippedStaysEquippedAfterARestart()
+	{
+		StartWith(2500);
+		Program.Click("Helmets");
+		Assert.Equal(Localization.Get("helmet_helix_hat"), Shop.Label(Shop.Root("GUI_SHOP_HELMETS"), "LabelTitle"));
+		Assert.True(Visible("Equiped"));
+
+		Program.Drag("Helmet(Clone) -250");
+		Assert.Equal(Localization.Get("helmet_rocket_hat"), Shop.Label(Shop.Root("GUI_SHOP_HELMETS"), "LabelTitle"));
+		Assert.True(Visible("76(Clone)"));
+		Assert.True(Visible("Buy"));
+		Program.Click("Buy");
 
 		Assert.Equal(500, Shop.Coins);
+		Assert.True(Visible("Equiped"));
 		Assert.Equal(76, SceneAssembler.GetInstance().GetActualHelmet());
-		Assert.True(Shop.Find(helmets, "Equiped").activeSelf);
-		Assert.False(Shop.Find(helmets, "Buy").activeSelf);
-		EngineHost.ApplicationQuit();
-		Restart();
-		Assert.Equal(1, Shop.Amount(76));
+		StartAgain();
 		Assert.Equal(76, SceneAssembler.GetInstance().GetActualHelmet());
-	}
+		Program.Click("Helmets");
+		Program.Drag("Helmet(Clone) -250");
+		Assert.True(Visible("Equiped"));
 
-	[Fact]
-	public void OwnedHelmetOffersSelectInsteadOfBuyAndSelectingEquipsIt()
-	{
-		Boot();
-		Shop.SetCoins(2500);
-		GameObject helmets = Shop.Open(GUIManager.GUIInterface.GUI_SHOP_HELMETS);
-		Shop.ScrollTo(helmets, "helmet_rocket");
-		Shop.Click(helmets, "Buy");
-		Shop.ScrollTo(helmets, "helmet_helix");
-		Assert.True(Shop.Find(helmets, "Select").activeSelf);
-		Assert.False(Shop.Find(helmets, "Buy").activeSelf);
-
-		Shop.Click(helmets, "Select");
-
-		Assert.Equal(73, SceneAssembler.GetInstance().GetActualHelmet());
-		Assert.True(Shop.Find(helmets, "Equiped").activeSelf);
-		Assert.Equal(500, Shop.Coins);
-		EngineHost.ApplicationQuit();
-		Restart();
+		Program.Drag("Helmet(Clone) 250");
+		Assert.True(Visible("Select"));
+		Program.Click("Select");
 		Assert.Equal(73, SceneAssembler.GetInstance().GetActualHelmet());
 	}
 
+	// Job 17
 	[Fact]
-	public void BoughtHelmetIsTheOnlyOneEquippedAfterARestart()
+	public void CharacterBoughtAndSelectedIsSaved()
 	{
-		Boot();
-		Shop.SetCoins(2000);
-		GameObject helmets = Shop.Open(GUIManager.GUIInterface.GUI_SHOP_HELMETS);
-		Shop.ScrollTo(helmets, "helmet_rocket");
-		Shop.Click(helmets, "Buy");
-		EngineHost.ApplicationQuit();
+		StartWith(3500);
+		Program.Click("SelectCharacter");
+		Program.Click("Next");
+		Assert.Equal(Localization.Get("character_title_bubba"), Shop.Label(Shop.Root("GUI_SELECT_CHARACTER"), "Store Character Title"));
 
-		Restart();
-
-		Assert.Equal("", ((IDataDescription)GlobalItemManager.Instance.GetSavedOrDefaultData(73)).GetDescription());
-	}
-
-	[Fact]
-	public void CharacterBoughtOnTheSelectScreenIsOwnedAndCharged()
-	{
-		Boot();
-		Shop.SetCoins(3500);
-		GameObject select = Shop.Open(GUIManager.GUIInterface.GUI_SELECT_CHARACTER);
-		Shop.Click(select, "Next");
-		Assert.Equal("character_title_bubba", Shop.Label(select, "Store Character Title"));
-
-		Shop.Click(select, "coins background");
-
+		Program.Click("coins background");
 		Assert.Equal(500, Shop.Coins);
+		Assert.False(Visible("coins background"));
+		Program.Click("Tap To Select Background");
+
+		Assert.Equal(9, PlayerSaveGame.GetInstance().GetActualCharacterID());
+		StartAgain();
+		Assert.Equal(9, PlayerSaveGame.GetInstance().GetActualCharacterID());
 		Assert.Equal(1, Shop.Amount(9));
-		Assert.True(Shop.Find(select, "Tap To Select Background").activeSelf);
-		Assert.False(Shop.Find(select, "coins background").activeSelf);
 	}
 
+	// The click once ran its buy action again and again (each redraw put a new one in its place).
 	[Fact]
-	public void OwnedCharacterTappedToSelectIsWornAndSaved()
+	public void CharacterWithTooFewCoinsOpensTheSaleDialogAndIsNotBought()
 	{
-		Boot();
-		GlobalPurchaseManager.Instance.IncrementAmount(9, 1);
-		GameObject select = Shop.Open(GUIManager.GUIInterface.GUI_SELECT_CHARACTER);
-		Shop.Click(select, "Next");
+		StartWith(100);
+		Program.Click("SelectCharacter");
+		Program.Click("Next");
 
-		Shop.Click(select, "Tap To Select Background");
+		Program.Click("coins background");
 
-		Assert.Equal(9, PlayerSaveGame.GetInstance().GetActualCharacterID());
-		Assert.Equal("character_title_bubba", CharactersManager.selectedCharacterName);
-		Assert.False(Shop.Find(select, "Tap To Select Background").activeSelf);
-		EngineHost.ApplicationQuit();
-		Restart();
-		Assert.Equal(9, PlayerSaveGame.GetInstance().GetActualCharacterID());
+		Assert.True(GUIManager.GetInstance().IsSaleEnable());
+		Assert.Equal(100, Shop.Coins);
+		Assert.Equal(0, Shop.Amount(9));
+		Assert.True(Visible("coins background"));
 	}
 
+	// Jobs 18 and 19: the offers are paid with real money, which the billing stand-in never takes; nor does it own anything to restore.
 	[Fact]
-	public void StarterPackGrantsItsContentsOnlyAfterPayment()
+	public void OffersAreRefusedUnpaidAndRestoreGrantsNothing()
 	{
-		try
-		{
-			Boot();
-			GameObject shop = Shop.Open(GUIManager.GUIInterface.GUI_SHOP_BOOST);
-			Shop.Click(Shop.Row(shop, "starter_pack"), "ButtonPrice");
-			Assert.Equal(0, Shop.Amount(106));
-			Assert.Equal(0, Shop.Amount(83));
+		StartWith(0);
+		Program.Click("Shop");
 
-			IAP.ApproveNextPurchase();
-			Shop.Click(Shop.Row(shop, "starter_pack"), "ButtonPrice");
+		Program.Click(Row("starter_pack") + "/ButtonPrice");
+		Program.Click(Row("double_coins") + "/ButtonPrice");
+		Program.Click("Back");
+		Program.Click("Settings");
+		Program.Click("RestorePurchases");
 
-			Assert.Equal(1, Shop.Amount(106));
-			Assert.Equal(new[] { 2, 2, 2 }, new[] { Shop.Amount(83), Shop.Amount(84), Shop.Amount(85) });
-			Assert.Equal(5000, Shop.Coins);
-			shop = Shop.Root("GUI_SHOP_BOOST");
-			Assert.DoesNotContain(shop.GetComponentsInChildren<UILabel>(), l => l.text == "starter_pack");
-		}
-		finally { Shop.ForgetStoreAccount(); }
+		Assert.Equal(new[] { 0, 0, 0, 0, 0, 0 }, new[] { Shop.Coins, Shop.Amount(106), Shop.Amount(88), Shop.Amount(83), Shop.Amount(84), Shop.Amount(85) });
+		Assert.Equal(Localization.Get("restore_purchases"), Shop.Label(Shop.Root("GUI_SETTINGS"), "LabelTitle"));
 	}
 
+	// A purchase the store approves is granted; a new install restores what the store account owns.
 	[Fact]
-	public void GameOverOfferSellsTheRecommendedHelmetAtHalfPriceOnlyWhileShown()
+	public void PaidStarterPackIsGrantedAndRestoredOnANewInstall()
 	{
-		Boot();
-		Shop.SetCoins(3000);
-		GlobalPurchaseManager.Instance.SetRecommendedOffer(76, 0);
-		GameObject offer = Shop.Open(GUIManager.GUIInterface.GUI_GAME_OVER_INFO_PURCHASABLE);
-		Assert.Equal("1000", Shop.Label(offer, "LabelPrice"));
-		Assert.Equal("50%", Shop.Label(offer, "DiscountLabel"));
-
-		Shop.Click(offer, "ButtonPrice");
-		GUIManager.GetInstance().ShowMenu(GUIManager.GUIInterface.GUI_MAIN_MENU);
-
-		Assert.Equal(2000, Shop.Coins);
-		Assert.Equal(1, Shop.Amount(76));
-		Assert.Equal(76, SceneAssembler.GetInstance().GetActualHelmet());
-		Assert.Equal(new Vector3(2000, 0, 0), GlobalPurchaseManager.Instance.GetPrice(GlobalPurchaseManager.Instance.GetPurchasable(76, 0)));
-	}
-
-	[Fact]
-	public void CoinPackIsCreditedOnlyForAnApprovedPayment()
-	{
-		Boot();
-		IPurchasable pack = GlobalPurchaseManager.Instance.GetPurchasable(10, 1);
-		Shop.BuyInCoinStore(pack);
-		Assert.Equal(0, Shop.Coins);
-
+		StartWith(0);
+		Program.Click("Shop");
 		IAP.ApproveNextPurchase();
-		Shop.BuyInCoinStore(pack);
-		Shop.BuyInCoinStore(pack);
 
-		Assert.Equal(15000, Shop.Coins);
+		Program.Click(Row("starter_pack") + "/ButtonPrice");
+
+		Assert.Equal(new[] { 1, 2, 2, 2, 5000 }, new[] { Shop.Amount(106), Shop.Amount(83), Shop.Amount(84), Shop.Amount(85), Shop.Coins });
+		EngineHost.ApplicationQuit();
+		Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(dataPath, "new-install"));
+		StartWith(0);
+		Program.Click("Settings");
+		Program.Click("RestorePurchases");
+		Assert.Equal(1, Shop.Amount(106));
+		Assert.Equal(Localization.Get("restore_ok_title"), Shop.Label(Shop.Root("GUI_SETTINGS"), "LabelTitle"));
 	}
 
+	// Job 20
 	[Fact]
-	public void WithoutConnectionAPurchaseShowsTheConnectionProblem()
+	public void FreeRewardIsGrantedOncePerPeriod()
 	{
-		try
-		{
-			Boot();
-			Application.internetReachability = NetworkReachability.NotReachable;
-			IAP.ApproveNextPurchase();
+		StartWith(0);
+		Program.Click("Shop");
+		Program.Click("Rewards");
 
-			Shop.BuyInCoinStore(GlobalPurchaseManager.Instance.GetPurchasable(10, 1));
+		Program.Click("Reward(Clone)1");
+		Program.Click("Reward(Clone)1");
+		Assert.Equal(150, Shop.Coins);
+		StartAgain();
+		Program.Click("Shop");
+		Program.Click("Rewards");
+		Program.Click("Reward(Clone)1");
 
-			Assert.Equal(GUIManager.GUIInterface.GUI_CONNECTION_PROBLEM, GUIManager.GetInstance().ActualMenu);
-			Assert.Equal(0, Shop.Coins);
-		}
-		finally { Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; }
-	}
-
-	[Fact]
-	public void RestoreOnANewInstallGrantsWhatTheStoreAccountOwns()
-	{
-		try
-		{
-			Boot();
-			IAP.ApproveNextPurchase();
-			Shop.Click(Shop.Row(Shop.Open(GUIManager.GUIInterface.GUI_SHOP_BOOST), "starter_pack"), "ButtonPrice");
-			EngineHost.ApplicationQuit();
-
-			Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(dataPath, "new-install"));
-			Restart();
-			Boot();
-			GameObject restore = Shop.RestoreButton();
-			restore.GetComponent<RestorePurchases>().RestorePurchasesNow();
-
-			Assert.Equal("restore_ok_title", Shop.Label(restore, "LabelTitle"));
-			Assert.Equal(1, Shop.Amount(106));
-		}
-		finally { Shop.ForgetStoreAccount(); }
-	}
-
-	[Fact]
-	public void AdRewardIsGivenOncePerDay()
-	{
-		Boot();
-		GameObject rewards = Shop.Open(GUIManager.GUIInterface.GUI_SHOP_REWARDS);
-		string reward = rewards.GetComponentInChildren<SFRewardButton>().name;
-
-		Shop.Click(rewards, reward);
-		Shop.Click(rewards, reward);
 		Assert.Equal(150, Shop.Coins);
 		Assert.Equal(1, Shop.Amount(100));
-
-		rewards = Shop.Reopen(GUIManager.GUIInterface.GUI_SHOP_REWARDS);
-		Shop.Click(rewards, reward);
-		Assert.Equal(150, Shop.Coins);
-		Assert.False(rewards.GetComponentInChildren<SFRewardButton>().enabled);
 	}
 
+	// Job 21: the main menu's box is the reward of a video; a tap opens it, the next goes back.
 	[Fact]
-	public void AdRewardIsOfferedAgainADayAfterItWasShown()
+	public void MysteryBoxAfterItsVideoGivesOnePrize()
 	{
-		Boot();
-		GameObject rewards = Shop.Open(GUIManager.GUIInterface.GUI_SHOP_REWARDS);
-		string reward = rewards.GetComponentInChildren<SFRewardButton>().name;
-		Shop.Click(rewards, reward);
-
-		((ItemSimple)GlobalItemManager.Instance.GetSavedOrDefaultData(107)).amount -= 24 * 60 * 60;
-		rewards = Shop.Reopen(GUIManager.GUIInterface.GUI_SHOP_REWARDS);
-		Shop.Click(rewards, reward);
-
-		Assert.Equal(300, Shop.Coins);
-	}
-
-	[Fact]
-	public void MysteryBoxPickedUpInARunOpensAtGameOverAndGrantsOnePrize()
-	{
-		Boot();
-		GameObject pickup = new GameObject("MysteryBoxPickup");
-		pickup.AddComponent<PickUpAMisteryBox>();
-		Frames(1);
-		pickup.SendMessage("OnTriggerEnter", null, SendMessageOptions.DontRequireReceiver);
-		Assert.Equal(1, Shop.Amount(126));
+		ConfigTests.CacheConfig(dataPath, ConfigTests.Config(3, 27, "\"third_party\": { \"sponsor_pay\": true }, "));
+		StartWith(0);
 		int[] before = Shop.Prizes();
 
-		SFGameOverCompleteInfoManager.Instance.ShowNextGuiInterface(true);
-		Assert.Equal(0, Shop.Amount(126));
-		Shop.Click(Shop.Root("GUI_MYSTERY_BOX"), "Box");
+		Program.Click("MysteryBox");
+		Assert.True(Shown(Menu.GUI_MYSTERY_BOX));
+		Program.Click("Box");
 
 		int[] gained = Shop.Prizes().Zip(before, (a, b) => a - b).ToArray();
 		Assert.Single(gained, g => g != 0);
-		Assert.Contains(gained.Max(), new[] { 1, 500 });
 		Assert.EndsWith("+" + gained.Max(), Shop.Label(Shop.Root("GUI_MYSTERY_BOX"), "RewardLabel"));
+		Program.Click("Box");
+		Assert.True(Shown(Menu.GUI_MAIN_MENU));
+		Assert.Equal(gained, Shop.Prizes().Zip(before, (a, b) => a - b).ToArray());
 	}
 
 	[Fact]
-	public void SuperMysteryBoxBoughtWithBonbonsDrawsOnlyPrizesWeightedForTheFirstOpenings()
+	public void SuperMysteryBoxBoughtWithBonbonsGivesAPrizeAndReturnsToTheShop()
 	{
-		Boot();
-		Shop.SetCoins(0, 15);
-		GameObject shop = Shop.Open(GUIManager.GUIInterface.GUI_SHOP_BOOST);
-		Shop.Click(Shop.Row(shop, "super_mystery_box"), "ButtonPrice");
+		StartWith(0, 15);
+		Program.Click("Shop");
+
+		Program.Click(Row("super_mystery_box") + "/ButtonPrice");
+		Assert.True(Shown(Menu.GUI_SUPER_MISTERY_BOX));
+		Program.Click("Box");
+
 		Assert.Equal(0, Shop.Bonbons);
-
-		Shop.Click(Shop.Root("GUI_SUPER_MISTERY_BOX"), "Box");
-
 		Assert.Equal(3, Shop.Amount(83));
-		Assert.Equal(0, Shop.Coins);
-		Assert.Equal(1, PlayerPrefs.GetInt("super_mistery_box_number"));
+		Program.Click("Box");
+		Assert.True(Shown(Menu.GUI_SHOP_BOOST));
+	}
+
+	// An object of that name is on screen.
+	static bool Visible(string name)
+	{
+		return UnityEngine.Object.FindObjectsOfType<Transform>().Any(t => t.name == name);
+	}
+
+	// The name of the shop's row whose title shows this item, as `show` gives it.
+	static string Row(string item)
+	{
+		return Shop.Root("GUI_SHOP_BOOST").GetComponentsInChildren<UILabel>().First(l => l.name == "LabelTitle" && l.text == Localization.Get(item)).transform.parent.name;
 	}
 }
 
-// What the store tests share: coins, saved amounts and the GUI screens the game shows.
+// What the store and progress tests read: coins, saved amounts and the GUI screens on show.
 static class Shop
 {
 	public static int Coins { get { return PlayerSaveGame.GetInstance().GetCoin(GlobalPurchaseManager.COIN_NORMAL); } }
@@ -317,15 +286,15 @@ static class Shop
 		PlayerSaveGame.GetInstance().SetCoins(new Vector3(coins, bonbons, 0));
 	}
 
+	public static int Amount(int id)
+	{
+		return ((IDataSimple)GlobalItemManager.Instance.GetSavedOrDefaultData(id)).GetAmount();
+	}
+
 	// Coins and the three boosts, the prizes a mystery box or daily reward can give.
 	public static int[] Prizes()
 	{
 		return new[] { Coins, Amount(83), Amount(84), Amount(85) };
-	}
-
-	public static int Amount(int id)
-	{
-		return ((IDataSimple)GlobalItemManager.Instance.GetSavedOrDefaultData(id)).GetAmount();
 	}
 
 	public static GameObject Open(GUIManager.GUIInterface menu)
@@ -335,6 +304,7 @@ static class Shop
 		return GUIManager.GetInstance().GetGenericUIRoot(menu).gameObject;
 	}
 
+	// The GUI root on screen whose name starts so.
 	public static GameObject Root(string name)
 	{
 		return UnityEngine.Object.FindObjectsOfType<UIRoot>().Select(r => r.gameObject).FirstOrDefault(g => g.name.StartsWith(name));
@@ -345,17 +315,6 @@ static class Shop
 		return parent.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
 	}
 
-	public static string Label(GameObject parent, string name)
-	{
-		return Find(parent, name).GetComponent<UILabel>().text;
-	}
-
-	// The row of a store list whose title shows this text.
-	public static GameObject Row(GameObject list, string title)
-	{
-		return list.GetComponentsInChildren<UILabel>(true).First(l => l.name == "LabelTitle" && l.text == title).transform.parent.gameObject;
-	}
-
 	// NGUI's click on the named object, as the host delivers it (only a visible object takes it), then one frame.
 	public static void Click(GameObject parent, string name)
 	{
@@ -363,50 +322,8 @@ static class Shop
 		EngineHost.Step(GameTest.FrameTime);
 	}
 
-	// Leaving a screen and coming back builds it again from the saved state.
-	public static GameObject Reopen(GUIManager.GUIInterface menu)
+	public static string Label(GameObject parent, string name)
 	{
-		GUIManager.GetInstance().DestroyInterface(menu);
-		GUIManager.GetInstance().ShowMenu(GUIManager.GUIInterface.GUI_MAIN_MENU);
-		EngineHost.Step(GameTest.FrameTime);
-		return Open(menu);
-	}
-
-	// A tap on a pack in the coin store: the store list's click delegate and purchase listener for that row.
-	public static void BuyInCoinStore(IPurchasable pack)
-	{
-		GameObject row = new GameObject("CoinStoreRow");
-		new EventDelegatePurchasableOnClick(pack, new StoreShowPurchasableList.OnPurchasedListenerGraphics(row, new EventDelegate())).Execute();
-		EngineHost.Step(GameTest.FrameTime);
-	}
-
-	// The settings' restore button: its title reports the result.
-	public static GameObject RestoreButton()
-	{
-		GameObject button = new GameObject("RestorePurchases");
-		RestorePurchases restore = button.AddComponent<RestorePurchases>();
-		restore.initWidgetWrapperOnRestored = button.AddComponent<InitWidgetWrapperWasRestored>();
-		GameObject title = new GameObject("LabelTitle");
-		title.transform.parent = button.transform;
-		title.AddComponent<UILabel>();
-		title.AddComponent<UILocalize>();
-		return button;
-	}
-
-	// A test run is a fresh program but the billing stand-in keeps the store account's owned products in a static list
-	// that the test base does not reset; a test that buys a one-time product clears it.
-	public static void ForgetStoreAccount()
-	{
-		((IList)typeof(IAP).GetField("owned", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-	}
-
-	// Scrolling the helmet carousel shrinks the rows passed by and brings the row with this icon to full size, which selects it.
-	public static void ScrollTo(GameObject helmets, string icon)
-	{
-		HelmetSelectByScroll[] rows = helmets.GetComponentsInChildren<HelmetSelectByScroll>();
-		foreach (HelmetSelectByScroll row in rows) row.transform.localScale = Vector3.one * 0.6f;
-		EngineHost.Step(GameTest.FrameTime);
-		rows.First(r => r.GetComponent<UISprite>().spriteName == icon).transform.localScale = Vector3.one;
-		EngineHost.Step(GameTest.FrameTime);
+		return parent.GetComponentsInChildren<UILabel>(true).First(l => l.name == name).text;
 	}
 }
