@@ -246,6 +246,20 @@ public class StoreTests : GameTest
 		Assert.Equal(gained, Shop.Prizes().Zip(before, (a, b) => a - b).ToArray());
 	}
 
+	// With videos off in the config the loading screen waits for one; closing it goes back.
+	[Fact]
+	public void MysteryBoxWithoutAVideoWaitsOnTheLoadingScreenUntilClosed()
+	{
+		StartWith(0);
+
+		Program.Click("MysteryBox");
+		Assert.True(Shown(Menu.GUI_LOADING_VIDEO));
+		Program.Click("Close");
+
+		Assert.True(Shown(Menu.GUI_MAIN_MENU));
+		Assert.Equal(new[] { 0, 0, 0, 0 }, Shop.Prizes());
+	}
+
 	[Fact]
 	public void SuperMysteryBoxBoughtWithBonbonsGivesAPrizeAndReturnsToTheShop()
 	{
