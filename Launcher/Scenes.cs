@@ -12,10 +12,21 @@ public static class Scenes
 	public static readonly string[] Layers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "",
 		"Obstacles", "Road", "Triggers", "Coins", "Powerups", "Player", "CoinTarget", "FacebookGuy", "DailyChallenge", "PhysicsObjects" };
 
+	// The project's layer collision matrix: the first layer of a row meets only the layers after it. Coins meet the runner,
+	// the shrimp net's trigger (Ignore Raycast) and net (CoinTarget), and the rival; the net's trigger meets only coins.
+	static readonly string[][] MeetsOnly = {
+		new[] { "Coins", "Player", "Ignore Raycast", "CoinTarget", "FacebookGuy" },
+		new[] { "Ignore Raycast", "Coins" } };
+
 	public static void Install()
 	{
 		EngineHost.SceneNames = Names;
 		LayerMask.SetNames(Layers);
+		foreach (string[] row in MeetsOnly)
+			for (int layer = 0; layer < 32; layer++)
+				Physics.IgnoreLayerCollision(LayerMask.NameToLayer(row[0]), layer, Array.FindIndex(row, 1, n => LayerMask.NameToLayer(n) == layer) < 0);
+		// The runner does not meet the net it carries.
+		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Player"), LayerMask.NameToLayer("CoinTarget"));
 		EngineHost.CreateSceneObjects = Create;
 	}
 
@@ -46,13 +57,21 @@ public static class Scenes
 			typeof(SmoothCamera), typeof(SetFieldOfView), typeof(LevelManager), typeof(ForrestModuleGeneratorManager),
 			typeof(ForrestSetGeneratorManager), typeof(PowerupCounterManager), typeof(InitialTransition));
 		cam.tag = "MainCamera";
+		// The track is built 50 m ahead of the runner, beyond what the camera draws.
+		cam.GetComponent<Camera>().farClipPlane = 40f;
 		GameObject ambient = Make("Ambient", cam, Vector3.zero, typeof(AudioSource), typeof(InitAmbientSoundSceneAssembler));
 		cam.GetComponent<LevelManager>().accelerationCurve = new AnimationCurve(new Keyframe(0f, 0f, 1f, 1f), new Keyframe(1f, 1f, 1f, 1f));
 
 		GameObject init = Make("Init", null, Vector3.zero, typeof(Init));
 		init.tag = "Init";
 		Make("Confetti", init, Vector3.zero);
-		Make("ShrimpNetTrigger", init, Vector3.zero, typeof(ShrimpNetTrigger), typeof(Rigidbody));
+		// The shrimp net's trigger: a box over the lanes ahead of the runner, switched on by the net.
+		GameObject net = Make("ShrimpNetTrigger", init, Vector3.zero, typeof(ShrimpNetTrigger), typeof(Rigidbody), typeof(BoxCollider));
+		net.layer = Array.IndexOf(Layers, "Ignore Raycast");
+		net.GetComponent<ShrimpNetTrigger>().offsetZ = 6f;
+		net.GetComponent<BoxCollider>().isTrigger = true;
+		net.GetComponent<BoxCollider>().size = new Vector3(9f, 4f, 12f);
+		net.SetActive(false);
 		LoadSceneryAtrezzo atrezzo = init.AddComponent<LoadSceneryAtrezzo>();
 		atrezzo.footballAtrezzo = new GameObject[0];
 		atrezzo.cameraControlForFootball = Make("FootballCameraControl", init, Vector3.zero);
@@ -117,7 +136,8 @@ public static class Scenes
 		return go;
 	}
 
-	// The renderer's part: OnBecameVisible/OnBecameInvisible when an enabled renderer enters or leaves the main camera's view.
+	// The renderer's part: OnBecameVisible/OnBecameInvisible when an enabled renderer enters or leaves the main camera's view
+	// (in front of it, nearer than its far clip).
 	static readonly HashSet<Renderer> visible = new HashSet<Renderer>();
 	// A scene loaded at the end of a frame is first drawn after its scripts' Start and Update of the next.
 	static bool justLoaded;
@@ -131,7 +151,7 @@ public static class Scenes
 			foreach (Renderer r in UnityEngine.Object.FindObjectsOfType<Renderer>())
 			{
 				Vector3 v = cam.WorldToViewportPoint(r.transform.position);
-				if (r.enabled && v.z > 0f && v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f) now.Add(r);
+				if (r.enabled && v.z > 0f && v.z < cam.farClipPlane && v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f) now.Add(r);
 			}
 		foreach (Renderer r in now)
 			if (!visible.Contains(r)) r.gameObject.SendMessage("OnBecameVisible", null, SendMessageOptions.DontRequireReceiver);

@@ -83,6 +83,8 @@ public class ItemTraveledDistanceX2 : MultiplierPowerUp, IReset
 	public override void UnplannedRemoveItem ()
 	{
 		sceneAssembler.RemoveResettableObject (this);
+		// The planned removal and its sound are dropped, so they cannot end a later power-up.
+		CancelInvoke ();
 		
 		RemoveScorableItem();
 	}

@@ -118,10 +118,20 @@ namespace UnityEngine
 	public static class Physics
 	{
 		const float Skin = 0.001f;
+		// The project's layer collision matrix: per layer, the bits of the layers it never meets (set by the host).
+		static readonly int[] ignoredLayers = new int[32];
 		static readonly System.Collections.Generic.Dictionary<Collider, System.Collections.Generic.HashSet<Collider>> touching =
 			new System.Collections.Generic.Dictionary<Collider, System.Collections.Generic.HashSet<Collider>>();
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return false; }
+
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			if (ignore) { ignoredLayers[layer1] |= 1 << layer2; ignoredLayers[layer2] |= 1 << layer1; }
+			else { ignoredLayers[layer1] &= ~(1 << layer2); ignoredLayers[layer2] &= ~(1 << layer1); }
+		}
+
+		public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return (ignoredLayers[layer1] & (1 << layer2)) != 0; }
 
 		internal static bool Overlap(Bounds a, Bounds b)
 		{
@@ -132,10 +142,12 @@ namespace UnityEngine
 
 		internal static Collider[] World() { return Array.FindAll(Object.FindObjectsOfType<Collider>(), c => c.InWorld); }
 
-		// The colliders of the world that the given one can meet: not on its own object, not a controller that detects none.
+		// The colliders of the world that the given one can meet: not on its own object, not a controller that detects none,
+		// not on a layer the matrix keeps apart from its own.
 		internal static Collider[] Others(Collider self, Collider[] world)
 		{
-			return Array.FindAll(world, c => c.go != self.go && !(c is CharacterController cc && !cc.detectCollisions));
+			return Array.FindAll(world, c => c.go != self.go && !(c is CharacterController cc && !cc.detectCollisions)
+				&& !GetIgnoreLayerCollision(self.go.layer, c.go.layer));
 		}
 
 		// Shortens the step along axis to stop at the nearest solid collider ahead; the hit on it, or null.

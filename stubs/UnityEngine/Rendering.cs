@@ -84,6 +84,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
+		public float farClipPlane = 1000f;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public bool layerCullSpherical;
 		public float[] layerCullDistances = new float[32];

@@ -56,6 +56,9 @@ public abstract class GameTest : IDisposable
 		return list;
 	}
 
+	// The frames the host runs in that many seconds.
+	protected static int Seconds(float seconds) { return (int)Math.Ceiling(seconds / FrameTime); }
+
 	// Frames as the host runs them (each with the renderer's visibility messages).
 	protected static void Frames(int count)
 	{
@@ -116,24 +119,92 @@ public abstract class GameTest : IDisposable
 			.OrderBy(c => c.bounds.min.z).FirstOrDefault();
 	}
 
-	// Frames of the run as a player plays it: a swipe up when a solid obstacle is 5.5 to 8 m ahead in the lane.
+	// Frames of the run as a player plays it: when a solid obstacle in the lane is 0.4 to 0.55 s ahead (5.5 to 8 m at the
+	// start's speed), a swipe up over it, or a swipe down to roll under it when it stands above the rolling runner (none
+	// while a glider or mower carries him).
 	protected static void RunJumpingObstacles(int frames)
 	{
 		ForrestControl runner = SceneAssembler.GetInstance().GetForrestControlScript();
 		for (int i = 0; i < frames; i++)
 		{
-			if (runner.isAlive && !runner.isJumping && ObstacleAhead(5.5f, 8f) != null)
+			float speed = Mathf.Max(runner.vZ, 14f);
+			Collider obstacle = runner.isAlive && !runner.isJumping && !runner.isRolling && !runner.hangGlider && !runner.lawnMower
+				? ObstacleAhead(0.4f * speed, 0.55f * speed) : null;
+			if (obstacle != null)
 			{
-				Program.Swipe("up");
+				Program.Swipe(obstacle.bounds.min.y > 1.2f ? "down" : "up");
 				i += 2;
 			}
 			else Frames(1);
 		}
 	}
 
-	// Two bumps into the left edge lane within the 2.5 s window: the side crash.
+	// Frames of the run, past obstacles, until done.
+	protected static void RunUntil(Func<bool> done, int maxFrames)
+	{
+		for (int i = 0; i < maxFrames && !done(); i++) RunJumpingObstacles(1);
+		Xunit.Assert.True(done(), "not reached in " + maxFrames + " frames");
+	}
+
+	// The next piece T of the track ahead that which accepts (in any lane), played to as a player would: the run goes on,
+	// past obstacles, until one is within 15 m or 0.8 s (time for two lane changes), then the runner changes to its lane.
+	// The piece, once the runner is in its lane and it is still ahead.
+	protected static T RunToNext<T>(Func<T, bool> which = null, int maxFrames = 2400) where T : Component
+	{
+		ForrestControl runner = SceneAssembler.GetInstance().GetForrestControlScript();
+		T target = null;
+		for (int i = 0; i < maxFrames && runner.isAlive; i++)
+		{
+			Vector3 at = runner.transform.position;
+			float reach = Mathf.Max(15f, 0.8f * runner.vZ);
+			target = UnityEngine.Object.FindObjectsOfType<T>()
+				.Where(c => c.transform.position.z > at.z + 1 && c.transform.position.z < at.z + reach && (which == null || which(c)))
+				.OrderBy(c => c.transform.position.z).FirstOrDefault();
+			if (target != null && InLane(target.transform.position.x)) return target;
+			if (target == null || !SwipeTowards(target.transform.position.x)) RunJumpingObstacles(1);
+		}
+		Xunit.Assert.True(target != null && runner.isAlive,
+			"no " + typeof(T).Name + " reached in " + maxFrames + " frames; runner " + (runner.isAlive ? "at " : "dead at ") + runner.transform.position);
+		return target;
+	}
+
+	// The runner changes to the lane at x, as a player would, running on meanwhile.
+	protected static void RunToLane(float x)
+	{
+		for (int i = 0; i < 150 && !InLane(x); i++)
+			if (!SwipeTowards(x)) RunJumpingObstacles(1);
+		Xunit.Assert.True(InLane(x), "not in the lane at " + x);
+	}
+
+	static bool InLane(float x)
+	{
+		ForrestControl runner = SceneAssembler.GetInstance().GetForrestControlScript();
+		return !runner.isChangingTrack && Mathf.Abs(runner.transform.position.x - x) < 1f;
+	}
+
+	// A swipe one lane towards x, unless the runner is changing lanes or rolling or something solid stands in the way there
+	// (from 2 m behind it to 8 m ahead).
+	static bool SwipeTowards(float x)
+	{
+		ForrestControl runner = SceneAssembler.GetInstance().GetForrestControlScript();
+		Vector3 at = runner.transform.position;
+		float next = at.x + (x > at.x ? 1 : -1) * ForrestControl.WIDTH_TRACK;
+		if (runner.isChangingTrack || runner.isRolling || Mathf.Abs(x - at.x) < 1f
+			|| UnityEngine.Object.FindObjectsOfType<CollisionOptions>().Select(o => o.GetComponent<Collider>()).Any(c => c != null && c.enabled && !c.isTrigger
+				&& c.bounds.min.x < next && c.bounds.max.x > next && c.bounds.max.z > at.z - 2 && c.bounds.min.z < at.z + 8))
+			return false;
+		Program.Swipe(x > at.x ? "right" : "left");
+		return true;
+	}
+
+	// Two bumps into the left edge lane within the 2.5 s window: the side crash (made where no power-up on the way over
+	// would carry the runner through it).
 	protected static void CrashIntoTheEdge()
 	{
+		ForrestControl runner = SceneAssembler.GetInstance().GetForrestControlScript();
+		for (int i = 0; i < 300 && runner.isAlive && UnityEngine.Object.FindObjectsOfType<ActivateItemPowerUp>().Any(p => p.GetComponent<Collider>().enabled
+			&& p.transform.position.x < runner.transform.position.x && Mathf.Abs(p.transform.position.z - runner.transform.position.z - 12f) < 13f); i++)
+			RunJumpingObstacles(1);
 		for (int i = 0; i < 3; i++) { Program.Swipe("left"); Frames(15); }
 	}
 

@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Power-ups in the run (JOBS.md 11): a pick-up on the track (its trigger sent as the physics would), the start
-// boosts the HUD offers, and the HUD countdown. The item data give each power-up 10 s.
+// Power-ups in the run (JOBS.md 11): the track's pick-ups, reached by swipes, the start boosts the HUD offers, and the
+// HUD countdown. The item data give each power-up 10 s.
 public class PowerUpTests : GameTest
 {
 	const float Duration = 10f;
@@ -22,30 +22,28 @@ public class PowerUpTests : GameTest
 		Frames(30);
 	}
 
-	static int Seconds(float seconds) { return (int)Math.Ceiling(seconds / FrameTime); }
-
 	static T Hud<T>(string name) where T : Component
 	{
 		return GUIManager.GetInstance().GetGenericUIRoot(GUIManager.GUIInterface.GUI_HUD).GetComponentsInChildren<T>(true).First(c => c.name == name);
 	}
 
-	// The track's pick-up just ahead of the runner, taken as the physics would report it.
-	void PickUp(ItemsManager.ItemType item)
+	// The track's next pick-up of that item, run to and taken (its collider off: it is taken once).
+	void Take(ItemsManager.ItemType item, Func<bool> taken)
 	{
-		var pickup = new GameObject("PowerUp");
-		pickup.transform.position = runner.transform.position + new Vector3(0f, 0f, 2f);
-		pickup.AddComponent<BoxCollider>();
-		pickup.AddComponent<ActivateItemPowerUp>().itemToActivate = item;
-		Frames(1);
-		pickup.SendMessage("OnTriggerEnter", runner.GetComponent<CharacterController>());
+		ActivateItemPowerUp pickup = RunToNext<ActivateItemPowerUp>(p => p.itemToActivate == item);
+		RunUntil(() => !pickup.GetComponent<Collider>().enabled, Seconds(3f));
+		Assert.True(taken());
 	}
+
+	// The middle lane holds the track's obstacles and coins, no power-ups.
+	const float Middle = 4.5f;
 
 	[Fact]
 	public void HangGliderLiftsTheRunnerWithACountdownAndDropsHimWhenItRunsOut()
 	{
 		Start();
 
-		PickUp(ItemsManager.ItemType.hang_glider);
+		Take(ItemsManager.ItemType.hang_glider, () => runner.hangGlider);
 		Frames(Seconds(2f));
 
 		Assert.True(runner.hangGlider);
@@ -68,24 +66,24 @@ public class PowerUpTests : GameTest
 	{
 		Start();
 
-		PickUp(ItemsManager.ItemType.x2_traveled_distance);
-		Frames(2);
+		Take(ItemsManager.ItemType.x2_traveled_distance, () => runner.x2TravelDistance);
+		RunToLane(Middle);
 		Assert.Equal("X2", Hud<UILabel>("Multiplier Counter").text);
-		int points = score.ScoreValue;
+		// Coins taken on the way score their own 10 points each.
+		int points = score.ScoreValue - 10 * score.Coins;
 		float z = runner.transform.position.z;
-		Frames(Seconds(3f));
-		int gained = score.ScoreValue - points;
+		RunJumpingObstacles(Seconds(3f));
+		int gained = score.ScoreValue - 10 * score.Coins - points;
 		float run = runner.transform.position.z - z;
 		Assert.InRange(gained, 2 * run - 4, 2 * run + 4);
 
-		Frames(Seconds(Duration - 3f));
+		RunUntil(() => !runner.x2TravelDistance, Seconds(Duration));
 
 		Assert.Equal("X1", Hud<UILabel>("Multiplier Counter").text);
-		Assert.False(runner.x2TravelDistance);
-		points = score.ScoreValue;
+		points = score.ScoreValue - 10 * score.Coins;
 		z = runner.transform.position.z;
-		Frames(Seconds(2f));
-		Assert.InRange(score.ScoreValue - points, runner.transform.position.z - z - 2, runner.transform.position.z - z + 2);
+		RunJumpingObstacles(Seconds(2f));
+		Assert.InRange(score.ScoreValue - 10 * score.Coins - points, runner.transform.position.z - z - 2, runner.transform.position.z - z + 2);
 	}
 
 	[Fact]
@@ -117,67 +115,85 @@ public class PowerUpTests : GameTest
 		Assert.False(SceneAssembler.thereIsAPowerupActive);
 	}
 
+	// The mower's extra lives: a car run into head-on is smashed for 50 points and the run goes on.
 	[Fact]
-	public void LawnMowerHoldsTheSpeedCurveAndDrivesThroughObstaclesUntilItRunsOut()
+	public void LawnMowerHoldsTheSpeedCurveAndSmashesACarUntilItRunsOut()
 	{
 		Start();
 
-		PickUp(ItemsManager.ItemType.lawn_mower);
+		Take(ItemsManager.ItemType.lawn_mower, () => runner.lawnMower);
 		Frames(2);
 		float target = runner.futureVz;
-
-		Assert.True(runner.lawnMower);
 		Assert.False(SceneAssembler.GetInstance().GetLevelManagerScript().enabled);
+		CollisionOptions car = RunToNext<CollisionOptions>(o => o.obstacleType == CollisionOptions.ObstacleType.Vehicle);
+		// Coins taken on the way score their own 10 points each.
+		int points = score.ScoreValue - 10 * score.Coins;
+		float z = runner.transform.position.z;
+		Until(() => !car.gameObject.activeSelf, Seconds(3f));
+
 		Assert.True(runner.isAlive);
-		Frames(Seconds(5f));
+		Assert.True(runner.lawnMower);
+		RunToLane(Middle);
+		Frames(Seconds(2f));
+		Assert.True(score.ScoreValue - 10 * score.Coins - points >= runner.transform.position.z - z + 50 - 2);
 		Assert.Equal(target, runner.futureVz);
 
-		Frames(Seconds(Duration - 5f));
+		RunUntil(() => !runner.lawnMower, Seconds(Duration));
+		RunJumpingObstacles(Seconds(0.2f));
 
-		Assert.False(runner.lawnMower);
 		Assert.True(SceneAssembler.GetInstance().GetLevelManagerScript().enabled);
 		Assert.Equal(0f, Hud<UISprite>("SpritePowerUpCounterTimer").alpha);
-		Frames(Seconds(3f));
+		RunJumpingObstacles(Seconds(3f));
 		Assert.True(runner.futureVz > target);
 	}
 
+	// The net's trigger sends the coins of the next lane flying into the net while the runner keeps to his.
 	[Fact]
-	public void TheShrimpNetCatchesTheCoinsTheRunnerPassesUntilItRunsOut()
+	public void TheShrimpNetCatchesTheCoinsOfTheNextLaneUntilItRunsOut()
 	{
 		Start();
-		PickUp(ItemsManager.ItemType.shrimp_net);
-		Frames(2);
-		Collider coin = UnityEngine.Object.FindObjectsOfType<Coin>().First().GetComponent<Collider>();
 
-		runner.gameObject.SendMessage("OnTriggerEnter", coin);
-		Assert.Equal(0, score.Coins);
-		Assert.True(coin.enabled);
-		((ShrimpNet)UnityEngine.Object.FindObjectOfType(typeof(ShrimpNet))).gameObject.SendMessage("OnTriggerEnter", coin);
-		Assert.Equal(1, score.Coins);
+		Take(ItemsManager.ItemType.shrimp_net, () => ForrestCollisionFilter.wearShrimpNet);
+		int before = score.Coins;
+		float lane = runner.transform.position.x;
+		Coin[] coins = UnityEngine.Object.FindObjectsOfType<Coin>().Where(c => c.transform.position.z > runner.transform.position.z
+			&& c.transform.position.z < runner.transform.position.z + 15).ToArray();
+		Assert.NotEmpty(coins);
+		Assert.All(coins, c => Assert.NotEqual(lane, c.transform.position.x));
+		Until(() => coins.All(c => !c.gameObject.activeSelf || c.GetComponent<MoveCoinToShrimpNet>().enabled), 10);
+		Assert.Equal(lane, runner.transform.position.x);
 
-		Frames(Seconds(Duration));
+		RunToLane(Middle);
+		RunUntil(() => coins.All(c => !c.gameObject.activeSelf), Seconds(3f));
+		Assert.True(score.Coins >= before + coins.Length, score.Coins + " coins");
+		Assert.Equal(score.Coins.ToString(), Hud<UILabel>("Coin Counter").text);
 
-		Assert.False(ForrestCollisionFilter.wearShrimpNet);
-		Collider next = UnityEngine.Object.FindObjectsOfType<Coin>().First(c => c.GetComponent<Collider>().enabled).GetComponent<Collider>();
-		runner.gameObject.SendMessage("OnTriggerEnter", next);
-		Assert.Equal(2, score.Coins);
+		RunUntil(() => !ForrestCollisionFilter.wearShrimpNet, Seconds(Duration));
+		Assert.Null(GameObject.Find("ShrimpNetTrigger"));
+		int caught = score.Coins;
+		Coin next = RunToNext<Coin>();
+		RunUntil(() => !next.gameObject.activeSelf, Seconds(3f));
+		Assert.True(score.Coins > caught);
 	}
 
+	// The new one runs its full time: the old one's planned end does not cut it short.
 	[Fact]
 	public void ANewPickUpEndsThePowerUpInUse()
 	{
 		Start();
-		PickUp(ItemsManager.ItemType.hang_glider);
-		Frames(Seconds(1f));
+		Take(ItemsManager.ItemType.x2_traveled_distance, () => runner.x2TravelDistance);
 
-		PickUp(ItemsManager.ItemType.x2_traveled_distance);
-		Frames(2);
+		Take(ItemsManager.ItemType.shrimp_net, () => ForrestCollisionFilter.wearShrimpNet);
+		int frame = Time.frameCount;
 
-		Assert.False(runner.hangGlider);
-		Assert.True(runner.x2TravelDistance);
-		Assert.IsType<ItemTraveledDistanceX2>(SceneAssembler.GetInstance().GetItemsManager().removablePowerUpActive);
-		Frames(Seconds(Duration - 2f));
-		Assert.True(runner.x2TravelDistance);
+		Assert.False(runner.x2TravelDistance);
+		Assert.Equal("X1", Hud<UILabel>("Multiplier Counter").text);
+		Assert.IsType<ShrimpNet>(SceneAssembler.GetInstance().GetItemsManager().removablePowerUpActive);
+		RunToLane(Middle);
+		RunJumpingObstacles(Seconds(Duration - 0.5f) - Time.frameCount + frame);
+		Assert.True(ForrestCollisionFilter.wearShrimpNet);
+		Assert.True(SceneAssembler.thereIsAPowerupActive);
+		Assert.IsType<ShrimpNet>(SceneAssembler.GetInstance().GetItemsManager().removablePowerUpActive);
 		Assert.True(Hud<UISprite>("SpritePowerUpCounterTimer").alpha > 0f);
 	}
 
@@ -213,7 +229,7 @@ public class PowerUpTests : GameTest
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_CONTINUE_VIDEO));
 		Program.Click("WatchVideo");
 		float z = runner.transform.position.z;
-		Frames(30);
+		RunJumpingObstacles(30);
 
 		Assert.True(runner.isAlive);
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_HUD));

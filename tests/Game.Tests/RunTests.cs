@@ -29,16 +29,6 @@ public class RunTests : GameTest
 		return int.TryParse(Label(GUIManager.GUIInterface.GUI_HUD, "ScoreCounter"), out int n) ? n : 0;
 	}
 
-	// The nearest component T ahead in the runner's lane, once the track holds one.
-	T NextInLane<T>() where T : Component
-	{
-		T target = null;
-		Until(() => (target = UnityEngine.Object.FindObjectsOfType<T>()
-			.Where(c => c.transform.position.z > runner.transform.position.z + 1 && Mathf.Abs(c.transform.position.x - runner.transform.position.x) < 1)
-			.OrderBy(c => c.transform.position.z).FirstOrDefault()) != null, 300);
-		return target;
-	}
-
 	[Fact]
 	public void PlayStartsARunThatMovesAlongTheTrackAndScores()
 	{
@@ -54,7 +44,7 @@ public class RunTests : GameTest
 		float runnerZ = runner.transform.position.z;
 		Assert.True(track.Max(m => m.transform.position.z + m.DepthDistance) >= runnerZ + 50, "track ahead");
 		Assert.True(track.Min(m => m.transform.position.z + m.DepthDistance) >= runnerZ - 30 - 1, "modules behind removed");
-		Assert.Contains(UnityEngine.Object.FindObjectsOfType<CollisionOptions>(), o => o.transform.position.z > runnerZ);
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<ForrestSetFilter>(), s => !s.filter && s.road != 1 && s.transform.position.z > runnerZ);
 	}
 
 	[Fact]
@@ -91,7 +81,7 @@ public class RunTests : GameTest
 
 		for (int i = 0; i < 3; i++)
 		{
-			while (runner.isJumping || ObstacleAhead(-1f, 20f) != null) RunJumpingObstacles(1);
+			while (runner.isAlive && (runner.isJumping || ObstacleAhead(-1f, 20f) != null)) RunJumpingObstacles(1);
 			float top = 0f, before = jumps();
 			Program.Swipe("up");
 			Assert.True(runner.isJumping);
@@ -176,9 +166,10 @@ public class RunTests : GameTest
 	{
 		Start(saved => saved.SetMultiplier(3));
 
-		Program.Frames(90);
+		RunJumpingObstacles(90);
 
-		int points = score.ScoreValue;
+		// Coins score their 10 points each, not multiplied.
+		int points = score.ScoreValue - 10 * score.Coins;
 		float z = runner.transform.position.z;
 		Assert.Equal(0, points % 3);
 		Assert.InRange(points, 3 * (z - 5), 3 * z);
@@ -188,27 +179,26 @@ public class RunTests : GameTest
 	public void CoinsRunThroughAreCountedShownAndSavedAtDeath()
 	{
 		Start();
-		Coin coin = NextInLane<Coin>();
+		Coin coin = RunToNext<Coin>();
 
-		for (int i = 0; i < 20 && coin.gameObject.activeSelf; i++) RunJumpingObstacles(15);
+		RunUntil(() => !coin.gameObject.activeSelf, 90);
 
 		Assert.True(score.Coins >= 1);
 		Assert.Equal(score.Coins.ToString(), Label(GUIManager.GUIInterface.GUI_HUD, "Coin Counter"));
 		Assert.Equal(0, save.GetCoin(GlobalPurchaseManager.COIN_NORMAL));
-		int coins = score.Coins;
 
 		CrashIntoTheEdge();
 
-		Assert.Equal(coins, save.GetCoin(GlobalPurchaseManager.COIN_NORMAL));
+		Assert.Equal(score.Coins, save.GetCoin(GlobalPurchaseManager.COIN_NORMAL));
 	}
 
 	[Fact]
 	public void RunningStraightIntoACarKills()
 	{
 		Start();
-		CollisionOptions car = NextInLane<CollisionOptions>();
+		CollisionOptions car = RunToNext<CollisionOptions>(o => o.obstacleType == CollisionOptions.ObstacleType.Vehicle);
 
-		Until(() => !runner.isAlive, 300);
+		Until(() => !runner.isAlive, 90);
 
 		Assert.InRange(runner.transform.position.z, car.GetComponent<Collider>().bounds.min.z - 1f, car.GetComponent<Collider>().bounds.min.z);
 		Assert.Equal(-13, SceneAssembler.GetInstance().GetForrestAnimator().GetInteger("animationState"));
@@ -225,7 +215,7 @@ public class RunTests : GameTest
 
 		Click("Continue");
 		float z = runner.transform.position.z;
-		Program.Frames(30);
+		RunJumpingObstacles(30);
 
 		Assert.Equal(8, save.GetCoin(GlobalPurchaseManager.COIN_PREMIUM));
 		Assert.True(runner.isAlive);
@@ -269,7 +259,7 @@ public class RunTests : GameTest
 		save.SetCoin(GlobalPurchaseManager.COIN_PREMIUM, 10);
 		CrashIntoTheEdge();
 		Click("Continue");
-		Program.Frames(30);
+		RunJumpingObstacles(30);
 		CrashIntoTheEdge();
 		Click("GiveUp");
 		Until(() => Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1), 200);
@@ -289,7 +279,7 @@ public class RunTests : GameTest
 		save.SetCoin(GlobalPurchaseManager.COIN_PREMIUM, 10);
 		CrashIntoTheEdge();
 		Click("Continue");
-		Program.Frames(30);
+		RunJumpingObstacles(30);
 		CrashIntoTheEdge();
 
 		Click("GiveUp");
@@ -352,13 +342,14 @@ public class RunTests : GameTest
 		Assert.True(runner.isAlive);
 		Assert.False(runner.wearAnItem);
 
-		Program.Frames(90);
+		RunToLane(4.5f);
+		RunJumpingObstacles(90);
 		helmets.SetAmount(1);
 		save.UpdatePurchased(helmets, false);
 		Program.Tap();
 		Program.Tap();
 		Assert.True(runner.wearAnItem);
-		Program.Frames(10 * 30 + 5);
+		RunJumpingObstacles(10 * 30 + 5);
 		Assert.False(runner.wearAnItem);
 	}
 
