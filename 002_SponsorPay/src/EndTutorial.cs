@@ -7,6 +7,7 @@ public class EndTutorial : MonoBehaviour {
 	void OnTriggerEnter() {
 		//Indicamos que ya no puede volver a ser usuario nuevo
 		PlayerPrefs.SetInt("UserHasEndTutorial", 0);
+		PlayerSaveGame.GetInstance().SetTutorialComplete(true);
 		
 		//Ya no queremos que aparezca el mensaje en el modo mapa
 		if(!MapLevelManager.Instance.modeMap && !string.IsNullOrEmpty(localizationKey)) {

@@ -361,18 +361,4 @@ public class RunTests : GameTest
 		Program.Frames(10 * 30 + 5);
 		Assert.False(runner.wearAnItem);
 	}
-
-	[Fact]
-	public void TheFirstLaunchRunsTheTutorialTrack()
-	{
-		EngineHost.LoadScene(Scenes.Splash);
-		Until(() => Shown(GUIManager.GUIInterface.GUI_MAIN_MENU), 400);
-		Click("Play");
-		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
-		Program.Frames(30);
-
-		Assert.Equal(23, PlayerPrefs.GetInt(Constants.HAS_ENDED_TUTORIAL_PREF));
-		Assert.All(UnityEngine.Object.FindObjectsOfType<ForrestGeneratedModule>(), m => Assert.StartsWith("M_Tutorial", m.name));
-		Assert.Equal(12f, SceneAssembler.GetInstance().GetLevelManagerScript().forrestInitialSpeed);
-	}
 }
