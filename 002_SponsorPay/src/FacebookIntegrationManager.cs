@@ -364,6 +364,14 @@ public class FacebookIntegrationManager : FacebookIntegrationCallBack {
 		}
 	}
 
+	/// <summary>
+	/// A posted score changes the scoreboard, so it is asked for again.
+	/// </summary>
+	public void OnShareUserMeScoreCallBack()
+	{
+		Integration.QueryScores(DATA_LIMIT);
+	}
+
 	public void OnSharedAll(FBResult result)
 	{
 		if (OnSharedAllEvent != null)
@@ -431,7 +439,6 @@ public class FacebookIntegrationManager : FacebookIntegrationCallBack {
 	public void OnFriendTexture(FBUserDAO friend) {}
 	public void OnUserUpdate(FBUserDAO user) {}
 	public void OnQueryMeScoreUpdated(FBUserDAO meUser) {}
-	public void OnShareUserMeScoreCallBack() {}
 	public void OnChallengeDeleted(FBResult result) {}
 	public void OnLikesRetrieved(FBResult result, List<object> likes) {}
 	public void OnPageLikeRetrieved(FBResult result, object page, bool liked) {}

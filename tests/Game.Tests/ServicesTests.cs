@@ -5,7 +5,8 @@ using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using Xunit;
 
-// Facebook (job 28): the sign-in stand-in answers the Graph calls from what the game itself posted.
+// Facebook (job 28): the Facebook screens from the main menu's Leaderboard and the game-over ranking, on the social
+// service stand-in (its friends Anna 25000, Ben 1200 and Carla 400, and Ben's pending challenge to beat 30 points).
 public class FacebookServicesTests : GameTest
 {
 	public FacebookServicesTests()
@@ -13,91 +14,229 @@ public class FacebookServicesTests : GameTest
 		Environment.SetEnvironmentVariable("http_proxy", ConfigTests.NoServer);
 	}
 
-	static FBUserDAO LoggedInPlayer()
+	static int Coins { get { return PlayerSaveGame.GetInstance().GetCoin(GlobalPurchaseManager.COIN_NORMAL); } }
+
+	static GameObject Screen(GUIManager.GUIInterface menu)
+	{
+		return GUIManager.GetInstance().GetGenericUIRoot(menu).gameObject;
+	}
+
+	// A second start, as a player who has finished the tutorial (its end flag saved as the game saves it), to the main menu.
+	static void StartPastTheTutorial()
 	{
 		Boot();
-		FacebookIntegrationManager.Instance.Login();
-		return FacebookIntegrationManager.Instance.GetActualUser();
+		PlayerPrefs.SetInt(Constants.HAS_ENDED_TUTORIAL_PREF, 0);
+		EngineHost.ApplicationQuit();
+		Restart();
+		EngineHost.LoadScene(Scenes.Splash);
+		Until(() => Shown(GUIManager.GUIInterface.GUI_MAIN_MENU), 400);
 	}
 
-	static int Coins()
+	// The main menu's Leaderboard: the friends screen's Facebook button logs in and opens the friends' list.
+	static void ConnectFromTheMainMenu()
 	{
-		return PlayerSaveGame.GetInstance().GetCoin(GlobalPurchaseManager.COIN_NORMAL);
+		Click("Leaderboard");
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_FRIENDS));
+		Click("FacebookConnect");
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_FACEBOOK_INVITE));
+	}
+
+	// The rows of a list on the screen: name and points (or state) each.
+	static string[] Listed(GUIManager.GUIInterface menu)
+	{
+		return Screen(menu).GetComponentsInChildren<UILabel>().Where(l => l.name.StartsWith("NameLabel")).Select(l => l.transform.parent)
+			.Select(row => Label(row, "NameLabel") + " " + (Label(row, "PointsLabel") ?? row.Find("State").Cast<Transform>().Single(t => t.gameObject.activeSelf).name)).ToArray();
+	}
+
+	static string Label(Transform row, string prefix)
+	{
+		UILabel label = row.GetComponentsInChildren<UILabel>().FirstOrDefault(l => l.name.StartsWith(prefix));
+		return label != null ? label.text : null;
+	}
+
+	static GameObject Row(GUIManager.GUIInterface menu, string name)
+	{
+		return Screen(menu).GetComponentsInChildren<UILabel>().First(l => l.name.StartsWith("NameLabel") && l.text == name).transform.parent.gameObject;
+	}
+
+	// Crashes the run under way and gives up, to the ranking.
+	static void LoseTheRun()
+	{
+		Frames(30);
+		CrashIntoTheEdge();
+		Click("GiveUp");
+		Until(() => Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1), 200);
+	}
+
+	// The challenge screen's Play, played to the ranking; the coins the run picked up.
+	static int PlayTheChallenge()
+	{
+		Click("Play");
+		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
+		LoseTheRun();
+		return SceneAssembler.GetInstance().GetScoreScript().Coins;
+	}
+
+	static void OpenTheChallenges()
+	{
+		Click("Menu");
+		Until(() => Shown(GUIManager.GUIInterface.GUI_MAIN_MENU), 100);
+		Click("Leaderboard");
+		Click("Challenges");
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_FACEBOOK_STATUS_OPEN));
 	}
 
 	[Fact]
-	public void PostedScoreIsListedInTheFriendsRanking()
+	public void RankingConnectListsTheFriendsAndThePostedBestOfTheNextRunsAlsoAtTheNextStart()
 	{
-		FBUserDAO me = LoggedInPlayer();
+		StartRun();
+		LoseTheRun();
+		Assert.Contains("Bubba 1000000", Listed(GUIManager.GUIInterface.GUI_GAMEOVER_1));
 
-		FacebookIntegrationManager.Instance.ShareMeScore(4321);
-		FacebookIntegrationManager.Instance.LoadFacebookData();
+		Click("Connect");
 
-		FBUserDAO listed = FacebookIntegrationManager.Instance.GetScoreboard().Single(u => u.id == me.id);
-		Assert.Equal(4321, listed.score);
-		Assert.Equal(4321, FacebookIntegrationManager.Instance.playerScore);
-	}
+		Assert.Equal(new[] { "Anna 25000", "Ben 1200", "Carla 400", "Player 0" }, Listed(GUIManager.GUIInterface.GUI_GAMEOVER_1));
+		Assert.False(Screen(GUIManager.GUIInterface.GUI_GAMEOVER_1).transform.Find("Connect").gameObject.activeSelf);
+		Click("Restart");
+		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
+		LoseTheRun();
+		string best = "Player " + PlayerSaveGame.GetInstance().GetScore();
+		Assert.NotEqual("Player 0", best);
+		Assert.Contains(best, Listed(GUIManager.GUIInterface.GUI_GAMEOVER_1));
 
-	[Fact]
-	public void PlayerWhoLoggedInBeforeIsSignedInAgainAtTheNextStart()
-	{
-		LoggedInPlayer();
-
+		EngineHost.ApplicationQuit();
 		Restart();
 		Boot();
-
-		Assert.True(FacebookIntegrationManager.Instance.IsLogged());
-	}
-
-	// The run ends as the game-over does it: the challenge manager is told the score.
-	static void Run(int score)
-	{
-		Frames(10);
-		FacebookGameChallengeManager.Instance.NotifyGameFinished(score);
+		Click("Leaderboard");
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_FACEBOOK_INVITE));
+		Assert.Contains(best, Listed(GUIManager.GUIInterface.GUI_FACEBOOK_INVITE));
 	}
 
 	[Fact]
-	public void ChallengeIsSentReceivedWonAndPaidOnce()
+	public void InviteGoesToTheFriendTickedInTheRequestDialogAndIsKept()
 	{
-		FBUserDAO me = LoggedInPlayer();
-		int coins = Coins();
+		StartPastTheTutorial();
+		ConnectFromTheMainMenu();
+		try
+		{
+			Environment.SetEnvironmentVariable("FACEBOOK_REQUEST_TO", "Carla");
+			Click("Invite");
+		}
+		finally { Environment.SetEnvironmentVariable("FACEBOOK_REQUEST_TO", null); }
 
-		FacebookGameChallengeManager.Instance.ChallengeFriend(me);
-		Run(1000);
-		FBRequestDAO sent = FacebookGameChallengeManager.Instance.GetWaitingChallenges().Single();
-		FacebookIntegrationManager.Instance.LoadFacebookData();
-		FBRequestDAO received = FacebookIntegrationManager.Instance.ChallengeList.Single(r => r.AssociatedChallenge == sent.Id);
-		Assert.Equal(1000, received.Score);
-
-		FacebookGameChallengeManager.Instance.AcceptChallenge(received, received.Sender);
-		Run(1500);
-		FacebookIntegrationManager.Instance.LoadFacebookData();
-		FacebookIntegrationManager.Instance.LoadFacebookData();
-
-		Assert.Equal(coins - 50 - 50 + 100, Coins());
-	}
-
-	// A friend's challenge as the Graph lists it (the stand-in only lists requests sent by the local player).
-	static FBRequestDAO ChallengeFrom(FBUserDAO friend, FBUserDAO me, int score)
-	{
-		return new FBRequestDAO { Id = "900_" + me.id, Sender = friend, Recipient = me, AppId = FB.AppId, CreatedTime = "2015-01-01T10:00:00+0000",
-			Data = new FBGameChallengeDAO(FBGameChallengeDAO.TYPE_CHALLENGE, "friend-challenge", score, false, friend).ToJson() };
+		EngineHost.ApplicationQuit();
+		Restart();
+		Boot();
+		// What the friend's own game would find waiting for her.
+		List<object> requests = null;
+		FB.API("100000000000004/apprequests", Facebook.HttpMethod.GET, r => requests = FBUtilComunication.DeserializeAppRequest(r.Text));
+		Dictionary<string, object> invite = (Dictionary<string, object>)requests.Single();
+		Assert.Equal("Player", ((Dictionary<string, object>)invite["from"])["name"]);
+		Assert.Equal("Can you beat my score?", invite["message"]);
 	}
 
 	[Fact]
-	public void ChallengeWonFromAFriendIsPaidAtOnceAndNotOfferedToCollectAgain()
+	public void ClosingTheRequestDialogWithoutAFriendInvitesNobody()
 	{
-		FBUserDAO me = LoggedInPlayer();
-		FBUserDAO friend = new FBUserDAO(new Dictionary<string, string> { { "id", "200000000000002" }, { "first_name", "Friend" } });
-		FBRequestDAO challenge = ChallengeFrom(friend, me, 1000);
-		int coins = Coins();
+		StartPastTheTutorial();
+		ConnectFromTheMainMenu();
 
-		FacebookGameChallengeManager.Instance.AcceptChallenge(challenge, friend);
-		Run(1500);
+		string log = Logged(() => Click("Invite"));
 
-		Assert.Equal(coins - 50 + 100, Coins());
-		Assert.Contains(challenge, FacebookGameChallengeManager.Instance.GetFinishedChallenges());
-		Assert.DoesNotContain(challenge, FacebookGameChallengeManager.Instance.GetOpenedChallenges());
+		Assert.DoesNotContain("FB request", log);
+		Click("Back");
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_MAIN_MENU));
+	}
+
+	[Fact]
+	public void FriendsScreenAndChallengeDialogLeadBackWithoutABet()
+	{
+		StartPastTheTutorial();
+		Click("Leaderboard");
+		Click("Back");
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_MAIN_MENU));
+		ConnectFromTheMainMenu();
+		int coins = Coins;
+
+		Shop.Click(Row(GUIManager.GUIInterface.GUI_FACEBOOK_INVITE, "Anna"), "InviteButton");
+		Click("Close");
+
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_FACEBOOK_INVITE));
+		Assert.Equal(coins, Coins);
+	}
+
+	[Fact]
+	public void ChallengeToAFriendIsSentAfterTheRunAndWaitsForHer()
+	{
+		StartPastTheTutorial();
+		ConnectFromTheMainMenu();
+		int coins = Coins;
+
+		Shop.Click(Row(GUIManager.GUIInterface.GUI_FACEBOOK_INVITE, "Carla"), "InviteButton");
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_FACEBOOK_CHALLENGE_INFO));
+		Assert.Contains("label Name2: Carla", Program.Show());
+		int picked = 0;
+		string log = Logged(() => picked = PlayTheChallenge());
+
+		Assert.Equal(coins - 50 + picked, Coins);
+		Assert.Matches("FB request [0-9_]+ from Player to Carla: ch", log);
+		OpenTheChallenges();
+		Assert.Equal(new[] { "Carla LabelWait", "Ben AcceptDeclineButtons" }, Listed(GUIManager.GUIInterface.GUI_FACEBOOK_STATUS_OPEN));
+	}
+
+	[Fact]
+	public void FriendsPendingChallengeIsAcceptedWonAndPaidOnce()
+	{
+		StartPastTheTutorial();
+		ConnectFromTheMainMenu();
+		Click("Challenges");
+		Assert.Equal(new[] { "Ben AcceptDeclineButtons" }, Listed(GUIManager.GUIInterface.GUI_FACEBOOK_STATUS_OPEN));
+		int coins = Coins;
+
+		Click("Accept");
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_FACEBOOK_CHALLENGE_INFO));
+		Assert.Contains("label Name1: Ben", Program.Show());
+		int picked = PlayTheChallenge();
+
+		Assert.True(SceneAssembler.GetInstance().GetScoreScript().ScoreValue > 30);
+		Assert.Equal(coins - 50 + 100 + picked, Coins);
+		OpenTheChallenges();
+		Assert.Empty(Listed(GUIManager.GUIInterface.GUI_FACEBOOK_STATUS_OPEN));
+		Click("Finished");
+		Assert.Equal(new[] { "Ben FinishResultWin" }, Listed(GUIManager.GUIInterface.GUI_FACEBOOK_STATUS_FINISH));
+
+		coins = Coins;
+		EngineHost.ApplicationQuit();
+		Restart();
+		Boot();
+		Click("Leaderboard");
+		Click("Challenges");
+		Assert.Empty(Listed(GUIManager.GUIInterface.GUI_FACEBOOK_STATUS_OPEN));
+		Click("Finished");
+		Assert.Equal(new[] { "Ben FinishResultWin" }, Listed(GUIManager.GUIInterface.GUI_FACEBOOK_STATUS_FINISH));
+		Assert.Equal(coins, Coins);
+		Program.Key("Escape");
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_FACEBOOK_INVITE));
+	}
+
+	[Fact]
+	public void LoggedInPlayersRunHasTheGhostOfTheNextFriendToBeat()
+	{
+		StartPastTheTutorial();
+		ConnectFromTheMainMenu();
+		Click("Back");
+
+		Click("Play");
+		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
+		Transform runner = SceneAssembler.GetInstance().GetForrestTransform();
+		FacebookGuyControl ghost = UnityEngine.Object.FindObjectsOfType<FacebookGuyControl>().Single();
+		// It waits ahead, then keeps a few steps in front of the runner.
+		Frames(150);
+
+		Assert.True(ghost.isAlive);
+		Assert.Equal("Ben", ghost.transform.Find("FacebookAvatar/AvatarName").GetComponent<TextMesh>().text);
+		Assert.Equal(1200f, ghost.GetPoints());
+		Assert.InRange(ghost.transform.position.z - runner.position.z, 0f, 10f);
 	}
 }
 
