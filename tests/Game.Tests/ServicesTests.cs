@@ -12,6 +12,8 @@ public class FacebookServicesTests : GameTest
 	public FacebookServicesTests()
 	{
 		Environment.SetEnvironmentVariable("http_proxy", ConfigTests.NoServer);
+		// A fresh program has a fresh engine platform, with nobody signed in to Google Play.
+		Social.Active = null;
 	}
 
 	static int Coins { get { return PlayerSaveGame.GetInstance().GetCoin(GlobalPurchaseManager.COIN_NORMAL); } }
@@ -163,6 +165,21 @@ public class FacebookServicesTests : GameTest
 
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_FACEBOOK_INVITE));
 		Assert.Equal(coins, Coins);
+	}
+
+	[Fact]
+	public void PlayerSignedInToGooglePlayButNeverToFacebookGetsThePlayGamesLeaderboard()
+	{
+		Local platform = (Local)Social.Active;
+		StartPastTheTutorial();
+		Click("Settings");
+		Click("GooglePlay");
+		Click("Back");
+
+		Click("Leaderboard");
+
+		Assert.Equal(1, platform.leaderboardUIShown);
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_MAIN_MENU));
 	}
 
 	[Fact]
