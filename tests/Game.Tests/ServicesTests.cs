@@ -237,6 +237,26 @@ public class FacebookServicesTests : GameTest
 	}
 
 	[Fact]
+	public void DeclinedChallengeIsGoneForGoodWithoutABet()
+	{
+		StartPastTheTutorial();
+		ConnectFromTheMainMenu();
+		Click("Challenges");
+		int coins = Coins;
+
+		Click("Decline");
+
+		Assert.Empty(Listed(GUIManager.GUIInterface.GUI_FACEBOOK_STATUS_OPEN));
+		Assert.Equal(coins, Coins);
+		EngineHost.ApplicationQuit();
+		Restart();
+		Boot();
+		Click("Leaderboard");
+		Click("Challenges");
+		Assert.Empty(Listed(GUIManager.GUIInterface.GUI_FACEBOOK_STATUS_OPEN));
+	}
+
+	[Fact]
 	public void LoggedInPlayersRunHasTheGhostOfTheNextFriendToBeat()
 	{
 		StartPastTheTutorial();
