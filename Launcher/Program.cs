@@ -35,6 +35,7 @@ public static class Program
 		{
 			case "frames": Frames(int.TryParse(arg, out int n) ? n : 1); return true;
 			case "click": Click(arg); return true;
+			case "type": string[] field = arg.Split(' ', 2); Type(field[0], field.Length > 1 ? field[1].Trim() : ""); return true;
 			case "key": Key(arg); return true;
 			case "swipe": Swipe(arg); return true;
 			case "tap": Tap(); return true;
@@ -64,6 +65,15 @@ public static class Program
 				target = t.gameObject;
 		if (target == null) { output.WriteLine("no active object named " + name); return; }
 		target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		Frames(1);
+	}
+
+	// NGUI's input writes what is typed into its label: here the label of the active object of that name.
+	public static void Type(string name, string text)
+	{
+		UILabel field = Array.Find(UnityEngine.Object.FindObjectsOfType<UILabel>(), label => label.name == name);
+		if (field == null) { output.WriteLine("no active field named " + name); return; }
+		field.text = text;
 		Frames(1);
 	}
 
