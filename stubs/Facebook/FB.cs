@@ -58,10 +58,29 @@ public static class FB
 		Debug.Log("FB.ActivateApp " + AppId);
 	}
 
-	// No deep link ever opens the game here; "null" is the text the game's readers take for none.
+	// The link the app was opened with: the GAME_DEEP_LINK setting; with none, "null", the text the game's readers take for none.
+	// Unlike the other calls it is answered as the SDK's native side answers it: a second later, not inside the call.
 	public static void GetDeepLink(FacebookDelegate callback)
 	{
-		Answer(callback, "null", null);
+		string link = Environment.GetEnvironmentVariable("GAME_DEEP_LINK");
+		GameObject native = new GameObject("FacebookDeepLink");
+		UnityEngine.Object.DontDestroyOnLoad(native);
+		DeepLinkAnswer answer = native.AddComponent<DeepLinkAnswer>();
+		answer.callback = callback;
+		answer.link = string.IsNullOrEmpty(link) ? "null" : link;
+		answer.Invoke("Send", 1f);
+	}
+
+	class DeepLinkAnswer : MonoBehaviour
+	{
+		public FacebookDelegate callback;
+		public string link;
+
+		void Send()
+		{
+			Answer(callback, link, null);
+			Destroy(gameObject);
+		}
 	}
 
 	public static void Feed(string toId = "", string link = "", string linkName = "", string linkCaption = "", string linkDescription = "",
