@@ -100,6 +100,7 @@ public static class Scenes
 		soundManager.audioExtra = Make("Extra", sound, Vector3.zero, typeof(AudioSource)).GetComponent<AudioSource>();
 
 		Make("InterstitialManager", null, Vector3.zero, typeof(InterstitialManager));
+		Make("SFNotificationManager", null, Vector3.zero, typeof(SFNotificationManager));
 	}
 
 	static GameObject Effect(string name, GameObject parent)

@@ -1,4 +1,4 @@
-// Stand-in for the Prime31 Etcetera plugin's local notifications: scheduled ones are kept in a list a host can read.
+// Stand-in for the Prime31 Etcetera plugin's local notifications: scheduled ones are kept in a list a host can read and logged with their times.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,15 +18,17 @@ public static class EtceteraAndroid
 	public static int scheduleNotification(long secondsFromNow, string title, string subtitle, string tickerText, string extraData, int requestCode)
 	{
 		cancelNotification(requestCode);
+		DateTime fireTime = DateTime.Now.AddSeconds(secondsFromNow);
 		scheduledNotifications.Add(new Notification
 		{
-			fireTime = DateTime.Now.AddSeconds(secondsFromNow),
+			fireTime = fireTime,
 			title = title,
 			subtitle = subtitle,
 			tickerText = tickerText,
 			extraData = extraData,
 			requestCode = requestCode
 		});
+		Debug.Log("EtceteraAndroid notification " + requestCode + " scheduled at " + fireTime.ToString("yyyy-MM-dd HH:mm:ss") + ": " + subtitle);
 		return requestCode;
 	}
 
