@@ -1,6 +1,9 @@
 using UnityEngine;
 
 public class SFDailyRewardVideoButton : MonoBehaviour {
+	// What the video pays (coins, bonbons), handed to the manager that pays it.
+	public Vector3 prize;
+
 	void OnEnable() {
 		Init();
 	}
@@ -14,6 +17,7 @@ public class SFDailyRewardVideoButton : MonoBehaviour {
 	/// </summary>
 	public void LoadVideo() {
 		if(!SFDailyRewardVideoManager.Instance.AlreadyRewarded() && SFDailyRewardVideoManager.Instance.IsEnabled()) {
+			SFDailyRewardVideoManager.Instance.StoreReward = new StoreRewardDAO(StoreRewardDAO.TYPE_DAILY_VIDEO, name, string.Empty, prize, StoreRewardDAO.DEFAULT_SPRITE_ICON, null, false);
 			GUIManager.GetInstance().ShowMenu(GUIManager.GUIInterface.GUI_REWARD_VIDEO);
 		}
 	}

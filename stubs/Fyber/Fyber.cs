@@ -7,7 +7,7 @@ namespace FyberPlugin
 {
 	public enum AdFormat { OFFER_WALL, REWARDED_VIDEO, INTERSTITIAL }
 
-	// Callbacks are raised synchronously, inside the request or Start call.
+	// A request is answered in the next frame; a shown ad is started and finished inside the Start call.
 	public static class FyberCallback
 	{
 		public static event Action<Ad> AdAvailable;
@@ -108,12 +108,26 @@ namespace FyberPlugin
 	{
 		protected abstract void Answer();
 
+		// Answered as the SDK's native side answers: in the next frame, not inside the call.
 		public void Request()
 		{
-			if (Fyber.settings == null)
-				FyberCallback.Failed(new RequestError("Fyber has not been started"));
-			else
-				Answer();
+			GameObject native = new GameObject("FyberRequest");
+			UnityEngine.Object.DontDestroyOnLoad(native);
+			native.AddComponent<NativeAnswer>().requester = this;
+		}
+
+		class NativeAnswer : MonoBehaviour
+		{
+			public Requester requester;
+
+			void Update()
+			{
+				if (Fyber.settings == null)
+					FyberCallback.Failed(new RequestError("Fyber has not been started"));
+				else
+					requester.Answer();
+				Destroy(gameObject);
+			}
 		}
 	}
 
