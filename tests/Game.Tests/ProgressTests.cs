@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -153,44 +154,78 @@ public class ProgressTests : GameTest
 	}
 
 	[Fact]
-	public void PromoCodeEnteredGivesItsItemsOnlyOnce()
+	public void RewardVideoOfTheDailyRewardPaysItsCoinsAndGoesBack()
 	{
-		Promo.CacheConfig(dataPath);
+		ConfigTests.CacheConfig(dataPath, ConfigTests.Config(3, 27, "\"third_party\": { \"sponsor_pay\": true }, "));
+		PlayerSaveGame.GetInstance().SetTimesEntered(5);
+		PlayerSaveGame.GetInstance().Commit();
+		Restart();
 		Boot();
-		PromoCodeVerificator entry = Promo.Entry("WELCOME");
+		int coins = Shop.Coins;
 
-		entry.VerifyCode();
-		Assert.Equal(GUIManager.GUIInterface.GUI_PROMOTION, GUIManager.GetInstance().ActualMenu);
-		Assert.Equal(1000, Shop.Coins);
-		Frames(120);
-		Assert.Equal(GUIManager.GUIInterface.GUI_MAIN_MENU, GUIManager.GetInstance().ActualMenu);
+		Program.Click("Video");
 
-		entry.VerifyCode();
-		Assert.Equal(GUIManager.GUIInterface.GUI_MAIN_MENU, GUIManager.GetInstance().ActualMenu);
-		Assert.Equal(1000, Shop.Coins);
-		Assert.Equal(0f, entry.label.color.g);
+		Until(() => Shown(GUIManager.GUIInterface.GUI_DAILY_REWARDS), 10);
+		Assert.Equal(coins + 150, Shop.Coins);
 	}
 
-	[Fact]
-	public void DeepLinkWithAnUnknownOrUsedCodeShowsTheErrorScreen()
+	// A second start, after the first one's tutorial ended (its flag saved as the game saves it): the main menu shows all its buttons.
+	static void BootPastTheTutorial()
 	{
-		Promo.CacheConfig(dataPath);
 		Boot();
-		SFPromoCodesManager.Instance.DeepLinkReceived("https://game.example/open?promocode=NOPE");
-		Assert.Equal(GUIManager.GUIInterface.GUI_PROMOCODE_ERROR, GUIManager.GetInstance().ActualMenu);
-		Assert.Equal(SFPromoCodesManager.ErrorType.IsNotValid, SFPromoCodesManager.Instance.Data.Error);
-
-		SFPromoCodesManager.Instance.DeepLinkReceived("https://game.example/open?promocode=WELCOME");
-		Assert.True(Shop.Root("GUI_PROMOTION").activeInHierarchy);
-		Assert.Equal(1000, Shop.Coins);
+		PlayerPrefs.SetInt(Constants.HAS_ENDED_TUTORIAL_PREF, 0);
 		EngineHost.ApplicationQuit();
 		Restart();
 		Boot();
-		SFPromoCodesManager.Instance.DeepLinkReceived("https://game.example/open?promocode=WELCOME");
+	}
 
-		Assert.Equal(GUIManager.GUIInterface.GUI_PROMOCODE_ERROR, GUIManager.GetInstance().ActualMenu);
-		Assert.Equal(SFPromoCodesManager.ErrorType.IsUsed, SFPromoCodesManager.Instance.Data.Error);
-		Assert.Equal(1000, Shop.Coins);
+	[Fact]
+	public void PromoCodeTypedInTheSettingsGivesItsItemsOnlyOnce()
+	{
+		Promo.CacheConfig(dataPath);
+		BootPastTheTutorial();
+		int coins = Shop.Coins;
+
+		Promo.Send("WELCOME");
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_PROMOTION));
+		Assert.Equal(coins + 1000, Shop.Coins);
+		Until(() => Shown(GUIManager.GUIInterface.GUI_MAIN_MENU), 150);
+
+		foreach (string refused in new[] { "WELCOME", "NOPE" })
+		{
+			Promo.Send(refused);
+			UILabel field = GameObject.Find("PromoCodeInput").GetComponent<UILabel>();
+			Assert.True(Shown(GUIManager.GUIInterface.GUI_SETTINGS));
+			Assert.Equal(0f, field.color.g);
+			Assert.True(field.transform.parent.localPosition.x < 0f);
+			Assert.Equal(coins + 1000, Shop.Coins);
+			Program.Click("Back");
+		}
+	}
+
+	[Fact]
+	public void StartOpenedWithAPromoLinkGivesItsItemsOnceThenShowsTheErrorUntilClosed()
+	{
+		Promo.CacheConfig(dataPath);
+		Environment.SetEnvironmentVariable("GAME_DEEP_LINK", "https://game.example/open?promocode=WELCOME");
+		try
+		{
+			Boot();
+			Assert.Equal(1000, Shop.Coins);
+			EngineHost.ApplicationQuit();
+			Restart();
+			Boot();
+
+			Assert.True(Shown(GUIManager.GUIInterface.GUI_PROMOCODE_ERROR));
+			Assert.Equal(SFPromoCodesManager.ErrorType.IsUsed, SFPromoCodesManager.Instance.Data.Error);
+			Program.Click("Close");
+			Assert.True(Shown(GUIManager.GUIInterface.GUI_MAIN_MENU));
+			Assert.Equal(1000, Shop.Coins);
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_DEEP_LINK", null);
+		}
 	}
 }
 
@@ -204,16 +239,11 @@ static class Promo
 			"{ \"item_id\": \"10\", \"purchasable_id\": \"0\", \"amount_to_add\": \"1000\", \"start_date\": \"2020-01-01\", \"end_date\": \"2099-12-31\" } ] } ] } }");
 	}
 
-	// The settings' promo-code field with this code typed in.
-	public static PromoCodeVerificator Entry(string code)
+	// The code typed into the settings' promo-code field and sent.
+	public static void Send(string code)
 	{
-		GameObject field = new GameObject("PromoCode");
-		PromoCodeVerificator entry = field.AddComponent<PromoCodeVerificator>();
-		entry.text = field.AddComponent<UILabel>();
-		entry.text.text = code;
-		entry.label = new GameObject("PromoCodeLabel").AddComponent<UILabel>();
-		entry.tween = new GameObject("PromoCodeShake").AddComponent<TweenPosition>();
-		entry.camera = Camera.main;
-		return entry;
+		Program.Click("Settings");
+		Program.Type("PromoCodeInput", code);
+		Program.Click("PromoCodeSend");
 	}
 }

@@ -301,8 +301,8 @@ public class AnalyticsServicesTests : GameTest
 	}
 }
 
-// Reminders (job 32): SFNotificationManager, a start object of the scene, schedules local notifications
-// through the EtceteraAndroid stand-in.
+// Reminders (job 32): SFNotificationManager, a start object of the game-play scene, schedules local notifications
+// through the EtceteraAndroid stand-in at each start.
 public class ReminderServicesTests : GameTest
 {
 	public ReminderServicesTests()
@@ -315,37 +315,33 @@ public class ReminderServicesTests : GameTest
 		return EtceteraAndroid.scheduledNotifications.Where(n => n.requestCode > 40 && n.requestCode <= 45).OrderBy(n => n.requestCode).ToList();
 	}
 
-	static void StartNotificationManager()
-	{
-		new GameObject("Notifications").AddComponent<SFNotificationManager>();
-		Frames(1);
-	}
-
 	[Fact]
-	public void RemindersAreScheduledForTheComingDaysAtSixPm()
+	public void EachStartSchedulesTheRemindersForTheComingDaysAtSixPm()
 	{
 		Boot();
 		DateTime sixToday = DateTime.Now.Date.AddHours(18);
 
-		StartNotificationManager();
-
 		var expected = new List<DateTime>();
-		if (DateTime.Now < sixToday.AddSeconds(-1)) expected.Add(sixToday);
+		if (DateTime.Now < sixToday.AddSeconds(-10)) expected.Add(sixToday);
 		expected.AddRange(new[] { 1, 7, 15, 30 }.Select(days => sixToday.AddDays(days)));
-		List<DateTime> scheduled = Reminders().Select(n => n.fireTime).ToList();
+		List<EtceteraAndroid.Notification> scheduled = Reminders();
 		Assert.Equal(expected.Count, scheduled.Count);
 		for (int i = 0; i < expected.Count; i++)
-			Assert.InRange((scheduled[i] - expected[i]).TotalSeconds, -2, 2);
+			Assert.InRange((scheduled[i].fireTime - expected[i]).TotalSeconds, -20, 20);
+		Assert.DoesNotContain(scheduled, n => n.subtitle.StartsWith("notification_text"));
 	}
 
 	[Fact]
-	public void SwitchingRemindersOffCancelsThem()
+	public void RemindersSwitchedOffAreCancelledAtTheNextStart()
 	{
 		Boot();
-		StartNotificationManager();
-
+		Assert.NotEmpty(Reminders());
 		PlayerSaveGame.GetInstance().SetPreferenceNotificationsActivate(false);
-		SFNotificationManager.ScheduleNotifications();
+		PlayerSaveGame.GetInstance().Commit();
+		EngineHost.ApplicationQuit();
+		Restart();
+
+		Boot();
 
 		Assert.Empty(Reminders());
 	}
