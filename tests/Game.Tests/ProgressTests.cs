@@ -163,7 +163,7 @@ public class ProgressTests : GameTest
 		Boot();
 		int coins = Shop.Coins;
 
-		Program.Click("Video");
+		Click("Video");
 
 		Until(() => Shown(GUIManager.GUIInterface.GUI_DAILY_REWARDS), 10);
 		Assert.Equal(coins + 150, Shop.Coins);
@@ -179,6 +179,14 @@ public class ProgressTests : GameTest
 		Boot();
 	}
 
+	// The code typed into the settings' promo-code field and sent.
+	static void SendPromoCode(string code)
+	{
+		Click("Settings");
+		Program.Type("PromoCodeInput", code);
+		Click("PromoCodeSend");
+	}
+
 	[Fact]
 	public void PromoCodeTypedInTheSettingsGivesItsItemsOnlyOnce()
 	{
@@ -186,20 +194,20 @@ public class ProgressTests : GameTest
 		BootPastTheTutorial();
 		int coins = Shop.Coins;
 
-		Promo.Send("WELCOME");
+		SendPromoCode("WELCOME");
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_PROMOTION));
 		Assert.Equal(coins + 1000, Shop.Coins);
 		Until(() => Shown(GUIManager.GUIInterface.GUI_MAIN_MENU), 150);
 
 		foreach (string refused in new[] { "WELCOME", "NOPE" })
 		{
-			Promo.Send(refused);
+			SendPromoCode(refused);
 			UILabel field = GameObject.Find("PromoCodeInput").GetComponent<UILabel>();
 			Assert.True(Shown(GUIManager.GUIInterface.GUI_SETTINGS));
 			Assert.Equal(0f, field.color.g);
 			Assert.True(field.transform.parent.localPosition.x < 0f);
 			Assert.Equal(coins + 1000, Shop.Coins);
-			Program.Click("Back");
+			Click("Back");
 		}
 	}
 
@@ -218,7 +226,7 @@ public class ProgressTests : GameTest
 
 			Assert.True(Shown(GUIManager.GUIInterface.GUI_PROMOCODE_ERROR));
 			Assert.Equal(SFPromoCodesManager.ErrorType.IsUsed, SFPromoCodesManager.Instance.Data.Error);
-			Program.Click("Close");
+			Click("Close");
 			Assert.True(Shown(GUIManager.GUIInterface.GUI_MAIN_MENU));
 			Assert.Equal(1000, Shop.Coins);
 		}
@@ -237,13 +245,5 @@ static class Promo
 		File.WriteAllText(Path.Combine(dataPath, ConfigTests.CacheName),
 			"{ \"json_version\": \"1\", \"android\": { \"promotional_codes\": [ { \"code\": \"WELCOME\", \"items\": [ " +
 			"{ \"item_id\": \"10\", \"purchasable_id\": \"0\", \"amount_to_add\": \"1000\", \"start_date\": \"2020-01-01\", \"end_date\": \"2099-12-31\" } ] } ] } }");
-	}
-
-	// The code typed into the settings' promo-code field and sent.
-	public static void Send(string code)
-	{
-		Program.Click("Settings");
-		Program.Type("PromoCodeInput", code);
-		Program.Click("PromoCodeSend");
 	}
 }
