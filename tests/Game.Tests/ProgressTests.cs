@@ -1,82 +1,75 @@
+using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 22-24 and 26: missions and achievements, the daily reward, the daily challenge and promo codes.
+// Jobs 22-24 and 26: missions and achievements, the daily reward, the daily challenge and promo codes. The letters of
+// the daily challenge are taken as its pick-up takes them (no track piece holds one yet).
 public class ProgressTests : GameTest
 {
+	// Job 22: skipping the three missions finishes the set: the bonbons are paid, the multiplier goes up and the next
+	// set of missions is offered.
 	[Fact]
-	public void MissionCompletedByItsActionIsShownDoneAndSaved()
+	public void MissionsSkippedWithBonbonsChargeThemAndRaiseTheMultiplier()
 	{
-		Boot();
+		ConfigTests.CacheConfig(dataPath, ConfigTests.Config(3, 27, "\"missions\": [ " +
+			"{ \"mission1\": \"Mission_JumpXTimes\", \"mission2\": \"Mission_Runner\", \"mission3\": \"Mission_GetXCoins\" }, " +
+			"{ \"mission1\": \"Mission_RollXTimes\", \"mission2\": \"Mission_SlideXTimes\", \"mission3\": \"Mission_UseAHelmet\" } ], "));
+		StoreTests.StartWith(0, 10);
+		Program.Click("Missions");
 
-		AchievementProgressManager.GetInstance().ActionContinue();
+		Program.Click("Mission1/SkipButton");
+		Assert.Equal(7, Shop.Bonbons);
+		Assert.Equal("UI_General_Tick", Shop.Find(Shop.Root("GUI_GOALS_MISSIONS"), "SpriteIcon").GetComponent<UISprite>().spriteName);
+		Program.Click("Mission2/SkipButton");
+		Program.Click("Mission3/SkipButton");
 
-		GameObject missions = Shop.Open(GUIManager.GUIInterface.GUI_GOALS_MISSIONS);
-		GameObject first = Shop.Find(missions, "Mission1");
-		Assert.False(Shop.Find(first, "SkipButton").activeSelf);
-		Assert.Equal("UI_General_Tick", Shop.Find(first, "SpriteIcon").GetComponent<UISprite>().spriteName);
-		Assert.True(Shop.Find(Shop.Find(missions, "Mission2"), "SkipButton").activeSelf);
-		Assert.StartsWith("33%", Shop.Label(missions, "ProgressLabel"));
-		EngineHost.ApplicationQuit();
-		Restart();
-		Assert.True(BravoMissionManager.Instance.Get(Constants.DEFAULT_MISSION_1_ID).IsCompleted());
-	}
-
-	[Fact]
-	public void SkippingTheLastMissionsWithBonbonsRaisesTheMultiplierOnce()
-	{
-		Boot();
-		AchievementProgressManager.GetInstance().ActionContinue();
-		Shop.SetCoins(0, 6);
-		GameObject missions = Shop.Open(GUIManager.GUIInterface.GUI_GOALS_MISSIONS);
-
-		Shop.Click(Shop.Find(missions, "Mission2"), "SkipButton");
-		Shop.Click(Shop.Find(missions, "Mission3"), "SkipButton");
-
-		Assert.Equal(0, Shop.Bonbons);
+		Assert.Equal(1, Shop.Bonbons);
 		Assert.Equal(2, PlayerSaveGame.GetInstance().GetMultiplier());
-		Shop.SetCoins(0, 3);
-		Shop.Click(Shop.Find(missions, "Mission3"), "SkipButton");
-		AchievementProgressManager.GetInstance().ActionContinue();
-		Assert.Equal(3, Shop.Bonbons);
+		GameObject missions = Shop.Root("GUI_GOALS_MISSIONS");
+		Assert.Equal("Roll 25 times", Shop.Label(Shop.Find(missions, "Mission1"), "LabelDesc"));
+		Assert.All(new[] { 1, 2, 3 }, i => Assert.True(Shop.Find(Shop.Find(missions, "Mission" + i), "SkipButton").activeSelf));
+		StoreTests.StartAgain();
 		Assert.Equal(2, PlayerSaveGame.GetInstance().GetMultiplier());
+		Assert.Equal(1, Shop.Bonbons);
 	}
 
 	[Fact]
 	public void SkipWithTooFewBonbonsOffersBonbonsAndLeavesTheMissionOpen()
 	{
-		Boot();
-		Shop.SetCoins(0, 1);
-		GameObject missions = Shop.Open(GUIManager.GUIInterface.GUI_GOALS_MISSIONS);
+		StoreTests.StartWith(0, 1);
+		Program.Click("Missions");
 
-		Shop.Click(Shop.Find(missions, "Mission2"), "SkipButton");
+		Program.Click("Mission2/SkipButton");
 
-		GameObject sale = Shop.Root("GUI_SALE");
-		Assert.True(sale.activeInHierarchy);
-		Assert.Equal("coins_title_handful_of_chocolates", Shop.Label(sale, "LabelTitle"));
+		Assert.True(GUIManager.GetInstance().IsSaleEnable());
+		Assert.Equal(Localization.Get("coins_title_handful_of_chocolates"), Shop.Label(Shop.Root("GUI_SALE"), "LabelTitle"));
 		Assert.Equal(1, Shop.Bonbons);
-		Assert.False(BravoMissionManager.Instance.Get(Constants.DEFAULT_MISSION_2_ID).IsCompleted());
+		Assert.False(BravoMissionManager.Instance.GetSelectedMissions()[1].IsCompleted());
 	}
 
+	// Job 22: a death in the first 50 m completes an achievement, whose reward waits on the achievements list.
 	[Fact]
-	public void AchievementRewardIsCollectedOnceFromTheGoalsList()
+	public void AchievementRewardIsCollectedOnceFromTheGoals()
 	{
-		Boot();
-		AchievementProgressManager.GetInstance().ActionUseAHelmet();
-		GameObject goals = Shop.Open(GUIManager.GUIInterface.GUI_GOALS_ACHIEVEMENTS);
-		GameObject row = Shop.Row(goals, "Safety first");
+		StoreTests.StartWith(0);
+		Program.Click("Play");
+		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
+		for (int i = 0; i < 3; i++) { Program.Swipe("left"); Frames(15); }
+		Assert.Single(PlayerSaveGame.GetInstance().GetRewardsToCollect());
+		StoreTests.StartAgain();
+		int coins = Shop.Coins;
+		Program.Click("Missions");
+		Program.Click("Achievements");
 
-		Shop.Click(row, "CollectRewardButton");
-		Shop.Click(row, "CollectRewardButton");
+		Program.Click("Goal(Clone)/CollectRewardButton");
 
-		Assert.Equal(250, Shop.Coins);
-		Assert.False(Shop.Find(row, "CollectRewardButton").activeSelf);
-		AchievementProgressManager.GetInstance().ActionUseAHelmet();
-		EngineHost.ApplicationQuit();
-		Restart();
-		Assert.Equal(250, Shop.Coins);
+		Assert.Equal(coins + 250, Shop.Coins);
+		Assert.DoesNotContain(Shop.Root("GUI_GOALS_ACHIEVEMENTS").GetComponentsInChildren<Transform>(), t => t.name == "CollectRewardButton");
+		Assert.Empty(PlayerSaveGame.GetInstance().GetRewardsToCollect());
+		StoreTests.StartAgain();
+		Assert.Equal(coins + 250, Shop.Coins);
 		Assert.Empty(PlayerSaveGame.GetInstance().GetRewardsToCollect());
 	}
 
@@ -89,14 +82,14 @@ public class ProgressTests : GameTest
 		GameObject daily = Shop.Root("GUI_DAILY_REWARD");
 		int[] before = Shop.Prizes();
 
-		Shop.Click(daily, "Box0");
-		Shop.Click(daily, "Box0");
+		Program.Click("Box0");
+		Program.Click("Box0");
 
 		int[] after = Shop.Prizes();
 		Assert.Single(after.Zip(before, (a, b) => a - b), d => d != 0);
 		Assert.True(after[0] - before[0] == 50 || after[0] == before[0]);
 		Assert.True(Shop.Find(daily, "Message").activeSelf);
-		Shop.Click(daily, "GetIt");
+		Program.Click("GetIt");
 		Assert.Equal(GUIManager.GUIInterface.GUI_MAIN_MENU, GUIManager.GetInstance().ActualMenu);
 		EngineHost.ApplicationQuit();
 		Restart();
@@ -108,7 +101,7 @@ public class ProgressTests : GameTest
 	[Fact]
 	public void WordCollectedLetterByLetterPaysItsPrizeOnce()
 	{
-		Boot();
+		StoreTests.StartWith(0);
 		NewDailyChallengeManager challenge = NewDailyChallengeManager.Instance;
 		string word = challenge.GetActualWord();
 		var results = new NewDailyChallengeManager.DailyChallengeReward[5];
@@ -120,10 +113,10 @@ public class ProgressTests : GameTest
 		Assert.Equal(NewDailyChallengeManager.DailyChallengeReward.OneLetter, results[3]);
 		Assert.Equal(NewDailyChallengeManager.DailyChallengeReward.OneWord, results[4]);
 
-		GameObject screen = Shop.Open(GUIManager.GUIInterface.GUI_DAILY_CHALLENGE);
+		Program.Click("DailyChallenge");
+		GameObject screen = Shop.Root("GUI_DAILY_CHALLENGE");
 		Assert.Equal("500", Shop.Label(screen, "PriceLabel"));
-		Shop.Click(screen, "Collect");
-		Shop.Click(screen, "Collect");
+		Program.Click("Collect");
 
 		Assert.Equal(500, Shop.Coins);
 		Assert.False(Shop.Find(screen, "Collect").activeSelf);
@@ -153,44 +146,86 @@ public class ProgressTests : GameTest
 	}
 
 	[Fact]
-	public void PromoCodeEnteredGivesItsItemsOnlyOnce()
+	public void RewardVideoOfTheDailyRewardPaysItsCoinsAndGoesBack()
 	{
-		Promo.CacheConfig(dataPath);
+		ConfigTests.CacheConfig(dataPath, ConfigTests.Config(3, 27, "\"third_party\": { \"sponsor_pay\": true }, "));
+		PlayerSaveGame.GetInstance().SetTimesEntered(5);
+		PlayerSaveGame.GetInstance().Commit();
+		Restart();
 		Boot();
-		PromoCodeVerificator entry = Promo.Entry("WELCOME");
+		int coins = Shop.Coins;
 
-		entry.VerifyCode();
-		Assert.Equal(GUIManager.GUIInterface.GUI_PROMOTION, GUIManager.GetInstance().ActualMenu);
-		Assert.Equal(1000, Shop.Coins);
-		Frames(120);
-		Assert.Equal(GUIManager.GUIInterface.GUI_MAIN_MENU, GUIManager.GetInstance().ActualMenu);
+		Click("Video");
 
-		entry.VerifyCode();
-		Assert.Equal(GUIManager.GUIInterface.GUI_MAIN_MENU, GUIManager.GetInstance().ActualMenu);
-		Assert.Equal(1000, Shop.Coins);
-		Assert.Equal(0f, entry.label.color.g);
+		Until(() => Shown(GUIManager.GUIInterface.GUI_DAILY_REWARDS), 10);
+		Assert.Equal(coins + 150, Shop.Coins);
 	}
 
-	[Fact]
-	public void DeepLinkWithAnUnknownOrUsedCodeShowsTheErrorScreen()
+	// A second start, after the first one's tutorial ended (its flag saved as the game saves it): the main menu shows all its buttons.
+	static void BootPastTheTutorial()
 	{
-		Promo.CacheConfig(dataPath);
 		Boot();
-		SFPromoCodesManager.Instance.DeepLinkReceived("https://game.example/open?promocode=NOPE");
-		Assert.Equal(GUIManager.GUIInterface.GUI_PROMOCODE_ERROR, GUIManager.GetInstance().ActualMenu);
-		Assert.Equal(SFPromoCodesManager.ErrorType.IsNotValid, SFPromoCodesManager.Instance.Data.Error);
-
-		SFPromoCodesManager.Instance.DeepLinkReceived("https://game.example/open?promocode=WELCOME");
-		Assert.True(Shop.Root("GUI_PROMOTION").activeInHierarchy);
-		Assert.Equal(1000, Shop.Coins);
+		PlayerPrefs.SetInt(Constants.HAS_ENDED_TUTORIAL_PREF, 0);
 		EngineHost.ApplicationQuit();
 		Restart();
 		Boot();
-		SFPromoCodesManager.Instance.DeepLinkReceived("https://game.example/open?promocode=WELCOME");
+	}
 
-		Assert.Equal(GUIManager.GUIInterface.GUI_PROMOCODE_ERROR, GUIManager.GetInstance().ActualMenu);
-		Assert.Equal(SFPromoCodesManager.ErrorType.IsUsed, SFPromoCodesManager.Instance.Data.Error);
-		Assert.Equal(1000, Shop.Coins);
+	// The code typed into the settings' promo-code field and sent.
+	static void SendPromoCode(string code)
+	{
+		Click("Settings");
+		Program.Type("PromoCodeInput", code);
+		Click("PromoCodeSend");
+	}
+
+	[Fact]
+	public void PromoCodeTypedInTheSettingsGivesItsItemsOnlyOnce()
+	{
+		Promo.CacheConfig(dataPath);
+		BootPastTheTutorial();
+		int coins = Shop.Coins;
+
+		SendPromoCode("WELCOME");
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_PROMOTION));
+		Assert.Equal(coins + 1000, Shop.Coins);
+		Until(() => Shown(GUIManager.GUIInterface.GUI_MAIN_MENU), 150);
+
+		foreach (string refused in new[] { "WELCOME", "NOPE" })
+		{
+			SendPromoCode(refused);
+			UILabel field = GameObject.Find("PromoCodeInput").GetComponent<UILabel>();
+			Assert.True(Shown(GUIManager.GUIInterface.GUI_SETTINGS));
+			Assert.Equal(0f, field.color.g);
+			Assert.True(field.transform.parent.localPosition.x < 0f);
+			Assert.Equal(coins + 1000, Shop.Coins);
+			Click("Back");
+		}
+	}
+
+	[Fact]
+	public void StartOpenedWithAPromoLinkGivesItsItemsOnceThenShowsTheErrorUntilClosed()
+	{
+		Promo.CacheConfig(dataPath);
+		Environment.SetEnvironmentVariable("GAME_DEEP_LINK", "https://game.example/open?promocode=WELCOME");
+		try
+		{
+			Boot();
+			Assert.Equal(1000, Shop.Coins);
+			EngineHost.ApplicationQuit();
+			Restart();
+			Boot();
+
+			Assert.True(Shown(GUIManager.GUIInterface.GUI_PROMOCODE_ERROR));
+			Assert.Equal(SFPromoCodesManager.ErrorType.IsUsed, SFPromoCodesManager.Instance.Data.Error);
+			Click("Close");
+			Assert.True(Shown(GUIManager.GUIInterface.GUI_MAIN_MENU));
+			Assert.Equal(1000, Shop.Coins);
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_DEEP_LINK", null);
+		}
 	}
 }
 
@@ -202,18 +237,5 @@ static class Promo
 		File.WriteAllText(Path.Combine(dataPath, ConfigTests.CacheName),
 			"{ \"json_version\": \"1\", \"android\": { \"promotional_codes\": [ { \"code\": \"WELCOME\", \"items\": [ " +
 			"{ \"item_id\": \"10\", \"purchasable_id\": \"0\", \"amount_to_add\": \"1000\", \"start_date\": \"2020-01-01\", \"end_date\": \"2099-12-31\" } ] } ] } }");
-	}
-
-	// The settings' promo-code field with this code typed in.
-	public static PromoCodeVerificator Entry(string code)
-	{
-		GameObject field = new GameObject("PromoCode");
-		PromoCodeVerificator entry = field.AddComponent<PromoCodeVerificator>();
-		entry.text = field.AddComponent<UILabel>();
-		entry.text.text = code;
-		entry.label = new GameObject("PromoCodeLabel").AddComponent<UILabel>();
-		entry.tween = new GameObject("PromoCodeShake").AddComponent<TweenPosition>();
-		entry.camera = Camera.main;
-		return entry;
 	}
 }
