@@ -145,22 +145,25 @@ public class PowerUpTests : GameTest
 	public void TheShrimpNetCatchesTheCoinsTheRunnerPassesUntilItRunsOut()
 	{
 		Start();
+		for (int i = 0; i < 20 && !UnityEngine.Object.FindObjectsOfType<Coin>().Any(c => c.transform.position.z > runner.transform.position.z + 5); i++) RunJumpingObstacles(15);
 		PickUp(ItemsManager.ItemType.shrimp_net);
 		Frames(2);
 		Collider coin = UnityEngine.Object.FindObjectsOfType<Coin>().First().GetComponent<Collider>();
+		int coins = score.Coins;
 
 		runner.gameObject.SendMessage("OnTriggerEnter", coin);
-		Assert.Equal(0, score.Coins);
+		Assert.Equal(coins, score.Coins);
 		Assert.True(coin.enabled);
 		((ShrimpNet)UnityEngine.Object.FindObjectOfType(typeof(ShrimpNet))).gameObject.SendMessage("OnTriggerEnter", coin);
-		Assert.Equal(1, score.Coins);
+		Assert.Equal(coins + 1, score.Coins);
 
 		Frames(Seconds(Duration));
 
 		Assert.False(ForrestCollisionFilter.wearShrimpNet);
 		Collider next = UnityEngine.Object.FindObjectsOfType<Coin>().First(c => c.GetComponent<Collider>().enabled).GetComponent<Collider>();
+		coins = score.Coins;
 		runner.gameObject.SendMessage("OnTriggerEnter", next);
-		Assert.Equal(2, score.Coins);
+		Assert.Equal(coins + 1, score.Coins);
 	}
 
 	[Fact]

@@ -178,7 +178,7 @@ public class RunTests : GameTest
 
 		Program.Frames(90);
 
-		int points = score.ScoreValue;
+		int points = score.ScoreValue - 10 * score.Coins;
 		float z = runner.transform.position.z;
 		Assert.Equal(0, points % 3);
 		Assert.InRange(points, 3 * (z - 5), 3 * z);
@@ -313,7 +313,7 @@ public class RunTests : GameTest
 		Click("Restart");
 		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
 		runner = SceneAssembler.GetInstance().GetForrestControlScript();
-		Program.Frames(30);
+		RunJumpingObstacles(30);
 
 		Assert.True(runner.isAlive);
 		Assert.InRange(runner.transform.position.z, 5f, 40f);
