@@ -10,19 +10,14 @@ public class GameOverAndZonesTests : GameTest
 	// Boots to the main menu as a player past the tutorial with this multiplier, presses Play and dies against the edge.
 	static void RunAndDie(int multiplier)
 	{
-		EngineHost.LoadScene(Scenes.Splash);
-		Until(() => Shown(GUIManager.GUIInterface.GUI_MAIN_MENU), 400);
-		PlayerPrefs.SetInt(Constants.HAS_ENDED_TUTORIAL_PREF, 0);
-		PlayerSaveGame.GetInstance().SetMultiplier(multiplier);
-		Program.Click("Play");
-		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
+		StartRun(saved => saved.SetMultiplier(multiplier));
 		DieAgain();
 	}
 
 	static void DieAgain()
 	{
 		Frames(30);
-		for (int i = 0; i < 3; i++) { Program.Swipe("left"); Frames(15); }
+		CrashIntoTheEdge();
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_CONTINUE));
 	}
 

@@ -64,7 +64,13 @@ public abstract class GameTest : IDisposable
 	// The menu is the current one and on screen.
 	protected static bool Shown(GUIManager.GUIInterface menu)
 	{
-		return GUIManager.GetInstance().ActualMenu == menu && GUIManager.GetInstance().GetGenericUIRoot(menu).gameObject.activeInHierarchy;
+		return GUIManager.GetInstance().ActualMenu == menu && OnScreen(menu);
+	}
+
+	// The menu is on screen, the current one or over it.
+	protected static bool OnScreen(GUIManager.GUIInterface menu)
+	{
+		return GUIManager.GetInstance().GetGenericUIRoot(menu).gameObject.activeInHierarchy;
 	}
 
 	protected static void Until(Func<bool> done, int maxFrames)
@@ -77,6 +83,43 @@ public abstract class GameTest : IDisposable
 	{
 		EngineHost.LoadScene(Scenes.Splash);
 		Frames(frames);
+	}
+
+	// A run from the main menu's Play, as a player who has finished the tutorial (its end flag saved as the game
+	// saves it); savedState changes the save before Play.
+	protected static ForrestControl StartRun(Action<PlayerSaveGame> savedState = null)
+	{
+		EngineHost.LoadScene(Scenes.Splash);
+		Until(() => Shown(GUIManager.GUIInterface.GUI_MAIN_MENU), 400);
+		PlayerPrefs.SetInt(Constants.HAS_ENDED_TUTORIAL_PREF, 0);
+		savedState?.Invoke(PlayerSaveGame.GetInstance());
+		Click("Play");
+		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
+		return SceneAssembler.GetInstance().GetForrestControlScript();
+	}
+
+	// A click on an active object of that name, which must be there.
+	protected static void Click(string name)
+	{
+		Xunit.Assert.Contains(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == name);
+		Program.Click(name);
+	}
+
+	// Two bumps into the left edge lane within the 2.5 s window: the side crash.
+	protected static void CrashIntoTheEdge()
+	{
+		for (int i = 0; i < 3; i++) { Program.Swipe("left"); Frames(15); }
+	}
+
+	// The log lines (stand-ins' and the game's) written while act runs.
+	protected static string Logged(Action act)
+	{
+		TextWriter before = Console.Out;
+		var log = new StringWriter();
+		Console.SetOut(log);
+		try { act(); }
+		finally { Console.SetOut(before); }
+		return log.ToString();
 	}
 
 	public void Dispose()

@@ -8,45 +8,33 @@ public class MenuTests : GameTest
 {
 	static GUIManager Gui { get { return GUIManager.GetInstance(); } }
 
-	new static bool Shown(GUIManager.GUIInterface menu)
+	// A run under way: the HUD shown a second.
+	static ForrestControl RunUnderWay()
 	{
-		return Gui.GetGenericUIRoot(menu).gameObject.activeInHierarchy;
-	}
-
-	// The analytics stand-in's log lines written while act runs.
-	static string Logged(Action act)
-	{
-		TextWriter before = Console.Out;
-		var log = new StringWriter();
-		Console.SetOut(log);
-		try { act(); }
-		finally { Console.SetOut(before); }
-		return log.ToString();
-	}
-
-	// A run from the main menu's Play, as a player who has finished the tutorial.
-	static ForrestControl StartRun()
-	{
-		Boot();
-		PlayerPrefs.SetInt(Constants.HAS_ENDED_TUTORIAL_PREF, 0);
-		Program.Click("Play");
-		for (int i = 0; i < 100 && Gui.ActualMenu != GUIManager.GUIInterface.GUI_HUD; i++) Frames(1);
+		ForrestControl runner = StartRun();
 		Frames(30);
-		return SceneAssembler.GetInstance().GetForrestControlScript();
+		return runner;
 	}
 
-	// Job 4
+	// Job 4: time stands still behind the pause screen, so the score and the runner wait for Resume.
 	[Fact]
 	public void LeavingTheAppInARunShowsThePauseScreenAndResumeRunsOn()
 	{
-		ForrestControl runner = StartRun();
+		ForrestControl runner = RunUnderWay();
+		Score score = SceneAssembler.GetInstance().GetScoreScript();
 
 		string log = Logged(() => { EngineHost.ApplicationPause(true); Frames(1); });
 		int lane = runner.ActualLane;
+		int points = score.ScoreValue;
+		float z = runner.transform.position.z;
 		Program.Swipe("right");
+		Frames(300);
+
+		Assert.Equal(points, score.ScoreValue);
+		Assert.Equal(z, runner.transform.position.z);
 
 		Assert.Equal(GUIManager.GUIInterface.GUI_PAUSE, Gui.ActualMenu);
-		Assert.True(Shown(GUIManager.GUIInterface.GUI_PAUSE));
+		Assert.True(OnScreen(GUIManager.GUIInterface.GUI_PAUSE));
 		Assert.True(SceneAssembler.pause);
 		Assert.Equal(lane, runner.ActualLane);
 		Assert.Contains("GameAnalytics design: pause_enter", log);
@@ -59,6 +47,7 @@ public class MenuTests : GameTest
 		Assert.Equal(GUIManager.GUIInterface.GUI_HUD, Gui.ActualMenu);
 		Assert.False(SceneAssembler.pause);
 		Assert.Equal(lane + 1, runner.ActualLane);
+		Assert.True(score.ScoreValue > points);
 		Assert.Contains("GameAnalytics design: pause_exit", log);
 	}
 
@@ -69,8 +58,8 @@ public class MenuTests : GameTest
 
 		string log = Logged(() => Program.Key("Escape"));
 
-		Assert.True(Shown(GUIManager.GUIInterface.GUI_QUIT_WARNING));
-		Assert.False(Shown(GUIManager.GUIInterface.GUI_MAIN_MENU));
+		Assert.True(OnScreen(GUIManager.GUIInterface.GUI_QUIT_WARNING));
+		Assert.False(OnScreen(GUIManager.GUIInterface.GUI_MAIN_MENU));
 		Assert.Contains("GameAnalytics design: navigation:GUI_QUIT_WARNING", log);
 		Assert.False(Application.QuitRequested);
 
@@ -89,15 +78,15 @@ public class MenuTests : GameTest
 		Program.Key("Escape");
 
 		Assert.Equal(GUIManager.GUIInterface.GUI_MAIN_MENU, Gui.ActualMenu);
-		Assert.True(Shown(GUIManager.GUIInterface.GUI_MAIN_MENU));
-		Assert.False(Shown(GUIManager.GUIInterface.GUI_QUIT_WARNING));
+		Assert.True(OnScreen(GUIManager.GUIInterface.GUI_MAIN_MENU));
+		Assert.False(OnScreen(GUIManager.GUIInterface.GUI_QUIT_WARNING));
 		Assert.False(Application.QuitRequested);
 	}
 
 	[Fact]
 	public void BackKeyInARunPausesAndOnThePauseScreenResumes()
 	{
-		StartRun();
+		RunUnderWay();
 
 		Program.Key("Escape");
 
@@ -120,7 +109,7 @@ public class MenuTests : GameTest
 		Frames(1);
 
 		Assert.Equal(GUIManager.GUIInterface.GUI_MAIN_MENU, Gui.ActualMenu);
-		Assert.False(Shown(GUIManager.GUIInterface.GUI_PAUSE));
+		Assert.False(OnScreen(GUIManager.GUIInterface.GUI_PAUSE));
 		Assert.False(SceneAssembler.pause);
 	}
 
@@ -212,12 +201,12 @@ public class MenuTests : GameTest
 		Boot();
 
 		Assert.Equal(GUIManager.GUIInterface.GUI_NEW_VERSION, Gui.ActualMenu);
-		Assert.True(Shown(GUIManager.GUIInterface.GUI_NEW_VERSION));
+		Assert.True(OnScreen(GUIManager.GUIInterface.GUI_NEW_VERSION));
 		Assert.Equal(current, PlayerSaveGame.GetInstance().GetVersion());
 
 		Program.Click("Close");
 
-		Assert.True(Shown(GUIManager.GUIInterface.GUI_MAIN_MENU));
+		Assert.True(OnScreen(GUIManager.GUIInterface.GUI_MAIN_MENU));
 
 		EngineHost.ApplicationQuit();
 		Restart();
@@ -238,6 +227,6 @@ public class MenuTests : GameTest
 
 		Assert.Equal(6, PlayerSaveGame.GetInstance().GetTimesEntered());
 		Assert.Equal(GUIManager.GUIInterface.GUI_DAILY_REWARDS, Gui.ActualMenu);
-		Assert.True(Shown(GUIManager.GUIInterface.GUI_DAILY_REWARDS));
+		Assert.True(OnScreen(GUIManager.GUIInterface.GUI_DAILY_REWARDS));
 	}
 }

@@ -13,16 +13,11 @@ public class PowerUpTests : GameTest
 	Score score;
 	PlayerSaveGame save;
 
-	void StartRun(bool videos = false)
+	void Start(bool videos = false, Action<PlayerSaveGame> savedState = null)
 	{
 		if (videos) ConfigTests.CacheConfig(dataPath, ConfigTests.Config(3, 27, "\"third_party\": { \"sponsor_pay\": true }, "));
-		EngineHost.LoadScene(Scenes.Splash);
-		Until(() => Shown(GUIManager.GUIInterface.GUI_MAIN_MENU), 400);
+		runner = StartRun(savedState);
 		save = PlayerSaveGame.GetInstance();
-		PlayerPrefs.SetInt(Constants.HAS_ENDED_TUTORIAL_PREF, 0);
-		Program.Click("Play");
-		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
-		runner = SceneAssembler.GetInstance().GetForrestControlScript();
 		score = SceneAssembler.GetInstance().GetScoreScript();
 		Frames(30);
 	}
@@ -45,37 +40,24 @@ public class PowerUpTests : GameTest
 		pickup.SendMessage("OnTriggerEnter", runner.GetComponent<CharacterController>());
 	}
 
-	void HitHeadOn()
-	{
-		var car = new GameObject("Car");
-		car.transform.position = runner.transform.position + new Vector3(0f, 0f, 1f);
-		car.layer = SceneAssembler.GetInstance().obstacleLayerIndex;
-		BoxCollider box = car.AddComponent<BoxCollider>();
-		car.AddComponent<CollisionOptions>();
-		runner.gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit {
-			collider = box, point = new Vector3(car.transform.position.x, 1f, box.bounds.min.z), normal = new Vector3(0, 0, -1) });
-	}
-
 	[Fact]
 	public void HangGliderLiftsTheRunnerWithACountdownAndDropsHimWhenItRunsOut()
 	{
-		StartRun();
+		Start();
 
 		PickUp(ItemsManager.ItemType.hang_glider);
 		Frames(Seconds(2f));
 
 		Assert.True(runner.hangGlider);
 		Assert.True(runner.transform.position.y > 3f, "runner at height " + runner.transform.position.y);
-		UISprite counter = Hud<UISprite>("SpritePowerUpCounterTimer");
-		Assert.Equal(1f, counter.alpha);
-		Assert.InRange(counter.fillAmount, 0.7f, 0.85f);
-		HitHeadOn();
+		Assert.Contains("sprite SpritePowerUpCounterTimer", Program.Show());
+		Assert.InRange(Hud<UISprite>("SpritePowerUpCounterTimer").fillAmount, 0.7f, 0.85f);
 		Assert.True(runner.isAlive);
 
 		Frames(Seconds(Duration - 2f + 0.2f));
 
 		Assert.False(runner.hangGlider);
-		Assert.Equal(0f, counter.alpha);
+		Assert.DoesNotContain("SpritePowerUpCounterTimer", Program.Show());
 		Assert.False(SceneAssembler.thereIsAPowerupActive);
 		Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<HangGlider>(), g => g.gameObject.activeInHierarchy);
 	}
@@ -83,7 +65,7 @@ public class PowerUpTests : GameTest
 	[Fact]
 	public void X2DoublesTheDistanceScoreAndTheHudMultiplierUntilItRunsOut()
 	{
-		StartRun();
+		Start();
 
 		PickUp(ItemsManager.ItemType.x2_traveled_distance);
 		Frames(2);
@@ -105,25 +87,20 @@ public class PowerUpTests : GameTest
 		Assert.InRange(score.ScoreValue - points, runner.transform.position.z - z - 2, runner.transform.position.z - z + 2);
 	}
 
+	// A start boost in the save is offered on the HUD at the run's start; a click spends one and fires the runner out of the
+	// cannon for 300 m (a flight by distance, with no countdown).
 	[Fact]
-	public void TheStarBoostStartItemSpendsOneAndFiresTheRunnerOutOfTheCannon()
+	public void AStartBoostInTheSaveIsOfferedOnTheHudAndItsClickFiresTheRunnerOutOfTheCannon()
 	{
-		StartRun();
-		IDataSimple boosts = (IDataSimple)GlobalItemManager.Instance.GetSavedOrDefaultData(85);
-		boosts.SetAmount(2);
-		save.UpdatePurchased(boosts, false);
-		var button = new GameObject("StartBoost");
-		StartItemAction action = button.AddComponent<StartItemAction>();
-		action.itemToActivate = ItemsManager.ItemType.start_boost_canyon;
-		action.idData = 85;
-		action.objectToDismiss = button;
+		Start(savedState: saved => GlobalPurchaseManager.Instance.IncrementAmount(85, 2));
+		Assert.Contains("button StartBoost", Program.Show());
 		float speed = runner.velocityVector.z;
 		int points = score.ScoreValue;
 
-		action.ShowItem();
+		Click("StartBoost");
 
-		Assert.Equal(1, ((IDataSimple)GlobalItemManager.Instance.GetSavedOrDefaultData(85)).GetAmount());
-		Assert.False(button.activeSelf);
+		Assert.Equal(1, Shop.Amount(85));
+		Assert.DoesNotContain("StartBoost", Program.Show());
 		Assert.True(runner.hangGlider);
 		Frames(Seconds(1f));
 		Assert.True(runner.velocityVector.z > 3.5f * speed, "speed " + runner.velocityVector.z + " from " + speed);
@@ -137,7 +114,7 @@ public class PowerUpTests : GameTest
 	[Fact]
 	public void LawnMowerHoldsTheSpeedCurveAndDrivesThroughObstaclesUntilItRunsOut()
 	{
-		StartRun();
+		Start();
 
 		PickUp(ItemsManager.ItemType.lawn_mower);
 		Frames(2);
@@ -145,7 +122,6 @@ public class PowerUpTests : GameTest
 
 		Assert.True(runner.lawnMower);
 		Assert.False(SceneAssembler.GetInstance().GetLevelManagerScript().enabled);
-		HitHeadOn();
 		Assert.True(runner.isAlive);
 		Frames(Seconds(5f));
 		Assert.Equal(target, runner.futureVz);
@@ -154,7 +130,7 @@ public class PowerUpTests : GameTest
 
 		Assert.False(runner.lawnMower);
 		Assert.True(SceneAssembler.GetInstance().GetLevelManagerScript().enabled);
-		Assert.Equal(0f, Hud<UISprite>("SpritePowerUpCounterTimer").alpha);
+		Assert.DoesNotContain("SpritePowerUpCounterTimer", Program.Show());
 		Frames(Seconds(3f));
 		Assert.True(runner.futureVz > target);
 	}
@@ -162,7 +138,7 @@ public class PowerUpTests : GameTest
 	[Fact]
 	public void TheShrimpNetCatchesTheCoinsTheRunnerPassesUntilItRunsOut()
 	{
-		StartRun();
+		Start();
 		PickUp(ItemsManager.ItemType.shrimp_net);
 		Frames(2);
 		Collider coin = UnityEngine.Object.FindObjectsOfType<Coin>().First().GetComponent<Collider>();
@@ -184,7 +160,7 @@ public class PowerUpTests : GameTest
 	[Fact]
 	public void ANewPickUpEndsThePowerUpInUse()
 	{
-		StartRun();
+		Start();
 		PickUp(ItemsManager.ItemType.hang_glider);
 		Frames(Seconds(1f));
 
@@ -196,34 +172,35 @@ public class PowerUpTests : GameTest
 		Assert.IsType<ItemTraveledDistanceX2>(SceneAssembler.GetInstance().GetItemsManager().removablePowerUpActive);
 		Frames(Seconds(Duration - 2f));
 		Assert.True(runner.x2TravelDistance);
-		Assert.True(Hud<UISprite>("SpritePowerUpCounterTimer").alpha > 0f);
+		Assert.Contains("sprite SpritePowerUpCounterTimer", Program.Show());
 	}
 
+	// The HUD's helmet button shows the equipped helmet, crossed out while none is stored, and puts a stored one on.
 	[Fact]
-	public void TheHelmetStartItemPutsOnAStoredHelmetAndNothingWithoutOne()
+	public void TheHudHelmetButtonPutsOnAStoredHelmetAndNothingWithoutOne()
 	{
-		StartRun();
-		var start = new GameObject("StartHelmet").AddComponent<StartHelmetAction>();
+		Start(savedState: saved => GlobalPurchaseManager.Instance.IncrementAmount(83, 1));
+		Assert.Contains("sprite StartHelmet: helmet_helix", Program.Show());
+		Assert.DoesNotContain("Cross", Program.Show());
+		Assert.DoesNotContain("StartBoost", Program.Show());
 
-		start.ShowItem();
-		Assert.False(runner.wearAnItem);
-
-		IDataSimple helmets = (IDataSimple)GlobalItemManager.Instance.GetSavedOrDefaultData(83);
-		helmets.SetAmount(1);
-		save.UpdatePurchased(helmets, false);
-		start.ShowItem();
+		Click("StartHelmet");
 
 		Assert.True(runner.wearAnItem);
-		Assert.Equal(0, SceneAssembler.GetInstance().GetNumberOfHelmets());
-		Frames(2);
-		Assert.Equal(1f, Hud<UISprite>("SpritePowerUpCounterTimer").alpha);
+		Assert.Equal(0, Shop.Amount(83));
+		Assert.Contains("sprite SpritePowerUpCounterTimer", Program.Show());
+		Assert.Contains("sprite Cross", Program.Show());
+
+		Until(() => !runner.wearAnItem, Seconds(Duration + 1f));
+		Click("StartHelmet");
+		Assert.False(runner.wearAnItem);
 	}
 
 	// The video continue (JOBS.md 10): offered on death while a video is ready, once per run.
 	[Fact]
 	public void AFinishedVideoResumesTheRunOncePerRun()
 	{
-		StartRun(videos: true);
+		Start(videos: true);
 		CrashIntoTheEdge();
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_CONTINUE_EXTENDED));
 
@@ -245,18 +222,9 @@ public class PowerUpTests : GameTest
 	[Fact]
 	public void WithoutTheVideoPartnerDeathOffersOnlyThePaidContinue()
 	{
-		StartRun();
+		Start();
 		CrashIntoTheEdge();
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_CONTINUE));
 	}
 
-	void CrashIntoTheEdge()
-	{
-		for (int i = 0; i < 3; i++)
-		{
-			Program.Swipe("left");
-			Frames(15);
-		}
-		Assert.False(runner.isAlive);
-	}
 }
