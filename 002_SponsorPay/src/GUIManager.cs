@@ -376,6 +376,7 @@ public class GUIManager {
 			case GUIInterface.GUI_MAP_PEDESTAL_SELECTED:
 			case GUIInterface.GUI_MAP_GAME_OVER:
 				GetInstance().ShowLoadingLevel();
+				SceneAssembler.GetInstance().ResetScene();
 				break;
 			case GUIInterface.GUI_SELECT_CHARACTER:
 				if(MapLevelManager.Instance.modeMap)

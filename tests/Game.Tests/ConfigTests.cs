@@ -36,10 +36,10 @@ public class ConfigTests : GameTest
 		return "http://127.0.0.1:" + port;
 	}
 
-	internal static string Config(int version, int maxSpeed, string extraSections = "")
+	internal static string Config(int version, int maxSpeed, string extraSections = "", string appConfig = "")
 	{
-		return "{ \"json_version\": \"" + version + "\", \"android\": { " + extraSections +
-			"\"app_config\": { \"forrest_initial_speed\": \"16\", \"forrest_max_speed\": \"" + maxSpeed + "\", \"max_acceleration_distance\": \"150\" } } }";
+		return "{ \"json_version\": \"" + version + "\", \"android\": { " + extraSections + "\"app_config\": { " + appConfig +
+			"\"forrest_initial_speed\": \"16\", \"forrest_max_speed\": \"" + maxSpeed + "\", \"max_acceleration_distance\": \"150\" } } }";
 	}
 
 	internal static void CacheConfig(string dataPath, string json)
@@ -115,20 +115,15 @@ public class ConfigTests : GameTest
 		Assert.Equal(cached, File.ReadAllText(cache));
 	}
 
-	// The config names a newer build than this one (1.5.4); the dialog comes up as InitMap asks for it.
+	// The config names a newer build than this one (1.5.4) and turns map mode on: the map, shown at the start,
+	// offers the update two seconds later (InitMap).
 	string NewerBuildOnOffer(bool forced, string link)
 	{
 		CacheConfig(dataPath, Config(3, 27, "\"current_build\": { \"version\": \"9.9.9\", \"force_update\": " + (forced ? "true" : "false") +
-			", \"update_download_link\": \"" + link + "\" }, "));
-		Boot();
-		InitUpdateDialogManager.Instance.ShowUpdateDialog();
-		Frames(1);
+			", \"update_download_link\": \"" + link + "\" }, ", "\"mode_map_activated\": true, "));
+		EngineHost.LoadScene(Scenes.Splash);
+		Until(() => Shown(GUIManager.GUIInterface.GUI_UPDATE_WARNING), 400);
 		return link;
-	}
-
-	static GameObject CloseButton()
-	{
-		return GUIManager.GetInstance().GetGenericUIRoot(GUIManager.GUIInterface.GUI_UPDATE_WARNING).transform.Find("Close").gameObject;
 	}
 
 	[Fact]
@@ -136,21 +131,20 @@ public class ConfigTests : GameTest
 	{
 		string link = NewerBuildOnOffer(true, "http://config-host.example/update-forced");
 
-		Assert.Equal(GUIManager.GUIInterface.GUI_UPDATE_WARNING, GUIManager.GetInstance().ActualMenu);
-		Assert.False(CloseButton().activeSelf);
-		Program.Click("Update");
+		Assert.DoesNotContain("Close", Program.Show());
+		Click("Update");
 		Assert.Equal(link, Application.OpenedURL);
 	}
 
 	[Fact]
-	public void OptionalUpdateDialogCanBeClosedAndIsOfferedOnce()
+	public void OptionalUpdateDialogClosesBackToTheMap()
 	{
 		NewerBuildOnOffer(false, "http://config-host.example/update-optional");
 
-		Assert.Equal(GUIManager.GUIInterface.GUI_UPDATE_WARNING, GUIManager.GetInstance().ActualMenu);
-		Assert.True(CloseButton().activeSelf);
-		GUIManager.GetInstance().ShowMenu(GUIManager.GUIInterface.GUI_LOADING_LEVEL);
-		InitUpdateDialogManager.Instance.ShowUpdateDialog();
-		Assert.Equal(GUIManager.GUIInterface.GUI_LOADING_LEVEL, GUIManager.GetInstance().ActualMenu);
+		Click("Close");
+
+		Assert.True(OnScreen(GUIManager.GUIInterface.GUI_MAP_MAIN_MENU));
+		Assert.False(OnScreen(GUIManager.GUIInterface.GUI_UPDATE_WARNING));
+		Assert.Null(Application.OpenedURL);
 	}
 }
