@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -103,6 +104,31 @@ public abstract class GameTest : IDisposable
 	{
 		Xunit.Assert.Contains(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == name);
 		Program.Click(name);
+	}
+
+	// The nearest solid obstacle of the track in the runner's lane whose front is from 'from' to 'to' metres ahead, or null.
+	protected static Collider ObstacleAhead(float from, float to)
+	{
+		Vector3 at = SceneAssembler.GetInstance().GetForrestTransform().position;
+		return UnityEngine.Object.FindObjectsOfType<CollisionOptions>().Select(o => o.GetComponent<Collider>())
+			.Where(c => c != null && !c.isTrigger && c.bounds.min.x < at.x && c.bounds.max.x > at.x && c.bounds.max.z > at.z
+				&& c.bounds.min.z - at.z >= from && c.bounds.min.z - at.z <= to)
+			.OrderBy(c => c.bounds.min.z).FirstOrDefault();
+	}
+
+	// Frames of the run as a player plays it: a swipe up when a solid obstacle is 5.5 to 8 m ahead in the lane.
+	protected static void RunJumpingObstacles(int frames)
+	{
+		ForrestControl runner = SceneAssembler.GetInstance().GetForrestControlScript();
+		for (int i = 0; i < frames; i++)
+		{
+			if (runner.isAlive && !runner.isJumping && ObstacleAhead(5.5f, 8f) != null)
+			{
+				Program.Swipe("up");
+				i += 2;
+			}
+			else Frames(1);
+		}
 	}
 
 	// Two bumps into the left edge lane within the 2.5 s window: the side crash.

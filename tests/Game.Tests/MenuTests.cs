@@ -81,6 +81,8 @@ public class MenuTests : GameTest
 		Assert.True(OnScreen(GUIManager.GUIInterface.GUI_MAIN_MENU));
 		Assert.False(OnScreen(GUIManager.GUIInterface.GUI_QUIT_WARNING));
 		Assert.False(Application.QuitRequested);
+		Program.Key("Escape");
+		Assert.True(OnScreen(GUIManager.GUIInterface.GUI_QUIT_WARNING));
 	}
 
 	[Fact]
