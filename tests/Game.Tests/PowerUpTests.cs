@@ -172,7 +172,7 @@ public class PowerUpTests : GameTest
 		Assert.IsType<ItemTraveledDistanceX2>(SceneAssembler.GetInstance().GetItemsManager().removablePowerUpActive);
 		Frames(Seconds(Duration - 2f));
 		Assert.True(runner.x2TravelDistance);
-		Assert.Contains("sprite SpritePowerUpCounterTimer", Program.Show());
+		Assert.True(Hud<UISprite>("SpritePowerUpCounterTimer").alpha > 0f);
 	}
 
 	// The HUD's helmet button shows the equipped helmet, crossed out while none is stored, and puts a stored one on.
