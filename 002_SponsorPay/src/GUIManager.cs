@@ -1191,8 +1191,9 @@ public class GUIManager {
 	public void DismissPopUpGameOver()
 	{
 		Debug.Log(""+ GetActualMenuName());
-		// The match is on the UIRoot GameObject name, not on the enum value.
-		if(GetActualMenuName().Contains("MISTERY"))
+		// The match is on the UIRoot GameObject name, not on the enum value. A super box shown by the
+		// game-over sequence (mustRestart) goes on with the sequence like the other box.
+		if(GetActualMenuName().Contains("MISTERY") && !mustRestart)
 		{
 			ShowMenu(previousGUI);
 			DestroyInterface(GUIInterface.GUI_MYSTERY_BOX);
