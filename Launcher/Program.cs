@@ -43,6 +43,7 @@ public static class Program
 			case "frames": Frames(int.TryParse(arg, out int n) ? n : 1); return true;
 			case "click": Click(arg); return true;
 			case "drag": Drag(arg); return true;
+			case "type": string[] field = arg.Split(' ', 2); Type(field[0], field.Length > 1 ? field[1].Trim() : ""); return true;
 			case "key": Key(arg); return true;
 			case "swipe": Swipe(arg); return true;
 			case "tap": Tap(); return true;
@@ -113,6 +114,15 @@ public static class Program
 		for (int i = names.Length - 1; i >= 0; i--, t = t.parent)
 			if (t == null || t.name != names[i]) return false;
 		return true;
+	}
+
+	// NGUI's input writes what is typed into its label: here the label of the active object of that name.
+	public static void Type(string name, string text)
+	{
+		UILabel field = Array.Find(UnityEngine.Object.FindObjectsOfType<UILabel>(), label => label.name == name);
+		if (field == null) { output.WriteLine("no active field named " + name); return; }
+		field.text = text;
+		Frames(1);
 	}
 
 	public static void Key(string name)
