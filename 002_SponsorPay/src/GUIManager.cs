@@ -277,6 +277,8 @@ public class GUIManager {
 				EvaluateMainMenuMap();
 				break;
 			case GUIInterface.GUI_GAMEOVER_1:
+				SetRestartScore(SceneAssembler.GetInstance().GetScoreScript().ScoreValue);
+				SetRestartCoins(SceneAssembler.GetInstance().GetScoreScript().Coins);
 				TrackingManager.GetInstance().GamePause();
 				if (SmartAdManager.GetInstance().MustShowInterstitials() && SmartAdManager.GetInstance().MustShowIntersitialsOnGameOver())
 				{

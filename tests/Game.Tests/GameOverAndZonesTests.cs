@@ -7,10 +7,10 @@ using Xunit;
 // in order. Zones (JOBS.md 13): the zone list (DataWrapperZones, InitWidgetWrapperZone) opened from the main menu.
 public class GameOverAndZonesTests : GameTest
 {
-	// Boots to the main menu as a player past the tutorial with this multiplier, presses Play and dies against the edge.
-	static void RunAndDie(int multiplier)
+	// Boots to the main menu as a player past the tutorial with this multiplier and best, presses Play and dies against the edge.
+	static void RunAndDie(int multiplier, int best = 0)
 	{
-		StartRun(saved => saved.SetMultiplier(multiplier));
+		StartRun(saved => { saved.SetMultiplier(multiplier); saved.SetScore(best); });
 		DieAgain();
 	}
 
@@ -24,6 +24,31 @@ public class GameOverAndZonesTests : GameTest
 	static GameObject Screen(GUIManager.GUIInterface menu)
 	{
 		return GUIManager.GetInstance().GetGenericUIRoot(menu).gameObject;
+	}
+
+	// The points of the ranking's row of the player (its best), as the screen shows them.
+	static string PlayersRowPoints()
+	{
+		string[] lines = Program.Show().Split('\n');
+		int row = Array.FindIndex(lines, l => l.EndsWith("/NameLabel: Player"));
+		Assert.True(row >= 0, "no row of the player");
+		return lines[row + 1].Substring(lines[row + 1].IndexOf("PointsLabel: ") + "PointsLabel: ".Length);
+	}
+
+	// Job 12: after a death and Give up, the ranking screen shows the run's score, a new best as such, and the best in
+	// the player's row.
+	[Fact]
+	public void AfterGivingUpTheRankingShowsTheRunsScoreAndTheBest()
+	{
+		RunAndDie(1);
+		int score = SceneAssembler.GetInstance().GetScoreScript().ScoreValue;
+
+		Click("GiveUp");
+
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1));
+		Assert.Contains("label Score Value: " + score, Program.Show());
+		Assert.Contains("label NewRecordLabel: " + Localization.Get("new_record"), Program.Show());
+		Assert.Equal(score.ToString(), PlayersRowPoints());
 	}
 
 	[Fact]
@@ -48,13 +73,15 @@ public class GameOverAndZonesTests : GameTest
 	[Fact]
 	public void ARunShortOfTheBestAsksForNoRating()
 	{
-		RunAndDie(5);
-		PlayerSaveGame.GetInstance().SetScore(1000000);
+		RunAndDie(5, 1000000);
 
 		Program.Click("GiveUp");
 
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1));
 		Assert.False(PlayerSaveGame.GetInstance().HasRated());
+		Assert.Contains("label Score Value: " + SceneAssembler.GetInstance().GetScoreScript().ScoreValue, Program.Show());
+		Assert.DoesNotContain("NewRecordLabel", Program.Show());
+		Assert.Equal("1000000", PlayersRowPoints());
 	}
 
 	[Fact]
@@ -74,6 +101,22 @@ public class GameOverAndZonesTests : GameTest
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_MYSTERY_BOX));
 		Frames(5 * 30 + 5);
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1));
+	}
+
+	// The super box, shown by the sequence like the other box, goes on to the ranking screen once opened.
+	[Fact]
+	public void AnOwnedSuperMysteryBoxIsOpenedThenTheGameOverScreenComes()
+	{
+		RunAndDie(1);
+		GlobalPurchaseManager.Instance.IncrementAmount(5, 1);
+
+		Click("GiveUp");
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_SUPER_MISTERY_BOX));
+		Click("Box");
+		Frames(5 * 30 + 5);
+
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1));
+		Assert.Equal(0, Shop.Amount(5));
 	}
 
 	static GameObject Zone(GameObject zones, int subtype)
