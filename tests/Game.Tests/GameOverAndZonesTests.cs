@@ -42,6 +42,7 @@ public class GameOverAndZonesTests : GameTest
 	{
 		RunAndDie(1);
 		int score = SceneAssembler.GetInstance().GetScoreScript().ScoreValue;
+		NoRawKeyShown();
 
 		Click("GiveUp");
 
@@ -49,6 +50,7 @@ public class GameOverAndZonesTests : GameTest
 		Assert.Contains("label Score Value: " + score, Program.Show());
 		Assert.Contains("label NewRecordLabel: " + Localization.Get("new_record"), Program.Show());
 		Assert.Equal(score.ToString(), PlayersRowPoints());
+		NoRawKeyShown();
 	}
 
 	[Fact]
@@ -58,6 +60,7 @@ public class GameOverAndZonesTests : GameTest
 
 		Program.Click("GiveUp");
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_GAME_OVER_INFO_RATE));
+		NoRawKeyShown();
 		Shop.Click(Screen(GUIManager.GUIInterface.GUI_GAME_OVER_INFO_RATE), "Rate");
 
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1));
@@ -75,6 +78,7 @@ public class GameOverAndZonesTests : GameTest
 	{
 		RunAndDie(5, 1000000);
 
+		NoRawKeyShown();
 		Program.Click("GiveUp");
 
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1));
@@ -113,7 +117,9 @@ public class GameOverAndZonesTests : GameTest
 		Click("GiveUp");
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_SUPER_MISTERY_BOX));
 		Click("Box");
-		Frames(5 * 30 + 5);
+		Frames(30);
+		NoRawKeyShown();
+		Frames(4 * 30 + 5);
 
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1));
 		Assert.Equal(0, Shop.Amount(5));

@@ -148,6 +148,12 @@ public abstract class GameTest : IDisposable
 		return log.ToString();
 	}
 
+	// The screen shows texts: no label holds a raw localization key (lower_case_words or an UPPER_CASE name).
+	protected static void NoRawKeyShown()
+	{
+		Xunit.Assert.DoesNotMatch(@"label [^\n]*: ([a-z0-9]+(_[a-z0-9]+)+|[A-Z]{3,}(_[A-Z]+)*)\n", Program.Show());
+	}
+
 	public void Dispose()
 	{
 		EngineHost.Reset();

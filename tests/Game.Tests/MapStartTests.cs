@@ -45,6 +45,7 @@ public class MapStartTests : GameTest
 		Click("Peana00" + level);
 		FramesUntil(() => Shown("GUI_MAP_PEDESTAL_SELECTED"));
 		Assert.Contains("label Title: " + Localization.Get("level") + " " + level, Program.Show());
+		NoRawKeyShown();
 		Click("Run");
 		FramesUntil(() => Shown("GUI_MAP_HUD"));
 	}
@@ -64,6 +65,7 @@ public class MapStartTests : GameTest
 		Click("GiveUp");
 		FramesUntil(() => Shown("GUI_MAP_GAME_OVER"));
 		Assert.Contains("label TitleLabel: " + Localization.Get("you_failed"), Program.Show());
+		NoRawKeyShown();
 	}
 
 	static int Coins()
@@ -88,6 +90,7 @@ public class MapStartTests : GameTest
 		Assert.Contains("sprite ShrimpIcon1: EstrellaDorada", Program.Show());
 		Assert.Contains("sprite ShrimpIcon3: EstrellaNegra", Program.Show());
 		Assert.Contains("label TitleLabel: " + Localization.Get("level_completed"), Program.Show());
+		NoRawKeyShown();
 	}
 
 	[Fact]
@@ -212,6 +215,7 @@ public class MapStartTests : GameTest
 
 		FramesUntil(() => Shown("GUI_WELL_DONE"));
 		Assert.Contains("label TitleLabel: " + Localization.Get("level_completed"), Program.Show());
+		NoRawKeyShown();
 		Click("Continue");
 		Assert.True(Shown("GUI_MAP_HUD"));
 		Assert.True(SceneAssembler.GetInstance().GetForrestControlScript().isAlive);
