@@ -277,6 +277,8 @@ public class GUIManager {
 				EvaluateMainMenuMap();
 				break;
 			case GUIInterface.GUI_GAMEOVER_1:
+				SetRestartScore(SceneAssembler.GetInstance().GetScoreScript().ScoreValue);
+				SetRestartCoins(SceneAssembler.GetInstance().GetScoreScript().Coins);
 				TrackingManager.GetInstance().GamePause();
 				if (SmartAdManager.GetInstance().MustShowInterstitials() && SmartAdManager.GetInstance().MustShowIntersitialsOnGameOver())
 				{
@@ -376,6 +378,7 @@ public class GUIManager {
 			case GUIInterface.GUI_MAP_PEDESTAL_SELECTED:
 			case GUIInterface.GUI_MAP_GAME_OVER:
 				GetInstance().ShowLoadingLevel();
+				SceneAssembler.GetInstance().ResetScene();
 				break;
 			case GUIInterface.GUI_SELECT_CHARACTER:
 				if(MapLevelManager.Instance.modeMap)
@@ -1190,8 +1193,9 @@ public class GUIManager {
 	public void DismissPopUpGameOver()
 	{
 		Debug.Log(""+ GetActualMenuName());
-		// The match is on the UIRoot GameObject name, not on the enum value.
-		if(GetActualMenuName().Contains("MISTERY"))
+		// The match is on the UIRoot GameObject name, not on the enum value. A super box shown by the
+		// game-over sequence (mustRestart) goes on with the sequence like the other box.
+		if(GetActualMenuName().Contains("MISTERY") && !mustRestart)
 		{
 			ShowMenu(previousGUI);
 			DestroyInterface(GUIInterface.GUI_MYSTERY_BOX);

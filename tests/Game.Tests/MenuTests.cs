@@ -16,15 +16,22 @@ public class MenuTests : GameTest
 		return runner;
 	}
 
-	// Job 4
+	// Job 4: time stands still behind the pause screen, so the score and the runner wait for Resume.
 	[Fact]
 	public void LeavingTheAppInARunShowsThePauseScreenAndResumeRunsOn()
 	{
 		ForrestControl runner = RunUnderWay();
+		Score score = SceneAssembler.GetInstance().GetScoreScript();
 
 		string log = Logged(() => { EngineHost.ApplicationPause(true); Frames(1); });
 		int lane = runner.ActualLane;
+		int points = score.ScoreValue;
+		float z = runner.transform.position.z;
 		Program.Swipe("right");
+		Frames(300);
+
+		Assert.Equal(points, score.ScoreValue);
+		Assert.Equal(z, runner.transform.position.z);
 
 		Assert.Equal(GUIManager.GUIInterface.GUI_PAUSE, Gui.ActualMenu);
 		Assert.True(OnScreen(GUIManager.GUIInterface.GUI_PAUSE));
@@ -40,6 +47,7 @@ public class MenuTests : GameTest
 		Assert.Equal(GUIManager.GUIInterface.GUI_HUD, Gui.ActualMenu);
 		Assert.False(SceneAssembler.pause);
 		Assert.Equal(lane + 1, runner.ActualLane);
+		Assert.True(score.ScoreValue > points);
 		Assert.Contains("GameAnalytics design: pause_exit", log);
 	}
 

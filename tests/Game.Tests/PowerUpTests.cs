@@ -13,10 +13,10 @@ public class PowerUpTests : GameTest
 	Score score;
 	PlayerSaveGame save;
 
-	void Start(bool videos = false)
+	void Start(bool videos = false, Action<PlayerSaveGame> savedState = null)
 	{
 		if (videos) ConfigTests.CacheConfig(dataPath, ConfigTests.Config(3, 27, "\"third_party\": { \"sponsor_pay\": true }, "));
-		runner = StartRun();
+		runner = StartRun(savedState);
 		save = PlayerSaveGame.GetInstance();
 		score = SceneAssembler.GetInstance().GetScoreScript();
 		Frames(30);
@@ -50,15 +50,14 @@ public class PowerUpTests : GameTest
 
 		Assert.True(runner.hangGlider);
 		Assert.True(runner.transform.position.y > 3f, "runner at height " + runner.transform.position.y);
-		UISprite counter = Hud<UISprite>("SpritePowerUpCounterTimer");
-		Assert.Equal(1f, counter.alpha);
-		Assert.InRange(counter.fillAmount, 0.7f, 0.85f);
+		Assert.Contains("sprite SpritePowerUpCounterTimer", Program.Show());
+		Assert.InRange(Hud<UISprite>("SpritePowerUpCounterTimer").fillAmount, 0.7f, 0.85f);
 		Assert.True(runner.isAlive);
 
 		Frames(Seconds(Duration - 2f + 0.2f));
 
 		Assert.False(runner.hangGlider);
-		Assert.Equal(0f, counter.alpha);
+		Assert.DoesNotContain("SpritePowerUpCounterTimer", Program.Show());
 		Assert.False(SceneAssembler.thereIsAPowerupActive);
 		Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<HangGlider>(), g => g.gameObject.activeInHierarchy);
 	}
@@ -88,25 +87,20 @@ public class PowerUpTests : GameTest
 		Assert.InRange(score.ScoreValue - points, runner.transform.position.z - z - 2, runner.transform.position.z - z + 2);
 	}
 
+	// A start boost in the save is offered on the HUD at the run's start; a click spends one and fires the runner out of the
+	// cannon for 300 m (a flight by distance, with no countdown).
 	[Fact]
-	public void TheStarBoostStartItemSpendsOneAndFiresTheRunnerOutOfTheCannon()
+	public void AStartBoostInTheSaveIsOfferedOnTheHudAndItsClickFiresTheRunnerOutOfTheCannon()
 	{
-		Start();
-		IDataSimple boosts = (IDataSimple)GlobalItemManager.Instance.GetSavedOrDefaultData(85);
-		boosts.SetAmount(2);
-		save.UpdatePurchased(boosts, false);
-		var button = new GameObject("StartBoost");
-		StartItemAction action = button.AddComponent<StartItemAction>();
-		action.itemToActivate = ItemsManager.ItemType.start_boost_canyon;
-		action.idData = 85;
-		action.objectToDismiss = button;
+		Start(savedState: saved => GlobalPurchaseManager.Instance.IncrementAmount(85, 2));
+		Assert.Contains("button StartBoost", Program.Show());
 		float speed = runner.velocityVector.z;
 		int points = score.ScoreValue;
 
-		action.ShowItem();
+		Click("StartBoost");
 
-		Assert.Equal(1, ((IDataSimple)GlobalItemManager.Instance.GetSavedOrDefaultData(85)).GetAmount());
-		Assert.False(button.activeSelf);
+		Assert.Equal(1, Shop.Amount(85));
+		Assert.DoesNotContain("StartBoost", Program.Show());
 		Assert.True(runner.hangGlider);
 		Frames(Seconds(1f));
 		Assert.True(runner.velocityVector.z > 3.5f * speed, "speed " + runner.velocityVector.z + " from " + speed);
@@ -136,7 +130,7 @@ public class PowerUpTests : GameTest
 
 		Assert.False(runner.lawnMower);
 		Assert.True(SceneAssembler.GetInstance().GetLevelManagerScript().enabled);
-		Assert.Equal(0f, Hud<UISprite>("SpritePowerUpCounterTimer").alpha);
+		Assert.DoesNotContain("SpritePowerUpCounterTimer", Program.Show());
 		Frames(Seconds(3f));
 		Assert.True(runner.futureVz > target);
 	}
@@ -184,24 +178,25 @@ public class PowerUpTests : GameTest
 		Assert.True(Hud<UISprite>("SpritePowerUpCounterTimer").alpha > 0f);
 	}
 
+	// The HUD's helmet button shows the equipped helmet, crossed out while none is stored, and puts a stored one on.
 	[Fact]
-	public void TheHelmetStartItemPutsOnAStoredHelmetAndNothingWithoutOne()
+	public void TheHudHelmetButtonPutsOnAStoredHelmetAndNothingWithoutOne()
 	{
-		Start();
-		var start = new GameObject("StartHelmet").AddComponent<StartHelmetAction>();
+		Start(savedState: saved => GlobalPurchaseManager.Instance.IncrementAmount(83, 1));
+		Assert.Contains("sprite StartHelmet: helmet_helix", Program.Show());
+		Assert.DoesNotContain("Cross", Program.Show());
+		Assert.DoesNotContain("StartBoost", Program.Show());
 
-		start.ShowItem();
-		Assert.False(runner.wearAnItem);
-
-		IDataSimple helmets = (IDataSimple)GlobalItemManager.Instance.GetSavedOrDefaultData(83);
-		helmets.SetAmount(1);
-		save.UpdatePurchased(helmets, false);
-		start.ShowItem();
+		Click("StartHelmet");
 
 		Assert.True(runner.wearAnItem);
-		Assert.Equal(0, SceneAssembler.GetInstance().GetNumberOfHelmets());
-		Frames(2);
-		Assert.Equal(1f, Hud<UISprite>("SpritePowerUpCounterTimer").alpha);
+		Assert.Equal(0, Shop.Amount(83));
+		Assert.Contains("sprite SpritePowerUpCounterTimer", Program.Show());
+		Assert.Contains("sprite Cross", Program.Show());
+
+		Until(() => !runner.wearAnItem, Seconds(Duration + 1f));
+		Click("StartHelmet");
+		Assert.False(runner.wearAnItem);
 	}
 
 	// The video continue (JOBS.md 10): offered on death while a video is ready, once per run.
