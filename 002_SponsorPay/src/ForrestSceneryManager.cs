@@ -322,7 +322,7 @@ public class ForrestSceneryManager : IReset
 
         if (!isVietnam || characterHasVietnamAccess)
         {
-            List<IData> zonesItemsIData = GlobalItemManager.Instance.GetSavedOrDefaultDataByType(11);
+            List<IData> zonesItemsIData = GlobalItemManager.Instance.GetSavedOrDefaultDataByType(GlobalItemManager.TYPE_DATA_ZONE);
             foreach (IData iData in zonesItemsIData)
             {
                 if (iData.GetDataSubtype() == zoneSubtype)

@@ -185,8 +185,8 @@ public class NewVideoManager : IFyberDelegate {
 	{
 		petitionTimes = 0;
 		this.videoAvailable = true;
-		// In manual mode the player is already waiting, so the video plays at once instead of
-		// being cached.
+		// The video is cached either way; in manual mode the player is already waiting, so it
+		// also plays at once.
 		if (!automaticRetry) {
 			ShowVideo (this.rewardType, this.rewardAmount);
 		}

@@ -33,7 +33,7 @@ public class PickUpAMisteryBox : MonoBehaviour
         restorePowerUp = true;
 
         // Use one Mistery box item
-        GlobalItemManager.Instance.ConsumeItemSimple(126, -1);
+        GlobalItemManager.Instance.ConsumeItemSimple(GlobalItemManager.DB_ID_MISTERY_BOX, -1);
     }
 
     void OnEnable()

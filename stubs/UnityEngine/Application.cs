@@ -39,10 +39,9 @@ namespace UnityEngine
 		}
 	}
 
-	// The host's real system, as the engine reports it on a desktop player.
+	// The system as the engine reports it on an Android device, the platform the stand-in answers.
 	public static class SystemInfo
 	{
-		// The platform answers Android, so the system reads as an Android device.
 		public static string operatingSystem { get { return "Android OS 8.0.0 / API-26"; } }
 	}
 

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -17,23 +15,6 @@ public class ConfigTests : GameTest
 	static string ConfigFileName(string constant)
 	{
 		return (string)typeof(ConfigManager).GetField(constant, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-	}
-
-	// A local port nothing listens on: every download of the game is refused without leaving the machine.
-	internal static readonly string NoServer = ClosedLocalPort();
-
-	public ConfigTests()
-	{
-		Environment.SetEnvironmentVariable("http_proxy", NoServer);
-	}
-
-	static string ClosedLocalPort()
-	{
-		var listener = new TcpListener(IPAddress.Loopback, 0);
-		listener.Start();
-		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-		listener.Stop();
-		return "http://127.0.0.1:" + port;
 	}
 
 	internal static string Config(int version, int maxSpeed, string extraSections = "", string appConfig = "")

@@ -10,7 +10,6 @@ public class MapStartTests : GameTest
 {
 	public MapStartTests()
 	{
-		Environment.SetEnvironmentVariable("http_proxy", ConfigTests.NoServer);
 		File.WriteAllText(Path.Combine(dataPath, ConfigTests.CacheName),
 			"{ \"json_version\": \"1\", \"android\": { \"app_config\": { \"mode_map_activated\": true, " +
 			"\"forrest_initial_speed\": \"16\", \"forrest_max_speed\": \"25\", \"max_acceleration_distance\": \"150\", \"rate_dialog_min_level\": \"10\" } } }");

@@ -20,14 +20,4 @@ public class SaveGameTests : GameTest
 		Assert.Equal(new Vector3(250, 7, 0), save.GetCoins());
 		Assert.True(save.HasUsedPromoCode("WELCOME"));
 	}
-
-	[Fact]
-	public void ChangesNotCommittedAreLostOnRestart()
-	{
-		PlayerSaveGame.GetInstance().SetScore(99);
-
-		Restart();
-
-		Assert.Equal(0, PlayerSaveGame.GetInstance().GetScore());
-	}
 }

@@ -11,7 +11,6 @@ public class FacebookServicesTests : GameTest
 {
 	public FacebookServicesTests()
 	{
-		Environment.SetEnvironmentVariable("http_proxy", ConfigTests.NoServer);
 		// A fresh program has a fresh engine platform, with nobody signed in to Google Play.
 		Social.Active = null;
 	}
@@ -282,7 +281,6 @@ public class PlayGamesServicesTests : GameTest
 {
 	public PlayGamesServicesTests()
 	{
-		Environment.SetEnvironmentVariable("http_proxy", ConfigTests.NoServer);
 		// A fresh program has a fresh engine platform (the base resets no UnityEngine statics).
 		Social.Active = null;
 	}
@@ -334,11 +332,6 @@ public class PlayGamesServicesTests : GameTest
 // rewarded videos come from the Fyber stand-in, where a video is always there and plays to its end.
 public class AdsServicesTests : GameTest
 {
-	public AdsServicesTests()
-	{
-		Environment.SetEnvironmentVariable("http_proxy", ConfigTests.NoServer);
-	}
-
 	static void StartsBefore(int times)
 	{
 		PlayerSaveGame.GetInstance().SetTimesEntered(times);
@@ -434,11 +427,6 @@ public class AdsServicesTests : GameTest
 // Analytics and tracking (job 31): the GameAnalytics stand-in records each event as a log line.
 public class AnalyticsServicesTests : GameTest
 {
-	public AnalyticsServicesTests()
-	{
-		Environment.SetEnvironmentVariable("http_proxy", ConfigTests.NoServer);
-	}
-
 	[Fact]
 	public void FirstStartIsAnInstallationAndEveryStartIsCounted()
 	{
@@ -471,11 +459,6 @@ public class AnalyticsServicesTests : GameTest
 // through the EtceteraAndroid stand-in at each start.
 public class ReminderServicesTests : GameTest
 {
-	public ReminderServicesTests()
-	{
-		Environment.SetEnvironmentVariable("http_proxy", ConfigTests.NoServer);
-	}
-
 	static List<EtceteraAndroid.Notification> Reminders()
 	{
 		return EtceteraAndroid.scheduledNotifications.Where(n => n.requestCode > 40 && n.requestCode <= 45).OrderBy(n => n.requestCode).ToList();
