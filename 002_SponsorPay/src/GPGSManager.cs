@@ -2,10 +2,8 @@ using UnityEngine;
 
 public class GPGSManager : MonoBehaviour
 {
-	public bool isSigned;
-
+	// Nothing in the game reads the sign-in state back from here.
 	public void SetIsSigned(bool signed)
 	{
-		isSigned = signed;
 	}
 }

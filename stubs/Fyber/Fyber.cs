@@ -52,13 +52,8 @@ namespace FyberPlugin
 
 	public class Settings
 	{
-		public readonly Dictionary<string, string> parameters = new Dictionary<string, string>();
-
-		public Settings AddParameters(Dictionary<string, string> extra)
-		{
-			foreach (KeyValuePair<string, string> kv in extra) parameters[kv.Key] = kv.Value;
-			return this;
-		}
+		// Extra parameters go with the requests to the ad server, which is not here.
+		public Settings AddParameters(Dictionary<string, string> extra) { return this; }
 	}
 
 	public class Ad

@@ -15,9 +15,6 @@ namespace GooglePlayGames
 		readonly ISocialPlatform store;
 		readonly PlayGamesUser user;
 
-		// Steps sent per incremental achievement; the totals live in the Play Games console, not here.
-		public readonly Dictionary<string, int> achievementSteps = new Dictionary<string, int>();
-
 		PlayGamesPlatform()
 		{
 			store = Social.Active;
@@ -51,14 +48,9 @@ namespace GooglePlayGames
 			Log("signed out");
 		}
 
+		// The totals live in the Play Games console, not here: a signed-in player's steps are taken.
 		public void IncrementAchievement(string achievementID, int steps, Action<bool> callback)
 		{
-			if (user.authenticated)
-			{
-				int sent;
-				achievementSteps.TryGetValue(achievementID, out sent);
-				achievementSteps[achievementID] = sent + steps;
-			}
 			if (callback != null) callback(user.authenticated);
 		}
 

@@ -21,7 +21,6 @@ namespace SponsorPay
 	{
 		const string Finished = "CLOSE_FINISHED";
 
-		readonly Dictionary<string, string> parameters = new Dictionary<string, string>();
 		string credentialsToken;
 		bool logging;
 		int lastTransaction;
@@ -40,10 +39,8 @@ namespace SponsorPay
 
 		public void EnableLogging(bool enable) { logging = enable; }
 
-		public void AddParameters(Dictionary<string, string> extra)
-		{
-			foreach (KeyValuePair<string, string> kv in extra) parameters[kv.Key] = kv.Value;
-		}
+		// Extra parameters go with the offer requests to the ad server, which is not here.
+		public void AddParameters(Dictionary<string, string> extra) { }
 
 		public string Start(string appId, string userId, string securityToken)
 		{

@@ -39,11 +39,8 @@ namespace UnityEngine.SocialPlatforms
 		readonly Dictionary<string, List<Score>> scores = new Dictionary<string, List<Score>>();
 		readonly Dictionary<string, Achievement> achievements = new Dictionary<string, Achievement>();
 
-		// What the game asked to show, as a real platform would have shown it.
-		public int achievementsUIShown;
+		// How often the game asked to show a leaderboard, as a real platform would have shown it.
 		public int leaderboardUIShown;
-		public string leaderboardUIID;
-		public TimeScope leaderboardUITimeScope = TimeScope.AllTime;
 
 		public ILocalUser localUser { get { return user; } }
 
@@ -83,13 +80,8 @@ namespace UnityEngine.SocialPlatforms
 
 		public void LoadAchievements(Action<IAchievement[]> callback) { callback(new List<Achievement>(achievements.Values).ToArray()); }
 
-		public void ShowAchievementsUI() { achievementsUIShown++; }
+		public void ShowAchievementsUI() { }
 		public void ShowLeaderboardUI() { ShowLeaderboardUI(null, TimeScope.AllTime); }
-		public void ShowLeaderboardUI(string leaderboardID, TimeScope timeScope)
-		{
-			leaderboardUIShown++;
-			leaderboardUIID = leaderboardID;
-			leaderboardUITimeScope = timeScope;
-		}
+		public void ShowLeaderboardUI(string leaderboardID, TimeScope timeScope) { leaderboardUIShown++; }
 	}
 }
