@@ -60,11 +60,6 @@ public static class FB
 		Answer(callback, "true", null);
 	}
 
-	public static void ActivateApp()
-	{
-		Debug.Log("FB.ActivateApp " + AppId);
-	}
-
 	// The link the app was opened with: the GAME_DEEP_LINK setting; with none, "null", the text the game's readers take for none.
 	// Unlike the other calls it is answered as the SDK's native side answers it: a second later, not inside the call.
 	public static void GetDeepLink(FacebookDelegate callback)

@@ -24,7 +24,5 @@ public class FBResult
 
 public static class FbDebug
 {
-	public static void Log(string msg) { Debug.Log(msg); }
-	public static void Warn(string msg) { Debug.LogWarning(msg); }
 	public static void Error(string msg) { Debug.LogError(msg); }
 }

@@ -10,12 +10,6 @@ public class EventDelegate
 
 	public EventDelegate() {}
 
-	public EventDelegate(MonoBehaviour target, string methodName)
-	{
-		this.target = target;
-		this.methodName = methodName;
-	}
-
 	public virtual bool Execute()
 	{
 		if (target == null || string.IsNullOrEmpty(methodName)) return false;

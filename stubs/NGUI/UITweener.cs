@@ -17,12 +17,6 @@ public abstract class UITweener : MonoBehaviour
 	float mDelayLeft;
 	bool mStarted;
 
-	public float tweenFactor
-	{
-		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); }
-	}
-
 	void Update()
 	{
 		float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;

@@ -5,7 +5,6 @@ public static class WPresage
 {
 	public interface WHandler
 	{
-		void OnAdNotFoundHandler();
 		void OnAdFoundHandler();
 	}
 

@@ -24,5 +24,4 @@ public class GoogleSkuInfo
 {
 	public string productId;
 	public string title;
-	public string price;
 }

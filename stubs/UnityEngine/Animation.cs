@@ -43,9 +43,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isPlaying { get { return states.Exists(s => s.enabled); } }
-		public bool IsPlaying(string name) { return states.Exists(s => s.name == name && s.enabled); }
-
 		// The default clip; without one the first state known stands for it.
 		public bool Play()
 		{
@@ -62,11 +59,9 @@ namespace UnityEngine
 			target.weight = 1f;
 			return true;
 		}
-		public void CrossFade(string animation) { Play(animation); }
 		public void CrossFade(string animation, float fadeLength) { Play(animation); }
 
 		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0; } }
-		public void Stop(string name) { AnimationState s = this[name]; s.enabled = false; s.time = 0; }
 		public void Sample() { }
 
 		public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
@@ -99,7 +94,6 @@ namespace UnityEngine
 	{
 		Dictionary<string, float> floats = new Dictionary<string, float>();
 		Dictionary<string, int> ints = new Dictionary<string, int>();
-		Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		string state;
 		AnimatorControllerState playing;
 		float enteredAt;
@@ -123,10 +117,9 @@ namespace UnityEngine
 			if (next != null && next != playing) Play(next.name);
 		}
 		public int GetInteger(string name) { int v; ints.TryGetValue(name, out v); return v; }
-		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { bool v; bools.TryGetValue(name, out v); return v; }
-		// A trigger stays set (no transitions consume it); GetBool reads it.
-		public void SetTrigger(string name) { bools[name] = true; }
+		// No state of the controllers here is led to by a bool or a trigger.
+		public void SetBool(string name, bool value) { }
+		public void SetTrigger(string name) { }
 
 		public void Play(string stateName)
 		{
@@ -144,7 +137,6 @@ namespace UnityEngine
 		public float value;
 		public float inTangent;
 		public float outTangent;
-		public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
 		public Keyframe(float time, float value, float inTangent, float outTangent)
 		{
 			this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;

@@ -18,12 +18,6 @@ namespace UnityEngine
 		}
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 
-		public static void SetMouseButton(int button, bool pressed)
-		{
-			if (pressed && !mouseHeld[button]) mouseDown[button] = true;
-			if (!pressed && mouseHeld[button]) mouseUp[button] = true;
-			mouseHeld[button] = pressed;
-		}
 		public static bool GetMouseButton(int button) { return mouseHeld[button]; }
 		public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
 		public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }

@@ -36,7 +36,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (!IsNull(obj) && !IsTemplate(obj)) Lifecycle.Destroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj) && !IsTemplate(obj)) Lifecycle.DestroyNow(obj); }
 
 		// Loaded prefabs are assets: the engine refuses to destroy them.
 		static bool IsTemplate(Object obj)

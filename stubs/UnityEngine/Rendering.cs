@@ -22,12 +22,10 @@ namespace UnityEngine
 
 	public class Shader : Object
 	{
-		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 
 	public class Material : Object
 	{
-		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		readonly Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
 
@@ -35,7 +33,6 @@ namespace UnityEngine
 		public Texture mainTexture;
 
 		public Material() { }
-		public Material(Shader shader) { this.shader = shader; }
 		// The engine compiles the shader source; here only its name (the first quoted word) is kept.
 		public Material(string shaderSource)
 		{
@@ -43,10 +40,6 @@ namespace UnityEngine
 			shader = new Shader { name = parts.Length > 1 ? parts[1] : "" };
 		}
 
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-
-		public void SetColor(string name, Color value) { colors[name] = value; }
-		public Color GetColor(string name) { Color c; return colors.TryGetValue(name, out c) ? c : new Color(1, 1, 1, 1); }
 		public void SetFloat(string name, float value) { floats[name] = value; }
 		public float GetFloat(string name) { float f; floats.TryGetValue(name, out f); return f; }
 		public void SetVector(string name, Vector4 value) { vectors[name] = value; }
@@ -56,9 +49,8 @@ namespace UnityEngine
 
 	public class ProceduralMaterial : Material
 	{
-		readonly Dictionary<string, Color> inputs = new Dictionary<string, Color>();
-		public void SetProceduralColor(string inputName, Color value) { inputs[inputName] = value; }
-		public Color GetProceduralColor(string inputName) { Color c; inputs.TryGetValue(inputName, out c); return c; }
+		// The inputs feed the substance's texture generation, which is not here.
+		public void SetProceduralColor(string inputName, Color value) { }
 		public void RebuildTextures() { }
 	}
 

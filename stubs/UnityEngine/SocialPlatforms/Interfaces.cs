@@ -28,18 +28,13 @@ namespace UnityEngine.SocialPlatforms
 
 	public interface IScore
 	{
-		string leaderboardID { get; set; }
 		long value { get; set; }
-		string userID { get; }
-		DateTime date { get; }
 	}
 
 	public interface IAchievement
 	{
 		string id { get; set; }
-		double percentCompleted { get; set; }
 		bool completed { get; }
-		DateTime lastReportedDate { get; }
 	}
 
 	public enum TimeScope { Today = 0, Week = 1, AllTime = 2 }

@@ -19,10 +19,7 @@ namespace UnityEngine.SocialPlatforms
 
 	public class Score : IScore
 	{
-		public string leaderboardID { get; set; }
 		public long value { get; set; }
-		public string userID { get; internal set; }
-		public DateTime date { get; internal set; }
 	}
 
 	public class Achievement : IAchievement
@@ -30,7 +27,6 @@ namespace UnityEngine.SocialPlatforms
 		public string id { get; set; }
 		public double percentCompleted { get; set; }
 		public bool completed { get { return percentCompleted >= 100; } }
-		public DateTime lastReportedDate { get; internal set; }
 	}
 
 	public class Local : ISocialPlatform
@@ -51,7 +47,7 @@ namespace UnityEngine.SocialPlatforms
 			{
 				List<Score> list;
 				if (!scores.TryGetValue(board, out list)) scores[board] = list = new List<Score>();
-				list.Add(new Score { leaderboardID = board, value = score, userID = user.id, date = DateTime.Now });
+				list.Add(new Score { value = score });
 			}
 			if (callback != null) callback(user.authenticated);
 		}
@@ -64,7 +60,6 @@ namespace UnityEngine.SocialPlatforms
 				Achievement a;
 				if (!achievements.TryGetValue(achievementID, out a)) achievements[achievementID] = a = new Achievement { id = achievementID };
 				a.percentCompleted = Math.Max(a.percentCompleted, progress);
-				a.lastReportedDate = DateTime.Now;
 			}
 			if (callback != null) callback(user.authenticated);
 		}
