@@ -6,10 +6,9 @@ namespace UnityEngine
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
-		static readonly bool[] mouseHeld = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
 		static Touch[] touchList = new Touch[0];
 
-		public static Vector3 mousePosition { get; set; }
+		public static Vector3 mousePosition { get { return Vector3.zero; } }
 
 		public static void SetKey(KeyCode key, bool pressed)
 		{
@@ -18,9 +17,10 @@ namespace UnityEngine
 		}
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 
-		public static bool GetMouseButton(int button) { return mouseHeld[button]; }
-		public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
-		public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
+		// The host is a phone: input comes as touches, never from a mouse.
+		public static bool GetMouseButton(int button) { return false; }
+		public static bool GetMouseButtonDown(int button) { return false; }
+		public static bool GetMouseButtonUp(int button) { return false; }
 
 		// The touches of the coming frame; they clear after it.
 		public static void SetTouches(params Touch[] touches) { touchList = touches ?? new Touch[0]; }
@@ -30,15 +30,12 @@ namespace UnityEngine
 		internal static void EndFrame()
 		{
 			down.Clear();
-			for (int i = 0; i < 3; i++) mouseDown[i] = mouseUp[i] = false;
 			touchList = new Touch[0];
 		}
 		internal static void Reset()
 		{
 			EndFrame();
 			held.Clear();
-			for (int i = 0; i < 3; i++) mouseHeld[i] = false;
-			mousePosition = Vector3.zero;
 		}
 	}
 
