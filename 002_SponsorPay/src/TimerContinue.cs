@@ -25,13 +25,14 @@ public class TimerContinue : MonoBehaviour {
 	public static void UpdateGameOverCompleteInfo() {
 		Score scoreScript = SceneAssembler.GetInstance ().GetScoreScript ();
 		int actualPoint = scoreScript.ScoreValue;
-		FacebookGameChallengeManager.Instance.NotifyGameFinished(actualPoint);
 		int bestScore = PlayerSaveGame.GetInstance().GetScore();
 		if (bestScore > actualPoint) {
 			// -1 tells the game-over screen that the run set no new record.
 			actualPoint = -1;
 		}
 		SFGameOverCompleteInfoManager.Instance.EndGame(actualPoint);
+		// After EndGame has saved a new best, so the best posted is this run's.
+		FacebookGameChallengeManager.Instance.NotifyGameFinished(scoreScript.ScoreValue);
 		SFGameOverCompleteInfoManager.Instance.ShowNextGuiInterface(true);
 	}
 

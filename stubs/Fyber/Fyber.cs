@@ -7,7 +7,7 @@ namespace FyberPlugin
 {
 	public enum AdFormat { OFFER_WALL, REWARDED_VIDEO, INTERSTITIAL }
 
-	// Callbacks are raised synchronously, inside the request or Start call.
+	// A request is answered in the next frame; a shown ad is started and finished inside the Start call.
 	public static class FyberCallback
 	{
 		public static event Action<Ad> AdAvailable;
@@ -52,13 +52,8 @@ namespace FyberPlugin
 
 	public class Settings
 	{
-		public readonly Dictionary<string, string> parameters = new Dictionary<string, string>();
-
-		public Settings AddParameters(Dictionary<string, string> extra)
-		{
-			foreach (KeyValuePair<string, string> kv in extra) parameters[kv.Key] = kv.Value;
-			return this;
-		}
+		// Extra parameters go with the requests to the ad server, which is not here.
+		public Settings AddParameters(Dictionary<string, string> extra) { return this; }
 	}
 
 	public class Ad
@@ -108,12 +103,26 @@ namespace FyberPlugin
 	{
 		protected abstract void Answer();
 
+		// Answered as the SDK's native side answers: in the next frame, not inside the call.
 		public void Request()
 		{
-			if (Fyber.settings == null)
-				FyberCallback.Failed(new RequestError("Fyber has not been started"));
-			else
-				Answer();
+			GameObject native = new GameObject("FyberRequest");
+			UnityEngine.Object.DontDestroyOnLoad(native);
+			native.AddComponent<NativeAnswer>().requester = this;
+		}
+
+		class NativeAnswer : MonoBehaviour
+		{
+			public Requester requester;
+
+			void Update()
+			{
+				if (Fyber.settings == null)
+					FyberCallback.Failed(new RequestError("Fyber has not been started"));
+				else
+					requester.Answer();
+				Destroy(gameObject);
+			}
 		}
 	}
 

@@ -70,7 +70,8 @@ public class TrackTests : GameTest
 
 		Assert.InRange(runner.transform.position.z, barrier.GetComponent<Collider>().bounds.min.z - 1f, barrier.GetComponent<Collider>().bounds.min.z);
 		Assert.Equal(-12, SceneAssembler.GetInstance().GetForrestAnimator().GetInteger("animationState"));
-		Assert.True(barrier.GetComponent<Animation>().isPlaying);
+		Animation fall = barrier.GetComponent<Animation>();
+		Assert.True(fall[fall.clip.name].enabled);
 		Until(() => Shown(GUIManager.GUIInterface.GUI_CONTINUE), 100);
 	}
 
