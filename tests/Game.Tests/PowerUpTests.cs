@@ -109,6 +109,22 @@ public class PowerUpTests : GameTest
 		Assert.False(SceneAssembler.thereIsAPowerupActive);
 	}
 
+	// A +4 in the save is offered on the HUD beside the boosts; a click adds 4 to the run's multiplier and spends one.
+	[Fact]
+	public void APlusFourInTheSaveIsOfferedOnTheHudAndItsClickAddsFourToTheMultiplier()
+	{
+		Start(savedState: saved => GlobalPurchaseManager.Instance.IncrementAmount(84, 2));
+		Assert.Contains("label Multiplier Counter: X1", Program.Show());
+
+		Click("StartPlus4");
+
+		Assert.Equal(1, Shop.Amount(84));
+		Assert.DoesNotContain("StartPlus4", Program.Show());
+		Assert.True(runner.plus4IsActive);
+		Frames(2);
+		Assert.Contains("label Multiplier Counter: X5", Program.Show());
+	}
+
 	// The mower's extra lives: a car run into head-on is smashed for 50 points and the run goes on.
 	[Fact]
 	public void LawnMowerHoldsTheSpeedCurveAndSmashesACarUntilItRunsOut()

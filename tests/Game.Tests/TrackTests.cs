@@ -92,6 +92,8 @@ public class TrackTests : GameTest
 
 		Assert.Equal(taken + 1, challenge.GetActualLetterIndex());
 		Assert.Equal(challenge.GetActualWord()[taken + 1].ToString(), "" + challenge.GetNextLetter());
+		Assert.Contains("sprite Letter" + (taken + 1) + ": UI_DailyChallenge_Letters_ON", Program.Show());
+		Assert.False(letter.gameObject.activeInHierarchy);
 		Program.Quit();
 		Restart();
 		Boot();
