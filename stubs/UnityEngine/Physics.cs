@@ -41,7 +41,6 @@ namespace UnityEngine
 		public float radius = 0.5f;
 		public Vector3 center;
 		public bool detectCollisions = true;
-		public bool isGrounded { get; private set; }
 		internal readonly System.Collections.Generic.HashSet<Collider> triggers = new System.Collections.Generic.HashSet<Collider>();
 
 		// The capsule as its box: radius wide and deep, height tall, around center.
@@ -66,12 +65,9 @@ namespace UnityEngine
 				ControllerColliderHit hit = Physics.Sweep(this, others, axis, ref step);
 				transform.position += step;
 				if (hit == null) continue;
-				hit.controller = this;
-				hit.moveDirection = motion.normalized;
 				hits.Add(hit);
 				flags |= axis != 1 ? CollisionFlags.CollidedSides : motion.y < 0 ? CollisionFlags.CollidedBelow : CollisionFlags.CollidedAbove;
 			}
-			isGrounded = (flags & CollisionFlags.CollidedBelow) != 0;
 			Bounds end = bounds;
 			end.SetMinMax(Vector3.Min(start.min, end.min), Vector3.Max(start.max, end.max));
 			foreach (ControllerColliderHit hit in hits) gameObject.SendMessage("OnControllerColliderHit", hit, SendMessageOptions.DontRequireReceiver);
@@ -82,13 +78,10 @@ namespace UnityEngine
 
 	public class ControllerColliderHit
 	{
-		public CharacterController controller { get; internal set; }
 		public Collider collider { get; internal set; }
 		public Vector3 point { get; internal set; }
 		public Vector3 normal { get; internal set; }
-		public Vector3 moveDirection { get; internal set; }
 		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public class Rigidbody : Component
