@@ -97,7 +97,7 @@ public static class Program
 		Frames(1);
 	}
 
-	static GameObject Find(string path)
+	public static GameObject Find(string path)
 	{
 		string[] names = path.Split('/');
 		GameObject target = null;
@@ -108,12 +108,22 @@ public static class Program
 		return target;
 	}
 
-	// The object's name is the path's last, its parent's the one before, and so on.
+	// The object's name is the path's last, its parent's the one before, and so on; NAME#N is the Nth of the active
+	// siblings of that name (the rows of a list that all have one name).
 	static bool Matches(Transform t, string[] names)
 	{
 		for (int i = names.Length - 1; i >= 0; i--, t = t.parent)
-			if (t == null || t.name != names[i]) return false;
+			if (t == null || (t.name != names[i] && Numbered(t) != names[i])) return false;
 		return true;
+	}
+
+	static string Numbered(Transform t)
+	{
+		if (t.parent == null) return t.name;
+		int n = 0, of = 0;
+		foreach (Transform s in t.parent)
+			if (s.name == t.name && s.gameObject.activeSelf) { of++; if (s == t) n = of; }
+		return of > 1 ? t.name + "#" + n : t.name;
 	}
 
 	// NGUI's input writes what is typed into its label: here the label of the active object of that name.
@@ -182,7 +192,7 @@ public static class Program
 		foreach (UIRect rect in t.GetComponents<UIRect>()) alpha *= rect.alpha;
 		if (alpha > 0.01f)
 		{
-			string name = shared.Contains(t.name) && t.parent != null ? t.parent.name + "/" + t.name : t.name;
+			string name = shared.Contains(t.name) && t.parent != null ? Numbered(t.parent) + "/" + t.name : t.name;
 			foreach (Component c in t.GetComponents<Component>())
 			{
 				if (c is UILabel label && label.enabled && !string.IsNullOrEmpty(label.text)) text.AppendLine("  label " + name + ": " + label.text);

@@ -61,7 +61,7 @@ public class GameOverAndZonesTests : GameTest
 		Program.Click("GiveUp");
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_GAME_OVER_INFO_RATE));
 		NoRawKeyShown();
-		Shop.Click(Screen(GUIManager.GUIInterface.GUI_GAME_OVER_INFO_RATE), "Rate");
+		Click("Rate");
 
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1));
 		Assert.True(PlayerSaveGame.GetInstance().HasRated());
@@ -96,12 +96,12 @@ public class GameOverAndZonesTests : GameTest
 
 		Program.Click("GiveUp");
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_GAME_OVER_INFO_RATE));
-		Shop.Click(Screen(GUIManager.GUIInterface.GUI_GAME_OVER_INFO_RATE), "Later");
+		Click("Later");
 
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_MYSTERY_BOX));
 		Assert.False(PlayerSaveGame.GetInstance().HasRated());
 		Assert.Equal(0, Shop.Amount(126));
-		Shop.Click(Screen(GUIManager.GUIInterface.GUI_MYSTERY_BOX), "Box");
+		Click("Box");
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_MYSTERY_BOX));
 		Frames(5 * 30 + 5);
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1));
@@ -125,18 +125,17 @@ public class GameOverAndZonesTests : GameTest
 		Assert.Equal(0, Shop.Amount(5));
 	}
 
-	static GameObject Zone(GameObject zones, int subtype)
+	// The zone's row of the list the main menu's Zones button opens, as a click's path (its grid, then its own name: the list
+	// names Route66's row "2" and Alabama's "1", the order the screen shows them in).
+	static string ZonePath(int subtype)
 	{
-		// The list names Route66's row "2" and Alabama's "1", the order the screen shows them in.
-		string name = subtype == 1 ? "2" : subtype == 2 ? "1" : subtype.ToString();
-		return zones.GetComponentsInChildren<WidgetWrapperPurchasable>(true).Single(r => r.name == name).gameObject;
+		return "Grid/" + (subtype == 1 ? "2" : subtype == 2 ? "1" : subtype.ToString());
 	}
 
-	// NGUI's click on a zone row, as the host delivers it, then one frame.
-	static void Tap(GameObject row)
+	static GameObject Zone(int subtype)
 	{
-		row.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
-		Frames(1);
+		string name = ZonePath(subtype).Substring(5);
+		return Screen(GUIManager.GUIInterface.GUI_ZONES_NEW).GetComponentsInChildren<WidgetWrapperPurchasable>(true).Single(r => r.name == name).gameObject;
 	}
 
 	static bool Active(GameObject row, string part)
@@ -147,22 +146,22 @@ public class GameOverAndZonesTests : GameTest
 	[Fact]
 	public void TheMultiplierUnlocksAZoneAndTheOthersShowWhatTheyNeed()
 	{
-		Boot();
+		StartPastTheTutorial();
 		PlayerSaveGame.GetInstance().SetMultiplier(5);
 
-		GameObject zones = Shop.Open(GUIManager.GUIInterface.GUI_ZONES_NEW);
+		Click("Zones");
 
-		GameObject football = Zone(zones, ForrestSceneryManager.SCENERY_FOOTBALL);
+		GameObject football = Zone(ForrestSceneryManager.SCENERY_FOOTBALL);
 		Assert.False(Active(football, "LockedMode"));
 		Assert.False(Active(football, "PlayForMode"));
 		Assert.Equal(Color.white, Shop.Find(football, "background").GetComponent<UISprite>().color);
 		Assert.Equal(1, Shop.Amount(133));
-		GameObject vietnam = Zone(zones, ForrestSceneryManager.SCENERY_VIETNAM);
+		GameObject vietnam = Zone(ForrestSceneryManager.SCENERY_VIETNAM);
 		Assert.True(Active(vietnam, "LockedMode"));
 		Assert.Equal("X10", Shop.Label(vietnam, "LabelMultiplier"));
 		Assert.EndsWith(" [FFE700]20000[-]", Shop.Find(vietnam, "LockedMode").GetComponentsInChildren<UILabel>(true).Single(l => l.name == "LabelPrice").text);
 		Assert.Equal(Color.grey, Shop.Find(vietnam, "background").GetComponent<UISprite>().color);
-		GameObject alabama = Zone(zones, ForrestSceneryManager.SCENERY_ALABAMA);
+		GameObject alabama = Zone(ForrestSceneryManager.SCENERY_ALABAMA);
 		Assert.True(Active(alabama, "SelectedMode"));
 		Assert.False(Active(alabama, "PlayForMode"));
 		EngineHost.ApplicationQuit();
@@ -174,11 +173,11 @@ public class GameOverAndZonesTests : GameTest
 	[Fact]
 	public void ALockedZoneBoughtWithCoinsIsOwnedSavedAsTheSceneryAndStartsARunInIt()
 	{
-		Boot();
+		StartPastTheTutorial();
 		Shop.SetCoins(25000);
-		GameObject zones = Shop.Open(GUIManager.GUIInterface.GUI_ZONES_NEW);
+		Click("Zones");
 
-		Tap(Zone(zones, ForrestSceneryManager.SCENERY_VIETNAM));
+		Click(ZonePath(ForrestSceneryManager.SCENERY_VIETNAM));
 
 		Assert.Equal(5000, Shop.Coins);
 		Assert.Equal(1, Shop.Amount(134));
@@ -190,10 +189,10 @@ public class GameOverAndZonesTests : GameTest
 	[Fact]
 	public void AnOwnedZoneTappedIsSavedAsTheScenery()
 	{
-		Boot();
-		GameObject zones = Shop.Open(GUIManager.GUIInterface.GUI_ZONES_NEW);
+		StartPastTheTutorial();
+		Click("Zones");
 
-		Tap(Zone(zones, ForrestSceneryManager.SCENERY_TEXAS));
+		Click(ZonePath(ForrestSceneryManager.SCENERY_TEXAS));
 
 		Assert.Equal(ForrestSceneryManager.SCENERY_TEXAS, PlayerSaveGame.GetInstance().GetActualScenery());
 		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);

@@ -89,6 +89,17 @@ public abstract class GameTest : IDisposable
 		Frames(frames);
 	}
 
+	// A second start, as a player who has finished the tutorial (its end flag saved as the game saves it), to the main menu.
+	protected static void StartPastTheTutorial()
+	{
+		Boot();
+		PlayerPrefs.SetInt(Constants.HAS_ENDED_TUTORIAL_PREF, 0);
+		EngineHost.ApplicationQuit();
+		Restart();
+		EngineHost.LoadScene(Scenes.Splash);
+		Until(() => Shown(GUIManager.GUIInterface.GUI_MAIN_MENU), 400);
+	}
+
 	// A run from the main menu's Play, as a player who has finished the tutorial (its end flag saved as the game
 	// saves it); savedState changes the save before Play.
 	protected static ForrestControl StartRun(Action<PlayerSaveGame> savedState = null)
@@ -102,10 +113,10 @@ public abstract class GameTest : IDisposable
 		return SceneAssembler.GetInstance().GetForrestControlScript();
 	}
 
-	// A click on an active object of that name, which must be there.
+	// A click on the active object of that name or ROW/NAME path, which must be there.
 	protected static void Click(string name)
 	{
-		Xunit.Assert.Contains(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == name);
+		Xunit.Assert.True(Program.Find(name) != null, "no active " + name);
 		Program.Click(name);
 	}
 

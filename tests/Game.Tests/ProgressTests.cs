@@ -161,16 +161,6 @@ public class ProgressTests : GameTest
 		Assert.Equal(coins + 150, Shop.Coins);
 	}
 
-	// A second start, after the first one's tutorial ended (its flag saved as the game saves it): the main menu shows all its buttons.
-	static void BootPastTheTutorial()
-	{
-		Boot();
-		PlayerPrefs.SetInt(Constants.HAS_ENDED_TUTORIAL_PREF, 0);
-		EngineHost.ApplicationQuit();
-		Restart();
-		Boot();
-	}
-
 	// The code typed into the settings' promo-code field and sent.
 	static void SendPromoCode(string code)
 	{
@@ -183,7 +173,7 @@ public class ProgressTests : GameTest
 	public void PromoCodeTypedInTheSettingsGivesItsItemsOnlyOnce()
 	{
 		Promo.CacheConfig(dataPath);
-		BootPastTheTutorial();
+		StartPastTheTutorial();
 		int coins = Shop.Coins;
 
 		SendPromoCode("WELCOME");

@@ -22,17 +22,6 @@ public class FacebookServicesTests : GameTest
 		return GUIManager.GetInstance().GetGenericUIRoot(menu).gameObject;
 	}
 
-	// A second start, as a player who has finished the tutorial (its end flag saved as the game saves it), to the main menu.
-	static void StartPastTheTutorial()
-	{
-		Boot();
-		PlayerPrefs.SetInt(Constants.HAS_ENDED_TUTORIAL_PREF, 0);
-		EngineHost.ApplicationQuit();
-		Restart();
-		EngineHost.LoadScene(Scenes.Splash);
-		Until(() => Shown(GUIManager.GUIInterface.GUI_MAIN_MENU), 400);
-	}
-
 	// The main menu's Leaderboard: the friends screen's Facebook button logs in and opens the friends' list.
 	static void ConnectFromTheMainMenu()
 	{
@@ -55,9 +44,11 @@ public class FacebookServicesTests : GameTest
 		return label != null ? label.text : null;
 	}
 
-	static GameObject Row(GUIManager.GUIInterface menu, string name)
+	// The path for a click in the row of the named friend, as the screen shows it.
+	static string RowPath(string name)
 	{
-		return Screen(menu).GetComponentsInChildren<UILabel>().First(l => l.name.StartsWith("NameLabel") && l.text == name).transform.parent.gameObject;
+		string line = Program.Show().Split('\n').First(l => l.EndsWith("/NameLabel: " + name));
+		return line.Substring("  label ".Length, line.IndexOf("/NameLabel") - "  label ".Length);
 	}
 
 	// Crashes the run under way and gives up, to the ranking.
@@ -159,7 +150,7 @@ public class FacebookServicesTests : GameTest
 		ConnectFromTheMainMenu();
 		int coins = Coins;
 
-		Shop.Click(Row(GUIManager.GUIInterface.GUI_FACEBOOK_INVITE, "Anna"), "InviteButton");
+		Click(RowPath("Anna") + "/InviteButton");
 		Click("Close");
 
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_FACEBOOK_INVITE));
@@ -188,7 +179,7 @@ public class FacebookServicesTests : GameTest
 		ConnectFromTheMainMenu();
 		int coins = Coins;
 
-		Shop.Click(Row(GUIManager.GUIInterface.GUI_FACEBOOK_INVITE, "Carla"), "InviteButton");
+		Click(RowPath("Carla") + "/InviteButton");
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_FACEBOOK_CHALLENGE_INFO));
 		Assert.Contains("label Name2: Carla", Program.Show());
 		int picked = 0;

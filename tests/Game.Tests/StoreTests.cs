@@ -311,13 +311,6 @@ static class Shop
 		return new[] { Coins, Amount(83), Amount(84), Amount(85) };
 	}
 
-	public static GameObject Open(GUIManager.GUIInterface menu)
-	{
-		GUIManager.GetInstance().ShowMenu(menu);
-		EngineHost.Step(GameTest.FrameTime);
-		return GUIManager.GetInstance().GetGenericUIRoot(menu).gameObject;
-	}
-
 	// The GUI root on screen whose name starts so.
 	public static GameObject Root(string name)
 	{
@@ -327,13 +320,6 @@ static class Shop
 	public static GameObject Find(GameObject parent, string name)
 	{
 		return parent.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
-	}
-
-	// NGUI's click on the named object, as the host delivers it (only a visible object takes it), then one frame.
-	public static void Click(GameObject parent, string name)
-	{
-		Find(parent, name).SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
-		EngineHost.Step(GameTest.FrameTime);
 	}
 
 	public static string Label(GameObject parent, string name)
