@@ -137,9 +137,8 @@ public class MenuTests : GameTest
 	[Fact]
 	public void GooglePlayButtonInTheSettingsSignsInAndOut()
 	{
-		Boot();
-		Gui.ShowMenu(GUIManager.GUIInterface.GUI_SETTINGS);
-		Frames(1);
+		StartPastTheTutorial();
+		Click("Settings");
 		UILabel state = GameObject.Find("GooglePlayLabel").GetComponent<UILabel>();
 
 		string log = Logged(() => Program.Click("GooglePlay"));
@@ -159,9 +158,8 @@ public class MenuTests : GameTest
 	[Fact]
 	public void LeaderboardButtonSignsInASignedOutPlayer()
 	{
-		Boot();
-		Gui.ShowMenu(GUIManager.GUIInterface.GUI_SETTINGS);
-		Frames(1);
+		StartPastTheTutorial();
+		Click("Settings");
 		Assert.False(PlayGamesManager.Instance.IsSigned);
 
 		Program.Click("GoogleLeaderboard");

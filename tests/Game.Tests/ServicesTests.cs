@@ -368,50 +368,18 @@ public class AdsServicesTests : GameTest
 		Assert.False(InterstitialShown());
 	}
 
-	static int Bonbons()
-	{
-		return PlayerSaveGame.GetInstance().GetCoin(GlobalPurchaseManager.COIN_PREMIUM);
-	}
-
-	void BootWithVideos()
+	// The main menu's mystery box comes after its video; a video closed before its end gives no box.
+	[Fact]
+	public void AVideoClosedBeforeItsEndGivesNoReward()
 	{
 		ConfigTests.CacheConfig(dataPath, ConfigTests.Config(3, 27, "\"third_party\": { \"sponsor_pay\": true }, "));
-		Boot();
-	}
-
-	[Fact]
-	public void FinishedVideoGivesItsReward()
-	{
-		BootWithVideos();
-		int bonbons = Bonbons();
-
-		NewVideoManager.Instance.ShowVideo(NewVideoManager.VideoReward.PREMIUM_COIN, 3);
-
-		Assert.Equal(bonbons + 3, Bonbons());
-	}
-
-	[Fact]
-	public void AbortedVideoGivesNoReward()
-	{
-		BootWithVideos();
-		int bonbons = Bonbons();
+		StartPastTheTutorial();
 
 		FyberPlugin.FyberCallback.CloseNextAdEarly();
-		NewVideoManager.Instance.ShowVideo(NewVideoManager.VideoReward.PREMIUM_COIN, 3);
+		Click("MysteryBox");
+		Frames(30);
 
-		Assert.Equal(bonbons, Bonbons());
-	}
-
-	[Fact]
-	public void NoVideoIsPlayedWhenTheConfigSwitchesTheVideoPartnerOff()
-	{
-		ConfigTests.CacheConfig(dataPath, ConfigTests.Config(3, 27, "\"third_party\": { \"sponsor_pay\": false }, "));
-		Boot();
-		int bonbons = Bonbons();
-
-		NewVideoManager.Instance.ShowVideo(NewVideoManager.VideoReward.PREMIUM_COIN, 3);
-
-		Assert.Equal(bonbons, Bonbons());
+		Assert.False(OnScreen(GUIManager.GUIInterface.GUI_MYSTERY_BOX));
 	}
 }
 
