@@ -1,5 +1,7 @@
-// Stand-in for the engine's physics: colliders, character controller, rigidbody and raycasts (state only, no simulation).
+// Stand-in for the engine's physics: colliders as axis-aligned boxes, the character controller's moves that meet them (hits
+// and triggers), rigidbodies' triggers at each frame's physics step, and raycasts that hit nothing.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -41,7 +43,7 @@ namespace UnityEngine
 		public float radius = 0.5f;
 		public Vector3 center;
 		public bool detectCollisions = true;
-		internal readonly System.Collections.Generic.HashSet<Collider> triggers = new System.Collections.Generic.HashSet<Collider>();
+		internal readonly HashSet<Collider> triggers = new HashSet<Collider>();
 
 		// The capsule as its box: radius wide and deep, height tall, around center.
 		public override Bounds bounds
@@ -54,7 +56,7 @@ namespace UnityEngine
 		public CollisionFlags Move(Vector3 motion)
 		{
 			CollisionFlags flags = CollisionFlags.None;
-			var hits = new System.Collections.Generic.List<ControllerColliderHit>();
+			var hits = new List<ControllerColliderHit>();
 			Collider[] others = Physics.Others(this, Physics.World());
 			Bounds start = bounds;
 			foreach (int axis in new[] { 1, 0, 2 })
@@ -113,8 +115,8 @@ namespace UnityEngine
 		const float Skin = 0.001f;
 		// The project's layer collision matrix: per layer, the bits of the layers it never meets (set by the host).
 		static readonly int[] ignoredLayers = new int[32];
-		static readonly System.Collections.Generic.Dictionary<Collider, System.Collections.Generic.HashSet<Collider>> touching =
-			new System.Collections.Generic.Dictionary<Collider, System.Collections.Generic.HashSet<Collider>>();
+		static readonly Dictionary<Collider, HashSet<Collider>> touching =
+			new Dictionary<Collider, HashSet<Collider>>();
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return false; }
 
@@ -178,9 +180,9 @@ namespace UnityEngine
 		}
 
 		// Enter for the colliders now touched and not before, exit for those touched before and not now; both sides told.
-		internal static void Touch(Collider self, System.Collections.Generic.HashSet<Collider> before, Collider[] now)
+		internal static void Touch(Collider self, HashSet<Collider> before, Collider[] now)
 		{
-			var left = new System.Collections.Generic.List<Collider>(before);
+			var left = new List<Collider>(before);
 			foreach (Collider c in now)
 				if (!left.Remove(c))
 				{
@@ -204,19 +206,19 @@ namespace UnityEngine
 		// its own meets any collider); character controllers meet theirs as they move.
 		internal static void Step()
 		{
-			var live = new System.Collections.Generic.HashSet<Collider>();
+			var live = new HashSet<Collider>();
 			Collider[] world = World();
 			foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
 				foreach (Collider self in body.GetComponents<Collider>())
 				{
 					if (!self.InWorld || self is CharacterController) continue;
 					live.Add(self);
-					if (!touching.TryGetValue(self, out var before)) touching[self] = before = new System.Collections.Generic.HashSet<Collider>();
+					if (!touching.TryGetValue(self, out var before)) touching[self] = before = new HashSet<Collider>();
 					Bounds box = self.bounds;
 					Touch(self, before, Array.FindAll(Others(self, world), c => !(c is CharacterController) && (c.isTrigger || self.isTrigger)
 						&& !(c.GetComponent<Rigidbody>() != null && live.Contains(c)) && Overlap(box, c.bounds)));
 				}
-			foreach (Collider gone in new System.Collections.Generic.List<Collider>(touching.Keys))
+			foreach (Collider gone in new List<Collider>(touching.Keys))
 				if (!live.Contains(gone)) touching.Remove(gone);
 		}
 
