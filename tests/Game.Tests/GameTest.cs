@@ -89,6 +89,14 @@ public abstract class GameTest : IDisposable
 		Frames(frames);
 	}
 
+	// The same player's next start: the app quit, started again on the same data, to its first screen.
+	protected static void StartAgain()
+	{
+		EngineHost.ApplicationQuit();
+		Restart();
+		Boot();
+	}
+
 	// A second start, as a player who has finished the tutorial (its end flag saved as the game saves it), to the main menu.
 	protected static void StartPastTheTutorial()
 	{

@@ -72,6 +72,16 @@ public class MapStartTests : GameTest
 		return PlayerSaveGame.GetInstance().GetCoin(GlobalPurchaseManager.COIN_NORMAL);
 	}
 
+	// Back on the map, the second level's pedestal opens its panel.
+	static void SecondLevelOpensFromTheMap()
+	{
+		Click("BackToMap");
+		FramesUntil(() => Shown("GUI_MAP_MAIN_MENU"));
+		Click("Peana002");
+		FramesUntil(() => Shown("GUI_MAP_PEDESTAL_SELECTED"));
+		Assert.Contains("label Title: " + Localization.Get("level") + " 2", Program.Show());
+	}
+
 	[Fact]
 	public void TappedLevelShowsItsGoalProgressOnTheHudAndItsFeathersAreSavedAndShown()
 	{
@@ -111,12 +121,7 @@ public class MapStartTests : GameTest
 		StartOnTheMap();
 		PlayFirstLevel();
 
-		Click("BackToMap");
-		FramesUntil(() => Shown("GUI_MAP_MAIN_MENU"));
-		Click("Peana002");
-
-		FramesUntil(() => Shown("GUI_MAP_PEDESTAL_SELECTED"));
-		Assert.Contains("label Title: " + Localization.Get("level") + " 2", Program.Show());
+		SecondLevelOpensFromTheMap();
 	}
 
 	[Fact]
@@ -182,10 +187,7 @@ public class MapStartTests : GameTest
 		Assert.Equal(coins - 300, Coins());
 		Assert.Equal(-1, PlayerSaveGame.GetInstance().GetPedestal(1).GetMaxFeathersCollected());
 		FramesUntil(() => Shown("GUI_MAP_PEDESTAL_SELECTED"));
-		Click("BackToMap");
-		Click("Peana002");
-		FramesUntil(() => Shown("GUI_MAP_PEDESTAL_SELECTED"));
-		Assert.Contains("label Title: " + Localization.Get("level") + " 2", Program.Show());
+		SecondLevelOpensFromTheMap();
 	}
 
 	[Fact]

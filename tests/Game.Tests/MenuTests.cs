@@ -208,9 +208,7 @@ public class MenuTests : GameTest
 
 		Assert.True(OnScreen(GUIManager.GUIInterface.GUI_MAIN_MENU));
 
-		EngineHost.ApplicationQuit();
-		Restart();
-		Boot();
+		StartAgain();
 
 		Assert.Equal(GUIManager.GUIInterface.GUI_MAIN_MENU, Gui.ActualMenu);
 		Assert.False(Gui.GetGenericUIRoot(GUIManager.GUIInterface.GUI_NEW_VERSION).gameObject.activeSelf);

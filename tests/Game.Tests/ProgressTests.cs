@@ -30,7 +30,7 @@ public class ProgressTests : GameTest
 		GameObject missions = Shop.Root("GUI_GOALS_MISSIONS");
 		Assert.Equal("Roll 25 times", Shop.Label(Shop.Find(missions, "Mission1"), "LabelDesc"));
 		Assert.All(new[] { 1, 2, 3 }, i => Assert.True(Shop.Find(Shop.Find(missions, "Mission" + i), "SkipButton").activeSelf));
-		StoreTests.StartAgain();
+		StartAgain();
 		Assert.Equal(2, PlayerSaveGame.GetInstance().GetMultiplier());
 		Assert.Equal(1, Shop.Bonbons);
 	}
@@ -58,7 +58,7 @@ public class ProgressTests : GameTest
 		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
 		for (int i = 0; i < 3; i++) { Program.Swipe("left"); Frames(15); }
 		Assert.Single(PlayerSaveGame.GetInstance().GetRewardsToCollect());
-		StoreTests.StartAgain();
+		StartAgain();
 		int coins = Shop.Coins;
 		Program.Click("Missions");
 		Program.Click("Achievements");
@@ -68,7 +68,7 @@ public class ProgressTests : GameTest
 		Assert.Equal(coins + 250, Shop.Coins);
 		Assert.DoesNotContain(Shop.Root("GUI_GOALS_ACHIEVEMENTS").GetComponentsInChildren<Transform>(), t => t.name == "CollectRewardButton");
 		Assert.Empty(PlayerSaveGame.GetInstance().GetRewardsToCollect());
-		StoreTests.StartAgain();
+		StartAgain();
 		Assert.Equal(coins + 250, Shop.Coins);
 		Assert.Empty(PlayerSaveGame.GetInstance().GetRewardsToCollect());
 	}
@@ -91,9 +91,7 @@ public class ProgressTests : GameTest
 		Assert.True(Shop.Find(daily, "Message").activeSelf);
 		Program.Click("GetIt");
 		Assert.Equal(GUIManager.GUIInterface.GUI_MAIN_MENU, GUIManager.GetInstance().ActualMenu);
-		EngineHost.ApplicationQuit();
-		Restart();
-		Boot();
+		StartAgain();
 		Assert.Equal(GUIManager.GUIInterface.GUI_MAIN_MENU, GUIManager.GetInstance().ActualMenu);
 		Assert.False(DailyRewardManager.GetInstance().CanBeRewardedToday());
 	}

@@ -96,9 +96,7 @@ public class FacebookServicesTests : GameTest
 		Assert.NotEqual("Player 0", best);
 		Assert.Contains(best, Listed(GUIManager.GUIInterface.GUI_GAMEOVER_1));
 
-		EngineHost.ApplicationQuit();
-		Restart();
-		Boot();
+		StartAgain();
 		Click("Leaderboard");
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_FACEBOOK_INVITE));
 		Assert.Contains(best, Listed(GUIManager.GUIInterface.GUI_FACEBOOK_INVITE));
@@ -116,9 +114,7 @@ public class FacebookServicesTests : GameTest
 		}
 		finally { Environment.SetEnvironmentVariable("FACEBOOK_REQUEST_TO", null); }
 
-		EngineHost.ApplicationQuit();
-		Restart();
-		Boot();
+		StartAgain();
 		// What the friend's own game would find waiting for her.
 		List<object> requests = null;
 		FB.API("100000000000004/apprequests", Facebook.HttpMethod.GET, r => requests = FBUtilComunication.DeserializeAppRequest(r.Text));
@@ -213,9 +209,7 @@ public class FacebookServicesTests : GameTest
 		Assert.Equal(new[] { "Ben FinishResultWin" }, Listed(GUIManager.GUIInterface.GUI_FACEBOOK_STATUS_FINISH));
 
 		coins = Coins;
-		EngineHost.ApplicationQuit();
-		Restart();
-		Boot();
+		StartAgain();
 		Click("Leaderboard");
 		Click("Challenges");
 		Assert.Empty(Listed(GUIManager.GUIInterface.GUI_FACEBOOK_STATUS_OPEN));
@@ -238,9 +232,7 @@ public class FacebookServicesTests : GameTest
 
 		Assert.Empty(Listed(GUIManager.GUIInterface.GUI_FACEBOOK_STATUS_OPEN));
 		Assert.Equal(coins, Coins);
-		EngineHost.ApplicationQuit();
-		Restart();
-		Boot();
+		StartAgain();
 		Click("Leaderboard");
 		Click("Challenges");
 		Assert.Empty(Listed(GUIManager.GUIInterface.GUI_FACEBOOK_STATUS_OPEN));

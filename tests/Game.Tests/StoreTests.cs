@@ -23,14 +23,6 @@ public class StoreTests : GameTest
 		Boot();
 	}
 
-	// The same player's next start.
-	internal static void StartAgain()
-	{
-		EngineHost.ApplicationQuit();
-		Restart();
-		Boot();
-	}
-
 	[Theory]
 	[InlineData("Shop", Menu.GUI_SHOP_BOOST, Menu.GUI_MAIN_MENU)]
 	[InlineData("Shop,Rewards", Menu.GUI_SHOP_REWARDS, Menu.GUI_SHOP_BOOST)]
