@@ -126,11 +126,11 @@ public static class Program
 		return of > 1 ? t.name + "#" + n : t.name;
 	}
 
-	// NGUI's input writes what is typed into its label: here the label of the active object of that name.
+	// NGUI's input writes what is typed into its label: here the label of the active object of that name (or path).
 	public static void Type(string name, string text)
 	{
-		UILabel field = Array.Find(UnityEngine.Object.FindObjectsOfType<UILabel>(), label => label.name == name);
-		if (field == null) { output.WriteLine("no active field named " + name); return; }
+		UILabel field = Find(name)?.GetComponent<UILabel>();
+		if (field == null) { output.WriteLine("no field named " + name); return; }
 		field.text = text;
 		Frames(1);
 	}
