@@ -202,6 +202,7 @@ public class MenuTests : GameTest
 
 		Assert.Equal(GUIManager.GUIInterface.GUI_NEW_VERSION, Gui.ActualMenu);
 		Assert.True(OnScreen(GUIManager.GUIInterface.GUI_NEW_VERSION));
+		Assert.Contains("label Description: " + Localization.Get("new_version_desc"), Program.Show());
 		Assert.Equal(current, PlayerSaveGame.GetInstance().GetVersion());
 
 		Program.Click("Close");

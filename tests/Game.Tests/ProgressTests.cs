@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 // Jobs 22-24 and 26: missions and achievements, the daily reward, the daily challenge and promo codes. The letters of
-// the daily challenge are taken as its pick-up takes them (no track piece holds one yet).
+// the daily challenge are taken as its pick-up takes them, or on the track.
 public class ProgressTests : GameTest
 {
 	// Job 22: skipping the three missions finishes the set: the bonbons are paid, the multiplier goes up and the next
@@ -123,6 +123,27 @@ public class ProgressTests : GameTest
 		Restart();
 		Assert.Equal(5, NewDailyChallengeManager.Instance.GetActualLetterIndex());
 		Assert.False(PlayerSaveGame.GetInstance().IsDailyChallengeRewardAvailable());
+	}
+
+	// Job 24: a letter taken on the track is lit in the word the daily challenge screen shows.
+	[Fact]
+	public void ALetterTakenOnTheTrackIsLitOnTheDailyChallengeScreen()
+	{
+		StartRun();
+		NewDailyChallengeManager challenge = NewDailyChallengeManager.Instance;
+		int taken = challenge.GetActualLetterIndex();
+		RunToNext<DailyChallengeLetter3D>();
+		RunUntil(() => challenge.GetActualLetterIndex() > taken, Seconds(3f));
+		CrashIntoTheEdge();
+		Click("GiveUp");
+		Click("Menu");
+		Until(() => Shown(GUIManager.GUIInterface.GUI_MAIN_MENU), 100);
+
+		Click("DailyChallenge");
+
+		string screen = Program.Show();
+		Assert.Contains("sprite Letter" + (taken + 1) + ": UI_DailyChallenge_Letters_ON\n  label Letter" + (taken + 1) + "/Label: " + challenge.GetActualWord().ToUpper()[taken], screen);
+		Assert.Contains("sprite Letter" + (taken + 2) + ": UI_DailyChallenge_Letters_OFF", screen);
 	}
 
 	[Fact]

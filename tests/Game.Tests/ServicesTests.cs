@@ -309,6 +309,23 @@ public class PlayGamesServicesTests : GameTest
 		Assert.True(PlayGamesManager.Instance.IsSigned);
 		Assert.Equal(coins, Coins());
 	}
+
+	// The goals screen's Google Play button signs a signed-out player in, then opens the platform's achievements.
+	[Fact]
+	public void GoalsGooglePlayButtonSignsInAndOpensTheAchievements()
+	{
+		Local platform = (Local)Social.Active;
+		StartPastTheTutorial();
+		Click("Missions");
+		Click("Achievements");
+		Assert.False(PlayGamesManager.Instance.IsSigned);
+
+		Click("AndroidButton");
+
+		Assert.True(PlayGamesManager.Instance.IsSigned);
+		Assert.Equal(1, platform.achievementsUIShown);
+		Assert.Contains("label Label: " + Localization.Get("goals_google_view"), Program.Show());
+	}
 }
 
 // Ads and offer walls (job 30): SmartAdManager's rules decide the interstitial at the game-play start;

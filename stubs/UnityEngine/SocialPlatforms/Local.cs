@@ -35,7 +35,8 @@ namespace UnityEngine.SocialPlatforms
 		readonly Dictionary<string, List<Score>> scores = new Dictionary<string, List<Score>>();
 		readonly Dictionary<string, Achievement> achievements = new Dictionary<string, Achievement>();
 
-		// How often the game asked to show a leaderboard, as a real platform would have shown it.
+		// How often the game asked to show the achievements and a leaderboard, as a real platform would have shown them.
+		public int achievementsUIShown;
 		public int leaderboardUIShown;
 
 		public ILocalUser localUser { get { return user; } }
@@ -75,7 +76,7 @@ namespace UnityEngine.SocialPlatforms
 
 		public void LoadAchievements(Action<IAchievement[]> callback) { callback(new List<Achievement>(achievements.Values).ToArray()); }
 
-		public void ShowAchievementsUI() { }
+		public void ShowAchievementsUI() { achievementsUIShown++; }
 		public void ShowLeaderboardUI() { ShowLeaderboardUI(null, TimeScope.AllTime); }
 		public void ShowLeaderboardUI(string leaderboardID, TimeScope timeScope) { leaderboardUIShown++; }
 	}
