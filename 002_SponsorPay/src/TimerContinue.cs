@@ -33,7 +33,11 @@ public class TimerContinue : MonoBehaviour {
 		SFGameOverCompleteInfoManager.Instance.EndGame(actualPoint);
 		// After EndGame has saved a new best, so the best posted is this run's.
 		FacebookGameChallengeManager.Instance.NotifyGameFinished(scoreScript.ScoreValue);
-		SFGameOverCompleteInfoManager.Instance.ShowNextGuiInterface(true);
+		// A challenge run's result screen, opened by NotifyGameFinished, stays; its buttons lead on.
+		GUIManager.GUIInterface shown = GUIManager.GetInstance().ActualMenu;
+		if (shown != GUIManager.GUIInterface.GUI_FACEBOOK_END_CHALLENGE && shown != GUIManager.GUIInterface.GUI_FACEBOOK_SCORE_AND_OPONENT_TURN) {
+			SFGameOverCompleteInfoManager.Instance.ShowNextGuiInterface(true);
+		}
 	}
 
 	public class GameOverListener : EventDelegate

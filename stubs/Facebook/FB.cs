@@ -22,6 +22,7 @@ public static class FB
 
 	static Dictionary<string, object> service;
 	static Dictionary<string, object> posted;
+	static int launchScene = -1;
 
 	public static bool IsInitialized { get; private set; }
 	public static bool IsLoggedIn { get; private set; }
@@ -34,6 +35,7 @@ public static class FB
 
 	public static void Init(Action onInitComplete, Action<bool> onHideUnity = null, string authResponse = null)
 	{
+		if (!IsInitialized) launchScene = Application.loadedLevel;
 		IsInitialized = true;
 		if (onInitComplete != null) onInitComplete();
 	}
@@ -61,7 +63,8 @@ public static class FB
 	}
 
 	// The link the app was opened with: the GAME_DEEP_LINK setting; with none, "null", the text the game's readers take for none.
-	// Unlike the other calls it is answered as the SDK's native side answers it: a second later, not inside the call.
+	// Unlike the other calls it is answered as the SDK's native side answers it: a second later, not inside the call, and not
+	// before the game can show it: a query from the scene the SDK was started on (the launch screen) waits for a second of the next.
 	public static void GetDeepLink(FacebookDelegate callback)
 	{
 		string link = Environment.GetEnvironmentVariable("GAME_DEEP_LINK");
@@ -70,18 +73,23 @@ public static class FB
 		DeepLinkAnswer answer = native.AddComponent<DeepLinkAnswer>();
 		answer.callback = callback;
 		answer.link = string.IsNullOrEmpty(link) ? "null" : link;
-		answer.Invoke("Send", 1f);
+		answer.at = Time.time + 1f;
 	}
 
 	class DeepLinkAnswer : MonoBehaviour
 	{
 		public FacebookDelegate callback;
 		public string link;
+		public float at;
 
-		void Send()
+		void Update()
 		{
-			Answer(callback, link, null);
-			Destroy(gameObject);
+			if (Application.loadedLevel == launchScene) at = Time.time + 1f;
+			else if (Time.time >= at)
+			{
+				Answer(callback, link, null);
+				Destroy(gameObject);
+			}
 		}
 	}
 
@@ -183,6 +191,11 @@ public static class FB
 				if (Arg(args, "fields").Contains("friends")) user["friends"] = Data(Friends(node).Select(f => (object)User(f)).ToList());
 				return user;
 			}
+			// A published Open Graph action, as the Graph gives it: its objects and properties under data.
+			Dictionary<string, object> published = ((List<object>)Posted["actions"]).Cast<Dictionary<string, object>>().FirstOrDefault(a => (string)a["id"] == node);
+			if (published != null && method == HttpMethod.GET)
+				return new Dictionary<string, object> { { "id", node }, { "from", User((string)published["from"]) }, { "type", published["type"] }, { "application", App() },
+					{ "data", published.Where(kv => kv.Key != "id" && kv.Key != "from" && kv.Key != "type").ToDictionary(kv => kv.Key, kv => kv.Value) } };
 			Dictionary<string, object> request = Requests().FirstOrDefault(r => (string)r["id"] == node);
 			if (request == null) return null;
 			if (method == HttpMethod.GET) return Request(request);

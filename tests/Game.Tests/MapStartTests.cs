@@ -102,6 +102,18 @@ public class MapStartTests : GameTest
 		NoRawKeyShown();
 	}
 
+	// The player, not yet logged in to Facebook, logs in by the share button and the level's stars go to the feed.
+	[Fact]
+	public void TheLevelsResultIsSharedToTheFeed()
+	{
+		StartOnTheMap();
+		PlayFirstLevel();
+
+		Click("Share");
+
+		Assert.Contains("I got 2 stars on level 1", File.ReadAllText(Path.Combine(dataPath, "facebook_service.json")));
+	}
+
 	[Fact]
 	public void LockedPedestalCannotBePlayed()
 	{

@@ -51,31 +51,22 @@ public class FacebookServicesTests : GameTest
 		return line.Substring("  label ".Length, line.IndexOf("/NameLabel") - "  label ".Length);
 	}
 
-	// Crashes the run under way and gives up, to the ranking.
-	static void LoseTheRun()
+	// Crashes the run under way and gives up, to the ranking (or the screen given).
+	static void LoseTheRun(GUIManager.GUIInterface end = GUIManager.GUIInterface.GUI_GAMEOVER_1)
 	{
 		Frames(30);
 		CrashIntoTheEdge();
 		Click("GiveUp");
-		Until(() => Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1), 200);
+		Until(() => Shown(end), 200);
 	}
 
-	// The challenge screen's Play, played to the ranking; the coins the run picked up.
-	static int PlayTheChallenge()
+	// The challenge screen's Play, played to the challenge's result screen; the coins the run picked up.
+	static int PlayTheChallenge(GUIManager.GUIInterface result)
 	{
 		Click("Play");
 		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
-		LoseTheRun();
+		LoseTheRun(result);
 		return SceneAssembler.GetInstance().GetScoreScript().Coins;
-	}
-
-	static void OpenTheChallenges()
-	{
-		Click("Menu");
-		Until(() => Shown(GUIManager.GUIInterface.GUI_MAIN_MENU), 100);
-		Click("Leaderboard");
-		Click("Challenges");
-		Assert.True(Shown(GUIManager.GUIInterface.GUI_FACEBOOK_STATUS_OPEN));
 	}
 
 	[Fact]
@@ -179,11 +170,15 @@ public class FacebookServicesTests : GameTest
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_FACEBOOK_CHALLENGE_INFO));
 		Assert.Contains("label Name2: Carla", Program.Show());
 		int picked = 0;
-		string log = Logged(() => picked = PlayTheChallenge());
+		string log = Logged(() => picked = PlayTheChallenge(GUIManager.GUIInterface.GUI_FACEBOOK_SCORE_AND_OPONENT_TURN));
 
+		Assert.Contains("label Player2Name: Carla\n  label Score: " + SceneAssembler.GetInstance().GetScoreScript().ScoreValue + "\n", Program.Show());
 		Assert.Equal(coins - 50 + picked, Coins);
 		Assert.Matches("FB request [0-9_]+ from Player to Carla: ch", log);
-		OpenTheChallenges();
+		Click("Close");
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_MAIN_MENU));
+		Click("Leaderboard");
+		Click("Challenges");
 		Assert.Equal(new[] { "Carla LabelWait", "Ben AcceptDeclineButtons" }, Listed(GUIManager.GUIInterface.GUI_FACEBOOK_STATUS_OPEN));
 	}
 
@@ -199,11 +194,15 @@ public class FacebookServicesTests : GameTest
 		Click("Accept");
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_FACEBOOK_CHALLENGE_INFO));
 		Assert.Contains("label Name1: Ben", Program.Show());
-		int picked = PlayTheChallenge();
+		int picked = PlayTheChallenge(GUIManager.GUIInterface.GUI_FACEBOOK_END_CHALLENGE);
 
-		Assert.True(SceneAssembler.GetInstance().GetScoreScript().ScoreValue > 30);
+		int score = SceneAssembler.GetInstance().GetScoreScript().ScoreValue;
+		Assert.True(score > 30);
+		Assert.Contains("label WinnerName: Player\n  label WinnerPoints: " + score + "\n", Program.Show());
+		Assert.Contains("label LoserName: Ben\n  label LoserPoints: 30\n", Program.Show());
 		Assert.Equal(coins - 50 + 100 + picked, Coins);
-		OpenTheChallenges();
+		Click("Close");
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_FACEBOOK_STATUS_OPEN));
 		Assert.Empty(Listed(GUIManager.GUIInterface.GUI_FACEBOOK_STATUS_OPEN));
 		Click("Finished");
 		Assert.Equal(new[] { "Ben FinishResultWin" }, Listed(GUIManager.GUIInterface.GUI_FACEBOOK_STATUS_FINISH));
@@ -236,6 +235,41 @@ public class FacebookServicesTests : GameTest
 		Click("Leaderboard");
 		Click("Challenges");
 		Assert.Empty(Listed(GUIManager.GUIInterface.GUI_FACEBOOK_STATUS_OPEN));
+	}
+
+	// A start opened with a link: the splash's automatic login asks for it too, and its screen still shows in the game.
+	static void StartAgainOpenedWith(string link)
+	{
+		Environment.SetEnvironmentVariable("GAME_DEEP_LINK", link);
+		try { StartAgain(); }
+		finally { Environment.SetEnvironmentVariable("GAME_DEEP_LINK", null); }
+	}
+
+	[Fact]
+	public void PromoLinkShowsItsScreenToAPlayerLoggedInAtAnEarlierStart()
+	{
+		StartPastTheTutorial();
+		ConnectFromTheMainMenu();
+
+		StartAgainOpenedWith("https://game.example/open?promocode=NOPE");
+
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_PROMOCODE_ERROR));
+		Assert.Equal(SFPromoCodesManager.ErrorType.IsNotValid, SFPromoCodesManager.Instance.Data.Error);
+	}
+
+	[Fact]
+	public void ActionObjectLinkToAPublishedChallengeReachesThePromoCodeCheck()
+	{
+		StartPastTheTutorial();
+		ConnectFromTheMainMenu();
+		Click(RowPath("Carla") + "/InviteButton");
+		string log = Logged(() => PlayTheChallenge(GUIManager.GUIInterface.GUI_FACEBOOK_SCORE_AND_OPONENT_TURN));
+		string action = System.Text.RegularExpressions.Regex.Match(log, "FB actions: {\"id\":\"([0-9]+)\"").Groups[1].Value;
+
+		StartAgainOpenedWith("https://game.example/open?fb_action_types=runforresrrun:send&action_object_map=" + action);
+
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_PROMOCODE_ERROR));
+		Assert.Equal(SFPromoCodesManager.ErrorType.NoPromoCode, SFPromoCodesManager.Instance.Data.Error);
 	}
 
 	[Fact]
