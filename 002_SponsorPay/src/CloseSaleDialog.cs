@@ -8,6 +8,7 @@ public class CloseSaleDialog : DismissOnClick {
 	
 	public override void OnClick() {
 		base.OnClick();
+		GUIManager.GetInstance().DestroySaleDialog();
 		SFGameAnalyticsManager.Instance.ForrestEventTracker.TrackRealMoneyPurchases(purchasable.GetName(), false, "USD", 0);
 	}
 }

@@ -47,7 +47,7 @@ public class GUISaleManager : GUIGeneric {
 		}
 		/// <summary>
 		/// Runs the base record step only on success, always notifies the previous listener, then
-		/// hides the dialog either way.
+		/// removes the dialog either way, which gives the screen under it its back key again.
 		/// </summary>
 		public override void OnPurchased(bool canBuy) {
 			if (canBuy) {
@@ -56,7 +56,7 @@ public class GUISaleManager : GUIGeneric {
 			
 			// Throws if no previous listener was passed in.
 			perviousPurchase.OnPurchased(canBuy);
-			guiSaleManager.GetUIRoot().gameObject.SetActive(false);
+			GUIManager.GetInstance().DestroySaleDialog();
 		}
 	}
 }

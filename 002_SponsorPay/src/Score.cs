@@ -25,6 +25,7 @@ public class Score : MonoBehaviour, IReset
 	private ForrestControl forrestControl;
 	private bool maxScoreShowed;
 	private bool coinsCollected;
+	private int coinsSaved;
 	private float relationCoinScore;
 	private float lastScoreWithoutJump;
 	private float lastCoinWithoutJump;
@@ -236,8 +237,11 @@ public class Score : MonoBehaviour, IReset
 		if (coinsCollected)
 		{
 			coinsCollected = false;
-			sceneAssembler.AddCoin(0, coins);
+			sceneAssembler.AddCoin(0, coins - coinsSaved);
+			coinsSaved = coins;
 		}
+		// Committed here: the save game's own pause and quit hooks may have run before this one.
+		sceneAssembler.GetSaveGame().CommitIfDirty();
 
 		StopAllCoroutines();
 	}

@@ -1,4 +1,5 @@
-// Stand-in for the Prime31 combined billing plugin (IAP, IAPProduct) on Google IAB: nothing is ever paid.
+// Stand-in for the Prime31 combined billing plugin (IAP, IAPProduct) on Google IAB: nothing is ever paid; a purchase is
+// answered on the next frame, as the store answers.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -61,6 +62,6 @@ public static class IAP
 		bool paid = approveNext;
 		approveNext = false;
 		if (paid && keep) owned.Add(new GooglePurchase { productId = productId, purchaseState = GooglePurchase.GooglePurchaseState.Purchased });
-		completionHandler(paid, paid ? null : "Purchase of " + productId + " cancelled: no payment is taken here");
+		Scheduler.Answer(() => completionHandler(paid, paid ? null : "Purchase of " + productId + " cancelled: no payment is taken here"));
 	}
 }

@@ -1,4 +1,4 @@
-// Part of the Unity engine stand-in: Invoke timers and coroutines.
+// Part of the Unity engine stand-in: Invoke timers, coroutines and the answers of outside services (a store's).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -10,6 +10,10 @@ namespace UnityEngine
 
 		static readonly List<Timer> timers = new List<Timer>();
 		static readonly List<Coroutine> routines = new List<Coroutine>();
+		static readonly List<(int frame, System.Action answer)> answers = new List<(int, System.Action)>();
+
+		// An outside service answers a call on the next frame, after the call has returned.
+		public static void Answer(System.Action answer) { answers.Add((Time.frameCount, answer)); }
 
 		public static void Invoke(MonoBehaviour mb, string method, float time, float rate)
 		{
@@ -20,6 +24,13 @@ namespace UnityEngine
 
 		public static void RunInvokes()
 		{
+			foreach (var a in answers.ToArray())
+			{
+				if (a.frame == Time.frameCount) continue;
+				answers.Remove(a);
+				try { a.answer(); }
+				catch (System.Exception e) { Debug.LogException(e); }
+			}
 			foreach (Timer t in timers.ToArray())
 			{
 				if (!timers.Contains(t) || t.due > Time.time) continue;
@@ -109,6 +120,7 @@ namespace UnityEngine
 		public static void Clear()
 		{
 			timers.Clear();
+			answers.Clear();
 			foreach (Coroutine c in routines.ToArray()) Finish(c);
 		}
 	}

@@ -24,6 +24,12 @@ public class RunTests : GameTest
 		return GUIManager.GetInstance().GetGenericUIRoot(menu).GetComponentsInChildren<UILabel>(true).First(l => l.name == name).text;
 	}
 
+	void TakeACoin()
+	{
+		Coin coin = RunToNext<Coin>();
+		RunUntil(() => !coin.gameObject.activeSelf, 90);
+	}
+
 	static int HudScore()
 	{
 		return int.TryParse(Label(GUIManager.GUIInterface.GUI_HUD, "ScoreCounter"), out int n) ? n : 0;
@@ -179,9 +185,8 @@ public class RunTests : GameTest
 	public void CoinsRunThroughAreCountedShownAndSavedAtDeath()
 	{
 		Start();
-		Coin coin = RunToNext<Coin>();
 
-		RunUntil(() => !coin.gameObject.activeSelf, 90);
+		TakeACoin();
 
 		Assert.True(score.Coins >= 1);
 		Assert.Equal(score.Coins.ToString(), Label(GUIManager.GUIInterface.GUI_HUD, "Coin Counter"));
@@ -190,6 +195,36 @@ public class RunTests : GameTest
 		CrashIntoTheEdge();
 
 		Assert.Equal(score.Coins, save.GetCoin(GlobalPurchaseManager.COIN_NORMAL));
+	}
+
+	[Fact]
+	public void ARunPausedResumedAndEndedSavesEachCoinOnce()
+	{
+		Start(saved => saved.SetCoin(GlobalPurchaseManager.COIN_NORMAL, 50));
+		TakeACoin();
+		EngineHost.ApplicationPause(true);
+		EngineHost.ApplicationPause(false);
+		Click("Resume");
+		TakeACoin();
+
+		CrashIntoTheEdge();
+
+		Assert.Equal(50 + score.Coins, save.GetCoin(GlobalPurchaseManager.COIN_NORMAL));
+	}
+
+	// The paused app may be closed without a word: what the run saved is on disk by then.
+	[Fact]
+	public void APausedAppHasTheRunsBestAndCoinsOnDisk()
+	{
+		Start();
+		TakeACoin();
+		int points = score.ScoreValue, coins = score.Coins;
+
+		EngineHost.ApplicationPause(true);
+		Restart();
+
+		Assert.Equal(points, PlayerSaveGame.GetInstance().GetScore());
+		Assert.Equal(coins, PlayerSaveGame.GetInstance().GetCoin(GlobalPurchaseManager.COIN_NORMAL));
 	}
 
 	[Fact]
@@ -238,6 +273,21 @@ public class RunTests : GameTest
 		Assert.Equal(0, save.GetCoin(GlobalPurchaseManager.COIN_PREMIUM));
 		Assert.False(runner.isAlive);
 		Assert.True(GUIManager.GetInstance().IsSaleEnable());
+	}
+
+	// The store answers the sale's purchase on a later frame, unpaid; the countdown goes on.
+	[Fact]
+	public void TheContinuesSaleIsRefusedUnpaidAndTheCountdownGoesOnToTheRanking()
+	{
+		Start();
+		CrashIntoTheEdge();
+		Click("Continue");
+
+		Click("SpritePriceButton");
+
+		Assert.False(GUIManager.GetInstance().IsSaleEnable());
+		Assert.Equal(0, save.GetCoin(GlobalPurchaseManager.COIN_PREMIUM));
+		Until(() => Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1), 6 * 30);
 	}
 
 	[Fact]

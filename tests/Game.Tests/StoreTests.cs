@@ -95,6 +95,23 @@ public class StoreTests : GameTest
 		Assert.True(Shown(Menu.GUI_MAIN_MENU));
 	}
 
+	// The sale dialog closed by its X or by a refused payment gives the shop its back key again.
+	[Theory]
+	[InlineData("close")]
+	[InlineData("SpritePriceButton")]
+	public void TheSaleDialogClosedByItsButtonsGivesTheShopItsBackKey(string button)
+	{
+		StartWith(100);
+		Program.Click("Shop");
+		Program.Click(Row("helmets_consumable") + "/ButtonPrice");
+
+		Program.Click(button);
+		Program.Key("Escape");
+
+		Assert.False(GUIManager.GetInstance().IsSaleEnable());
+		Assert.True(Shown(Menu.GUI_MAIN_MENU));
+	}
+
 	// Job 16: the carousel selects the helmet dragged to its middle.
 	[Fact]
 	public void HelmetDraggedToBoughtAndEquippedStaysEquippedAfterARestart()

@@ -131,4 +131,20 @@ public class ZoneAndTutorialTests : GameTest
 		Assert.True(runner.isAlive);
 		Assert.Equal(GUIManager.GUIInterface.GUI_HUD, GUIManager.GetInstance().ActualMenu);
 	}
+
+	// The fence of the jump step knocks down a runner who rolls at it.
+	[Fact]
+	public void AWrongSwipeAtTheFenceGivesTheTutorialDeathAndItsRespawn()
+	{
+		ForrestControl runner = StartTutorial();
+		foreach (var (swipe, key) in new[] { ("left", "swipe_left"), ("right", "swipe_right") }) { AtStep(key); Program.Swipe(swipe); }
+		AtStep("swipe_up");
+
+		Program.Swipe("down");
+
+		Until(() => Shown(GUIManager.GUIInterface.GUI_TUTORIAL_DEATH), 300);
+		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
+		Assert.True(runner.isAlive);
+		Assert.Equal(runner.respawnPoint.position.z, runner.transform.position.z, 1);
+	}
 }
