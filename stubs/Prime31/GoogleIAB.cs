@@ -23,5 +23,4 @@ public class GooglePurchase
 public class GoogleSkuInfo
 {
 	public string productId;
-	public string title;
 }

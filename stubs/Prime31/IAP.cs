@@ -1,5 +1,5 @@
-// Stand-in for the Prime31 combined billing plugin (IAP, IAPProduct) on Google IAB: nothing is ever paid; a purchase is
-// answered on the next frame, as the store answers.
+// Stand-in for the Prime31 combined billing plugin (IAP, IAPProduct) on Google IAB: nothing is ever paid; the store
+// answers each request on the next frame.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +8,6 @@ using UnityEngine;
 public class IAPProduct
 {
 	public string productId;
-	public string title;
 	public string price;
 	public string currencyCode;
 }
@@ -34,9 +33,13 @@ public static class IAP
 
 	public static void requestProductData(string[] iosProductIdentifiers, string[] androidSkus, Action<List<IAPProduct>> completionHandler)
 	{
-		List<GoogleSkuInfo> skus = androidSkus.Select(id => new GoogleSkuInfo { productId = id, title = id }).ToList();
-		GoogleIABManager.InventoryQueried(new List<GooglePurchase>(owned), skus);
-		completionHandler(skus.Select(s => new IAPProduct { productId = s.productId, title = s.title, currencyCode = UnknownCurrency }).ToList());
+		List<GoogleSkuInfo> skus = androidSkus.Select(id => new GoogleSkuInfo { productId = id }).ToList();
+		List<GooglePurchase> purchases = new List<GooglePurchase>(owned);
+		Scheduler.Answer(() =>
+		{
+			GoogleIABManager.InventoryQueried(purchases, skus);
+			completionHandler(skus.Select(s => new IAPProduct { productId = s.productId, currencyCode = UnknownCurrency }).ToList());
+		});
 	}
 
 	public static void purchaseConsumableProduct(string productId, Action<bool, string> completionHandler)
@@ -53,8 +56,11 @@ public static class IAP
 	public static void restoreCompletedTransactions(Action<string> completionHandler)
 	{
 		List<GooglePurchase> purchases = new List<GooglePurchase>(owned);
-		GoogleIABManager.InventoryQueried(purchases, new List<GoogleSkuInfo>());
-		foreach (GooglePurchase p in purchases) completionHandler(p.productId);
+		Scheduler.Answer(() =>
+		{
+			GoogleIABManager.InventoryQueried(purchases, new List<GoogleSkuInfo>());
+			foreach (GooglePurchase p in purchases) completionHandler(p.productId);
+		});
 	}
 
 	static void Purchase(string productId, bool keep, Action<bool, string> completionHandler)
