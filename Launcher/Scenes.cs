@@ -121,6 +121,7 @@ public static class Scenes
 
 		Make("InterstitialManager", null, Vector3.zero, typeof(InterstitialManager));
 		Make("SFNotificationManager", null, Vector3.zero, typeof(SFNotificationManager));
+		Make("TrackingUitility", null, Vector3.zero, typeof(TrackingUitility));
 	}
 
 	static GameObject Effect(string name, GameObject parent)

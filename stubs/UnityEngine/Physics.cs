@@ -1,5 +1,5 @@
 // Stand-in for the engine's physics: colliders as axis-aligned boxes, the character controller's moves that meet them (hits
-// and triggers), rigidbodies' triggers at each frame's physics step, and raycasts that hit nothing.
+// and triggers), rigidbodies' triggers at each frame's physics step, and raycasts that meet them.
 using System;
 using System.Collections.Generic;
 
@@ -108,8 +108,8 @@ namespace UnityEngine
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
-	// No rays are cast: every cast hits nothing. Contacts are boxes: a character controller's moves meet colliders,
-	// and at each frame's physics step the colliders of rigidbodies meet triggers (and their triggers meet colliders).
+	// Contacts are boxes: rays and a character controller's moves meet colliders, and at each frame's physics step the
+	// colliders of rigidbodies meet triggers (and their triggers meet colliders).
 	public static class Physics
 	{
 		const float Skin = 0.001f;
@@ -118,7 +118,28 @@ namespace UnityEngine
 		static readonly Dictionary<Collider, HashSet<Collider>> touching =
 			new Dictionary<Collider, HashSet<Collider>>();
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return false; }
+		// A ray meets the world's boxes on the layers of its mask, within its length; not one it starts inside, as in the engine.
+		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
+		{
+			Vector3 d = direction.normalized;
+			foreach (Collider c in World())
+			{
+				if ((layerMask & 1 << c.go.layer) == 0) continue;
+				Bounds b = c.bounds;
+				float enter = 0f, exit = maxDistance;
+				bool inside = true;
+				for (int i = 0; i < 3; i++)
+				{
+					inside &= origin[i] > b.min[i] && origin[i] < b.max[i];
+					if (d[i] == 0f) { if (origin[i] <= b.min[i] || origin[i] >= b.max[i]) exit = -1f; continue; }
+					float t1 = (b.min[i] - origin[i]) / d[i], t2 = (b.max[i] - origin[i]) / d[i];
+					enter = Math.Max(enter, Math.Min(t1, t2));
+					exit = Math.Min(exit, Math.Max(t1, t2));
+				}
+				if (!inside && enter <= exit) return true;
+			}
+			return false;
+		}
 
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
 		{

@@ -1,11 +1,15 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
 // Remote config (job 2). The config server stand-in has no in-process entry, so these tests run the
-// game with no server (its download refused on a closed local port) and with its cached files; an
-// AB-test user's alternative config comes from a file:// address, which the game's WWW and WebClient read.
+// game with no server (its download refused on a closed local port, or taken by a local port that never
+// answers) and with its cached files; an AB-test user's alternative config comes from a file:// address,
+// which the game's WWW and WebClient read.
 public class ConfigTests : GameTest
 {
 	// The names the game caches its config under.
@@ -45,6 +49,29 @@ public class ConfigTests : GameTest
 		Assert.Equal(27f, RunLevel().forrestMaxSpeed);
 		Assert.Equal(150f, RunLevel().maxAccelerationTime);
 		Assert.Equal(cached, File.ReadAllText(Path.Combine(dataPath, CacheName)));
+	}
+
+	// The game's downloads go through a port that takes the request and never answers: the start gives it
+	// the game's 5 s, then goes on with the cached config.
+	[Fact]
+	public void ConfigServerThatNeverAnswersLeavesTheStartToTheCachedConfigAfterFiveSeconds()
+	{
+		CacheConfig(dataPath, Config(3, 27));
+		var silent = new TcpListener(IPAddress.Loopback, 0);
+		silent.Start();
+		IWebProxy proxy = HttpClient.DefaultProxy;
+		HttpClient.DefaultProxy = new WebProxy("127.0.0.1", ((IPEndPoint)silent.LocalEndpoint).Port);
+		try
+		{
+			EngineHost.LoadScene(Scenes.Splash);
+			Frames(Seconds(4.9f));
+			Assert.Equal(Scenes.Splash, Application.loadedLevel);
+			Frames(Seconds(0.2f));
+		}
+		finally { HttpClient.DefaultProxy = proxy; silent.Stop(); }
+
+		Assert.Equal(Scenes.GamePlay, Application.loadedLevel);
+		Assert.Equal(27f, RunLevel().forrestMaxSpeed);
 	}
 
 	[Fact]

@@ -115,6 +115,20 @@ public class MenuTests : GameTest
 		Assert.False(SceneAssembler.pause);
 	}
 
+	// Job 31: leaving the app, and closing it (paused, then quit, as a phone closes it), are tracked.
+	[Fact]
+	public void LeavingAndClosingTheAppAreTracked()
+	{
+		Boot();
+
+		string left = Logged(() => EngineHost.ApplicationPause(true));
+		EngineHost.ApplicationPause(false);
+		string closed = Logged(Program.Quit);
+
+		Assert.Contains("GameAnalytics design: go_background:GUI_MAIN_MENU", left);
+		Assert.Contains("GameAnalytics design: exit_game:app_killed", closed);
+	}
+
 	// Job 5
 	[Fact]
 	public void SavedSoundPreferenceIsAppliedAtStartAndOnResume()

@@ -238,8 +238,8 @@ public class FacebookServicesTests : GameTest
 		Assert.Empty(Listed(GUIManager.GUIInterface.GUI_FACEBOOK_STATUS_OPEN));
 	}
 
-	[Fact]
-	public void LoggedInPlayersRunHasTheGhostOfTheNextFriendToBeat()
+	// A logged-in player's run, with its ghost.
+	static FacebookGuyControl GhostRun()
 	{
 		StartPastTheTutorial();
 		ConnectFromTheMainMenu();
@@ -247,8 +247,14 @@ public class FacebookServicesTests : GameTest
 
 		Click("Play");
 		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
+		return UnityEngine.Object.FindObjectsOfType<FacebookGuyControl>().Single();
+	}
+
+	[Fact]
+	public void LoggedInPlayersRunHasTheGhostOfTheNextFriendToBeat()
+	{
+		FacebookGuyControl ghost = GhostRun();
 		Transform runner = SceneAssembler.GetInstance().GetForrestTransform();
-		FacebookGuyControl ghost = UnityEngine.Object.FindObjectsOfType<FacebookGuyControl>().Single();
 		// It waits ahead, then keeps a few steps in front of the runner.
 		RunJumpingObstacles(150);
 
@@ -256,6 +262,22 @@ public class FacebookServicesTests : GameTest
 		Assert.Equal("Ben", ghost.transform.Find("FacebookAvatar/AvatarName").GetComponent<TextMesh>().text);
 		Assert.Equal(1200f, ghost.GetPoints());
 		Assert.InRange(ghost.transform.position.z - runner.position.z, 0f, 10f);
+	}
+
+	// The ghost runs into a car in the middle lane, a barrier beside it on the right: it changes to the free lane on the left.
+	[Fact]
+	public void GhostChangesToTheLaneWithNoObstacleAhead()
+	{
+		FacebookGuyControl ghost = GhostRun();
+
+		RunUntil(() => ghost.isChangingTrack, 300);
+
+		Vector3 at = ghost.transform.position;
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<CollisionOptions>(), o => o.obstacleType == CollisionOptions.ObstacleType.Vehicle
+			&& Mathf.Abs(o.transform.position.x - at.x) < 1f && Mathf.Abs(o.GetComponent<Collider>().bounds.min.z - at.z) < 1f);
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<CollisionOptions>(), o => o.name == "Barrier"
+			&& o.transform.position.x - at.x > 2f && Mathf.Abs(o.transform.position.z - at.z) < 4f);
+		Assert.Equal(1, ghost.actualLane);
 	}
 }
 
