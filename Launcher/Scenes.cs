@@ -122,6 +122,7 @@ public static class Scenes
 		Make("InterstitialManager", null, Vector3.zero, typeof(InterstitialManager));
 		Make("SFNotificationManager", null, Vector3.zero, typeof(SFNotificationManager));
 		Make("GPGSManager", null, Vector3.zero, typeof(GPGSManager));
+		Make("TrackingUitility", null, Vector3.zero, typeof(TrackingUitility));
 	}
 
 	static GameObject Effect(string name, GameObject parent)
