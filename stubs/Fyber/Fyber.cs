@@ -34,13 +34,13 @@ namespace FyberPlugin
 	{
 		internal static Settings settings;
 		readonly string appId;
-		string userId, securityToken;
+		string userId;
 
 		Fyber(string appId) { this.appId = appId; }
 
 		public static Fyber With(string appId) { return new Fyber(appId); }
 		public Fyber WithUserId(string userId) { this.userId = userId; return this; }
-		public Fyber WithSecurityToken(string securityToken) { this.securityToken = securityToken; return this; }
+		public Fyber WithSecurityToken(string securityToken) { return this; }
 
 		public Settings Start()
 		{
@@ -92,10 +92,7 @@ namespace FyberPlugin
 		public string Description { get; private set; }
 	}
 
-	public class VirtualCurrencyResponse
-	{
-		public double DeltaOfCoins { get; internal set; }
-	}
+	public class VirtualCurrencyResponse { }
 
 	public class VirtualCurrencyErrorResponse { }
 
@@ -141,6 +138,6 @@ namespace FyberPlugin
 	public class VirtualCurrencyRequester : Requester
 	{
 		public static VirtualCurrencyRequester Create() { return new VirtualCurrencyRequester(); }
-		protected override void Answer() { FyberCallback.Currency(new VirtualCurrencyResponse { DeltaOfCoins = 0 }); }
+		protected override void Answer() { FyberCallback.Currency(new VirtualCurrencyResponse()); }
 	}
 }

@@ -83,7 +83,6 @@ namespace GooglePlayGames
 
 			public PlayGamesUser(ILocalUser player) { this.player = player; }
 
-			public string userName { get { return player.userName; } }
 			public string id { get { return player.id; } }
 			public bool authenticated { get; set; }
 

@@ -6,7 +6,6 @@ public class UIButton : MonoBehaviour
 {
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 	bool mEnabled = true;
-	string mNormalSprite;
 
 	// A switched-off component counts as disabled too, as GUIGeneric relies on for hidden menus.
 	public bool isEnabled
@@ -15,17 +14,11 @@ public class UIButton : MonoBehaviour
 		set { mEnabled = value; }
 	}
 
-	// The sprite on the button's own object shows it.
+	// The sprite on the button's own object shows it (the game only sets it).
 	public string normalSprite
 	{
-		get
-		{
-			UISprite sprite = GetComponent<UISprite>();
-			return mNormalSprite ?? (sprite != null ? sprite.spriteName : null);
-		}
 		set
 		{
-			mNormalSprite = value;
 			UISprite sprite = GetComponent<UISprite>();
 			if (sprite != null) sprite.spriteName = value;
 		}

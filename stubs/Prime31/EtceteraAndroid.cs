@@ -8,7 +8,7 @@ public static class EtceteraAndroid
 	public class Notification
 	{
 		public DateTime fireTime;
-		public string title, subtitle, tickerText, extraData;
+		public string subtitle;
 		public int requestCode;
 	}
 
@@ -22,10 +22,7 @@ public static class EtceteraAndroid
 		scheduledNotifications.Add(new Notification
 		{
 			fireTime = fireTime,
-			title = title,
 			subtitle = subtitle,
-			tickerText = tickerText,
-			extraData = extraData,
 			requestCode = requestCode
 		});
 		Debug.Log("EtceteraAndroid notification " + requestCode + " scheduled at " + fireTime.ToString("yyyy-MM-dd HH:mm:ss") + ": " + subtitle);

@@ -8,7 +8,6 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 		static Touch[] touchList = new Touch[0];
 
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
 
 		public static void SetKey(KeyCode key, bool pressed)
 		{
@@ -17,10 +16,15 @@ namespace UnityEngine
 		}
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 
-		// The host is a phone: input comes as touches, never from a mouse.
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
+		// The host is a phone: the engine reports its first touch as mouse button 0.
+		public static Vector3 mousePosition { get { return touchList.Length > 0 ? new Vector3(touchList[0].position.x, touchList[0].position.y, 0f) : Vector3.zero; } }
+		public static bool GetMouseButton(int button) { return MouseTouch(button, TouchPhase.Began, TouchPhase.Moved, TouchPhase.Stationary); }
+		public static bool GetMouseButtonDown(int button) { return MouseTouch(button, TouchPhase.Began); }
+		public static bool GetMouseButtonUp(int button) { return MouseTouch(button, TouchPhase.Ended, TouchPhase.Canceled); }
+		static bool MouseTouch(int button, params TouchPhase[] phases)
+		{
+			return button == 0 && touchList.Length > 0 && System.Array.IndexOf(phases, touchList[0].phase) >= 0;
+		}
 
 		// The touches of the coming frame; they clear after it.
 		public static void SetTouches(params Touch[] touches) { touchList = touches ?? new Touch[0]; }

@@ -16,7 +16,6 @@ namespace UnityEngine.SocialPlatforms
 
 	public interface IUserProfile
 	{
-		string userName { get; }
 		string id { get; }
 	}
 

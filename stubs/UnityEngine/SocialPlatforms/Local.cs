@@ -6,7 +6,6 @@ namespace UnityEngine.SocialPlatforms
 {
 	public class LocalUser : ILocalUser
 	{
-		public string userName { get; set; } = "LocalPlayer";
 		public string id { get; set; } = "1000";
 		public bool authenticated { get; private set; }
 
