@@ -9,7 +9,7 @@ using UnityEngine;
 public static class Program
 {
 	public const float FrameTime = 1f / 30f;
-	static TextWriter output;
+	static TextWriter output = Console.Out;
 
 	public static void Main()
 	{

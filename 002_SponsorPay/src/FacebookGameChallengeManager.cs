@@ -176,14 +176,9 @@ public class FacebookGameChallengeManager {
 				FacebookIntegrationManager.STORY_TYPE.lose_challenge :
 				FacebookIntegrationManager.STORY_TYPE.win_challenge);
 
-		// A won challenge was paid in NotifyGameFinished, so it is finished too and its prize is
-		// not offered for collection again.
-		if (hasWon) {
-			AddChallengeFinishedRecord(challenge);
-		}
-		else {
-			AddChallengeFinishedRecord(challenge);
-		}
+		// Won or lost, it is finished: a won challenge was paid in NotifyGameFinished, so its prize
+		// is not offered for collection again.
+		AddChallengeFinishedRecord(challenge);
 	}
 
 	private void HandleChallengeResults() {

@@ -4,6 +4,4 @@
 public interface IPlayerControl
 {
 	float GetVz ();
-
-	void SetFutureVz (float futureVz);
 }

@@ -1,7 +1,6 @@
 /// <summary>
-/// A power-up on the road, known by its item id.
+/// A power-up on the road.
 /// </summary>
 public interface IPowerUp
 {
-	int GetID ();
 }

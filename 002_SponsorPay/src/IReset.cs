@@ -1,10 +1,7 @@
 /// <summary>
-/// An object put back to its start state between runs (ForrestReset) or hidden from the road
-/// (ForrestHide).
+/// An object put back to its start state between runs.
 /// </summary>
 public interface IReset
 {
 	void ForrestReset ();
-
-	void ForrestHide ();
 }

@@ -3,5 +3,4 @@
 /// </summary>
 public interface IStore
 {
-	void ShowStore (int _context);
 }

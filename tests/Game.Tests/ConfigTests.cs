@@ -81,7 +81,7 @@ public class ConfigTests : GameTest
 
 		Assert.Equal(Scenes.GamePlay, Application.loadedLevel);
 		Assert.Null(ConfigManager.GetInstance().GameConfig);
-		Assert.Equal(new LevelManager().forrestMaxSpeed, RunLevel().forrestMaxSpeed);
+		Assert.Equal(24f, RunLevel().forrestMaxSpeed); // LevelManager's own default
 		Assert.False(File.Exists(Path.Combine(dataPath, CacheName)));
 	}
 

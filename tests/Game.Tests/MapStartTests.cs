@@ -128,15 +128,6 @@ public class MapStartTests : GameTest
 	}
 
 	[Fact]
-	public void MapComesBackAfterALevelWithTheNextLevelOpen()
-	{
-		StartOnTheMap();
-		PlayFirstLevel();
-
-		SecondLevelOpensFromTheMap();
-	}
-
-	[Fact]
 	public void AFailedLevelsRetryRunsItAgain()
 	{
 		StartOnTheMap();

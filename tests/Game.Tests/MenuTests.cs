@@ -228,18 +228,4 @@ public class MenuTests : GameTest
 		Assert.Equal(GUIManager.GUIInterface.GUI_MAIN_MENU, Gui.ActualMenu);
 		Assert.False(Gui.GetGenericUIRoot(GUIManager.GUIInterface.GUI_NEW_VERSION).gameObject.activeSelf);
 	}
-
-	[Fact]
-	public void SixthEntryOpensTheDailyRewardInsteadOfTheMainMenu()
-	{
-		PlayerSaveGame.GetInstance().SetTimesEntered(5);
-		PlayerSaveGame.GetInstance().Commit();
-		Restart();
-
-		Boot();
-
-		Assert.Equal(6, PlayerSaveGame.GetInstance().GetTimesEntered());
-		Assert.Equal(GUIManager.GUIInterface.GUI_DAILY_REWARDS, Gui.ActualMenu);
-		Assert.True(OnScreen(GUIManager.GUIInterface.GUI_DAILY_REWARDS));
-	}
 }

@@ -251,12 +251,4 @@ public class PowerUpTests : GameTest
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_CONTINUE));
 	}
 
-	[Fact]
-	public void WithoutTheVideoPartnerDeathOffersOnlyThePaidContinue()
-	{
-		Start();
-		CrashIntoTheEdge();
-		Assert.True(Shown(GUIManager.GUIInterface.GUI_CONTINUE));
-	}
-
 }

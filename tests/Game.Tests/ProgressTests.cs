@@ -4,8 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 22-24 and 26: missions and achievements, the daily reward, the daily challenge and promo codes. The letters of
-// the daily challenge are taken as its pick-up takes them, or on the track.
+// Jobs 22-24 and 26: missions and achievements, the daily reward, the daily challenge (its letters taken on the track)
+// and promo codes.
 public class ProgressTests : GameTest
 {
 	// Job 22: skipping the three missions finishes the set: the bonbons are paid, the multiplier goes up and the next
@@ -96,28 +96,47 @@ public class ProgressTests : GameTest
 		Assert.False(DailyRewardManager.GetInstance().CanBeRewardedToday());
 	}
 
-	[Fact]
-	public void WordCollectedLetterByLetterPaysItsPrizeOnce()
+	// The day's word, its letters taken one by one on the track (one flown over on a glider is missed: the next is met);
+	// the run then ends, back to the main menu.
+	static NewDailyChallengeManager TakeTheWordOnTheTrack()
 	{
-		StoreTests.StartWith(0);
+		ForrestControl runner = StartRun();
 		NewDailyChallengeManager challenge = NewDailyChallengeManager.Instance;
-		string word = challenge.GetActualWord();
-		var results = new NewDailyChallengeManager.DailyChallengeReward[5];
 		for (int i = 0; i < 5; i++)
 		{
-			Assert.Equal(word[i], challenge.GetNextLetter());
-			results[i] = challenge.NewLetterTaken();
+			for (int tries = 0; challenge.GetActualLetterIndex() == i; tries++)
+			{
+				Assert.True(tries < 5, "letter " + (i + 1) + " missed five times");
+				Transform letter = RunToNext<DailyChallengeLetter3D>().transform;
+				RunUntil(() => challenge.GetActualLetterIndex() > i || !letter || letter.position.z < runner.transform.position.z - 1f, Seconds(3f));
+			}
+			Assert.Equal(i == 4, PlayerSaveGame.GetInstance().IsDailyChallengeRewardAvailable());
 		}
-		Assert.Equal(NewDailyChallengeManager.DailyChallengeReward.OneLetter, results[3]);
-		Assert.Equal(NewDailyChallengeManager.DailyChallengeReward.OneWord, results[4]);
+		CrashIntoTheEdge();
+		Click("GiveUp");
+		Until(() => Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1), 300);
+		Click("Menu");
+		Until(() => Shown(GUIManager.GUIInterface.GUI_MAIN_MENU), 100);
+		return challenge;
+	}
 
-		Program.Click("DailyChallenge");
-		GameObject screen = Shop.Root("GUI_DAILY_CHALLENGE");
-		Assert.Equal("500", Shop.Label(screen, "PriceLabel"));
-		Program.Click("Collect");
+	// Job 24: the word taken on the track is lit on the daily challenge screen, whose Collect pays its prize once.
+	[Fact]
+	public void WordTakenOnTheTrackPaysItsPrizeOnce()
+	{
+		NewDailyChallengeManager challenge = TakeTheWordOnTheTrack();
+		int coins = Shop.Coins;
 
-		Assert.Equal(500, Shop.Coins);
-		Assert.False(Shop.Find(screen, "Collect").activeSelf);
+		Click("DailyChallenge");
+		string screen = Program.Show();
+		for (int i = 0; i < 5; i++)
+			Assert.Contains("sprite Letter" + (i + 1) + ": UI_DailyChallenge_Letters_ON\n  label Letter" + (i + 1) + "/Label: " + challenge.GetActualWord().ToUpper()[i], screen);
+		GameObject screenRoot = Shop.Root("GUI_DAILY_CHALLENGE");
+		Assert.Equal("500", Shop.Label(screenRoot, "PriceLabel"));
+		Click("Collect");
+
+		Assert.Equal(coins + 500, Shop.Coins);
+		Assert.False(Shop.Find(screenRoot, "Collect").activeSelf);
 		Assert.Equal(' ', challenge.GetNextLetter());
 		EngineHost.ApplicationQuit();
 		Restart();
@@ -125,43 +144,20 @@ public class ProgressTests : GameTest
 		Assert.False(PlayerSaveGame.GetInstance().IsDailyChallengeRewardAvailable());
 	}
 
-	// Job 24: a letter taken on the track is lit in the word the daily challenge screen shows.
-	[Fact]
-	public void ALetterTakenOnTheTrackIsLitOnTheDailyChallengeScreen()
-	{
-		StartRun();
-		NewDailyChallengeManager challenge = NewDailyChallengeManager.Instance;
-		int taken = challenge.GetActualLetterIndex();
-		RunToNext<DailyChallengeLetter3D>();
-		RunUntil(() => challenge.GetActualLetterIndex() > taken, Seconds(3f));
-		CrashIntoTheEdge();
-		Click("GiveUp");
-		Click("Menu");
-		Until(() => Shown(GUIManager.GUIInterface.GUI_MAIN_MENU), 100);
-
-		Click("DailyChallenge");
-
-		string screen = Program.Show();
-		Assert.Contains("sprite Letter" + (taken + 1) + ": UI_DailyChallenge_Letters_ON\n  label Letter" + (taken + 1) + "/Label: " + challenge.GetActualWord().ToUpper()[taken], screen);
-		Assert.Contains("sprite Letter" + (taken + 2) + ": UI_DailyChallenge_Letters_OFF", screen);
-	}
-
 	[Fact]
 	public void UncollectedWordPrizeIsLostAtTheEndOfTheDayAndTheNextWordFollows()
 	{
-		Boot();
-		NewDailyChallengeManager challenge = NewDailyChallengeManager.Instance;
+		NewDailyChallengeManager challenge = TakeTheWordOnTheTrack();
 		string phrase = challenge.GetActualPhrase();
-		for (int i = 0; i < 5; i++) challenge.NewLetterTaken();
-		Assert.True(PlayerSaveGame.GetInstance().IsDailyChallengeRewardAvailable());
 
 		challenge.TestReduceTime(24 * 60 * 60);
+		Click("DailyChallenge");
 
 		Assert.Equal(phrase.Split(' ')[1], challenge.GetActualWord());
 		Assert.False(PlayerSaveGame.GetInstance().IsDailyChallengeRewardAvailable());
 		Assert.Equal(new Vector3(750, 0, 0), challenge.GetActualWordPrice());
-		challenge.CollectReward(false);
-		Assert.Equal(0, Shop.Coins);
+		Assert.False(Shop.Find(Shop.Root("GUI_DAILY_CHALLENGE"), "Collect").activeSelf);
+		Assert.Contains("sprite Letter1: UI_DailyChallenge_Letters_OFF", Program.Show());
 	}
 
 	[Fact]
