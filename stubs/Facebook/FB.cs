@@ -11,7 +11,7 @@ using Facebook;
 using Facebook.MiniJSON;
 using UnityEngine;
 
-// Every answer reaches its delegate synchronously, inside the call.
+// Every answer reaches its delegate on a later frame, after the call has returned, as the SDK answers.
 public static class FB
 {
 	const string LocalAccessToken = "local-access-token";
@@ -37,7 +37,7 @@ public static class FB
 	{
 		if (!IsInitialized) launchScene = Application.loadedLevel;
 		IsInitialized = true;
-		if (onInitComplete != null) onInitComplete();
+		if (onInitComplete != null) Scheduler.Answer(onInitComplete);
 	}
 
 	public static void Login(string scope = "", FacebookDelegate callback = null)
@@ -63,7 +63,7 @@ public static class FB
 	}
 
 	// The link the app was opened with: the GAME_DEEP_LINK setting; with none, "null", the text the game's readers take for none.
-	// Unlike the other calls it is answered as the SDK's native side answers it: a second later, not inside the call, and not
+	// It is answered as the SDK's native side answers it: a second later, and not
 	// before the game can show it: a query from the scene the SDK was started on (the launch screen) waits for a second of the next.
 	public static void GetDeepLink(FacebookDelegate callback)
 	{
@@ -359,6 +359,6 @@ public static class FB
 
 	static void Answer(FacebookDelegate callback, string text, string error, Texture2D texture = null)
 	{
-		if (callback != null) callback(new FBResult(text, error, texture));
+		if (callback != null) Scheduler.Answer(() => callback(new FBResult(text, error, texture)));
 	}
 }

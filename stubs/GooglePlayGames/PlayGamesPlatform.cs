@@ -51,19 +51,19 @@ namespace GooglePlayGames
 		// The totals live in the Play Games console, not here: a signed-in player's steps are taken.
 		public void IncrementAchievement(string achievementID, int steps, Action<bool> callback)
 		{
-			if (callback != null) callback(user.authenticated);
+			Local.Answer(callback, user.authenticated);
 		}
 
 		public void ReportScore(long score, string board, Action<bool> callback)
 		{
 			if (user.authenticated) store.ReportScore(score, board, callback);
-			else if (callback != null) callback(false);
+			else Local.Answer(callback, false);
 		}
 
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
 			if (user.authenticated) store.ReportProgress(achievementID, progress, callback);
-			else if (callback != null) callback(false);
+			else Local.Answer(callback, false);
 		}
 
 		public void LoadScores(string leaderboardID, Action<IScore[]> callback) { store.LoadScores(leaderboardID, callback); }

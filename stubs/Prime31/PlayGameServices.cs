@@ -1,4 +1,4 @@
-// Stand-in for the Prime31 Play Game Services plugin (PlayGameServices, GPGManager): sign-in succeeds as a local player.
+// Stand-in for the Prime31 Play Game Services plugin (PlayGameServices, GPGManager): sign-in succeeds as a local player, reported on a later frame.
 using System;
 using UnityEngine;
 
@@ -26,7 +26,7 @@ public static class PlayGameServices
 	public static void authenticate()
 	{
 		signedIn = true;
-		GPGManager.Authenticated(LocalPlayerId);
+		Scheduler.Answer(() => GPGManager.Authenticated(LocalPlayerId));
 	}
 
 	public static void showAchievements()

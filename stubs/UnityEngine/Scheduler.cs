@@ -1,4 +1,4 @@
-// Part of the Unity engine stand-in: Invoke timers, coroutines and the answers of outside services (a store's).
+// Part of the Unity engine stand-in: Invoke timers, coroutines and the answers of outside services (a store's, a social SDK's).
 using System.Collections;
 using System.Collections.Generic;
 

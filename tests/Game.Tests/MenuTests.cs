@@ -156,6 +156,7 @@ public class MenuTests : GameTest
 		UILabel state = GameObject.Find("GooglePlayLabel").GetComponent<UILabel>();
 
 		string log = Logged(() => Program.Click("GooglePlay"));
+		Frames(1);
 
 		Assert.True(PlayGamesManager.Instance.IsSigned);
 		Assert.Equal(Localization.Get("settings_google_connected"), state.text);

@@ -28,7 +28,7 @@ public class FacebookServicesTests : GameTest
 		Click("Leaderboard");
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_FRIENDS));
 		Click("FacebookConnect");
-		Assert.True(Shown(GUIManager.GUIInterface.GUI_FACEBOOK_INVITE));
+		Until(() => Shown(GUIManager.GUIInterface.GUI_FACEBOOK_INVITE), 30);
 	}
 
 	// The rows of a list on the screen: name and points (or state) each.
@@ -77,6 +77,7 @@ public class FacebookServicesTests : GameTest
 		Assert.Contains("Bubba 1000000", Listed(GUIManager.GUIInterface.GUI_GAMEOVER_1));
 
 		Click("Connect");
+		Until(() => Listed(GUIManager.GUIInterface.GUI_GAMEOVER_1).Contains("Anna 25000"), 30);
 
 		Assert.Equal(new[] { "Anna 25000", "Ben 1200", "Carla 400", "Player 0" }, Listed(GUIManager.GUIInterface.GUI_GAMEOVER_1));
 		Assert.False(Screen(GUIManager.GUIInterface.GUI_GAMEOVER_1).transform.Find("Connect").gameObject.activeSelf);
@@ -85,6 +86,10 @@ public class FacebookServicesTests : GameTest
 		LoseTheRun();
 		string best = "Player " + PlayerSaveGame.GetInstance().GetScore();
 		Assert.NotEqual("Player 0", best);
+		// The best is posted as this ranking opens and the service answers later: the next game over lists it.
+		Click("Restart");
+		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
+		LoseTheRun();
 		Assert.Contains(best, Listed(GUIManager.GUIInterface.GUI_GAMEOVER_1));
 
 		StartAgain();
@@ -109,6 +114,7 @@ public class FacebookServicesTests : GameTest
 		// What the friend's own game would find waiting for her.
 		List<object> requests = null;
 		FB.API("100000000000004/apprequests", Facebook.HttpMethod.GET, r => requests = FBUtilComunication.DeserializeAppRequest(r.Text));
+		Frames(1);
 		Dictionary<string, object> invite = (Dictionary<string, object>)requests.Single();
 		Assert.Equal("Player", ((Dictionary<string, object>)invite["from"])["name"]);
 		Assert.Equal("Can you beat my score?", invite["message"]);
@@ -336,15 +342,17 @@ public class PlayGamesServicesTests : GameTest
 		int coins = Coins();
 
 		PlayGamesManager.Instance.SignIn();
+		Frames(1);
 		PlayerSaveGame.GetInstance().AddMiles(12.3f);
 		SocialIntegrationManager.Instance.SocialPlatform.UnlockAchievement(Constants.ACH_IT_HAPPENS, "achievementDieInXFirstMeters");
 
 		Assert.Equal(coins + 5000, Coins());
 		IScore[] scores = null;
 		Social.LoadScores("LEADERBOARD_ID_PLACEHOLDER", s => scores = s);
-		Assert.Equal(123, scores.Single().value);
 		IAchievement[] achievements = null;
 		Social.LoadAchievements(a => achievements = a);
+		Frames(1);
+		Assert.Equal(123, scores.Single().value);
 		Assert.True(achievements.Single(a => a.id == Constants.ACH_IT_HAPPENS).completed);
 	}
 
@@ -353,10 +361,12 @@ public class PlayGamesServicesTests : GameTest
 	{
 		Boot();
 		PlayGamesManager.Instance.SignIn();
+		Frames(1);
 		int coins = Coins();
 
 		PlayGamesManager.Instance.SignOut();
 		PlayGamesManager.Instance.SignIn();
+		Frames(1);
 		EngineHost.ApplicationQuit();
 		Restart();
 		Social.Active = null;
@@ -471,8 +481,8 @@ public class AnalyticsServicesTests : GameTest
 		Social.Active = null;
 		Boot();
 
-		string first = Logged(() => PlayGamesManager.Instance.SignIn());
-		string again = Logged(() => PlayGamesManager.Instance.SignIn());
+		string first = Logged(() => { PlayGamesManager.Instance.SignIn(); Frames(1); });
+		string again = Logged(() => { PlayGamesManager.Instance.SignIn(); Frames(1); });
 
 		Assert.Contains("GameAnalytics design: Social:Google Games:Sign In", first);
 		Assert.DoesNotContain("Sign In", again);

@@ -1,4 +1,5 @@
-// Stand-in for the engine's local social platform: the player signs in at once; scores and achievement progress are kept and loaded back.
+// Stand-in for the engine's local social platform: the player signs in; scores and achievement progress are kept and loaded back;
+// each callback is answered on a later frame, as a platform answers.
 using System;
 using System.Collections.Generic;
 
@@ -12,7 +13,7 @@ namespace UnityEngine.SocialPlatforms
 		public void Authenticate(Action<bool> callback)
 		{
 			authenticated = true;
-			if (callback != null) callback(true);
+			Local.Answer(callback, true);
 		}
 	}
 
@@ -49,7 +50,7 @@ namespace UnityEngine.SocialPlatforms
 				if (!scores.TryGetValue(board, out list)) scores[board] = list = new List<Score>();
 				list.Add(new Score { value = score });
 			}
-			if (callback != null) callback(user.authenticated);
+			Answer(callback, user.authenticated);
 		}
 
 		// Progress only goes up.
@@ -61,7 +62,7 @@ namespace UnityEngine.SocialPlatforms
 				if (!achievements.TryGetValue(achievementID, out a)) achievements[achievementID] = a = new Achievement { id = achievementID };
 				a.percentCompleted = Math.Max(a.percentCompleted, progress);
 			}
-			if (callback != null) callback(user.authenticated);
+			Answer(callback, user.authenticated);
 		}
 
 		// Best first.
@@ -70,10 +71,15 @@ namespace UnityEngine.SocialPlatforms
 			List<Score> list;
 			var result = scores.TryGetValue(leaderboardID, out list) ? list.ToArray() : new Score[0];
 			Array.Sort(result, (a, b) => b.value.CompareTo(a.value));
-			callback(result);
+			Answer(callback, (IScore[])result);
 		}
 
-		public void LoadAchievements(Action<IAchievement[]> callback) { callback(new List<Achievement>(achievements.Values).ToArray()); }
+		public void LoadAchievements(Action<IAchievement[]> callback) { Answer(callback, (IAchievement[])new List<Achievement>(achievements.Values).ToArray()); }
+
+		internal static void Answer<T>(Action<T> callback, T value)
+		{
+			if (callback != null) Scheduler.Answer(() => callback(value));
+		}
 
 		public void ShowAchievementsUI() { achievementsUIShown++; }
 		public void ShowLeaderboardUI() { ShowLeaderboardUI(null, TimeScope.AllTime); }
