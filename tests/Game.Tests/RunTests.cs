@@ -241,7 +241,7 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
-	public void ContinueChargesBonbonsResumesTheRunAndDoublesThePrice()
+	public void ContinueChargesBonbonsResumesTheRunAndDoublesThePriceUntilTheNextRun()
 	{
 		Start();
 		save.SetCoin(GlobalPurchaseManager.COIN_PREMIUM, 10);
@@ -260,10 +260,25 @@ public class RunTests : GameTest
 
 		CrashIntoTheEdge();
 		Assert.Equal("4", Label(GUIManager.GUIInterface.GUI_CONTINUE, "LabelPrice"));
+
+		// The continue completes a mission, reported before the ranking; the price starts again on the next run.
+		Click("GiveUp");
+		Assert.True(Shown(GUIManager.GUIInterface.GUI_GAME_OVER_INFO_MISSIONS));
+		Assert.Equal("Continue a run 1 times", Label(GUIManager.GUIInterface.GUI_GAME_OVER_INFO_MISSIONS, "LabelDesc"));
+		Program.Frames(30);
+		Assert.False(Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1));
+		Until(() => Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1), 200);
+		Click("Restart");
+		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
+		runner = SceneAssembler.GetInstance().GetForrestControlScript();
+		CrashIntoTheEdge();
+		Assert.Equal("2", Label(GUIManager.GUIInterface.GUI_CONTINUE, "LabelPrice"));
 	}
 
+	// Without enough bonbons the continue charges nothing and offers the sale; the store answers its purchase on a later
+	// frame, unpaid, and the countdown goes on.
 	[Fact]
-	public void ContinueWithoutEnoughBonbonsChargesNothingAndOffersTheSale()
+	public void ContinueWithoutEnoughBonbonsOffersTheSaleRefusedUnpaidAndTheCountdownGoesOn()
 	{
 		Start();
 		CrashIntoTheEdge();
@@ -273,15 +288,6 @@ public class RunTests : GameTest
 		Assert.Equal(0, save.GetCoin(GlobalPurchaseManager.COIN_PREMIUM));
 		Assert.False(runner.isAlive);
 		Assert.True(GUIManager.GetInstance().IsSaleEnable());
-	}
-
-	// The store answers the sale's purchase on a later frame, unpaid; the countdown goes on.
-	[Fact]
-	public void TheContinuesSaleIsRefusedUnpaidAndTheCountdownGoesOnToTheRanking()
-	{
-		Start();
-		CrashIntoTheEdge();
-		Click("Continue");
 
 		Click("SpritePriceButton");
 
@@ -300,45 +306,6 @@ public class RunTests : GameTest
 		Program.Frames(4 * 30);
 		Assert.True(Shown(GUIManager.GUIInterface.GUI_CONTINUE));
 		Until(() => Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1), 60);
-	}
-
-	[Fact]
-	public void TheContinuePriceStartsAgainOnTheNextRun()
-	{
-		Start();
-		save.SetCoin(GlobalPurchaseManager.COIN_PREMIUM, 10);
-		CrashIntoTheEdge();
-		Click("Continue");
-		RunJumpingObstacles(30);
-		CrashIntoTheEdge();
-		Click("GiveUp");
-		Until(() => Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1), 200);
-		Click("Restart");
-		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
-		runner = SceneAssembler.GetInstance().GetForrestControlScript();
-
-		CrashIntoTheEdge();
-
-		Assert.Equal("2", Label(GUIManager.GUIInterface.GUI_CONTINUE, "LabelPrice"));
-	}
-
-	[Fact]
-	public void AMissionCompletedInTheRunIsReportedBeforeTheGameOverScreen()
-	{
-		Start();
-		save.SetCoin(GlobalPurchaseManager.COIN_PREMIUM, 10);
-		CrashIntoTheEdge();
-		Click("Continue");
-		RunJumpingObstacles(30);
-		CrashIntoTheEdge();
-
-		Click("GiveUp");
-
-		Assert.True(Shown(GUIManager.GUIInterface.GUI_GAME_OVER_INFO_MISSIONS));
-		Assert.Equal("Continue a run 1 times", Label(GUIManager.GUIInterface.GUI_GAME_OVER_INFO_MISSIONS, "LabelDesc"));
-		Program.Frames(30);
-		Assert.False(Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1));
-		Until(() => Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1), 200);
 	}
 
 	[Fact]

@@ -335,45 +335,54 @@ public class PlayGamesServicesTests : GameTest
 		return PlayerSaveGame.GetInstance().GetCoin(GlobalPurchaseManager.COIN_NORMAL);
 	}
 
+	// Signed in with the settings' Google Play button: 5000 coins; what the run reports reaches the platform (the miles
+	// run, the achievement an early death unlocks).
 	[Fact]
 	public void SignedInPlayerGets5000CoinsAndTheGameReportsReachThePlatform()
 	{
-		Boot();
+		StartPastTheTutorial();
 		int coins = Coins();
-
-		PlayGamesManager.Instance.SignIn();
+		Click("Settings");
+		Click("GooglePlay");
 		Frames(1);
-		PlayerSaveGame.GetInstance().AddMiles(12.3f);
-		SocialIntegrationManager.Instance.SocialPlatform.UnlockAchievement(Constants.ACH_IT_HAPPENS, "achievementDieInXFirstMeters");
-
 		Assert.Equal(coins + 5000, Coins());
+		Click("Back");
+		Click("Play");
+		Until(() => Shown(GUIManager.GUIInterface.GUI_HUD), 100);
+
+		CrashIntoTheEdge();
+
 		IScore[] scores = null;
 		Social.LoadScores("LEADERBOARD_ID_PLACEHOLDER", s => scores = s);
 		IAchievement[] achievements = null;
 		Social.LoadAchievements(a => achievements = a);
 		Frames(1);
-		Assert.Equal(123, scores.Single().value);
+		Assert.Equal(Convert.ToInt64(PlayerSaveGame.GetInstance().GetMiles() * 10f), scores.Single().value);
 		Assert.True(achievements.Single(a => a.id == Constants.ACH_IT_HAPPENS).completed);
 	}
 
+	// The settings' Google Play button signs in, out and in again: the coins are paid once; a sign-in is tracked when the
+	// player asks for it, not when the next start signs in on its own.
 	[Fact]
-	public void SignInCoinsAreGrantedOnceEvenAcrossSignOutAndRestart()
+	public void SignInCoinsArePaidOnceAndOnlyThePlayersSignInsAreTracked()
 	{
-		Boot();
-		PlayGamesManager.Instance.SignIn();
+		StartPastTheTutorial();
+		Click("Settings");
+		Click("GooglePlay");
 		Frames(1);
 		int coins = Coins();
 
-		PlayGamesManager.Instance.SignOut();
-		PlayGamesManager.Instance.SignIn();
-		Frames(1);
+		Click("GooglePlay");
+		string again = Logged(() => { Click("GooglePlay"); Frames(1); });
 		EngineHost.ApplicationQuit();
 		Restart();
 		Social.Active = null;
-		Boot();
+		string next = Logged(() => Boot());
 
 		Assert.True(PlayGamesManager.Instance.IsSigned);
 		Assert.Equal(coins, Coins());
+		Assert.Contains("GameAnalytics design: Social:Google Games:Sign In", again);
+		Assert.DoesNotContain("Sign In", next);
 	}
 
 	// The goals screen's Google Play button signs a signed-out player in, then opens the platform's achievements.
@@ -473,19 +482,6 @@ public class AnalyticsServicesTests : GameTest
 		Assert.Contains("GameAnalytics design: start_app = 1", first);
 		Assert.DoesNotContain("installations", second);
 		Assert.Contains("GameAnalytics design: start_app = 2", second);
-	}
-
-	[Fact]
-	public void GoogleSignInIsTrackedOnlyForAFreshSignIn()
-	{
-		Social.Active = null;
-		Boot();
-
-		string first = Logged(() => { PlayGamesManager.Instance.SignIn(); Frames(1); });
-		string again = Logged(() => { PlayGamesManager.Instance.SignIn(); Frames(1); });
-
-		Assert.Contains("GameAnalytics design: Social:Google Games:Sign In", first);
-		Assert.DoesNotContain("Sign In", again);
 	}
 }
 

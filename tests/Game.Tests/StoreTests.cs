@@ -77,6 +77,9 @@ public class StoreTests : GameTest
 		Assert.False(GUIManager.GetInstance().IsSaleEnable());
 		Assert.Equal(100, Shop.Coins);
 		Assert.Equal(0, Shop.Amount(83));
+		// The dialog closed by the refused payment gives the shop its back key again.
+		Program.Key("Escape");
+		Assert.True(Shown(Menu.GUI_MAIN_MENU));
 	}
 
 	// The back key closes the sale dialog only; the shop's own back key works again after it.
@@ -95,17 +98,15 @@ public class StoreTests : GameTest
 		Assert.True(Shown(Menu.GUI_MAIN_MENU));
 	}
 
-	// The sale dialog closed by its X or by a refused payment gives the shop its back key again.
-	[Theory]
-	[InlineData("close")]
-	[InlineData("SpritePriceButton")]
-	public void TheSaleDialogClosedByItsButtonsGivesTheShopItsBackKey(string button)
+	// The sale dialog closed by its X gives the shop its back key again.
+	[Fact]
+	public void TheSaleDialogClosedByItsXGivesTheShopItsBackKey()
 	{
 		StartWith(100);
 		Program.Click("Shop");
 		Program.Click(Row("helmets_consumable") + "/ButtonPrice");
 
-		Program.Click(button);
+		Program.Click("close");
 		Program.Key("Escape");
 
 		Assert.False(GUIManager.GetInstance().IsSaleEnable());
