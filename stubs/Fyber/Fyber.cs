@@ -103,23 +103,13 @@ namespace FyberPlugin
 		// Answered as the SDK's native side answers: in the next frame, not inside the call.
 		public void Request()
 		{
-			GameObject native = new GameObject("FyberRequest");
-			UnityEngine.Object.DontDestroyOnLoad(native);
-			native.AddComponent<NativeAnswer>().requester = this;
-		}
-
-		class NativeAnswer : MonoBehaviour
-		{
-			public Requester requester;
-
-			void Update()
+			Scheduler.Answer(() =>
 			{
 				if (Fyber.settings == null)
 					FyberCallback.Failed(new RequestError("Fyber has not been started"));
 				else
-					requester.Answer();
-				Destroy(gameObject);
-			}
+					Answer();
+			});
 		}
 	}
 
