@@ -109,7 +109,7 @@ public class CameraFollowForrestPlayable : MonoBehaviour {
 		}
         
         // Speeds are in units per second, scaled by deltaTime.
-        transform.Translate(speed * Time.deltaTime);
+        transform.Translate(speed * Time.deltaTime, Space.World);
 	}
 	
 	public Vector3 GetCharacterPositionWithOffset()	{
