@@ -5,13 +5,13 @@ public class ChangeSceneManager : MonoBehaviour {
 
 	private static ChangeSceneManager _instance;
 	/// <summary>
-	/// Before Awake runs this returns an instance created with new, which has no scene object
-	/// behind it.
+	/// Before Awake runs this creates a game object carrying the component and returns that
+	/// instance.
 	/// </summary>
 	public static ChangeSceneManager Instance {
 		get {
 			if(_instance == null){
-				_instance = new ChangeSceneManager();
+				_instance = new GameObject("ChangeSceneManager").AddComponent<ChangeSceneManager>();
 			}
 			return _instance;
 		}
