@@ -27,8 +27,12 @@ public class ChangeTimeScale : MonoBehaviour {
 		if(forceOnDisableTimeValue){
 			Time.timeScale = onDisableTimeValue;
 		}else{
-			// Stepwise raising toward onDisableTimeValue starts after timeOffset.
-			Invoke("IncrementValue", timeOffset);
+			// Stepwise raising toward onDisableTimeValue starts after timeOffset, or at once when time is stopped.
+			if(Time.timeScale <= 0.0f){
+				IncrementValue();
+			}else{
+				Invoke("IncrementValue", timeOffset);
+			}
 		}
 	}
 
