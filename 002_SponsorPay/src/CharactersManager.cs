@@ -140,6 +140,8 @@ public class CharactersManager : MonoBehaviour
 			}
             else if (selectedCharacterName.Contains("independence"))
             {
+                setGeneratorManager.carnivalHelmet = false;
+                carnivalDressed = false;
                 independenceDressed = true;
             }
 			else
