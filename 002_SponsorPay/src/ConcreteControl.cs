@@ -78,10 +78,10 @@ public abstract class ConcreteControl : GenericControl
 		bool canIt = true;
 
 		// A jump is allowed only when grounded, not already jumping or dropping, and with
-		// isFastFall set; any other state leaves the touch queued.
+		// no fast fall under way; any other state leaves the touch queued.
 		if (isJumping || isDroping || isOnTheFloor == false) {
 			canIt = false;
-		} else if (isFastFall == false) {
+		} else if (isFastFall) {
 			canIt = false;
 		}
 		Debug.Log ("CanUp " + canIt + ", isDroping " + isDroping + ", isOnTheFloor " + isOnTheFloor + ", isFastFall " + isFastFall);
