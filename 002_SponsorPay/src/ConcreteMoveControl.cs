@@ -117,12 +117,12 @@ public class ConcreteMoveControl : ConcreteControl
 
 		public void UpdateActionLeft ()
 		{
-				actualVelocityVector.x = -vX;
+				actualVelocityVector.x = 0;
 
 				float vxMove = vX * Time.deltaTime;
 
-				// Ends once x plus one step is below the target lane centre.
-				if (gameObjectControlled.GetPosition ().x + vxMove < GetPositionLine (actualLine)) {
+				// Ends once x minus one step is below the target lane centre.
+				if (gameObjectControlled.GetPosition ().x - vxMove < GetPositionLine (actualLine)) {
 						isChangingLine = false;
 				} else {
 						actualVelocityVector.x = -vX;
