@@ -60,11 +60,24 @@ public class ConfigManager : MonoBehaviour {
 
             //Get the current versions
             TrackedBundleVersionInfo currentVersion = new TrackedBundleVersion().current;
-            if (version == null || currentVersion.version.CompareTo(version) >= 0) {
+            if (version == null || CompareVersions(currentVersion.version, version) >= 0) {
                 latest = true;
             }
 
             return latest;
+        }
+
+        private static int CompareVersions(string a, string b) {
+            string[] pa = a.Split('.'), pb = b.Split('.');
+            for (int i = 0; i < pa.Length || i < pb.Length; i++) {
+                int ia, ib;
+                int.TryParse(i < pa.Length ? pa[i] : "0", out ia);
+                int.TryParse(i < pb.Length ? pb[i] : "0", out ib);
+                if (ia != ib) {
+                    return ia.CompareTo(ib);
+                }
+            }
+            return 0;
         }
 
         public override string ToString() {
@@ -1047,6 +1060,7 @@ public class ConfigManager : MonoBehaviour {
         public void ParseJson(string jsonNode) {
             List<object> codesObject = Facebook.MiniJSON.Json.Deserialize(jsonNode) as List<object>;
             if (codesObject != null) {
+                promotionalCodes.Clear();
                 for (int i = 0; i < codesObject.Count; i++) {
                     Dictionary<string, object> sectionObject = Facebook.MiniJSON.Json.Deserialize(Facebook.MiniJSON.Json.Serialize(codesObject[i])) as Dictionary<string, object>;
                     if (sectionObject.ContainsKey(TAG_CODE)) {
@@ -1243,6 +1257,7 @@ public class ConfigManager : MonoBehaviour {
         public void ParseJson(string jsonNode) {
             List<object> missionsObject = Facebook.MiniJSON.Json.Deserialize(jsonNode) as List<object>;
             if (missionsObject != null) {
+                missions.Clear();
                 for (int completedMissions = 0; completedMissions < missionsObject.Count; completedMissions++) {
                     Dictionary<string, object> sectionObject = Facebook.MiniJSON.Json.Deserialize(Facebook.MiniJSON.Json.Serialize(missionsObject[completedMissions])) as Dictionary<string, object>;
                     string mission1 = (string) sectionObject["mission1"];
