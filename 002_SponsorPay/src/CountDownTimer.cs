@@ -41,6 +41,7 @@ public class CountDownTimer : MonoBehaviour {
 		myLabel.text = "Continue? " + availableTime.ToString ();
 		// Restarting the clock here makes each showing count down from availableTime again.
 		initialTime = Time.time;
+		stop = false;
 	}
 
 
