@@ -73,9 +73,8 @@ public class DailyChallengeManager {
                 }
                 if (IsActualPhrase(itemSimple)) {
                     if (IsTimeOver(itemSimple)) {
-                        // Resets the previously chosen candidate, not itemSimple, and is a no-op
-                        // while result is still null.
-                        ResetActualPhrase(result);
+                        // Resets the expired phrase so it loses its progress.
+                        ResetActualPhrase(itemSimple);
                         continue;
                     }
                     // Have to wait a new word!
@@ -169,9 +168,9 @@ public class DailyChallengeManager {
             string word = words[i];
             int wordCount = word.Length;
             accomplishWordsCount += word.Length;
-            // A short word sets minIndex only when none is pending, so it is shown together with
-            // the following long word; a long word clears it.
-            if (wordCount < MIN_LETTERS_TO_BE_A_WORD && minIndex == NO_MIN_INDEX) {
+            // A short word that is not the last one sets minIndex only when none is pending, so it
+            // is shown together with the following long word; a long word clears it.
+            if (wordCount < MIN_LETTERS_TO_BE_A_WORD && minIndex == NO_MIN_INDEX && i < words.Length - 1) {
                 minIndex = i;
             }
             else {
@@ -378,7 +377,7 @@ public class DailyChallengeManager {
 
     private void ResetActualPhrase(ItemSimple phraseSimple) {
         if (phraseSimple != null) {
-            phraseSimple.SetAmount(0);
+            phraseSimple.SetAmount(NO_MIN_INDEX);
             phraseSimple.SetMaxAmount(0);
             phraseSimple.SetItemValue(0);
             Commit(phraseSimple);
