@@ -6,6 +6,8 @@ using System.Net;
 
 public class DataUtils {
 
+	private static readonly System.Random pickRandom = new System.Random();
+
 	/// <summary>
 	/// Upgradable prices depend on the saved level; anything of neither kind, or upgradable without
 	/// level data, costs Vector3.zero.
@@ -199,13 +201,11 @@ public class DataUtils {
 
 		}
 
-		// The seed only takes values 0 to 99 from the current second, so calls within the same
-		// second draw the same number.
-		UnityEngine.Random.seed = (int) DateUtils.GetUtcNowInSeconds() % 100;
+		// A dedicated generator is used so the shared Unity generator's sequence is left untouched.
 
 		// Draws 1 to 100 and walks cumulative percentages; with {0.2, 0.8} a draw of 20 or less
 		// picks the first item, otherwise the second.
-		int randomnT = UnityEngine.Random.Range(1, 101);
+		int randomnT = pickRandom.Next(1, 101);
 
 		int iteration = 0;
 
