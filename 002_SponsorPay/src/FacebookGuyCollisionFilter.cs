@@ -194,8 +194,8 @@ public class FacebookGuyCollisionFilter : MonoBehaviour
 
 			// Diagonal rays of length 4 from 1 unit up look for obstacles in the neighbouring
 			// lanes ahead.
-			bool canGoLeft = !Physics.Raycast(upVec, forward2VecL, distance, layer_mask);
-			bool canGoRight = !Physics.Raycast(upVec, forward2VecR, distance, layer_mask);
+			bool canGoLeft = !Physics.Raycast(upVec, forward2VecL, out leftHit, distance, layer_mask);
+			bool canGoRight = !Physics.Raycast(upVec, forward2VecR, out rightHit, distance, layer_mask);
 
 			bool isFreeLeft = !Physics.Raycast(upVec, forward2VecL, distance, layer_mask);
 			
@@ -213,10 +213,10 @@ public class FacebookGuyCollisionFilter : MonoBehaviour
 					canGoRight = true;
 				}else{
 					if(rightHit.transform!=null){
-						canGoRight = (!rightHit.transform.gameObject.tag.Equals("Coin"));
+						canGoRight = rightHit.transform.gameObject.tag.Equals("Coin");
 					}
 					if(leftHit.transform!=null){
-						canGoLeft = (!leftHit.transform.gameObject.tag.Equals("Coin"));
+						canGoLeft = leftHit.transform.gameObject.tag.Equals("Coin");
 					}
 				}
 			}

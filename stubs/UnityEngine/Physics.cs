@@ -121,6 +121,15 @@ namespace UnityEngine
 		// A ray meets the world's boxes on the layers of its mask, within its length; not one it starts inside, as in the engine.
 		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
 		{
+			RaycastHit hit;
+			return Raycast(origin, direction, out hit, maxDistance, layerMask);
+		}
+
+		// The hit is the nearest box met.
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
+		{
+			hitInfo = new RaycastHit();
+			float nearest = float.MaxValue;
 			Vector3 d = direction.normalized;
 			foreach (Collider c in World())
 			{
@@ -136,9 +145,9 @@ namespace UnityEngine
 					enter = Math.Max(enter, Math.Min(t1, t2));
 					exit = Math.Min(exit, Math.Max(t1, t2));
 				}
-				if (!inside && enter <= exit) return true;
+				if (!inside && enter <= exit && enter < nearest) { nearest = enter; hitInfo.collider = c; }
 			}
-			return false;
+			return hitInfo.collider != null;
 		}
 
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
