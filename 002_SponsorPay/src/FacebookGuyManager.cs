@@ -72,6 +72,9 @@ public class FacebookGuyManager
     {
         if (facebookGuyManager != null)
         {
+            FacebookIntegrationManager.Instance.OnLoggedInEvent -= facebookGuyManager.OnLogged;
+            FacebookIntegrationManager.Instance.OnLogoutEvent -= Clean;
+            FacebookIntegrationManager.Instance.OnQueryScoresEvent -= facebookGuyManager.GetReadyToSpawn;
             facebookGuyManager.ClearCurrentSolrenia();
             facebookGuyManager.lastSolrenia = null;
         }
@@ -248,7 +251,9 @@ public class FacebookGuyManager
         else
         {
             fbGuys = null;
-            Reset();
+            this.lastSolreniaIndex = 0;
+            this.lastSolrenia = null;
+            this.points = 0;
             Clean();
         }
         return lastSolrenia;
