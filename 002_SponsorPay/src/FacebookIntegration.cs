@@ -317,15 +317,22 @@ public class FacebookIntegration {
         return cancelled;
     }
 
+private bool mePictureRetried;
+
 private void MePictureCallback(FBResult result)
 {
     if (result.Error != null)
     {
         FbDebug.Error(result.Error);
-        // On error the picture is requested again straight away.
-        GetMePicture();
+        // On error the picture is requested again once, until a request succeeds.
+        if (!mePictureRetried)
+        {
+            mePictureRetried = true;
+            GetMePicture();
+        }
         return;
     }
+    mePictureRetried = false;
     MePictureCallback(result.Texture);
 }
 
