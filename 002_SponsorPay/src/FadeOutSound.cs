@@ -7,9 +7,11 @@ public class FadeOutSound : MonoBehaviour {
 	
 	private float previousVolume;
 	private float actualVolume;
+	private bool volumeSaved;
 	
 	public void OnEnable () {
-		if (!AudioListener.pause) {
+		volumeSaved = !AudioListener.pause;
+		if (volumeSaved) {
 			// Saves the volume to restore on disable; when audio is paused, nothing is saved or
 			// changed.
 			previousVolume = AudioListener.volume;
@@ -22,7 +24,7 @@ public class FadeOutSound : MonoBehaviour {
 	}
 	
 	public void OnDisable () {
-		if (startSoundOnDisable && !AudioListener.pause) {
+		if (startSoundOnDisable && volumeSaved) {
 			// Stops the fade first so it cannot lower the volume again after it is restored.
 			StopAllCoroutines();
 			AudioListener.volume = previousVolume;
