@@ -21,6 +21,8 @@ public class FillUIGameOverInfoMissions : MonoBehaviour {
 		if(!onEnableCalled){
 			onEnableCalled=true;
 			continueCalled = false;
+			updateProgressBarFinished=false;
+			missionReportFinished=false;
 			first=true;
 			InitGUI();
 		}
@@ -137,6 +139,7 @@ public class FillUIGameOverInfoMissions : MonoBehaviour {
 	
 	public void Continue(){
 		if(!continueCalled){
+			continueCalled=true;
 			onEnableCalled=false;
 			SFGameOverCompleteInfoManager.Instance.ShowNextGuiInterface();
 		}
