@@ -83,7 +83,7 @@ public class FootballBall : MonoBehaviour
 		myRigidbody.velocity = Vector3.zero;
 	}
 	
-	private void onDisable()
+	private void OnDisable()
 	{
 		transform.position = initialPosition;
 		transform.rotation = initialRotation;
