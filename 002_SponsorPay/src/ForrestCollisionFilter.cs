@@ -63,9 +63,11 @@ public class ForrestCollisionFilter : CollisionFilter
 		//La idea es que hagan cosas diferentes.
 		CollisionOptions co = collisionCollider.GetComponent<CollisionOptions>();
 
-        // A missing CollisionOptions is only logged; co is still used unchecked afterwards.
+        // A missing CollisionOptions is logged and the hit goes straight to Die.
         if (co == null) {
             Debug.Log("<color=yellow>" + collisionCollider.name + " no tiene el componente CollisionOptions</color>");
+            forrestControl.Die();
+            return;
         }
 
 		// Protected when an item is worn or more than one life is left.
