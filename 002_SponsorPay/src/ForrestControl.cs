@@ -736,8 +736,8 @@ public class ForrestControl : InputGameObject, IPlayerControl
     }
 
     /// <summary>
-    /// With no respawn point this runs RespawnNow and then still falls through to the code below,
-    /// which reads respawnPoint.position.
+    /// With no respawn point this runs RespawnNow and returns. Otherwise the code below moves the
+    /// runner to respawnPoint.position.
     /// </summary>
     public void RespawnAt(Transform location = null)
     {
@@ -749,6 +749,7 @@ public class ForrestControl : InputGameObject, IPlayerControl
         if (respawnPoint == null)
         {
             RespawnNow();
+            return;
         }
 
 
