@@ -10,8 +10,8 @@ public class ForrestKidSimpleMove : MonoBehaviour {
 	
 	private Transform myTransform;
 	/// <summary>
-	/// StopLaneChange straightens the kid once X is at or below 3.5, or at or above 4.5. Only
-	/// TurnRight changes this value.
+	/// StopLaneChange straightens the kid once X is at or below 3.5, or at or above 4.5. TurnLeft
+	/// and TurnRight set this value.
 	/// </summary>
 	private float destinationX = 3.5f;
 	private AudioSource audioSource;
@@ -27,6 +27,7 @@ public class ForrestKidSimpleMove : MonoBehaviour {
 	}
 	
 	public void TurnLeft() {
+		destinationX = 3.5f;
 		// A -30° yaw drifts X downward until StopLaneChange reaches the target.
 		myTransform.localEulerAngles = new Vector3(0, -30, 0);
 		StartCoroutine("StopLaneChange");
