@@ -204,7 +204,7 @@ public class ForrestModuleGeneratorManager : MonoBehaviour {
                 // UpdateNextModuleToShow recorded during the draw.
                 if (actualModulePrefabToInstantiate == null)
                 {
-                    if (modules.Length > actualModuleToShowIndex && actualModuleToShowIndex != -1)
+                    if (modules.Length > actualModuleToShowIndex && actualModuleToShowIndex != -1 && modules[actualModuleToShowIndex] != null)
                     {
 
                         actualModulePrefabToInstantiate = modules[actualModuleToShowIndex].gameObject;
@@ -246,8 +246,8 @@ public class ForrestModuleGeneratorManager : MonoBehaviour {
     public void InitKarmaArray()
     {
 
-        // Null slots are skipped and index only counts real modules. After a null, arrayIndex
-        // drifts away from the module's position in modules. The tail of karmaArray stays zero.
+        // Null slots are skipped but still counted, so arrayIndex always matches the module's
+        // position in modules. Entries for null slots stay zero.
         karmaArray = new int[modules.Length];
 
         int index = 0;
@@ -257,8 +257,8 @@ public class ForrestModuleGeneratorManager : MonoBehaviour {
             {
                 forestGeneratedModule.arrayIndex = index;
                 karmaArray[index] = (int)forestGeneratedModule.GetKarma();
-                index++;
             }
+            index++;
         }
     }
 
