@@ -99,6 +99,12 @@ public class ForrestSetFilterMove : ForrestSetFilter, IForrestSetMove
 		if(state == STATE_MOVE){
 		    if(forrestControl == null){
 		        forrestControl = SceneAssembler.GetInstance().GetForrestControlScript();
+		        if(forrestControl != null){
+		            mForrestControlTransform = forrestControl.transform;
+		            initForrestPositionZ = CalculateInitForrestZPosition();
+		            endForrestPositionZ = transform.position.z + movePassPositionCharacterOffSetZ;
+		            initDiferenceForrestPosition = endForrestPositionZ - initForrestPositionZ;
+		        }
 		    }
 
 		    if(forrestControl != null)
