@@ -69,6 +69,10 @@ public class ForrestSetFilterMoveAnimatedCar : ForrestSetFilterMoveVehicle
 			}
 		}
 
+		if(normalCollider){
+			normalCollider.SetActive(true);
+		}
+
 		ResetAnimation();
 	}
 
