@@ -280,8 +280,8 @@ public class ForrestSetFilterMoveExtended : ForrestSetFilter
 		}else if(mTransformMovePosition != null) {
 			// Translate needs the offset relative to where the moved transform is now, measured
 			// from this filter's position.
-			Vector3 offset = positionOffset + mTransformMovePosition.position - transform.position;
-			mTransformMovePosition.Translate(offset);
+			Vector3 offset = positionOffset - mTransformMovePosition.position + transform.position;
+			mTransformMovePosition.Translate(offset, Space.World);
 		}
 	}
 
