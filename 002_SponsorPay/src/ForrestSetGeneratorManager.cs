@@ -287,7 +287,7 @@ public class ForrestSetGeneratorManager
 	public void PrecacheForrestSet(ForrestSetFilter instantiateAndCacheSet){
 		if(instantiateAndCacheSet != null){
 			GameObject set = (GameObject)
-				GameObject.Instantiate(instantiateAndCacheSet);
+				GameObject.Instantiate(instantiateAndCacheSet.gameObject);
 			ForrestKarma forrestKarma = set.GetComponent<ForrestKarma>();
 			if(forrestKarma == null){
 				Debug.LogWarning("Warning "+instantiateAndCacheSet.name+ " have no Karma asociated.");
@@ -485,12 +485,13 @@ public class ForrestSetGeneratorManager
             lastInstantiatedMysteryBox = PlayerPrefs.GetFloat("MysteryBoxSetTime", 0);
 		}
         float now = DateUtils.GetUtcNowInSeconds();	// We get UTC Time
-        // Allowed once 86400 seconds, one day, have passed since the last check. The time is saved
-        // even when the box is refused, so any refusal pushes the next box out by another full
-        // day.
+        // Allowed once 86400 seconds, one day, have passed since the last shown box. The time is
+        // saved only when the box is allowed.
         returnOfAction = (lastInstantiatedMysteryBox + 86400f) < now;
-        lastInstantiatedMysteryBox = now; 
-        PlayerPrefs.SetFloat("MysteryBoxSetTime", lastInstantiatedMysteryBox);
+        if (returnOfAction) {
+            lastInstantiatedMysteryBox = now; 
+            PlayerPrefs.SetFloat("MysteryBoxSetTime", lastInstantiatedMysteryBox);
+        }
 		return returnOfAction;
 	}
 	
