@@ -417,7 +417,7 @@ public class GUIHUDManager
 		if (letters == null) {
 			letters = ObjectFinder.Find <FillGUIDailyChallengeLetters> (guiGeneric.GetUIRoot ().gameObject, "Letters");
 		}
-		if (lettersTween == null) {
+		if (lettersTween == null && letters != null) {
 			lettersTween = letters.gameObject.GetComponent<TweenAlpha> ();
 		}
 		if (letters != null && lettersTween != null) {
@@ -484,7 +484,7 @@ public class GUIHUDManager
 		}
 
 		// Every update that reports a full meter starts the effect again.
-		if (percentaje >= 1) {
+		if (percentaje >= 1 && carnivalFruit != null) {
 			InitCarnivalParty();
 		}
 	}
