@@ -55,9 +55,9 @@ public class JumpManager : MonoBehaviour {
 		actualVY = initVY + (gravity * actualJumpTimeAccum);
 
 		//Check for actualY> maxHeight where actualVy must to be 0 and y = maxHeigh
-		actualY = yPosition + actualVY;
+		actualY = yPosition + actualVY * Time.deltaTime;
 
-		// The cap compares y plus actualVY, not scaled by deltaTime, with maxHeight; past it the
+		// The cap compares y plus actualVY, scaled by deltaTime, with maxHeight; past it the
 		// returned velocity is 0.
 		if (actualY > maxHeight) {
 			actualY = maxHeight;
