@@ -119,6 +119,7 @@ public class LawnMower : RemovablePowerUp, IReset
         SceneAssembler.GetInstance().GetItemsManager().removablePowerUpActive = null;
         if (!fromReset)
         {
+            sceneAssembler.RemoveResettableObject(this);
             SoundManager.PlayOneShot(soundManager.cortacespedOut);
 			GameObject appearGrassCloud = (GameObject) Instantiate(sceneAssembler.GetEffectsManagerScript().grassCloud, 
 			                                                       sceneAssembler.GetForrestTransform().position + new Vector3(0,1.0f,2.0f), 
