@@ -272,7 +272,7 @@ public class RandomAction
 		if(newIndex == SEARCH_FINISHED)
 		{
             // Picks an existing list at random and checks its use count. If neither rule applies,
-            // SEARCH_FINISHED is returned and callers fall back.
+            // the picked list is reused.
             int randomIndex = Random.Range(0, randomNumbersLists.Count);
             int timesList = listUsed[randomIndex];
 
@@ -287,6 +287,10 @@ public class RandomAction
                 listUsed.RemoveAt(randomIndex);
                 randomNumbersLists.RemoveAt(randomIndex);
                 newIndex = InitNewRandomNumbersList();
+            }
+            else
+            {
+                newIndex = randomIndex;
             }
         }
 
