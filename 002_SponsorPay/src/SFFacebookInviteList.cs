@@ -36,7 +36,11 @@ public class SFFacebookInviteList : ShowGenericList<FBUserDAO>{
 		// kept.
 		if (!ConnectionUtils.ThereIsConnection() || !gameObject.activeSelf)
         {
+			position = currentPage * usersPerPage;
 			SetInitialized(false);
+			for (int i = 0; i < transform.childCount; ++i) {
+				Destroy(transform.GetChild(i).gameObject);
+			}
 		}
 
         if (noDataWidget != null)
@@ -189,8 +193,8 @@ public class SFFacebookInviteList : ShowGenericList<FBUserDAO>{
 		FacebookIntegrationManager.Instance.OnQueryScoresEvent -= FBLeaderboardReceived;
 		try{
 			// The scoreboard has arrived, so the list is rebuilt from it.
-			SetInitialized(false);
-			InitList();
+			position = currentPage * usersPerPage;
+			RefreshList();
 		}catch(Exception ex){
 			Debug.Log(ex.ToString());		
 		}
@@ -256,8 +260,8 @@ public class SFFacebookInviteList : ShowGenericList<FBUserDAO>{
                 GameObject pageLabelObj = ObjectFinder.FindGameObject(navigationContainer, "PageLabel", true);
                 UILabel pageLabel = pageLabelObj.GetComponent<UILabel>();
 
-                // Integer division happens before Ceil; e.g. 45 users at 20 per page give 2.
-                int nPages = Convert.ToInt32(Mathf.Ceil(usersCount / usersPerPage));
+                // Rounded up to whole pages; e.g. 45 users at 20 per page give 3.
+                int nPages = Convert.ToInt32(Mathf.Ceil((float)usersCount / usersPerPage));
 
                 if (prevPage != null)
                 {
@@ -266,13 +270,13 @@ public class SFFacebookInviteList : ShowGenericList<FBUserDAO>{
 
                 if (nextPage != null)
                 {
-                    nextPage.SetActive(currentPage <= nPages - 1);
+                    nextPage.SetActive(currentPage < nPages - 1);
                 }
 
                 if (pageLabel != null)
                 {
                     pageLabel.gameObject.SetActive(true);
-                    pageLabel.text = (currentPage + 1) + " / " + (nPages + 1);
+                    pageLabel.text = (currentPage + 1) + " / " + nPages;
                     pageLabel.UpdateNGUIText();
                 }
             }
