@@ -416,14 +416,14 @@ public class SFGameAnalyticsManager
 
             // Each end_game metric goes out as a separate design event. The last subcategory holds
             // the metric name, because a design event carries only one value.
-            SFGameAnalyticsManager.Instance.TrackDesignEvent(EVENT_ENDGAME, points, EVENT_PARAM_MULTIPLIER, multiplier.ToString(), "continue", continues.ToString(), EVENT_PARAM_POINTS);
-            SFGameAnalyticsManager.Instance.TrackDesignEvent(EVENT_ENDGAME, (float)positionPlayer.z, EVENT_PARAM_MULTIPLIER, multiplier.ToString(), "continue", continues.ToString(), EVENT_PARAM_METERS);
-            SFGameAnalyticsManager.Instance.TrackDesignEvent(EVENT_ENDGAME, (float)coins, EVENT_PARAM_MULTIPLIER, multiplier.ToString(), "continue", continues.ToString(), EVENT_PARAM_COINS);
-            SFGameAnalyticsManager.Instance.TrackDesignEvent(EVENT_ENDGAME, (float)bonbons, EVENT_PARAM_MULTIPLIER, multiplier.ToString(), "continue", continues.ToString(), EVENT_PARAM_BONBONS);
-            SFGameAnalyticsManager.Instance.TrackDesignEvent(EVENT_ENDGAME, AnalyticsManager.GetInstance().RunDuration, EVENT_PARAM_MULTIPLIER, multiplier.ToString(), "continue", continues.ToString(), EVENT_PARAM_TIME);
-            SFGameAnalyticsManager.Instance.TrackDesignEvent(EVENT_ENDGAME, (float)AnalyticsManager.GetInstance().Helmets, EVENT_PARAM_MULTIPLIER, multiplier.ToString(), "continue", continues.ToString(), EVENT_PARAM_HELMETS);
-            SFGameAnalyticsManager.Instance.TrackDesignEvent(EVENT_ENDGAME, (float)AnalyticsManager.GetInstance().ModulesFinished, EVENT_PARAM_MULTIPLIER, multiplier.ToString(), "continue", continues.ToString(), EVENT_PARAM_MODULES);
-			SFGameAnalyticsManager.Instance.TrackDesignEvent(EVENT_ENDGAME, AnalyticsManager.GetInstance().Speed, EVENT_PARAM_MULTIPLIER, multiplier.ToString(), "continue", continues.ToString(), EVENT_PARAM_SPEED);
+            SFGameAnalyticsManager.Instance.TrackDesignEvent(EVENT_ENDGAME, points, EVENT_PARAM_MULTIPLIER, multiplier.ToString(), "continue" + continues.ToString(), EVENT_PARAM_POINTS);
+            SFGameAnalyticsManager.Instance.TrackDesignEvent(EVENT_ENDGAME, (float)positionPlayer.z, EVENT_PARAM_MULTIPLIER, multiplier.ToString(), "continue" + continues.ToString(), EVENT_PARAM_METERS);
+            SFGameAnalyticsManager.Instance.TrackDesignEvent(EVENT_ENDGAME, (float)coins, EVENT_PARAM_MULTIPLIER, multiplier.ToString(), "continue" + continues.ToString(), EVENT_PARAM_COINS);
+            SFGameAnalyticsManager.Instance.TrackDesignEvent(EVENT_ENDGAME, (float)bonbons, EVENT_PARAM_MULTIPLIER, multiplier.ToString(), "continue" + continues.ToString(), EVENT_PARAM_BONBONS);
+            SFGameAnalyticsManager.Instance.TrackDesignEvent(EVENT_ENDGAME, AnalyticsManager.GetInstance().RunDuration, EVENT_PARAM_MULTIPLIER, multiplier.ToString(), "continue" + continues.ToString(), EVENT_PARAM_TIME);
+            SFGameAnalyticsManager.Instance.TrackDesignEvent(EVENT_ENDGAME, (float)AnalyticsManager.GetInstance().Helmets, EVENT_PARAM_MULTIPLIER, multiplier.ToString(), "continue" + continues.ToString(), EVENT_PARAM_HELMETS);
+            SFGameAnalyticsManager.Instance.TrackDesignEvent(EVENT_ENDGAME, (float)AnalyticsManager.GetInstance().ModulesFinished, EVENT_PARAM_MULTIPLIER, multiplier.ToString(), "continue" + continues.ToString(), EVENT_PARAM_MODULES);
+			SFGameAnalyticsManager.Instance.TrackDesignEvent(EVENT_ENDGAME, AnalyticsManager.GetInstance().Speed, EVENT_PARAM_MULTIPLIER, multiplier.ToString(), "continue" + continues.ToString(), EVENT_PARAM_SPEED);
             // This event has more than five parts, so only the multiplier and continue pairs
             // survive the part limit. The module, object and position are trimmed away.
             SFGameAnalyticsManager.Instance.TrackDesignEvent(EVENT_ENDGAME, null, EVENT_PARAM_MULTIPLIER, multiplier.ToString(), "continue", continues.ToString(), EVENT_PARAM_MODULE, moduleName, EVENT_PARAM_OBJECT, collisionSetName, EVENT_PARAM_POSITION, positionObject.ToString());
