@@ -99,6 +99,7 @@ public class SFRankingList : ShowGenericList<FBUserDAO> {
 	public override FBUserDAO[] GetList()
 	{
 		FBUserDAO[] result = null;
+		position = 0;
 		
 		try {		
 			List<FBUserDAO> scoreboard = FacebookIntegrationManager.Instance.GetScoreboard();
