@@ -7,6 +7,8 @@ public class ShowDailyChallengeRewardAvailable : MonoBehaviour {
 
 	void Update () {
 		bool show =PlayerSaveGame.GetInstance().IsDailyChallengeRewardAvailable();
-		gameObject.SetActive(show);
+		foreach (UIWidget widget in GetComponentsInChildren<UIWidget>()) {
+			widget.enabled = show;
+		}
 	}
 }
