@@ -162,6 +162,7 @@ public class ShowGestureIndicator : InputGameObject
     public void Cancel()
     {
         alreadyCancelled = true;
+        CancelInvoke("ResetForrest");
         // The end is tracked before the reset.
         SFGameAnalyticsManager.Instance.ForrestEventTracker.TrackEndTutorialGesture(gesture);
         ResetForrest();

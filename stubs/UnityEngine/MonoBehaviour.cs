@@ -11,6 +11,7 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) { Scheduler.Invoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Scheduler.Invoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { Scheduler.CancelInvoke(this); }
+		public void CancelInvoke(string methodName) { Scheduler.CancelInvoke(this, methodName); }
 		public bool IsInvoking() { return Scheduler.IsInvoking(this); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Scheduler.Start(this, routine, null); }

@@ -20,6 +20,7 @@ namespace UnityEngine
 			timers.Add(new Timer { owner = mb, method = method, due = Time.time + time, rate = rate });
 		}
 		public static void CancelInvoke(MonoBehaviour mb) { timers.RemoveAll(t => t.owner == (object)mb); }
+		public static void CancelInvoke(MonoBehaviour mb, string method) { timers.RemoveAll(t => t.owner == (object)mb && t.method == method); }
 		public static bool IsInvoking(MonoBehaviour mb) { return timers.Exists(t => t.owner == (object)mb); }
 
 		public static void RunInvokes()
