@@ -58,12 +58,15 @@ public class ShrimpNet : RemovablePowerUp, IReset
     }
 
 	/// <summary>
-	/// Disabling the object always runs the teardown, so it also runs after RemoveItem disables the
-	/// item, and the teardown can execute twice.
+	/// Disabling the object runs the teardown only while the net's trigger is active, so it is
+	/// skipped when no net was set up or RemoveItem has already run.
 	/// </summary>
 	void OnDisable()
 	{
-		RemoveItem();
+		if (shrimpNetTrigger != null && shrimpNetTrigger.activeSelf)
+		{
+			RemoveItem();
+		}
 	}
 
 	private void PlayCountdownSound()
