@@ -25,6 +25,6 @@ public class SimpleMoveZ : MonoBehaviour
 	private void Update () 
 	{
 		//Avoid backward..
-		myTransform.Translate(myTransform.TransformDirection(Vector3.forward * speed * Time.deltaTime * -1));
+		myTransform.Translate(myTransform.TransformDirection(Vector3.forward * speed * Time.deltaTime * -1), Space.World);
 	}
 }
