@@ -393,7 +393,7 @@ public class SmartAdManager
 				minSessionTime = ConfigManager.GetInstance().SmartAdsConfig.MinSessionTime;
 			}
 			
-			bool show = ShowAds(minSessionTime);
+			bool show = false;
 			
 			return show;
 		}
