@@ -57,7 +57,7 @@ public class StoreShowPowersUpsTmp : MonoBehaviour
 		InitIcon (_widget, _purchasable.GetIcon ());
 		InitTitle (_widget, _purchasable.GetName ());
 		InitDescription (_widget, _purchasable.GetDescription ());
-		if (level < item.GetMaxLevel ()) { // (IN case there is a bug with the menu and level is higher than maxLevel
+		if (item == null || level < item.GetMaxLevel ()) { // (IN case there is a bug with the menu and level is higher than maxLevel
 			InitCost (_widget, _purchasable.GetPrice ((level + 1)));
 		} 
 		InitLevels (_widget, level);
