@@ -11,6 +11,8 @@ public class TrafficCone : MonoBehaviour {
 	private Vector3 force = new Vector3(20f, 70f, 160f);
 
 	void Awake () {
+		initialPosition = transform.position;
+		initialRotation = transform.rotation;
 		myRigidbody = rigidbody;
 		if ( myRigidbody == null ) {
 			Debug.Log (this.name + "myRigidbody is null.");
@@ -70,6 +72,7 @@ public class TrafficCone : MonoBehaviour {
 		else {
 			AchievementProgressManager.GetInstance().ActionKickCones();	
 		}
+		myCollider.enabled = false;
 		Invoke("EnableCollider",1);
 	}
 	
