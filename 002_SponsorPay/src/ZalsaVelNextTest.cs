@@ -65,10 +65,12 @@ public class ZalsaVelNextTest : MonoBehaviour
         private UILocalize label;
         private UIWidget[] downInformationWidgets;
         private string playString = "play";
+        private string initialLabelKey;
 
         public NextButtonListener(UILocalize _label, UILocalize _title, int _step, UIWidget[] downInformationWidgets)
         {
             label = _label;
+            initialLabelKey = label != null ? label.key : null;
             title = _title;
             this.downInformationWidgets = downInformationWidgets;
 
@@ -130,6 +132,17 @@ public class ZalsaVelNextTest : MonoBehaviour
         public void ForrestReset()
         {
             step = 0;
+            if (title != null)
+            {
+                title.key = "mission";
+                title.OnLocalize();
+            }
+            if (label != null)
+            {
+                label.key = initialLabelKey;
+                label.OnLocalize();
+            }
+            ShowInformationWidget(step, downInformationWidgets);
         }
 
         /// <summary>
