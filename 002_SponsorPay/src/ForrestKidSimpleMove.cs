@@ -23,7 +23,7 @@ public class ForrestKidSimpleMove : MonoBehaviour {
 	void Update () {
 		// Moves speed units per second along the kid's facing, so a 30° yaw also drifts it
 		// sideways.
-		myTransform.Translate(myTransform.TransformDirection(new Vector3(0, 0, speed * Time.deltaTime)));
+		myTransform.Translate(myTransform.TransformDirection(new Vector3(0, 0, speed * Time.deltaTime)), Space.World);
 	}
 	
 	public void TurnLeft() {
