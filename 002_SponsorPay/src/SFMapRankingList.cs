@@ -97,6 +97,7 @@ public class SFMapRankingList : ShowGenericList<FBUserDAO>
 	public override FBUserDAO[] GetList()
 	{
 		FBUserDAO[] users = null;
+		position = 0;
 		
 		try{
 			List<FBUserDAO> scores = FacebookIntegrationManager.Instance.GetScoreboard();
