@@ -31,6 +31,9 @@ public class SFRankingList : ShowGenericList<FBUserDAO> {
 		// Offline or inactive, the list is marked uninitialised before InitList runs.
 		if (!ConnectionUtils.ThereIsConnection() || !this.gameObject.activeSelf) {
 			SetInitialized(false);
+			for (int i = 0; i < transform.childCount; ++i) {
+				Destroy(transform.GetChild(i).gameObject);
+			}
 		}
 		InitList();
 	}
