@@ -34,6 +34,10 @@ public class SFMapRankingList : ShowGenericList<FBUserDAO>
 		if (!ConnectionUtils.ThereIsConnection() || !gameObject.activeSelf)
 		{
 			SetInitialized(false);
+			for (int i = 0; i < transform.childCount; ++i)
+			{
+				Destroy(transform.GetChild(i).gameObject);
+			}
 		}
 		InitList();
 	}
