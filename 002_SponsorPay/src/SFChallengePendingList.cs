@@ -34,6 +34,10 @@ public class SFChallengePendingList : ShowGenericList<FBRequestDAO>
 		if(!ConnectionUtils.ThereIsConnection() || !this.gameObject.activeSelf)
 		{
 			SetInitialized(false);
+			for(int i = 0; i < transform.childCount; i++)
+			{
+				Destroy(transform.GetChild(i).gameObject);
+			}
 		}
 	    // ShowNoDataWidget deactivates this object, so the notice is hidden and the list
 	    // reactivated before it rebuilds.
