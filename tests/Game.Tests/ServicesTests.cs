@@ -483,6 +483,19 @@ public class AnalyticsServicesTests : GameTest
 		Assert.DoesNotContain("installations", second);
 		Assert.Contains("GameAnalytics design: start_app = 2", second);
 	}
+
+	[Fact]
+	public void EachEndOfGameMetricHasItsOwnEvent()
+	{
+		StartRun();
+		Frames(30);
+		CrashIntoTheEdge();
+
+		string log = Logged(() => { Click("GiveUp"); Until(() => Shown(GUIManager.GUIInterface.GUI_GAMEOVER_1), 200); });
+
+		foreach (string metric in new[] { "points", "meters", "coins", "bonbons", "time", "helmets", "modules", "speed" })
+			Assert.Matches("GameAnalytics design: end_game:multiplier:[0-9]+:continue0:" + metric + " = ", log);
+	}
 }
 
 // Reminders (job 32): SFNotificationManager, a start object of the game-play scene, schedules local notifications
