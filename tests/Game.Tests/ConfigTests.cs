@@ -123,6 +123,24 @@ public class ConfigTests : GameTest
 		Assert.Equal(cached, File.ReadAllText(cache));
 	}
 
+	// A group-B user whose alternative config has the test off goes back to the main config, parsed on top of the
+	// alternative one: a promo code that both carry pays once.
+	[Fact]
+	public void PromoCodeInTheAlternativeAndTheMainConfigPaysOnce()
+	{
+		Promo.CacheConfig(dataPath);
+		string main = File.ReadAllText(Path.Combine(dataPath, CacheName));
+		AltUserWith(main, main);
+		Environment.SetEnvironmentVariable("GAME_DEEP_LINK", "https://game.example/open?promocode=WELCOME");
+		try
+		{
+			Boot();
+		}
+		finally { Environment.SetEnvironmentVariable("GAME_DEEP_LINK", null); }
+
+		Assert.Equal(1000, Shop.Coins);
+	}
+
 	// The config names a newer build than this one (1.5.4) and turns map mode on: the map, shown at the start,
 	// offers the update two seconds later (InitMap).
 	string NewerBuildOnOffer(bool forced, string link)
