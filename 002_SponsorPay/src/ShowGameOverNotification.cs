@@ -18,15 +18,14 @@ public class ShowGameOverNotification : MonoBehaviour {
         int challengesCount = FacebookGameChallengeManager.Instance.GetOpenedChallenges()!= null ? FacebookGameChallengeManager.Instance.GetOpenedChallenges().Count:0;
         count += challengesCount;
 
-		// Once hidden, the object stops updating, so the badge only comes back if something else
-		// reactivates it.
-		if(count > 0  && PlayerPrefs.GetInt ("UserHasEndTutorial",0)!=23)
+		bool show = count > 0  && PlayerPrefs.GetInt ("UserHasEndTutorial",0)!=23;
+		if(show)
         {
             numberLabel.text = string.Empty + count;
         }
-        else
+        foreach (UIWidget widget in GetComponentsInChildren<UIWidget>())
         {
-            this.gameObject.SetActive(false);
+            widget.enabled = show;
         }
 	}
 }
