@@ -65,6 +65,7 @@ public class FootballBall : MonoBehaviour
 			MapLevelManager.Instance.TargetCounterKickBall(1);
 		}
 		
+		myCollider.enabled = false;
 		Invoke("EnableCollider",1f);
 	}
 	
