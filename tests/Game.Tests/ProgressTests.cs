@@ -96,8 +96,8 @@ public class ProgressTests : GameTest
 		Assert.False(DailyRewardManager.GetInstance().CanBeRewardedToday());
 	}
 
-	// The day's word, its letters taken one by one on the track (one flown over on a glider is missed: the next is met);
-	// the run then ends, back to the main menu.
+	// The day's word, its letters taken one by one on the track, the runner keeping to the middle lane (no power-ups there,
+	// so no glider carries him over a letter) until the next letter is near; the run then ends, back to the main menu.
 	static NewDailyChallengeManager TakeTheWordOnTheTrack()
 	{
 		ForrestControl runner = StartRun();
@@ -107,6 +107,7 @@ public class ProgressTests : GameTest
 			for (int tries = 0; challenge.GetActualLetterIndex() == i; tries++)
 			{
 				Assert.True(tries < 5, "letter " + (i + 1) + " missed five times");
+				RunToLane(4.5f);
 				Transform letter = RunToNext<DailyChallengeLetter3D>().transform;
 				RunUntil(() => challenge.GetActualLetterIndex() > i || !letter || letter.position.z < runner.transform.position.z - 1f, Seconds(3f));
 			}
