@@ -12,6 +12,7 @@ public class HangGlider : RemovablePowerUp, IReset {
 	
 	private List<ForrestSetFilter> instantiatedCoins = new List<ForrestSetFilter> ();
 	private Vector3 coinPosition = Vector3.zero;
+	private bool fromReset;
 
 	public override void OnEnable ()
 	{
@@ -108,6 +109,11 @@ public class HangGlider : RemovablePowerUp, IReset {
 	{
 		// Stops all pending timers and coin spawns, so a early removal does not fire them later.
 		CancelInvoke ();	
+		// Ended on its timer, it leaves the resettable list so a later reset does not end it again.
+		if (!fromReset) {
+			sceneAssembler.RemoveResettableObject (this);
+		}
+		fromReset = false;
 		
 		forrestControl.DropHangGlider ();
 		sceneAssembler.GetSoundManagerScript().StopLoopSound ();
@@ -141,6 +147,7 @@ public class HangGlider : RemovablePowerUp, IReset {
 	
 	public void ForrestReset ()
 	{
+		fromReset = true;
 		RemoveItem();
 	}
 	
