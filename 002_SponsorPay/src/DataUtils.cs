@@ -64,13 +64,11 @@ public class DataUtils {
 			} catch (Exception e) {
 				Debug.Log(e.ToString());
 				try {
-					var temp = price.ToString();
-					result = float.Parse(temp.Remove(0, 1));
+					result = float.Parse(price.Remove(0, 1));
 				} catch (Exception ex) {
 					Debug.Log(ex.ToString());
 					try {
-						var temp = price.ToString();
-						result = float.Parse(temp.Remove(temp.Length - 1, 1));
+						result = float.Parse(price.Remove(price.Length - 1, 1));
 					} catch (Exception exc) {
 						result = 0;
 						Debug.Log(exc.ToString());
