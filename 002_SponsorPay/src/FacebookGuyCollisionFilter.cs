@@ -114,8 +114,6 @@ public class FacebookGuyCollisionFilter : MonoBehaviour
 			
 			//Collision normal are: (0,0,1), (0,0,-1), (-1,0,0), (1,0,0)
 			Bounds bounds = _collider.bounds;
-			Vector3 tmp = bounds.min;
-			Vector3 tmp2 = bounds.max;
 			
 			//Vamos a calcular el punto intermedio entre el minimo y el máximo
 			//Se compara por la x por que el vector normal debería indicar que
@@ -127,8 +125,8 @@ public class FacebookGuyCollisionFilter : MonoBehaviour
 			boundXLeftWidth = (boundWidth * 0.20f);
 			boundXRightWidth = (boundWidth * 0.20f);
 
-			leftBand = tmp.x + boundXLeftWidth;
-			rightBand = tmp2.x - boundXRightWidth;
+			leftBand = bounds.min.x + boundXLeftWidth;
+			rightBand = bounds.max.x - boundXRightWidth;
 			
 			Vector3 collisionPoint = _controllerColliderHit.point;
 			float actualX = collisionPoint.x;
