@@ -203,7 +203,7 @@ public class DataUtils {
 
 		// Draws 1 to 100 and walks cumulative percentages; with {0.2, 0.8} a draw of 20 or less
 		// picks the first item, otherwise the second.
-		int randomnT = pickRandom.Next(1, 101);
+		int randomPercent = pickRandom.Next(1, 101);
 
 		int iteration = 0;
 
@@ -213,7 +213,7 @@ public class DataUtils {
 			// remainder and the last items may never be reached.
 			iteration += (int) (probabilityList[i] * 100);
 
-			if (randomnT <= iteration) {
+			if (randomPercent <= iteration) {
 
 				retVal = data[i];
 
