@@ -6,7 +6,7 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-// Remote config (job 2). The config server stand-in has no in-process entry, so these tests run the
+// Remote config. The config server stand-in has no in-process entry, so these tests run the
 // game with no server (its download refused on a closed local port, or taken by a local port that never
 // answers) and with its cached files; an AB-test user's alternative config comes from a file:// address,
 // which the game's WWW and WebClient read.

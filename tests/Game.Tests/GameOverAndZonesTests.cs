@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Game over sequence (JOBS.md 12): the screens SFGameOverCompleteInfoManager offers after giving up, by their rules and
-// in order. Zones (JOBS.md 13): the zone list (DataWrapperZones, InitWidgetWrapperZone) opened from the main menu.
+// Game over sequence: the screens SFGameOverCompleteInfoManager offers after giving up, by their rules and
+// in order. Zones: the zone list (DataWrapperZones, InitWidgetWrapperZone) opened from the main menu.
 public class GameOverAndZonesTests : GameTest
 {
 	// Boots to the main menu as a player past the tutorial with this multiplier and best, presses Play and dies against the edge.
@@ -35,7 +35,7 @@ public class GameOverAndZonesTests : GameTest
 		return lines[row + 1].Substring(lines[row + 1].IndexOf("PointsLabel: ") + "PointsLabel: ".Length);
 	}
 
-	// Job 12: after a death and Give up, the ranking screen shows the run's score, a new best as such, and the best in
+	// After a death and Give up, the ranking screen shows the run's score, a new best as such, and the best in
 	// the player's row.
 	[Fact]
 	public void AfterGivingUpTheRankingShowsTheRunsScoreAndTheBest()

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Map mode from the start (job 25): a cached config turns map mode on, the game-play scene opens on the map
+// Map mode from the start: a cached config turns map mode on, the game-play scene opens on the map
 // main menu, whose pedestals open their level's panel; the level's run shows its goal progress on the HUD and
 // its end turns the run into feathers saved and shown with the level; a failed level is played again or skipped.
 public class MapStartTests : GameTest

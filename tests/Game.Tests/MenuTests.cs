@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Pause, resume, back key and quit (job 4), settings (job 5), and the start's rules (jobs 1 and 3) that BootTests leaves out.
+// Pause, resume, back key and quit, settings, and the start's rules that BootTests leaves out.
 public class MenuTests : GameTest
 {
 	static GUIManager Gui { get { return GUIManager.GetInstance(); } }
@@ -16,7 +16,7 @@ public class MenuTests : GameTest
 		return runner;
 	}
 
-	// Job 4: time stands still behind the pause screen, so the score and the runner wait for Resume.
+	// Time stands still behind the pause screen, so the score and the runner wait for Resume.
 	[Fact]
 	public void LeavingTheAppInARunShowsThePauseScreenAndResumeRunsOn()
 	{
@@ -115,7 +115,7 @@ public class MenuTests : GameTest
 		Assert.False(SceneAssembler.pause);
 	}
 
-	// Job 31: leaving the app, and closing it (paused, then quit, as a phone closes it), are tracked.
+	// Leaving the app, and closing it (paused, then quit, as a phone closes it), are tracked.
 	[Fact]
 	public void LeavingAndClosingTheAppAreTracked()
 	{
@@ -129,7 +129,6 @@ public class MenuTests : GameTest
 		Assert.Contains("GameAnalytics design: exit_game:app_killed", closed);
 	}
 
-	// Job 5
 	[Fact]
 	public void SavedSoundPreferenceIsAppliedAtStartAndOnResume()
 	{
@@ -182,7 +181,7 @@ public class MenuTests : GameTest
 		Assert.True(PlayGamesManager.Instance.IsSigned);
 	}
 
-	// Jobs 1 and 3: the start's rules
+	// The start's rules
 	[Fact]
 	public void FirstRunTakesTheSystemLanguageAndLaterRunsKeepTheChoice()
 	{

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Power-ups in the run (JOBS.md 11): the track's pick-ups, reached by swipes, the start boosts the HUD offers, and the
+// Power-ups in the run: the track's pick-ups, reached by swipes, the start boosts the HUD offers, and the
 // HUD countdown. The item data give each power-up 10 s.
 public class PowerUpTests : GameTest
 {
@@ -228,7 +228,7 @@ public class PowerUpTests : GameTest
 		Assert.False(runner.wearAnItem);
 	}
 
-	// The video continue (JOBS.md 10): offered on death while a video is ready, once per run.
+	// The video continue: offered on death while a video is ready, once per run.
 	[Fact]
 	public void AFinishedVideoResumesTheRunOncePerRun()
 	{

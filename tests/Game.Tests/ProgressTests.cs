@@ -4,11 +4,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 22-24 and 26: missions and achievements, the daily reward, the daily challenge (its letters taken on the track)
+// Missions and achievements, the daily reward, the daily challenge (its letters taken on the track)
 // and promo codes.
 public class ProgressTests : GameTest
 {
-	// Job 22: skipping the three missions finishes the set: the bonbons are paid, the multiplier goes up and the next
+	// Skipping the three missions finishes the set: the bonbons are paid, the multiplier goes up and the next
 	// set of missions is offered.
 	[Fact]
 	public void MissionsSkippedWithBonbonsChargeThemAndRaiseTheMultiplier()
@@ -49,7 +49,7 @@ public class ProgressTests : GameTest
 		Assert.False(BravoMissionManager.Instance.GetSelectedMissions()[1].IsCompleted());
 	}
 
-	// Job 22: a death in the first 50 m completes an achievement, whose reward waits on the achievements list.
+	// A death in the first 50 m completes an achievement, whose reward waits on the achievements list.
 	[Fact]
 	public void AchievementRewardIsCollectedOnceFromTheGoals()
 	{
@@ -121,7 +121,7 @@ public class ProgressTests : GameTest
 		return challenge;
 	}
 
-	// Job 24: the word taken on the track is lit on the daily challenge screen, whose Collect pays its prize once.
+	// The word taken on the track is lit on the daily challenge screen, whose Collect pays its prize once.
 	[Fact]
 	public void WordTakenOnTheTrackPaysItsPrizeOnce()
 	{

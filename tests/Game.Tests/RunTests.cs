@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The endless run (JOBS.md 6-10, 12): started from the main menu's Play as a player who has finished the
+// The endless run: started from the main menu's Play as a player who has finished the
 // tutorial, driven by frames and swipes through the host; the physics' messages are sent as the engine would.
 public class RunTests : GameTest
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using Xunit;
 
-// Facebook (job 28): the Facebook screens from the main menu's Leaderboard and the game-over ranking, on the social
+// Facebook: the Facebook screens from the main menu's Leaderboard and the game-over ranking, on the social
 // service stand-in (its friends Anna 25000, Ben 1200 and Carla 400, and Ben's pending challenge to beat 30 points).
 public class FacebookServicesTests : GameTest
 {
@@ -321,7 +321,7 @@ public class FacebookServicesTests : GameTest
 	}
 }
 
-// Google Play Games (job 29): sign-in on the engine's Social platform through the Play Games stand-in.
+// Google Play Games: sign-in on the engine's Social platform through the Play Games stand-in.
 public class PlayGamesServicesTests : GameTest
 {
 	public PlayGamesServicesTests()
@@ -403,7 +403,7 @@ public class PlayGamesServicesTests : GameTest
 	}
 }
 
-// Ads and offer walls (job 30): SmartAdManager's rules decide the interstitial at the game-play start;
+// Ads and offer walls: SmartAdManager's rules decide the interstitial at the game-play start;
 // rewarded videos come from the Fyber stand-in, where a video is always there and plays to its end.
 public class AdsServicesTests : GameTest
 {
@@ -467,7 +467,7 @@ public class AdsServicesTests : GameTest
 	}
 }
 
-// Analytics and tracking (job 31): the GameAnalytics stand-in records each event as a log line.
+// Analytics and tracking: the GameAnalytics stand-in records each event as a log line.
 public class AnalyticsServicesTests : GameTest
 {
 	[Fact]
@@ -498,7 +498,7 @@ public class AnalyticsServicesTests : GameTest
 	}
 }
 
-// Reminders (job 32): SFNotificationManager, a start object of the game-play scene, schedules local notifications
+// Reminders: SFNotificationManager, a start object of the game-play scene, schedules local notifications
 // through the EtceteraAndroid stand-in at each start.
 public class ReminderServicesTests : GameTest
 {

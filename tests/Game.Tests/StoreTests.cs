@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using Menu = GUIManager.GUIInterface;
 
-// The main menu's screens and their ways back, and jobs 15-21: the shop, helmets, characters, offers,
+// The main menu's screens and their ways back, and the shop, helmets, characters, offers,
 // real-money purchases and restore, free rewards and mystery boxes, all through the clicks a player makes.
 public class StoreTests : GameTest
 {
@@ -47,7 +47,6 @@ public class StoreTests : GameTest
 		Assert.True(Shown(back));
 	}
 
-	// Job 15
 	[Fact]
 	public void BoostBoughtWithCoinsLowersTheCoinsAndRaisesTheItemSaved()
 	{
@@ -113,7 +112,7 @@ public class StoreTests : GameTest
 		Assert.True(Shown(Menu.GUI_MAIN_MENU));
 	}
 
-	// Job 16: the carousel selects the helmet dragged to its middle.
+	// The carousel selects the helmet dragged to its middle.
 	[Fact]
 	public void HelmetDraggedToBoughtAndEquippedStaysEquippedAfterARestart()
 	{
@@ -143,7 +142,6 @@ public class StoreTests : GameTest
 		Assert.Equal(73, SceneAssembler.GetInstance().GetActualHelmet());
 	}
 
-	// Job 17
 	[Fact]
 	public void CharacterBoughtAndSelectedIsSaved()
 	{
@@ -179,7 +177,7 @@ public class StoreTests : GameTest
 		Assert.True(Visible("coins background"));
 	}
 
-	// Jobs 18 and 19: the offers are paid with real money, which the billing stand-in never takes; nor does it own anything to restore.
+	// The offers are paid with real money, which the billing stand-in never takes; nor does it own anything to restore.
 	[Fact]
 	public void OffersAreRefusedUnpaidAndRestoreGrantsNothing()
 	{
@@ -216,7 +214,6 @@ public class StoreTests : GameTest
 		Assert.Equal(Localization.Get("restore_ok_title"), Shop.Label(Shop.Root("GUI_SETTINGS"), "LabelTitle"));
 	}
 
-	// Job 20
 	[Fact]
 	public void FreeRewardIsGrantedOncePerPeriod()
 	{
@@ -236,7 +233,7 @@ public class StoreTests : GameTest
 		Assert.Equal(1, Shop.Amount(100));
 	}
 
-	// Job 21: the main menu's box is the reward of a video; a tap opens it, the next goes back.
+	// The main menu's box is the reward of a video; a tap opens it, the next goes back.
 	[Fact]
 	public void MysteryBoxAfterItsVideoGivesOnePrize()
 	{

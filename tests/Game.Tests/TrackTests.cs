@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The regular track's pieces (JOBS.md 6, 9, 13, 21, 24): barriers to jump over or roll under, the daily challenge's
+// The regular track's pieces: barriers to jump over or roll under, the daily challenge's
 // letters, the mystery box, the chocolate and the scenery's transitions, as the generators place them from the start.
 public class TrackTests : GameTest
 {

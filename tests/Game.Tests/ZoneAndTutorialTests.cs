@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Zones (JOBS.md 13): the saved scenery sets the scene's look at start. Tutorial (JOBS.md 14): the first launch's
+// Zones: the saved scenery sets the scene's look at start. Tutorial: the first launch's
 // tutorial run on its track module: its gesture steps, Jenny's dialogs, the tutorial death and its end.
 public class ZoneAndTutorialTests : GameTest
 {
