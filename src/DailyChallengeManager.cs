@@ -352,8 +352,8 @@ public class DailyChallengeManager {
         bool result = false;
         // Wait mode stores the unlock time negated, so negating back gives a positive time only in
         // that mode.
-        float timeos = - phraseSimple.GetItemValue();
-        if (timeos > 0 && timeos < DateUtils.GetUtcNowInSeconds()) {
+        float unlockTime = - phraseSimple.GetItemValue();
+        if (unlockTime > 0 && unlockTime < DateUtils.GetUtcNowInSeconds()) {
             result = true;
         }
         return result;
@@ -361,8 +361,8 @@ public class DailyChallengeManager {
 
     private bool IsTimeOver(ItemSimple phraseSimple) {
         bool result = false;
-        float timeos = phraseSimple.GetItemValue();
-        if (forceTimeOver || (timeos > 0 && timeos < DateUtils.GetUtcNowInSeconds())) {
+        float endTime = phraseSimple.GetItemValue();
+        if (forceTimeOver || (endTime > 0 && endTime < DateUtils.GetUtcNowInSeconds())) {
             result = true;
             // The forced flag is consumed by the first check that sees it, so it affects a single
             // call.

@@ -466,11 +466,11 @@ private void ProfileCallBack(FBUserDAO actualUser)
 
 private void FriendsCallback(FBResult result)
 {
-    List<object> friendsTMP = FBUtilComunication.DeserializeJSONFriends(result.Text);
+    List<object> friends = FBUtilComunication.DeserializeJSONFriends(result.Text);
     FBUserDAO actualUser = GetActualUser();
 
     // Replaces the whole cache, so scores and textures from earlier entries are dropped.
-    users = ParseFriends(friendsTMP);
+    users = ParseFriends(friends);
 
     // CallBacks notificacion
     List<FacebookIntegrationCallBack> facebookIntegrations = GetFacebookIntegrationCallbacks();
@@ -490,10 +490,10 @@ private void FriendsCallback(FBResult result)
 
 }
 
-private Dictionary<string, FBUserDAO> ParseFriends(List<object> friendsTMP)
+private Dictionary<string, FBUserDAO> ParseFriends(List<object> friends)
 {
     Dictionary<string, FBUserDAO> result = new Dictionary<string, FBUserDAO>();
-    foreach (object t in friendsTMP)
+    foreach (object t in friends)
     {
         FBUserDAO friend = new FBUserDAO((Dictionary<String, string>)t);
         // Add throws on a duplicate friend id.

@@ -134,33 +134,33 @@ public class FillGUIDailyChallenge : MonoBehaviour {
 	/// </summary>
 	public void Test() {
         NewDailyChallengeManager c = NewDailyChallengeManager.Instance;
-		bool refres = false;
+		bool refresh = false;
 		if (Input.GetKeyDown (KeyCode.H)) {
-			refres = true;
+			refresh = true;
 			c.TestReduceTime(3600f);
 		}
 		else if (Input.GetKeyDown(KeyCode.L)) {
-			refres = true;
+			refresh = true;
 			c.TestNewLetter();
 		}
 		else if (Input.GetKeyDown(KeyCode.M)) {
-			refres = true;
+			refresh = true;
 			c.TestReduceTime(60f);
 		}
 		else if (Input.GetKeyDown(KeyCode.S)) {
-			refres = true;
+			refresh = true;
 			c.TestReduceTime(10);
 		}
 		else if (Input.GetKeyDown(KeyCode.A)) {
-			refres = true;
+			refresh = true;
 			c.TestReduceTime(-10);
 		}
 		else if (Input.GetKeyDown(KeyCode.G)) {
-			refres = true;
+			refresh = true;
 			c.TestReduceTime(-3600f);
 		}
 		else if (Input.GetKeyDown(KeyCode.N)) {
-			refres = true;
+			refresh = true;
 			c.TestReduceTime(-60f);
 		}
 		else if (Input.GetKeyDown(KeyCode.R)) {
@@ -169,7 +169,7 @@ public class FillGUIDailyChallenge : MonoBehaviour {
 		else if (Input.GetKeyDown(KeyCode.W)) {
 			c.NewLetterTaken();
 		}
-		if (refres) {
+		if (refresh) {
 			RefreshInterface();
 		}
 	}

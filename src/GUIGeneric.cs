@@ -99,7 +99,7 @@ public class GUIGeneric : EventDelegate
 	{
 		// Returns true when no button matched, the opposite of success. Every matching button gets
 		// the delegate, and delegates accumulate across calls.
-		bool unWanted = true;
+		bool notFound = true;
 		
 		// pegando os botões, compoenent ZalsaVel button
 		if(this.buttons == null)
@@ -112,17 +112,17 @@ public class GUIGeneric : EventDelegate
         {
             if (button != null && button.name.Equals (_name))
             {
-                unWanted = false; // achei o que queria.
+                notFound = false; // achei o que queria.
                 button.onClick.Add(_eventDelegate);
             }
         }
 				
-		if(unWanted)
+		if(notFound)
 		{
 			Debug.Log ("Error Button " + _name + " was not finded.");
 		}
 		
-		return unWanted;
+		return notFound;
 	}
 	
 	public virtual void Show(bool show)

@@ -702,11 +702,9 @@ public class GUIManager {
 	
 	public bool AddCharacterOnClick(EventDelegate eventDelegate)
 	{
-		bool assigned = false;
 		// This throws KeyNotFoundException unless GUI_MAIN_MENU has been created.
 		GUIGeneric menu = guiInstantiated[GUIInterface.GUI_MAIN_MENU];
-		assigned = menu.AddButtonOnClick("Goals Brown Background", eventDelegate);
-		return assigned;
+		return menu.AddButtonOnClick("Goals Brown Background", eventDelegate);
 	}
 
 	public void SetNumberOfHelmets(GUIInterface guiInterface, string numberOfHelmets)

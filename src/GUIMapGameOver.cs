@@ -172,8 +172,8 @@ public class GUIMapGameOver : MonoBehaviour {
 
     public void ShareOnFacebook() {
         if (FacebookIntegrationManager.Instance.IsLogged()) {
-            string auxVector = Localization.Get(SHARE_TEST_KEY);
-            FacebookIntegrationManager.Instance.ShareAll(string.Format(auxVector, actualPedestal.GetMaxFeathersCollected(), actualPedestal.pedestalId),
+            string shareTextFormat = Localization.Get(SHARE_TEST_KEY);
+            FacebookIntegrationManager.Instance.ShareAll(string.Format(shareTextFormat, actualPedestal.GetMaxFeathersCollected(), actualPedestal.pedestalId),
                                                         FacebookIntegrationManager.Instance.GetFacebookAppLogoUrl(),
                                                         "Run Forrest Run",
                                                         FacebookIntegrationManager.Instance.GetFacebookAppPageUrl());

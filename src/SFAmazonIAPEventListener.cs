@@ -66,14 +66,14 @@ public class SFAmazonIAPEventListener : MonoBehaviour {
 		AmazonIAP.Log("itemDataRequestFinishedEvent. unavailable skus: " + unavailableSkus.Count + ", avaiable items: " + availableItems.Count );
 		Debug.Log("itemDataRequestFinishedEvent. unavailable skus: " + unavailableSkus.Count + ", avaiable items: " + availableItems.Count );
 
-		List<IPurchasable> puchasables = GlobalPurchaseManager.Instance.GetExternalStorePurchasables ();
+		List<IPurchasable> purchasables = GlobalPurchaseManager.Instance.GetExternalStorePurchasables ();
 
 		if (availableItems!=null && availableItems.Count>0) {
 			ExternalStore.externalPurchasesUpdated = true;
 			foreach (AmazonItem item in availableItems) {
 				AmazonIAP.Log (item.ToString ());
 				string skuAmazon = item.sku;
-				foreach (IPurchasable purch in puchasables) {
+				foreach (IPurchasable purch in purchasables) {
 					string idExternalAssingnedInGlobalPurchaseManager = GlobalPurchaseManager.Instance.GetIDExternalStore (purch) ;
 					if (idExternalAssingnedInGlobalPurchaseManager.Equals (skuAmazon)) {
 					
@@ -142,12 +142,12 @@ public class SFAmazonIAPEventListener : MonoBehaviour {
 		Debug.Log( "UPDATE REQUEST!!");
 		// Loop over receipts and process purchases. This may happen on startup when you still have responses to purchase requests.
 		
-		List<IPurchasable> puchasables = GlobalPurchaseManager.Instance.GetExternalStorePurchasables ();
+		List<IPurchasable> purchasables = GlobalPurchaseManager.Instance.GetExternalStorePurchasables ();
 		
 		foreach( var receipt in receipts )
 		{
 			string skuAmazon = receipt.sku;
-			foreach (IPurchasable purch in puchasables) {
+			foreach (IPurchasable purch in purchasables) {
 				string idExternalAssingnedInGlobalPurchaseManager = GlobalPurchaseManager.Instance.GetIDExternalStore (purch) ;
 				if (skuAmazon.Equals (idExternalAssingnedInGlobalPurchaseManager)) {
 					IData data = GlobalItemManager.Instance.GetSavedOrDefaultData (purch.GetFK ());

@@ -111,10 +111,10 @@ public class SFPromoCodesManager
 
             if (dict != null && dict.ContainsKey("data"))
             {
-                Dictionary<string, object> foo = (Dictionary<string, object>)dict["data"];
-                if (foo != null && foo.ContainsKey(OBJECT_PARAM_PROMOCODE))
+                Dictionary<string, object> dataObject = (Dictionary<string, object>)dict["data"];
+                if (dataObject != null && dataObject.ContainsKey(OBJECT_PARAM_PROMOCODE))
                 {
-                    data.PromoCode = (string)foo[OBJECT_PARAM_PROMOCODE];
+                    data.PromoCode = (string)dataObject[OBJECT_PARAM_PROMOCODE];
                 }
                 else
                 {

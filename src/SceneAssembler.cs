@@ -555,17 +555,17 @@ public class SceneAssembler
 	/// having already been cached by GetForrestControlScript.
 	/// </summary>
 	public void UpdateMultiplier() {
-		int multTmp = GetMultiplierValue(true);
+		int multiplier = GetMultiplierValue(true);
 
 		if (forrestControlScript.plus4IsActive) {
-			multTmp += 4;
+			multiplier += 4;
 		}
 		
 		if (forrestControlScript.x2TravelDistance) {
-			multTmp *= 2;
+			multiplier *= 2;
 		}
 		
-		SetMultiplierTemporalValue(multTmp);
+		SetMultiplierTemporalValue(multiplier);
 	}
 	
 	public int GetNumberOfHelmets()

@@ -47,14 +47,14 @@ public class SlowTimeDownManager : MonoBehaviour {
 	}
 
 	IEnumerator ChangeTimeScaleSmoothed() {
-		float velocityTmp = 0;
+		float previousVelocity = 0;
 		while (true){
 			float timeScale = Mathf.SmoothDamp(Time.timeScale, timeScaleTarget, ref velocity, speedSmooth);
 			// A NaN velocity would poison every later SmoothDamp step, so the previous frame's
 			// velocity is restored.
 			if(float.IsNaN(velocity)){
 				Debug.Log("2. velocity "+velocity+" timeScale "+timeScale);
-				velocity = velocityTmp;
+				velocity = previousVelocity;
 			}
 			if(timeScale > 2){
 				Debug.LogError("ChangeTimeScaleSmoothed greater than 100 timeScale "+timeScale);
@@ -72,7 +72,7 @@ public class SlowTimeDownManager : MonoBehaviour {
 				Time.timeScale = timeScaleTarget;
 				break;
 			}
-			velocityTmp = velocity;
+			previousVelocity = velocity;
 			yield return null;
 		}
 	}
