@@ -257,7 +257,7 @@ public class AnalyticsManager
 
         public void TrackEventInAppPurchase(IPurchasableSimple purchasable) {
 
-            string tag = GlobalPurchaseManager.Instance.GetIDExternalStore((IPurchasable)purchasable);
+            string tag = GlobalPurchaseManager.Instance.GetIDExternalStore(purchasable);
             float actualTime = Time.time;
             
             // A missing key reads as -1, so the first recorded purchase reports Time.time + 1
@@ -1043,10 +1043,9 @@ public class AnalyticsManager
                 string purchasablePriceString = purchasablePrice[0] + ", " + purchasablePrice[1] + ", " + purchasablePrice[2];
                 param.Add(PARAM_PRICE, purchasablePriceString);
                 
-                string level = manager.UserLevel.ToString();
-                param.Add(PARAM_LEVEL, level);
+                param.Add(PARAM_LEVEL, manager.UserLevel.ToString());
                 
-                param.Add(PARAM_EXTERNAL_STORE, GlobalPurchaseManager.Instance.GetIDExternalStore((IPurchasable)purchasable));
+                param.Add(PARAM_EXTERNAL_STORE, GlobalPurchaseManager.Instance.GetIDExternalStore(purchasable));
                 param.Add(PARAM_GUI_NAME, GUIManager.GetInstance().GetActualMenuName());
                 param.Add(PARAM_USER_ACTUAL_MONEY, PlayerSaveGame.GetInstance().GetCoins().ToString());
                 param.Add(PARAM_FB, manager.IsLoggedOnFB.ToString());
@@ -1071,8 +1070,7 @@ public class AnalyticsManager
                 string purchasablePriceString = purchasablePrice[0] + ", " + purchasablePrice[1] + ", " + purchasablePrice[2];
                 param.Add(PARAM_PRICE, purchasablePriceString);
                 
-                string level = manager.UserLevel.ToString();
-                param.Add(PARAM_LEVEL, level);
+                param.Add(PARAM_LEVEL, manager.UserLevel.ToString());
                 
                 param.Add(PARAM_GUI_NAME, GUIManager.GetInstance().GetActualMenuName());
 
@@ -1262,7 +1260,7 @@ public class AnalyticsManager
                 // Only the name=true variant carries the store id as "name". The other variant is
                 // sent with the store id as its event name.
                 if(name){
-                    param.Add(PARAM_NAME, GlobalPurchaseManager.Instance.GetIDExternalStore((IPurchasable)purchasable));
+                    param.Add(PARAM_NAME, GlobalPurchaseManager.Instance.GetIDExternalStore(purchasable));
                 }
                 param.Add(PARAM_M_SCREEN, GUIManager.GetInstance().GetActualMenuName());
                 // duration arrives already rounded by TruncateToInterval; the cast only drops the
@@ -1278,9 +1276,9 @@ public class AnalyticsManager
                     // as 0, so the first purchase records 1. Every call with name false increments
                     // and saves the count, so it counts purchases only if it runs once per
                     // purchase.
-                    int times = PlayerPrefs.GetInt(GlobalPurchaseManager.Instance.GetIDExternalStore((IPurchasable)purchasable), 0) + 1;
+                    int times = PlayerPrefs.GetInt(GlobalPurchaseManager.Instance.GetIDExternalStore(purchasable), 0) + 1;
                     param.Add(PARAM_M_TIMES, times.ToString());
-                    PlayerPrefs.SetInt(GlobalPurchaseManager.Instance.GetIDExternalStore((IPurchasable)purchasable), times);
+                    PlayerPrefs.SetInt(GlobalPurchaseManager.Instance.GetIDExternalStore(purchasable), times);
                     AddInappsPurchasedTimesParameter(param);
                 }
                 return param;

@@ -7,7 +7,6 @@ public class ConnectionUtils {
 	/// </summary>
 	public static bool ThereIsConnection(){
 		// true if NOT disconnected
-		bool some =!Application.internetReachability.Equals(NetworkReachability.NotReachable);
-		return some;
+		return !Application.internetReachability.Equals(NetworkReachability.NotReachable);
 	}
 }

@@ -61,13 +61,12 @@ public class DateUtils {
 		int minute = date.Minute;
 		int second = date.Second;
 		
-		float utcToFinish2 = SECONDS_IN_A_DAY;
 		float hh = (hour*SECONDS_IN_AN_HOUR);
 		float mm = (minute*SECONDS_IN_A_MINUTE);
 		float ss = (second);
 		
 		// Goes back to midnight and adds one day, giving the seconds value of next midnight.
-		now = now + utcToFinish2  - hh - mm - ss;
+		now = now + SECONDS_IN_A_DAY  - hh - mm - ss;
 		return now;
 	}
 	

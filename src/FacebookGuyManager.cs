@@ -319,7 +319,6 @@ public class FacebookGuyManager
 
     public bool ThereAreMoreFreds()
     {
-        bool res = !(lastSolrenia == null);
-        return res;
+        return !(lastSolrenia == null);
     }
 }

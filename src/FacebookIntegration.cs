@@ -679,8 +679,6 @@ public void ChallengeFriend(FBUserDAO friend, string data)
 
     if (ConnectionUtils.ThereIsConnection() && friend != null)
     {
-        friend.ToString();
-
         Dictionary<string, string> parameters = new Dictionary<string, string>
                                                 {
                                                     { "data", data.ToString()},

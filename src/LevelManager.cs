@@ -182,7 +182,7 @@ public class LevelManager : MonoBehaviour
             // Distance is the runner's z position, floored to whole units. Because of the floor, z
             // 99.9 counts as 99.
             currentLevelDistance = Mathf.FloorToInt(forrestTransform.position.z);
-            float value = (float)currentLevelDistance / maxDistance;
+            float value = currentLevelDistance / maxDistance;
             if (currentLevelDistance > 0)
             {
                 GUIManager.GetInstance().UpdateCountdown(value);

@@ -140,7 +140,7 @@ public class MysteryBox : MonoBehaviour {
 	    // credited. The amount is multiplied by ten, so a base of 15 grants 150.
 	    if(reward.GetDataType() == GlobalItemManager.TYPE_DATA_DAILYREWARD){
             IData book = GlobalItemManager.Instance.GetSavedOrDefaultData(reward.GetFK());
-            int coin = Mathf.FloorToInt((float)((ItemSimple)book).GetItemValue());
+            int coin = Mathf.FloorToInt(((ItemSimple)book).GetItemValue());
             IData rewardDao = GlobalItemManager.Instance.GetSavedOrDefaultData(coin);
             savedReward = (ItemSimple)rewardDao;
             

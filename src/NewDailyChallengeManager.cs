@@ -383,8 +383,7 @@ public class NewDailyChallengeManager {
 	
 	public string ParseIntoTimer(float seconds){
 		float [] hms = DateUtils.GetHMS(seconds);
-		string str=string.Format("{0:00}:{1:00}:{2:00}", hms[DateUtils.INDEX_HOUR], hms[DateUtils.INDEX_MINUTE], hms[DateUtils.INDEX_SECOND]); 
-		return str;
+		return string.Format("{0:00}:{1:00}:{2:00}", hms[DateUtils.INDEX_HOUR], hms[DateUtils.INDEX_MINUTE], hms[DateUtils.INDEX_SECOND]);
 	}
 	
 	private bool IsTimeOver(){

@@ -95,7 +95,7 @@ public class SFGameOverCompleteInfoManager {
 			SceneAssembler.GetInstance().SetMaxScore(score);
 		}
 		endMultiplier = SceneAssembler.GetInstance().GetMultiplierValue(true);
-		endMultiplierPercentage = (float) BravoMissionManager.Instance.GetActualMissionOverallProgress();
+		endMultiplierPercentage = BravoMissionManager.Instance.GetActualMissionOverallProgress();
 		
 		SFGameAnalyticsManager.Instance.ForrestEventTracker.TrackEndGame();
 	}

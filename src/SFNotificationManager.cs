@@ -128,29 +128,23 @@ public class SFNotificationManager : MonoBehaviour
 		{
 			// Later reminders count from today's 18:00, so tomorrow's always fires at 18:00
 			// whatever the current time.
-			DateTime aux =	GetTodayFireDate ().AddDays (1);
-			
-			return ( aux );
+			return GetTodayFireDate ().AddDays (1);
       	}
 
         public static DateTime GetNextWeekFireDate()
 		{
-			DateTime aux =	GetTodayFireDate ().AddDays (7);
-			return ( aux );
+			return GetTodayFireDate ().AddDays (7);
 			
       	}
 
         public static DateTime GetNextQuarterFireDate()
 		{
-			DateTime aux =	GetTodayFireDate ().AddDays (15);
-			return ( aux );
+			return GetTodayFireDate ().AddDays (15);
       	}
 
         public static DateTime GetNextMonthFireDate()
 		{
-			DateTime aux =	GetTodayFireDate ().AddDays (30);
-			
-			return ( aux );
+			return GetTodayFireDate ().AddDays (30);
       	}
     }
 	
