@@ -179,16 +179,16 @@ public class ChangeSplash : MonoBehaviour {
 
 	private void CheckRio() {
 		if (!ForrestCarnivalSetGeneratorManager.GetInstance(null).CarnivalActivated) {
-			if (PlayerSaveGame.GetInstance().GetActualCharacterID() == 123) {
-				PlayerSaveGame.GetInstance().SetActualCharacter(8);
+			if (PlayerSaveGame.GetInstance().GetActualCharacterID() == SaveGameDAO.RIO_CHARACTER_ID) {
+				PlayerSaveGame.GetInstance().SetActualCharacter(SaveGameDAO.ALTERNATIVE_CHARACTER_ID);
 			}
 		}
 	}
 
 	private void InitCoins () {
 		if(ConfigManager.GetInstance().GameConfig != null){
-			IDataSimple monedas = (IDataSimple) GlobalItemManager.Instance.GetSavedOrDefaultData(10);
-			IDataSimple bonbons = (IDataSimple) GlobalItemManager.Instance.GetSavedOrDefaultData(11);
+			IDataSimple monedas = (IDataSimple) GlobalItemManager.Instance.GetSavedOrDefaultData(GlobalPurchaseManager.COIN_NORMAL_DB_ID);
+			IDataSimple bonbons = (IDataSimple) GlobalItemManager.Instance.GetSavedOrDefaultData(GlobalPurchaseManager.COIN_PREMIUM_DB_ID);
 			monedas.SetAmount(ConfigManager.GetInstance().GameConfig.StartingCoins);
 			bonbons.SetAmount(ConfigManager.GetInstance().GameConfig.StartingBonbons);
 			PlayerSaveGame.GetInstance().UpdatePurchased(monedas, false);
@@ -201,7 +201,7 @@ public class ChangeSplash : MonoBehaviour {
 	/// </summary>
 	private void InitStore () {
 		if(ConfigManager.GetInstance().StoreConfig != null){
-			List<IPurchasable> coinsData = GlobalPurchaseManager.Instance.LoadDefaultDataByType(4);
+			List<IPurchasable> coinsData = GlobalPurchaseManager.Instance.LoadDefaultDataByType(GlobalItemManager.TYPE_DATA_NORMAL_COIN);
 			foreach (IPurchasable purchasable in coinsData) {
 				// Throws InvalidCastException if a loaded item is not IPurchasableSimple.
 				IPurchasableSimple purchasableSimple = (IPurchasableSimple) purchasable;
@@ -221,7 +221,7 @@ public class ChangeSplash : MonoBehaviour {
 					purchasableSimple.SetAmount(ConfigManager.GetInstance().StoreConfig.Calderilla);
 				}
 			}
-			List<IPurchasable> bonbonsData = GlobalPurchaseManager.Instance.LoadDefaultDataByType(5);
+			List<IPurchasable> bonbonsData = GlobalPurchaseManager.Instance.LoadDefaultDataByType(GlobalItemManager.TYPE_DATA_PREMIUM_COIN);
 			foreach (IPurchasable purchasable in bonbonsData) {
 				IPurchasableSimple purchasableSimple = (IPurchasableSimple) purchasable;
 				if(purchasableSimple.GetName() == "coins_title_handful_of_chocolates"){

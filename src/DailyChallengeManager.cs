@@ -60,7 +60,7 @@ public class DailyChallengeManager {
             || IsCompleted(actualPhrase)
 			|| IsTimeOver(actualPhrase)) {
             // Gets the n phrase
-            List<IData> phrases = GlobalItemManager.Instance.GetSavedOrDefaultDataByType(6);
+            List<IData> phrases = GlobalItemManager.Instance.GetSavedOrDefaultDataByType(GlobalItemManager.TYPE_DATA_DAILY_CHALLENGE_PHRASE);
             // Gets an unloked phrase OR the actual phrase
             foreach (IData item in phrases) {
                 if (!(item is ItemSimple)) {

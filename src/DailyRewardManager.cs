@@ -77,7 +77,7 @@ public class DailyRewardManager {
 			
 			// For type 12 the reward's item value holds the FK of another item, and that item is
 			// the one credited.
-			if (reward.GetDataType() == 12) {
+			if (reward.GetDataType() == GlobalItemManager.TYPE_DATA_DAILYREWARD) {
 				IData itemData = GlobalItemManager.Instance.GetSavedOrDefaultData(reward.GetFK());
 				int easterEggItemFK = Mathf.FloorToInt(((ItemSimple) itemData).GetItemValue());
 				IData easterEggItemData = GlobalItemManager.Instance.GetSavedOrDefaultData(easterEggItemFK);
@@ -92,7 +92,7 @@ public class DailyRewardManager {
 			
 			// The first saved type-12 item doubles as the claim marker: its description stores
 			// tomorrow's short date, which CanBeRewardedToday parses back.
-			List<IData> dailyReward = GlobalItemManager.Instance.GetSavedOrDefaultDataByType(12);
+			List<IData> dailyReward = GlobalItemManager.Instance.GetSavedOrDefaultDataByType(GlobalItemManager.TYPE_DATA_DAILYREWARD);
 			if(dailyReward != null && dailyReward.Count > 0) {
 				ItemSimple itemReward = (ItemSimple) dailyReward[0];
 				itemReward.description = GetTomorrowTime().ToString("d");
@@ -120,7 +120,7 @@ public class DailyRewardManager {
 		int amount = 1;
 		// A type-12 reward grants its item value rounded down, so 2.9 gives 2; every other type
 		// grants 1.
-		if(reward.GetDataType() == 12) {
+		if(reward.GetDataType() == GlobalItemManager.TYPE_DATA_DAILYREWARD) {
 			ItemSimple item = (ItemSimple) reward;
 			amount = Mathf.FloorToInt(item.GetItemValue());
 		} else {
@@ -171,7 +171,7 @@ public class DailyRewardManager {
 		
 	public bool CanBeRewardedToday() {
 		bool result = false;
-		List<IData> dailyReward = GlobalItemManager.Instance.GetSavedOrDefaultDataByType(12);
+		List<IData> dailyReward = GlobalItemManager.Instance.GetSavedOrDefaultDataByType(GlobalItemManager.TYPE_DATA_DAILYREWARD);
 		
 		if(dailyReward != null && dailyReward.Count > 0) {
 			ItemSimple itemReward = (ItemSimple) dailyReward[0];

@@ -83,7 +83,7 @@ public class DataUtils {
 
 			// Every helmet in the list ends up with exactly the selected one marked equipped and
 			// the rest cleared.
-			List<IData> unlockedItemsHelmet = GlobalItemManager.Instance.GetSavedOrDefaultDataByType(8);
+			List<IData> unlockedItemsHelmet = GlobalItemManager.Instance.GetSavedOrDefaultDataByType(GlobalItemManager.TYPE_DATA_HELMET);
 
 			foreach (IData id in unlockedItemsHelmet) {
 

@@ -14,13 +14,13 @@ public class DataWrapperHelmet : DataWrapperIPurchasable
     {
         List<IPurchasable> data = new List<IPurchasable>();
         
-        data.AddRange(GlobalPurchaseManager.Instance.LoadDefaultDataByType(8));
+        data.AddRange(GlobalPurchaseManager.Instance.LoadDefaultDataByType(GlobalItemManager.TYPE_DATA_HELMET));
 
         // Iterates backwards so RemoveAt does not shift items not yet visited.
         for (int i = data.Count - 1; i >= 0; i--)
         {
             // Helmet FK 122 is only listed while the carnival is active.
-            if (data[i].GetFK() == 122 && !ForrestCarnivalSetGeneratorManager.GetInstance(null).CarnivalActivated)
+            if (data[i].GetFK() == Constants.CARNIVAL_HAT_DB_ID && !ForrestCarnivalSetGeneratorManager.GetInstance(null).CarnivalActivated)
             {
                 data.RemoveAt(i);
             }

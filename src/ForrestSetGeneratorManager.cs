@@ -470,7 +470,7 @@ public class ForrestSetGeneratorManager
 			// MYSTERY BOX ONLY ONCE A DAY
 			if( returnOfAction
 			   && filterSet != null
-			   && filterSet.GetID() == 184 ) {	// 184 Es el ID del filterSet de MysteryBox en el ForrestMode_Free!!!!
+			   && filterSet.GetID() == Constants.ID_SET_POWER_UP_MISTERY_BOX ) {	// 184 Es el ID del filterSet de MysteryBox en el ForrestMode_Free!!!!
 				returnOfAction = ShowMysteryBox( filterSet );
 			}
 		}

@@ -66,7 +66,7 @@ public class GUIMapGameOver : MonoBehaviour {
 
     private bool MisteryBoxAvailable() {
         bool result = false;
-        IData mysteryBoxData = GlobalItemManager.Instance.GetSavedOrDefaultData(126);
+        IData mysteryBoxData = GlobalItemManager.Instance.GetSavedOrDefaultData(GlobalItemManager.DB_ID_MISTERY_BOX);
         // The cast assumes the saved data for this id is an IDataSimple. Any other type throws
         // InvalidCastException.
         IDataSimple purchase = (IDataSimple)mysteryBoxData;

@@ -14,9 +14,9 @@ public class GameOverInfoSelectHelmet : MonoBehaviour
     public static void SelectHelmet(IPurchasable purchasable)
     {
         // Only helmet purchasables, type 8, are handled; others are ignored.
-        if (purchasable.GetDataType() == 8)
+        if (purchasable.GetDataType() == GlobalItemManager.TYPE_DATA_HELMET)
         {
-            List<IData> helmets = GlobalItemManager.Instance.GetSavedOrDefaultDataByType(8);
+            List<IData> helmets = GlobalItemManager.Instance.GetSavedOrDefaultDataByType(GlobalItemManager.TYPE_DATA_HELMET);
             foreach (IData helmet in helmets)
             {
                 // Exactly the matching helmet is marked equipped and every other helmet is

@@ -853,9 +853,9 @@ public class GlobalPurchaseManager : MonoBehaviour
 	
 	public void StarterPack()
 	{
-		Instance.IncrementAmount(83, 2);
-		Instance.IncrementAmount(84, 2);
-		Instance.IncrementAmount(85, 2);
+		Instance.IncrementAmount(GlobalItemManager.DB_ID_NUMBER_OF_HELMETS_CONSUMABLE, 2);
+		Instance.IncrementAmount(GlobalItemManager.DB_ID_PLUS_4, 2);
+		Instance.IncrementAmount(GlobalItemManager.DB_ID_START_BOOST, 2);
 		SceneAssembler.GetInstance().AddCoin(0, 5000);
 		SceneAssembler.GetInstance().AddCoin(1, COIN_NORMAL_DB_ID);
 	}

@@ -81,7 +81,7 @@ public class InitWidgetWrapperShowDoubleCoin : InitWidgetWrapperIPurchasable
 	/// </summary>
 	public void buyed()
 	{
-		List<IPurchasable> purchasableList = GlobalPurchaseManager.Instance.LoadDefaultData(88);
+		List<IPurchasable> purchasableList = GlobalPurchaseManager.Instance.LoadDefaultData(GlobalItemManager.DB_ID_DOUBLE_COINS);
 		
 		foreach(IPurchasable purchasable in purchasableList)
 		{

@@ -140,7 +140,7 @@ public class SFGameOverCompleteInfoManager {
 		} else if(guiInterface == GUIManager.GUIInterface.GUI_MYSTERY_BOX) {
 			// Checking a box screen consumes one box and saves the new count. It should be called
 			// only when the screen is really being shown.
-			sucess = MisteryBoxAvailable(126);
+			sucess = MisteryBoxAvailable(GlobalItemManager.DB_ID_MISTERY_BOX);
 			if(sucess) {
 				GUIManager.GetInstance().mustRestart = true;
 			}

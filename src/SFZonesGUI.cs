@@ -150,7 +150,7 @@ public class SFZonesGUI : MonoBehaviour {
 		
 		
 		// Type 11 is the data type the zone records are loaded with.
-		List<IData>  zonesList = GlobalItemManager.Instance.GetSavedOrDefaultDataByType(11);
+		List<IData>  zonesList = GlobalItemManager.Instance.GetSavedOrDefaultDataByType(GlobalItemManager.TYPE_DATA_ZONE);
 		int multiplier = PlayerSaveGame.GetInstance ().GetMultiplier ();
 		
 		this.zones = new List<ItemSimple> ();

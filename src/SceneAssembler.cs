@@ -571,7 +571,7 @@ public class SceneAssembler
 	public int GetNumberOfHelmets()
 	{
 		int number = 0;
-		IData helmet = GlobalItemManager.Instance.GetSavedOrDefaultData(83);
+		IData helmet = GlobalItemManager.Instance.GetSavedOrDefaultData(GlobalItemManager.DB_ID_NUMBER_OF_HELMETS_CONSUMABLE);
 		if (helmet != null) {
 			number = ((IDataSimple)helmet).GetAmount();
 		}
@@ -808,7 +808,7 @@ public class SceneAssembler
 	public int GetActualHelmet()
 	{
 		int idHelmet = -1;
-		List<IData> equiped = GlobalItemManager.Instance.GetSavedOrDefaultDataByType(8);
+		List<IData> equiped = GlobalItemManager.Instance.GetSavedOrDefaultDataByType(GlobalItemManager.TYPE_DATA_HELMET);
 		foreach(IData datas in equiped)
 		{
 			if(((IDataDescription)datas).GetDescription().Equals(Constants.STATE_EQUIPED))

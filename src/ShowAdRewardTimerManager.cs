@@ -11,7 +11,7 @@ public class ShowAdRewardTimerManager
 	private ShowAdRewardTimerManager()
 	{
 		// The timer uses id 107 and a period of 86400 seconds (24 × 60 × 60).
-		timerItemSimpleReward = new TimerItemSimple(107, 24 * 60 * 60); //24 horas en segundos.
+		timerItemSimpleReward = new TimerItemSimple(GlobalItemManager.DB_ID_SHOWAD_REWARD_TIMER, Constants.TIME_BETWEEN_SHOWAD_REWARD); //24 horas en segundos.
 	}
 	
 	public static ShowAdRewardTimerManager GetInstance()

@@ -12,7 +12,7 @@ public class ShowBasedOnDoubliCoins : MonoBehaviour
 	{
 		// A saved amount below 1 for item 88 counts as not owned; objects are only turned on here,
 		// never off.
-		int amount = GlobalItemManager.Instance.GetAmountData (GlobalItemManager.Instance.GetSavedOrDefaultData (88));
+		int amount = GlobalItemManager.Instance.GetAmountData (GlobalItemManager.Instance.GetSavedOrDefaultData (GlobalItemManager.DB_ID_DOUBLE_COINS));
 		
 		if (amount < 1) {
 			for (int i = 0; i < objectsToShow.Length; i++) {

@@ -47,7 +47,7 @@ public class ShowHudHelmet : MonoBehaviour {
 	
 	void SetHelmetIcon () {
 
-		var totalHelmets = (IDataSimple)GlobalItemManager.Instance.GetSavedOrDefaultData (83);
+		var totalHelmets = (IDataSimple)GlobalItemManager.Instance.GetSavedOrDefaultData (GlobalItemManager.DB_ID_NUMBER_OF_HELMETS_CONSUMABLE);
 		var helmet = (IDataSimple)GlobalItemManager.Instance.GetSavedOrDefaultData (SceneAssembler.GetInstance ().GetActualHelmet ());
 		var helmetInfo = GlobalPurchaseManager.Instance.LoadDefaultData (helmet)[0];
 		sprite.spriteName = helmetInfo.GetIcon();

@@ -250,7 +250,7 @@ public class SmartAdManager
 		{
 			bool hasBoughtStarterPack = false;
 
-			IData data =  GlobalItemManager.Instance.GetSavedOrDefaultData(106);
+			IData data =  GlobalItemManager.Instance.GetSavedOrDefaultData(GlobalItemManager.DB_ID_STARTER_PACK);
 			ItemSimple item = null;
 			if(data != null)
 			{

@@ -116,7 +116,7 @@ public class StoreHelmetsUpdateGUI : MonoBehaviour
 		}
 
 		public void ChargeRestOfHelmets(){
-				List<IPurchasable> helmetsInScene=GlobalPurchaseManager.Instance.LoadDefaultDataByType(8);
+				List<IPurchasable> helmetsInScene=GlobalPurchaseManager.Instance.LoadDefaultDataByType(GlobalItemManager.TYPE_DATA_HELMET);
 				foreach(IPurchasable purchasable in helmetsInScene){
 						Charge3DHelmet((IPurchasableSimple)purchasable,false);
 				}

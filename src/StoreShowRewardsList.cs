@@ -92,7 +92,7 @@ public class StoreShowRewardsList : ShowGenericList <StoreRewardDAO>
     {
         List<StoreRewardDAO> daos = null;
         // Rewards are purchasables of type 14 and are assumed to be ItemSimple.
-        List<IPurchasable> purchasableList = GlobalPurchaseManager.Instance.LoadDefaultDataByType(14);
+        List<IPurchasable> purchasableList = GlobalPurchaseManager.Instance.LoadDefaultDataByType(GlobalItemManager.TYPE_DATA_REWARD);
         bool mustShowAdReward = CheckShowAdReward();
 
         if (purchasableList != null && purchasableList.Count > 0)
@@ -112,7 +112,7 @@ public class StoreShowRewardsList : ShowGenericList <StoreRewardDAO>
 
                 // The item with id 100 uses the ad timer instead: it is done while no ad reward is
                 // due.
-                if (itemSaved.id.Equals(100))
+                if (itemSaved.id.Equals(GlobalItemManager.DB_ID_SHOWAD_REWARD))
                 {
                     storeRewardDAO.State = !mustShowAdReward;
                 }

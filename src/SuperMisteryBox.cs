@@ -86,11 +86,11 @@ public class SuperMisteryBox : MonoBehaviour {
 	public List<IPurchasable> SelectNewRewardList () {
 		List<IPurchasable> misteryBoxRandomPurchases = new List<IPurchasable>();
 		if (this.isSuper) {
-			List<IPurchasable> consumeItems = GlobalPurchaseManager.Instance.LoadDefaultDataByType(18);
+			List<IPurchasable> consumeItems = GlobalPurchaseManager.Instance.LoadDefaultDataByType(GlobalItemManager.TYPE_DATA_SUPERMYSTERYBOX_PRIZE);
 			misteryBoxRandomPurchases.AddRange (consumeItems);
 		}
 		else{
-			misteryBoxRandomPurchases.AddRange (GlobalPurchaseManager.Instance.LoadDefaultDataByType(17));
+			misteryBoxRandomPurchases.AddRange (GlobalPurchaseManager.Instance.LoadDefaultDataByType(GlobalItemManager.TYPE_DATA_MYSTERYBOX_PRIZE));
 		}
 		
 		if (misteryBoxRandomPurchases == null || misteryBoxRandomPurchases.Count == 0) {
