@@ -387,15 +387,7 @@ public class SmartAdManager
 		
 		public bool ShowBannerAds()
 		{
-			float minSessionTime = MIN_SESSION_TIME;
-			if(ConfigManager.GetInstance().SmartAdsConfig != null)
-			{
-				minSessionTime = ConfigManager.GetInstance().SmartAdsConfig.MinSessionTime;
-			}
-			
-			bool show = false;
-			
-			return show;
+			return false;
 		}
 		
 		public bool ShowInterstitialAds()
