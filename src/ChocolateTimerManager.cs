@@ -43,6 +43,6 @@ public class ChocolateTimerManager
 
 	public void StartChocolateTimer()
 	{
-		PlayerSaveGame.GetInstance().SetLastBonbonTime(DateUtils.GetUtcNowInSeconds());
+		PlayerSaveGame.GetInstance().SetLastBonbonTime((float)DateUtils.GetUtcNowInSeconds());
 	}
 }

@@ -494,7 +494,7 @@ public class DailyChallengeManager {
     /// </summary>
     /// <returns>The timer to show.</returns>
     public string GetTimerToShow() {
-        float utcTime = DateUtils.GetUtcNowInSeconds();
+        double utcTime = DateUtils.GetUtcNowInSeconds();
         // Stored time;
         float item = GetTime();
         bool show = true;
@@ -502,12 +502,12 @@ public class DailyChallengeManager {
         // modes triggers an interface reset.
         int item1 = (item > 0) ? 1 : 0;
         if (item > 0) {
-            item -= utcTime;
+            item = (float)(item - utcTime);
         }
         else {
             // In wait mode the remaining time is the negated stored time minus now; none left
             // hides the timer and forces time over on the next check.
-            item = - item - utcTime;
+            item = (float)(- item - utcTime);
             if (item <= 0) {
                 show = false;
             }
@@ -556,7 +556,7 @@ public class DailyChallengeManager {
 
     public void TestResetTime() {
         ItemSimple phrase = GetActualPhraseItemSimple();
-        float utcTime = DateUtils.GetUtcNowInSeconds();
+        float utcTime = (float)DateUtils.GetUtcNowInSeconds();
         // Keeps the sign of ItemValue so the mode is preserved while the timer is set to expire in
         // one second.
         float newTime = (phrase.GetItemValue() > 0) ?

@@ -19,14 +19,14 @@ public class DateUtils {
 	
 	private const float NO_CALCULATED = -1;
 	
-	private static float lastNumber = NO_CALCULATED;
+	private static double lastNumber = NO_CALCULATED;
 	
-	public static float GetUtcNowInSeconds (){
+	public static double GetUtcNowInSeconds (){
 		
 		System.DateTime now = System.DateTime.Now;
 		
 		// Every year counts 365 days, so leap days are ignored; in 2016, 2*365*86400 = 63072000.
-		float seconds = (now.Year - YEARS_OFFSET) * DAYS_IN_A_YEAR * SECONDS_IN_A_DAY;
+		double seconds = (now.Year - YEARS_OFFSET) * DAYS_IN_A_YEAR * SECONDS_IN_A_DAY;
 		// DayOfYear starts at 1, so a full day is added even on 1 January.
 		seconds += now.DayOfYear * SECONDS_IN_A_DAY;
 		
@@ -54,7 +54,7 @@ public class DateUtils {
 	}
 	
 	public static float GetUtcToFinishDayInSeconds(){
-		float now = GetUtcNowInSeconds();
+		double now = GetUtcNowInSeconds();
 		
 		System.DateTime date = System.DateTime.Now; 
 		int hour = date.Hour;
@@ -67,20 +67,20 @@ public class DateUtils {
 		
 		// Goes back to midnight and adds one day, giving the seconds value of next midnight.
 		now = now + SECONDS_IN_A_DAY  - hh - mm - ss;
-		return now;
+		return (float)now;
 	}
 	
 	/// <summary>
 	/// Gives the value from the last GetUtcNowInSeconds call and only reads the clock if none has
 	/// been made.
 	/// </summary>
-	public static float GetUtcNowInSecondsCached (){
+	public static double GetUtcNowInSecondsCached (){
 		
 		if (lastNumber == NO_CALCULATED){
 			lastNumber = GetUtcNowInSeconds();
 		}
 		
-		float number = lastNumber;
+		double number = lastNumber;
 		return number;
 	}
 

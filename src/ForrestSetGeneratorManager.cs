@@ -484,7 +484,7 @@ public class ForrestSetGeneratorManager
 		if(lastInstantiatedMysteryBox<=0){
             lastInstantiatedMysteryBox = PlayerPrefs.GetFloat("MysteryBoxSetTime", 0);
 		}
-        float now = DateUtils.GetUtcNowInSeconds();	// We get UTC Time
+        float now = (float)DateUtils.GetUtcNowInSeconds();	// We get UTC Time
         // Allowed once 86400 seconds, one day, have passed since the last shown box. The time is
         // saved only when the box is allowed.
         returnOfAction = (lastInstantiatedMysteryBox + 86400f) < now;

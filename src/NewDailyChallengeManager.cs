@@ -370,9 +370,9 @@ public class NewDailyChallengeManager {
 	}
 	
 	public string GetTimerToShow(){
-		float utcNow = DateUtils.GetUtcNowInSeconds();
+		double utcNow = DateUtils.GetUtcNowInSeconds();
 		float remainingTime=Timer;
-		remainingTime = remainingTime - utcNow;
+		remainingTime = (float)(remainingTime - utcNow);
 		// An expired timer returns null and flags the UI for a refresh.
 		if (remainingTime<=0){
 			needToResetInterface=true;

@@ -145,6 +145,21 @@ public class ProgressTests : GameTest
 		Assert.False(PlayerSaveGame.GetInstance().IsDailyChallengeRewardAvailable());
 	}
 
+	// The screen's countdown to the end of the day goes down a second at a time.
+	[Fact]
+	public void TheDailyChallengeCountdownGoesDownBySeconds()
+	{
+		StartPastTheTutorial();
+		Click("DailyChallenge");
+		GameObject screenRoot = Shop.Root("GUI_DAILY_CHALLENGE");
+		TimeSpan before = TimeSpan.Parse(Shop.Label(screenRoot, "TimerLabel"));
+
+		System.Threading.Thread.Sleep(1500);
+		Frames(1);
+
+		Assert.InRange((before - TimeSpan.Parse(Shop.Label(screenRoot, "TimerLabel"))).TotalSeconds, 1, 2);
+	}
+
 	[Fact]
 	public void UncollectedWordPrizeIsLostAtTheEndOfTheDayAndTheNextWordFollows()
 	{
