@@ -82,12 +82,11 @@ public class CostumesManager : InputGameObject
     {
         switch (_touchInput.EventType)
         {
-            // Touch start goes back one costume and touch end goes forward one, so a plain tap
-            // ends on the same costume.
-            case TouchInput.TYPE.START_PRESS:
+            // A swipe right goes back one costume and a swipe left goes forward one.
+            case TouchInput.TYPE.RIGHT:
                 PreviousCostume();                
                 break;
-            case TouchInput.TYPE.END_PRESS:
+            case TouchInput.TYPE.LEFT:
                 NextCostume();                
                 break;
             default:
