@@ -30,8 +30,8 @@ public class ForrestIndependenceSetGeneratorManager : IReset{
 	private Dictionary<int,List<ForrestSetFilter>> setsPool = new Dictionary<int, List<ForrestSetFilter>>();
 	private Dictionary<string,GameObject> prefabToInstantiate = new Dictionary<string, GameObject>();
 	private ForrestIndependenceSetGeneratorManager(){
-		if(ConfigManager.GetInstance().GameConfig != null){
-			independenceActivated = (bool)ConfigManager.GetInstance().GameConfig.CarnivalActivated;
+		if(ConfigManager.GetInstance().NewContentConfig != null){
+			independenceActivated = ConfigManager.GetInstance().NewContentConfig.IndependenceDay;
 		}
 	}
 	
