@@ -29,7 +29,7 @@ public class SFContinueVideoManager {
 	public void LoadVideo() {
 		// After Reward grants a continue, nothing more is requested until Reset.
 		if(!RewardedOnThisRun && IsEnabled()){
-			FyberListener.Instance.RequestVirtualCurrency();
+			FyberListener.Instance.RequestRewardedVideo();
 		}
 	}
 	
