@@ -251,6 +251,11 @@ public class ForrestSceneryManager : IReset
                             if (previousScenery == SCENERY_FOOTBALL)
                             {
                                 scenery = UnityEngine.Random.Range(ForrestSceneryManager.SCENERY_TEXAS, ForrestSceneryManager.SCENERY_FOOTBALL);
+                                if (!UserCanGoToScenery(scenery))
+                                {
+                                    scenery = CalculateNextScenery(previousScenery);
+                                }
+                                InitNextSceneryAssets(scenery);
                             }
                             else
                             {
