@@ -213,6 +213,8 @@ public class SFMapRankingList : ShowGenericList<FBUserDAO>
 					// If it hasn't advanced
 					if (nextGuesPos == guesPos)
 					{
+						// Halved steps can stop below scores the player still reaches or ties; it moves up past them.
+						while (guesPos > 0 && maxScore >= Constants.FAKE_PLAYERS_SCORES[guesPos - 1]) guesPos--;
 						break;
 					}
 					else

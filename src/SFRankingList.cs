@@ -219,6 +219,8 @@ public class SFRankingList : ShowGenericList<FBUserDAO> {
 					iChange = iChange / 2;
 					iAux = i - iChange;
 					if ( iAux == i) {
+						// Halved steps can stop below scores the player still reaches or ties; it moves up past them.
+						while (i > 0 && maxScore >= Constants.FAKE_PLAYERS_SCORES [i - 1]) i--;
 						break;
 					}
 					i = iAux;

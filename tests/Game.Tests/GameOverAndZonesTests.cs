@@ -86,6 +86,8 @@ public class GameOverAndZonesTests : GameTest
 		Assert.Contains("label Score Value: " + SceneAssembler.GetInstance().GetScoreScript().ScoreValue, Program.Show());
 		Assert.DoesNotContain("NewRecordLabel", Program.Show());
 		Assert.Equal("1000000", PlayersRowPoints());
+		// A best equal to the top rival's ranks first, as a tie with any other rival ranks above it.
+		Assert.True(Program.Show().IndexOf("NameLabel: Player") < Program.Show().IndexOf("NameLabel: " + Constants.FAKE_PLAYERS[0]));
 	}
 
 	[Fact]
